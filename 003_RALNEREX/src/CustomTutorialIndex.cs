@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GarneVia.GameMenu;
+
+/// <summary>
+/// Inspector-set marker for a UI element, holding its index and a hide flag.
+/// </summary>
+public class CustomTutorialIndex : MonoBehaviour
+{
+    public int UI_Index;
+    public bool isHideActive;
+}

@@ -1,0 +1,10 @@
+using Pathfinding.Serialization.JsonFx;
+using UnityEngine;
+
+public class HttpResponseBase
+{
+    public int error;
+    public HttpResponseBase()
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Values;
+
+/// <summary>
+/// Groups a fixed row of item cells so one call wires all their buttons.
+/// </summary>
+public class InventoryItemRowCustom : MonoBehaviour
+{
+    public List<InventoryItemPrefab> mItemList;
+
+    /// <summary>
+    /// Call once per row; each call adds another click listener to every cell.
+    /// </summary>
+    public void Init()
+    {
+        foreach (InventoryItemPrefab itemPrefab in mItemList)
+        {
+            itemPrefab.Init();
+        }
+
+    }
+
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class LeagueArenaInfo
+{
+    public int rank;
+    public string rankName;
+    public string rangeRankPoint;
+    public string equipmentTierUnlock;
+    public List<int> listAbilityUnlock;
+}

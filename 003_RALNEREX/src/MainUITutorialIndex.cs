@@ -1,0 +1,10 @@
+using UnityEngine;
+using GarneVia.GameMenu;
+
+/// <summary>
+/// Inspector-set marker that tags a main UI element with an index.
+/// </summary>
+public class MainUITutorialIndex : MonoBehaviour
+{
+    public int Index;
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+using I2.Loc;
+
+public class MenuGamemodeUI : MonoBehaviour
+{
+	public static MenuGamemodeUI instance;
+	public Text lb1vs1Auto;
+
+	public Text lb1vs1Manual;
+	public Text lb1vs1ManualDesc;
+	public GameObject lb1vs1ManualLock;
+	public Text lb1vs1ManualLockDesc;
+
+	public Text lbPVE;
+	public Text lbPVEDesc;
+	public GameObject lbPVELock;
+	public Text lbPVELockDesc;
+
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void OnEnable()
+	{	
+
+		lb1vs1Auto.text = string.Format(ScriptLocalization.UI_1V1_AUTO_NEW_LINE);
+		lb1vs1Manual.text = string.Format(ScriptLocalization.UI_1V1_MANUAL_NEW_LINE);
+
+		// Only the label text is set here; the lock object's visibility is left as it is.
+		if (SGPlayersManager.PlayerMe.Level < SGConfigManager.configOpenAtLevel.GetConfigById(0).Manual1vs1LevelRequired)
+		{
+			lb1vs1ManualLockDesc.text = string.Format(ScriptLocalization.UI_LEVEL_REQUIRED, SGConfigManager.configOpenAtLevel.GetConfigById(0).Manual1vs1LevelRequired);
+		}
+
+
+		// The campaign unlock level is fixed at 4 here rather than read from configOpenAtLevel.
+		if (SGPlayersManager.PlayerMe.Level < 4)
+		{
+			lbPVELock.SetActive (true);
+			lbPVELockDesc.text = string.Format (ScriptLocalization.UI_LEVEL_REQUIRED, 4);
+		}
+		else
+		{
+			lbPVELock.SetActive (false);
+		}
+	}
+		
+}

@@ -1,0 +1,216 @@
+using UnityEngine;
+using System.Collections.Generic;
+/// <summary>
+/// Projectile that flies to a fixed point scattered around the target, not tracking it. It damages
+/// the first hostile objects it passes through via trigger. A blocking object bounces it back
+/// toward the caster.
+/// </summary>
+public class RagingBlastProjectile : BaseProjectile
+{
+    public ParticleSystem[] particlesDisableOnCollide;
+
+    public GameObject performFx;
+    private GameObject fx;
+    private GameObject fxDeflect;
+
+    private Vector3 targetBackup;
+
+    [HideInInspector]
+    public float radius;
+    private bool triggerEffect = true;
+
+    /// <summary>
+    /// Objects already handled by OnTriggerEnter, so each one is processed at most once per flight.
+    /// Cleared in Init because the instance is deactivated rather than destroyed and can be
+    /// launched again.
+    /// </summary>
+    private List<GameObject> listColider = new List<GameObject>();
+
+    public override void Init(ActionTargetInfo actTargetInfo)
+    {
+        speed = originalSpeed;
+        owner = actTargetInfo.self;
+        target = actTargetInfo.targeted;
+
+        targetBackup = target.transform.position;
+        // Scatter on x and z only, each in [-radius, radius]. Example: radius 2 and target at (10,
+        // 0, 5) give x in [8, 12] and z in [3, 7]. With radius 0 it aims straight at the target.
+        targetBackup = new Vector3(targetBackup.x + Random.Range(-radius, radius), targetBackup.y, targetBackup.z + Random.Range(-radius, radius));
+
+        // Speed was reset to originalSpeed above, so the slow applies once per launch instead of
+        // compounding on a reused instance.
+        if (owner.GetComponent<BaseController>().IsSlowTime)
+        {
+            speed -= (owner.GetComponent<BaseController>().slowProjectile / 100) * speed;
+        }
+
+        // Computed from the target as passed in, before any skeleton redirect below.
+        targetDirection = target ? (target.transform.position - actTargetInfo.self.transform.position).normalized : Vector3.zero;
+
+        isCollidedTarget = false;
+
+        if (owner.GetComponent<BaseCharacter>())
+        {
+            TotalDamage = Mathf.CeilToInt(owner.GetComponent<BaseCharacter>().totalAttr.atkDamage);
+        }
+
+        if (performFx != null)
+        {
+            fx = Instantiate(performFx);
+
+            fx.transform.position = transform.position;
+
+            Destroy(fx, 0.3f);
+
+            var lookPos = actTargetInfo.targeted.transform.transform.position - actTargetInfo.self.transform.position;
+            var deltaTime = 5f * Time.deltaTime;
+            // Turns the caster's forward toward the target by at most 5 * deltaTime radians. The
+            // launch effect therefore only partly faces the target. A magnitude delta of 0 keeps
+            // the forward vector's length.
+            var rotation = Vector3.RotateTowards(actTargetInfo.self.transform.forward, lookPos, deltaTime, 0f);
+
+            fx.transform.rotation = Quaternion.LookRotation(rotation);
+        }
+
+        // A skeleton target is swapped for the object tagged with its tagOwner. The aim point is
+        // already fixed, so only later lookups on target use the new object.
+        if (target.tag == "Skeleton")
+        {
+            target = GameObject.FindGameObjectWithTag(target.GetComponent<BaseController>().tagOwner);
+        }
+
+        triggerEffect = true;
+        listColider.Clear();
+    }
+
+    protected override void DoDestroy()
+    {
+
+    }
+
+    protected override void UpdateMovement()
+    {
+        transform.position = Vector3.MoveTowards(transform.position, targetBackup, speed * Time.deltaTime);
+
+        // Reaching within 0.3 units of the aim point plays the arrival sound and effect once. A
+        // trigger hit clears triggerEffect first, so a hit never also plays the arrival effect.
+        if (Vector3.Distance(transform.position, targetBackup) < 0.3f && triggerEffect)
+        {
+            triggerEffect = false;
+
+            if (hitSoundClip != null)
+            {
+                SfxController.Sound.PlayOneShotReplay(hitSoundClip);
+            }
+
+            if (collideFx != null)
+            {
+                GameObject fxHit = ADPoolManager.instance.GetPooledObject("Ragingblast hit");
+                fxHit.transform.position = transform.position + new Vector3(0, 1f, 0);
+                fxHit.SetActive(true);
+                ADPoolManager.instance.InactiveAfterFunc(fxHit, 2.5f);
+            }
+            gameObject.SetActive(false);
+        }
+
+    }
+    protected override void FixedUpdate()
+    {
+        base.FixedUpdate();
+    }
+    /// <summary>
+    /// Movement runs here, after all Update calls for the frame.
+    /// </summary>
+    protected override void LateUpdate()
+    {
+        UpdateMovement();
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        // && binds tighter than ||. This accepts a skeleton whose tagOwner differs from the
+        // owner's tag, or any non-skeleton whose tag differs from the owner's.
+        if (other.tag == "Skeleton" && other.GetComponent<BaseController>().tagOwner != owner.tag
+            || other.tag != owner.tag && other.tag != "Skeleton")
+        {
+            if (listColider.Contains(other.gameObject) == false && other.gameObject != owner)
+            {
+                listColider.Add(other.gameObject);
+                if (other != null && other.gameObject.GetComponent<BaseController>() != null)
+                {
+                    if (!other.gameObject.GetComponent<BaseController>().IsDeflect)
+                    {
+                        // This hit ends the flight, so the arrival effect must not fire as well.
+                        triggerEffect = false;
+
+                        isDeflect = false;
+
+                        if (collideFx != null && target.GetComponent<BaseController>().Character.IsDied == false)
+                        {
+                            GameObject fxHit = ADPoolManager.instance.GetPooledObject("Ragingblast hit");
+                            fxHit.transform.position = other.transform.position + new Vector3(0, 1f, 0);
+                            fxHit.SetActive(true);
+                            ADPoolManager.instance.InactiveAfterFunc(fxHit, 2.5f);
+                        }
+
+                        var actionPerformHit = other.GetComponent<Interactable>().onGetHit.Find(r => (r is GetHitAction)) as GetHitAction;
+                        var actTargetInfoCopy = new ActionTargetInfo();
+                        actTargetInfoCopy.self = other.gameObject;
+                        GameController.ExecuteActions(actionPerformHit, actTargetInfoCopy, new HitInfo()
+                        {
+                            damage = _totalDamage,
+                            isAbilityDmg = true,
+                            isProjectileDmg = true,
+                            rangeProjectile = range
+                        });
+                        if (hitSoundClip != null)
+                        {
+                            SfxController.Sound.PlayOneShotReplay(hitSoundClip);
+                        }
+
+                        if (particlesDisableOnCollide != null)
+                        {
+                            for (int i = 0; i < particlesDisableOnCollide.Length; i++)
+                            {
+                                particlesDisableOnCollide[i].Stop();
+                            }
+                        }
+
+                        gameObject.SetActive(false);
+                    }
+                    else
+                    {
+                        other.gameObject.GetComponent<BaseController>().AniCtrl.animator.SetTrigger("BlockGetHitTrigger");
+                        ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked",
+                                                                                    target.transform, HUDTextType.Block, 0.7f);
+
+                        if (fx != null)
+                            fx.SetActive(false);
+
+                        var lookPos = owner.transform.position - other.transform.position;
+                        var deltaTime = 5f * Time.deltaTime;
+                        var rotation = Vector3.RotateTowards(other.transform.forward, lookPos, deltaTime, 0f);
+
+                        transform.rotation = Quaternion.LookRotation(rotation);
+
+                        isDeflect = true;
+
+                        // deflectDamageDeal is read from target, divided by 100 and multiplied
+                        // into the current damage. The int cast truncates.
+                        TotalDamage = (int)(target.GetComponent<BaseController>().deflectDamageDeal / 100 * TotalDamage);
+
+                        // Swapping owner and target makes the tag check above treat the original
+                        // caster as hostile. The new aim point is the caster's current position,
+                        // without scatter.
+                        GameObject savedTarget = target;
+                        target = owner;
+                        owner = savedTarget;
+
+                        targetBackup = target.transform.position;
+                    }
+                }
+            }
+        }
+    }
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopFreeGiftComp : UICommonComp {
+    public SubscritionType subscriptionType;
+    public GameObject notAvaiableGO;
+}
