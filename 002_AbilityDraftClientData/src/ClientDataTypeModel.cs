@@ -81,7 +81,7 @@ namespace AbilityDraft.ClientData
                         do
                         {
                             subitem = ProtoReader.StartSubItem(source);
-                            loc1.Add(Read(null, source));
+                            loc1.Add(Read((ClientData.Models.SampleClass)null, source));
                             ProtoReader.EndSubItem(subitem, source);
                         } while (source.TryReadFieldHeader(found));
                         if (value != loc1) obj.ListSample = loc1;
@@ -228,7 +228,7 @@ namespace AbilityDraft.ClientData
                         do
                         {
                             subitem = ProtoReader.StartSubItem(source);
-                            obj.Add(Read(null, source));
+                            obj.Add(Read((ClientData.Models.SampleClass)null, source));
                             ProtoReader.EndSubItem(subitem, source);
                         } while (source.TryReadFieldHeader(found));
                         break;

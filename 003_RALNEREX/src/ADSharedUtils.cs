@@ -443,7 +443,7 @@ public class ADSharedUtils
             case (int)EquipmentType.Gloves:
                 type = "Gloves";
                 break;
-            case (int)EquipmentType.Acsessories:
+            case (int)EquipmentType.Accessory:
                 type = "Accessory";
                 break;
         }

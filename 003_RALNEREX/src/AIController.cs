@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
 using Pathfinding;
 using System;
 using System.Collections;

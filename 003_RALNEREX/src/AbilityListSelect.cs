@@ -250,7 +250,7 @@ public class AbilityListSelect : MonoBehaviour
                {
                    switch (res.ErrorCode)
                    {
-                       case ErrorCode.Success:
+                       case RALNEREX.UnityNetwork.ErrorCode.OK:
 
                            Debug.Log("Equip Ability success");
                            // The cache is rebuilt from the sent list; ids missing from the

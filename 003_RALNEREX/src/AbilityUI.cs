@@ -542,7 +542,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 				{
 					if (state == SGURequestUnit.State.Completed)
 					{
-						if (res.ErrorCode == EErrorCode.Success)
+						if (res.ErrorCode == ErrorCode.OK)
 						{
 							Debug.Log("Upgrade LV Ability success");
 							// The response is indexed by ItemId, so the inventory is expected to

@@ -526,7 +526,7 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
                 {
                     if (state == SGURequestUnit.State.Completed)
                     {
-                        if (res.ErrorCode == AbilityError.Success)
+                        if (res.ErrorCode == ErrorCode.OK)
                         {
                             Debug.Log("Upgrade LV Ability success");
                             SGPlayersManager.PlayerMe.Inventory.listAbility[res.ItemId].Level = res.Item_Level;

@@ -80,7 +80,7 @@ public class AlphaStrikeSkill : BaseSkill
     {
         base.OnCastingSkill();
         
-        AbilityConfigData confiCastingAbility = SGConfigManager.configAbilityStats.GetConfigByid(id);
+        ConfigAbilityStatsRecord confiCastingAbility = SGConfigManager.configAbilityStats.GetConfigByid(id);
         
         Dictionary<string, BaseStat> dicStat = confiCastingAbility.GetDicStatByLevel(level);
 

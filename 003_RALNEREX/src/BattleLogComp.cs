@@ -67,9 +67,9 @@ public class BattleLogComp : MonoBehaviour
         lbRankPointChanged.text = challengerLogInfo.rpc.ToString();
         // At most one of the three result titles is shown; a result value outside Win, Lose and
         // Draw hides all three.
-        titleDefeat.gameObject.SetActive(challengerLogInfo.r == (int)BattleLogResult.Lose);
-        titleVictory.gameObject.SetActive(challengerLogInfo.r == (int)BattleLogResult.Win);
-        titleDraw.gameObject.SetActive(challengerLogInfo.r == (int)BattleLogResult.Draw);
+        titleDefeat.gameObject.SetActive(challengerLogInfo.r == (int)GameController.ResultMatch.Lose);
+        titleVictory.gameObject.SetActive(challengerLogInfo.r == (int)GameController.ResultMatch.Win);
+        titleDraw.gameObject.SetActive(challengerLogInfo.r == (int)GameController.ResultMatch.Draw);
         // Revenge is offered only on defense logs that have not yet been avenged (rev 0).
         btnRevenge.SetActive(challengerLogInfo.rev == 0 && challengerLogInfo.tl == (int)TYPELOG.DEFENSE);
         // delay is the elapsed seconds since the battle time, measured against the login-based

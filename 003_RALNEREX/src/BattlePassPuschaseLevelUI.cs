@@ -209,7 +209,7 @@ public class BattlePassPuschaseLevelUI : MonoBehaviour
                     // display.
                     BattlePassUI.Instance.BattleStar = res.BattleStarNew;
                 }
-            }, Timeout: 10);
+            }, timeOut: 10);
         }
     }
 }

@@ -163,6 +163,6 @@ public class BattlePassRewardItem : MonoBehaviour
             {
                 UIManager.HideLoading();
             }
-        }, Timeout: 10);
+        }, timeOut: 10);
     }
 }

@@ -181,7 +181,7 @@ public class BattlePassUI : MonoBehaviour
                 }
                 SGPlayersManager.PlayerMe.BattlePassQuest.CurSeason = res.CurSeason;
                 UpdateBattlePass();
-            }, Timeout: 10);
+            }, timeOut: 10);
             // This runs right after the request is sent, before the reply arrives.
             BattleStar = SGPlayersManager.PlayerMe.Property.BattleStar; 
         }

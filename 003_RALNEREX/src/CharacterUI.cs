@@ -152,7 +152,7 @@ public class CharacterUI : ManualSingletonMono<CharacterUI>
         {
             if (state == SGURequestUnit.State.Completed)
             {
-                if (res.ErrorCode == ServerErrorCode.Ok)
+                if (res.ErrorCode == ErrorCode.OK)
                 {
                     CharacterSelected.RefreshUI();
                 }

@@ -237,23 +237,23 @@ public class ChargeAndRushSkill : BaseSkill
     {
         int num = 0;
         GameObject[] listLivingShadow = GameObject.FindGameObjectsWithTag("Skeleton");
-        if (self.tag == ConstValue.TAG_PLAYER)
+        if (self.tag == GameTag.Player)
         {
-            num += GameObject.FindGameObjectsWithTag(ConstValue.TAG_ENEMY).Length;
+            num += GameObject.FindGameObjectsWithTag(GameTag.Enemy).Length;
             for (int i = 0; i < listLivingShadow.Length; i++)
             {
-                if (listLivingShadow[i].GetComponent<BaseController>().tagOwner.Equals(ConstValue.TAG_ENEMY))
+                if (listLivingShadow[i].GetComponent<BaseController>().tagOwner.Equals(GameTag.Enemy))
                 {
                     num += 1;
                 }
             }            
         }
-        else if(self.tag == ConstValue.TAG_ENEMY)
+        else if(self.tag == GameTag.Enemy)
         {
-            num += GameObject.FindGameObjectsWithTag(ConstValue.TAG_PLAYER).Length;
+            num += GameObject.FindGameObjectsWithTag(GameTag.Player).Length;
             for (int i = 0; i < listLivingShadow.Length; i++)
             {
-                if (listLivingShadow[i].GetComponent<BaseController>().tagOwner.Equals(ConstValue.TAG_PLAYER))
+                if (listLivingShadow[i].GetComponent<BaseController>().tagOwner.Equals(GameTag.Player))
                 {
                     num += 1;
                 }

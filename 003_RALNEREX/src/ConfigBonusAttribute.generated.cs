@@ -103,15 +103,15 @@ public class ConfigBonusAttribute : SGConfigDataTable< ConfigBonusAttributeRecor
         {
             switch (rarity)
             {
-                case (int)ItemRarity.RARE:
+                case (int)ItemRarity.Rare:
                     return record.rateRare;
-                case (int)ItemRarity.EPIC:
+                case (int)ItemRarity.Epic:
                     return record.rateEpic;
-                case (int)ItemRarity.LEGENDARY:
+                case (int)ItemRarity.Legendary:
                     return record.rateLegendary;
-                case (int)ItemRarity.IMMORTAL:
+                case (int)ItemRarity.Immortal:
                     return record.rateImmortal;
-                case (int)ItemRarity.ULTIMATE:
+                case (int)ItemRarity.Ultimate:
                     return record.rateUltimate;
                 default:
                     break;

@@ -19,22 +19,22 @@ public class ConfigEquipmentEnhanceRecord
             return -1;
 		switch (tier)
 		{
-			case (int)EquipmentTier.TIER1:
+			case (int)ItemTier.Tier1:
 				result = initTier.Tier1;
 				break;
-			case (int)EquipmentTier.TIER2:
+			case (int)ItemTier.Tier2:
 				result = initTier.Tier2;
 				break;
-			case (int)EquipmentTier.TIER3:
+			case (int)ItemTier.Tier3:
 				result = initTier.Tier3;
 				break;
-			case (int)EquipmentTier.TIER4:
+			case (int)ItemTier.Tier4:
 				result = initTier.Tier4;
 				break;
-			case (int)EquipmentTier.TIER5:
+			case (int)ItemTier.Tier5:
 				result = initTier.Tier5;
 				break;
-			case (int)EquipmentTier.TIER6:
+			case (int)ItemTier.Tier6:
 				result = initTier.Tier6;
 				break;
 		}
@@ -52,22 +52,22 @@ public class ConfigEquipmentEnhanceRecord
             return -1;
 		switch (tier)
 		{
-			case (int)EquipmentTier.TIER1:
+			case (int)ItemTier.Tier1:
                 result = initTier.Tier1;
 				break;
-			case (int)EquipmentTier.TIER2:
+			case (int)ItemTier.Tier2:
                 result = initTier.Tier2;
 				break;
-			case (int)EquipmentTier.TIER3:
+			case (int)ItemTier.Tier3:
                 result = initTier.Tier3;
 				break;
-			case (int)EquipmentTier.TIER4:
+			case (int)ItemTier.Tier4:
                 result = initTier.Tier4;
 				break;
-			case (int)EquipmentTier.TIER5:
+			case (int)ItemTier.Tier5:
                 result = initTier.Tier5;
 				break;
-			case (int)EquipmentTier.TIER6:
+			case (int)ItemTier.Tier6:
                 result = initTier.Tier6;
 				break;
 		}

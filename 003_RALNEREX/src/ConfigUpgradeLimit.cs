@@ -20,15 +20,15 @@ public class ConfigUpgradeLimitRecord
     {
         switch(rarity)
         {
-            case (int)EquipmentRarity.Rare:
+            case (int)ItemRarity.Rare:
                 return levelEnhanceItemRare;
-            case (int)EquipmentRarity.Epic:
+            case (int)ItemRarity.Epic:
                 return levelEnhanceItemEpic;
-            case (int)EquipmentRarity.Legendary:
+            case (int)ItemRarity.Legendary:
                 return levelEnhanceItemLegendary;
-            case (int)EquipmentRarity.Immortal:
+            case (int)ItemRarity.Immortal:
                 return levelEnhanceItemImmortal;
-            case (int)EquipmentRarity.Ultimate:
+            case (int)ItemRarity.Ultimate:
                 return levelEnhanceItemUltimate;
             default:
                 return levelEnhanceItemRare;

@@ -1,4 +1,3 @@
-using Bwenger;
 
 public class ConfigWeaponAnim : SGConfigDataTable<ConfigWeaponAnimRecord>
 {

@@ -19,7 +19,7 @@ public class CoupDeGraceSkill : BaseSkill
     protected override void OnCastingSkill()
     {
         base.OnCastingSkill();
-        StatConfig data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
+        ConfigAbilityStatsRecord data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
         var datalevel = data.GetDicStatByLevel(this.level);
 
         // Only crit damage comes from level stats; crit chance keeps its serialized value.

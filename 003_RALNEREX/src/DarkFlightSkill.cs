@@ -38,7 +38,7 @@ public class DarkFlightSkill : BaseSkill
         selfController = actTargetInfo.self.GetComponent<BaseController>();
         selfController.AniCtrl.ForceStopAttack(0f);
 
-        StatConfig data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
+        ConfigAbilityStatsRecord data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
         var datalevel = data.GetDicStatByLevel(this.level);
         var state = datalevel[StatAbilityAndEquipment.DamagePercent];
         percentDamage = state.Value;
@@ -216,7 +216,7 @@ public class DarkFlightSkill : BaseSkill
     {
         // Only enemy bots with AI hold this back; the cast range of 100 excludes that setup.
         // Otherwise it is always allowed.
-        if (this.castRange != 100f && ManualSingletonMono<GameController>.Instance.botWithAI && self.tag.Equals(ConstValue.TAG_ENEMY))
+        if (this.castRange != 100f && ManualSingletonMono<GameController>.Instance.botWithAI && self.tag.Equals(GameTag.Enemy))
         {
             if (target != null)
             {

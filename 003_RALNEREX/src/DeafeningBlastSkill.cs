@@ -27,7 +27,7 @@ public class DeafeningBlastSkill : BaseSkill
             Instantiate(skillEffect.onCastingFx);
         }
 
-        StatConfig data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
+        ConfigAbilityStatsRecord data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
         var dataLevel = data.GetDicStatByLevel(this.level);
 
         var stateDam = dataLevel[StatAbilityAndEquipment.DamagePercent];

@@ -32,7 +32,7 @@ public class DeflectSkill : BaseSkill
             Destroy(castFx, timeCast);
         }
 
-        StatConfig data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
+        ConfigAbilityStatsRecord data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
         var datalevel = data.GetDicStatByLevel(this.level);
         var state = datalevel[StatAbilityAndEquipment.DamagePercent];
         dealDamage = state.Value;
@@ -108,7 +108,7 @@ public class DeflectSkill : BaseSkill
     }
     public override bool CanPerform(BaseController self, BaseController target)
     {
-        if (this.castRange != 100f && ManualSingletonMono<GameController>.Instance.botWithAI && self.tag.Equals(ConstValue.TAG_ENEMY))
+        if (this.castRange != 100f && ManualSingletonMono<GameController>.Instance.botWithAI && self.tag.Equals(GameTag.Enemy))
         {
             if (target != null)
             {

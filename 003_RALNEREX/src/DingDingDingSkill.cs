@@ -47,7 +47,7 @@ public class DingDingDingSkill : BaseSkill
     {
         base.OnCastingSkill();
 
-        StatConfig data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
+        ConfigAbilityStatsRecord data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
         var datalevel = data.GetDicStatByLevel(this.level);
         // These stats are read with literal keys, unlike the enum keys used by the other skills.
         var stateX2 = datalevel["x2"];

@@ -29,7 +29,7 @@ public class JoinViewClanUI : MonoBehaviour
         {
             ManualSingletonMono<SGUNet>.Instance.Request(new SearchClanRequest(string.Empty, 0, 0, true), (res, state, unit) =>
             {
-                if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == Stores.ErrorCode.Success)
+                if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
                 {
                     LoadSearchResultObject(res.clans);
                 }
@@ -69,7 +69,7 @@ public class JoinViewClanUI : MonoBehaviour
         }
         ManualSingletonMono<SGUNet>.Instance.Request(new SearchClanRequest(inputKeySearch.text, joinType, rankPoint, isLocationAny), (res, state, unit) =>
             {
-                if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == Stores.ErrorCode.Success)
+                if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
                 {
                     LoadSearchResultObject(res.clans);
                 }

@@ -103,7 +103,7 @@ public class LineInfoUpgrade : MonoBehaviour
             {
                 StopCoroutine(PlayTextCoroutine);
             }
-            PlayTextCoroutine = StartCoroutine(Utils.PlayTextUpgradeReady(txt_attributeVal, valCurrent, valBonus, 0.4f));
+            PlayTextCoroutine = StartCoroutine(RALNEREX.Extensions.Utils.PlayTextUpgradeReady(txt_attributeVal, valCurrent, valBonus, 0.4f));
         }
     }
 

@@ -1,10 +1,6 @@
 using LiteNetLib.Utils;
 using RALNEREX.UnityNetwork;
 using System.Collections.Generic;
-using RALNEREX.Shared.Model;
-using ZoneLoader;
-using RALNEREX.Shared;
-using AbilityRelated;
 using RALNEREX.PFLog;
 using UnityEngine;
 

@@ -102,7 +102,7 @@ public class MailItemComp : MonoBehaviour
         {
             if (state == SGURequestUnit.State.Completed)
             {
-                if (res.ErrorCode == ServerError.ErrorCode.Success)
+                if (res.ErrorCode == ErrorCode.OK)
                 {
                     if (OnClaimSuccess != null)
                     {
@@ -136,7 +136,7 @@ public class MailItemComp : MonoBehaviour
         {
             if (state == SGURequestUnit.State.Completed)
             {
-                if (res.ErrorCode == ServerError.ErrorCode.Success)
+                if (res.ErrorCode == ErrorCode.OK)
                 {
                     Debug.Log("Joined Clan roi ne");
                     UIManager.ShowMessage("You had joined clan", "Congratulation");
@@ -164,7 +164,7 @@ public class MailItemComp : MonoBehaviour
         {
             if (state == SGURequestUnit.State.Completed)
             {
-                if (res.ErrorCode == ServerError.ErrorCode.Success)
+                if (res.ErrorCode == ErrorCode.OK)
                 {
                     Debug.Log("Refuse roi ne");
                 }

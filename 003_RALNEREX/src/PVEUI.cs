@@ -574,7 +574,7 @@ public class PVEUI : MonoBehaviour
 
             {
 
-                if (res.ErrorCode == ErrorCodeSupport.None)
+                if (res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
 
                 {
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using RALNEREX.UnityNetwork;
-using AbilityDraft.ClientData;
-using AbilityDraft.ClientDataTypeModel;
 
 using PlayFab;
 

@@ -86,7 +86,7 @@ public class PopupBoosterInfo : UIDialog
         {
             if (state == SGURequestUnit.State.Completed)
             {
-                if (res.ErrorCode == ResultCode.Success)
+                if (res.ErrorCode == ErrorCode.OK)
                 {
                     UIManager.ShowMessage("Buy Booster Success!", "Congratulation",
                     delegate (MessageBox.DialogResult cb)

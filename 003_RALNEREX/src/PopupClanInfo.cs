@@ -114,7 +114,7 @@ public class PopupClanInfo : UIDialog
                  // data, if any.
                  loadingObj.SetActive(false);
                  isRequesting = false;
-                 if (res.ErrorCode == ServerErrorCode.Success)
+                 if (res.ErrorCode == ErrorCode.OK)
                  {
                      clanInfo = res.clanInfo;
                      membersInfo = res.members;
@@ -235,7 +235,7 @@ public class PopupClanInfo : UIDialog
             if (state == SGURequestUnit.State.Completed)
             {
                 UIManager.HideLoading();
-                if (res.ErrorCode == ServerErrorCode.Success)
+                if (res.ErrorCode == ErrorCode.OK)
                 {
                     Debug.Log("Joined Clan Success ne");
                     if (res.sentInvitation)

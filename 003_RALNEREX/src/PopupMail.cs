@@ -267,7 +267,7 @@ public class PopupMail : UIDialog
                 else
                 {
                     GameObject obj = null;
-                    if (msg.t == (int) PFInboxType.ClanInvitation)
+                    if (msg.t == (int) MailType.CLAN_INVITATION)
                     {
                         obj = SGGameObjectUtils.LoadGameObject(inboxContent.transform, clanPrefab.gameObject);
                     }
@@ -290,7 +290,7 @@ public class PopupMail : UIDialog
                 var totalSeconds = Utils.GetTimeSpanByTotalSeconds(DateTime.Parse(msg.dt), GlobalTimer.curTimeSinceLogin);
                 itemComp.lbTime.text = totalSeconds <= 0?ScriptLocalization.UI_JUST_NOW:Utils.GetStringTimeByTotalSeconds(totalSeconds,true) + ScriptLocalization.UI_AGO;
 
-                if (msg.t == (int)PFInboxType.ClanInvitation)
+                if (msg.t == (int)MailType.CLAN_INVITATION)
                 {
                     var clanData = msg.mc;
                     // For a clan invitation, mc holds JSON, not readable text.
@@ -316,7 +316,7 @@ public class PopupMail : UIDialog
                     itemComp.OnRefuseInvitation -= OnRefuseInvitation;
                     itemComp.OnRefuseInvitation += OnRefuseInvitation;
                 }
-                else if (msg.t == (int)PFInboxType.Clan)
+                else if (msg.t == (int)MailType.CLAN_MESSAGE)
                 {
                     if (SGPlayersManager.PlayerMe.joinedClan)
                     {

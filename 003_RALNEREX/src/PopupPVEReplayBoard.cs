@@ -45,7 +45,7 @@ public class PopupPVEReplayBoard : MonoBehaviour
         UIManager.ShowLoading();
         ManualSingletonMono<SGUNet>.Instance.Request(new GetPVEMatchReplayRequest(), (GetPVEMatchReplayResponse res, SGURequestUnit.State state, SGURequestUnit unit) =>
         {
-            if (state == SGURequestUnit.State.Completed && res.ErrorCode == Stage_ClearErrorCode.None)
+            if (state == SGURequestUnit.State.Completed && res.ErrorCode == ErrorCode.OK)
             {
                 listPlayerMatchReplay = res.listPlayerMatchReplay;
                 LoadPlayerPVEReplayData();

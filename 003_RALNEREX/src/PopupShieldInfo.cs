@@ -51,7 +51,7 @@ public class PopupShieldInfo : UIDialog
 			{
 				// On success, only the UI is updated. GlobalTimer.timeShieldLeft is not changed
 				// here, and failures are ignored silently.
-				if ((int)res.ErrorCode == (int)ResponseErrCode.DONE)
+				if ((int)res.ErrorCode == (int)ErrorCode.OK)
 				{
 					btnRemoveShield.IsActive = false;
 					iconShieldOn.SetActive(false);

@@ -316,7 +316,7 @@ public class PopupSpecialOffer : UIDialog
             if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed)
             {
                 UIManager.HideLoading();
-                if (res.ErrorCode == ValidateSpecialOfferResponse.ResultCode.Requested)
+                if (res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
                 {
                     OnValidateSuccess();
                 }
@@ -382,7 +382,7 @@ public class PopupSpecialOffer : UIDialog
             if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed)
             {
                 UIManager.HideLoading();
-                if (res.ErrorCode == RewardSpecialOfferResponse.ResultCode.OK)
+                if (res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
                 {
                     UIManager.ShowMessage("Thank you for your purchase!", "Purchase Success");
                     // The callback runs before the chest popup and close, so the pending purchase

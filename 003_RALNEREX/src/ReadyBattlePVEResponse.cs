@@ -1,4 +1,3 @@
-using Assets.Scripts;
 using LiteNetLib.Utils;
 using RALNEREX.UnityNetwork;
 

@@ -52,7 +52,7 @@ public class InvitationClanResponse : SGUBaseReceiveResponse
     {
         // Only an accepted invitation with clan info moves the player into the clan; other actions
         // change nothing.
-        if (action == (int)ClanAction.accept && clanInfo != null)
+        if (action == (int)ClanAction.ACCEPT && clanInfo != null)
         {
             ADDataManager.myClanInfo = clanInfo;
             ADDataManager.myMembersInfo = new Dictionary<string, PFMemberInfoDetail>();

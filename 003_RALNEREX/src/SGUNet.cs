@@ -1,7 +1,6 @@
 using LiteNetLib;
 using LiteNetLib.Utils;
 using PlayFab;
-using PlayFab.UGCModels;
 using PlayFab.Json;
 using RALNEREX.UnityNetwork;
 using System;
@@ -15,7 +14,8 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     public enum ServerEnvironment
     {
         DEV,
-        REAL
+        REAL,
+        LOCAL
     }
 
     public enum ServerType
@@ -40,6 +40,9 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     public string clientVersion = "0.0.8";
     public string host = "localhost";
     public int port = 9000;
+    // The backup server (TryRedirectToBackupServer): a setting, this machine unless set otherwise.
+    public string backupHost = "127.0.0.1";
+    public int backupPort = 9000;
 
     public static bool isIPV6 = false;
 
@@ -88,7 +91,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
             {
                 return false;
             }
-            NetPeer peer = _network.GetFirstPeer();
+            NetPeer peer = _network.FirstPeer;
             // Only the first peer counts; the client holds a single server connection.
             if (peer != null && peer.ConnectionState == ConnectionState.Connected)
             {
@@ -141,7 +144,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
 
         // Request timers only advance while connected, so pending requests do not age toward
         // timeout during a disconnect.
-        NetPeer peer = _network.GetFirstPeer();
+        NetPeer peer = _network.FirstPeer;
         if (peer != null && peer.ConnectionState == ConnectionState.Connected)
         {
             ProcessRequests();
@@ -280,8 +283,8 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
 
     public void TryRedirectToBackupServer()
     {
-        host = "203.0.113.10";
-        port = 20000;
+        host = backupHost;
+        port = backupPort;
         isUsingBackupServer = true;
 
         Debug.LogWarningFormat("TryRedirectToBackupServer {0}:{1}", host, port);
@@ -297,7 +300,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         UIManager.HideLoading();
     }
 
-    public void OnNetworkReceive(NetPeer peer, NetDataReader reader, DeliveryMethod deliveryMethod)
+    public void OnNetworkReceive(NetPeer peer, NetPacketReader reader, byte channelNumber, DeliveryMethod deliveryMethod)
     {
         // Each packet starts with a short command id: 1001 response, 1002 server push, 1200 to
         // 1202 chat. Unknown ids are ignored.
@@ -313,7 +316,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         }
     }
 
-    public void OnNetworkReceiveUnconnected(NetEndPoint remoteEndPoint, NetDataReader reader, UnconnectedMessageType messageType)
+    public void OnNetworkReceiveUnconnected(System.Net.IPEndPoint remoteEndPoint, NetPacketReader reader, UnconnectedMessageType messageType)
     {
         // The first byte of a reply matches what was sent: 0 answers PingServer's single zero
         // byte, and 100 answers PingCheckAuth, followed by 1 when still authenticated. Empty
@@ -351,7 +354,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     {
     }
 
-    public void OnNetworkError(NetEndPoint endPoint, int socketErrorCode)
+    public void OnNetworkError(System.Net.IPEndPoint endPoint, System.Net.Sockets.SocketError socketErrorCode)
     {
         Debug.LogError("[CLIENT] We received socketErrorCode " + socketErrorCode);
     }
@@ -360,7 +363,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     {
         OnDisconnected?.Invoke(disconnectInfo);
 
-        NetworkErrorCode reason = disconnectInfo.Reason;
+        Enum.TryParse(disconnectInfo.Reason.ToString(), out NetworkErrorCode reason);
         // When the server attaches data, its first byte replaces the library's disconnect reason.
         // The log below still prints the library's reason.
         NetDataReader data = disconnectInfo.AdditionalData;
@@ -514,7 +517,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
                         // new flow.
                         _requestAuthCoroutine = null;
 
-                        if (res.ErrorCode == SGUErrorCode.NoError)
+                        if (res.ErrorCode == ErrorCode.OK)
                         {
                             Debug.LogWarning("Auth Success!");
                             ADDataManager.InitOnAuthSuccess();
@@ -545,7 +548,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
                     {
                         _requestAuthCoroutine = null;
 
-                        if (res.ErrorCode == SGUErrorCode.NoError)
+                        if (res.ErrorCode == ErrorCode.OK)
                         {
                             Debug.Log("Reconnect success!");
                             this.isAuthenticatedTicket = true;
@@ -624,7 +627,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         float pingTimeout = 0;
         try
         {
-            _network.SendUnconnectedMessage(new byte[1], new NetEndPoint(_host, _port));
+            _network.SendUnconnectedMessage(new byte[1], NetUtils.MakeEndPoint(_host, _port));
         }
         catch (Exception ex)
         {
@@ -665,11 +668,11 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         {
             NetDataWriter authWriter = new NetDataWriter();
             authWriter.Put((byte)100);
-            NetPeer peer = _network.GetFirstPeer();
+            NetPeer peer = _network.FirstPeer;
             // With no peer this access throws. The throw is caught and the check reports false,
             // which the callers turn into a network rebuild.
-            authWriter.Put(peer.ConnectId); // network check Peer Id instead of PlayfabId
-            _network.SendUnconnectedMessage(authWriter, new NetEndPoint(_host, _port));
+            authWriter.Put(peer.RemoteId); // network check Peer Id instead of PlayfabId
+            _network.SendUnconnectedMessage(authWriter, NetUtils.MakeEndPoint(_host, _port));
         }
         catch (Exception ex)
         {
@@ -802,14 +805,14 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
 #endregion
 
 #region Network functions
-    public void Request<T>(ISGURequest request, Action<T, SGURequestUnit.State, SGURequestUnit> callback = null, float timeout = 10f, float timeDelay = 0f) where T : ISGUReceiveResponse
+    public void Request<T>(ISGURequest request, Action<T, SGURequestUnit.State, SGURequestUnit> callback = null, float timeOut = 10f, float timeDelay = 0f) where T : ISGUReceiveResponse
     {
         // Requests without PlayFabId are dropped and their callback never runs.
         if (string.IsNullOrEmpty(PlayFabId)) {
             Debug.LogError("PlayFabId IsNullOrEmpty");
             return;
         }
-        StartCoroutine(Request_Coroutine<T>(request, callback, timeout, timeDelay));
+        StartCoroutine(Request_Coroutine<T>(request, callback, timeOut, timeDelay));
     }
 
     /// <summary>
@@ -830,7 +833,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
             yield break;
         }
 
-        NetPeer peer = _network.GetFirstPeer();
+        NetPeer peer = _network.FirstPeer;
         
         int attempRetry = 0;
         requestingResume = true;
@@ -845,7 +848,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
             }
             ConnectNetworkClient();
             yield return new WaitForSeconds(0.5f);
-            peer = _network.GetFirstPeer();
+            peer = _network.FirstPeer;
             attempRetry++;
         }
         requestingResume = false;
@@ -908,7 +911,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
                 _writer.PutBytesWithLength(msg.data);
             }
             peer.Send(_writer, DeliveryMethod.ReliableOrdered);
-            peer.Flush();
+            _network.TriggerUpdate();
         }
         else
         {
@@ -1065,12 +1068,12 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     /// </summary>
     private IEnumerator SendMessageToServer_Coroutine(ISGUFMessageToServer message)
     {
-        NetPeer peer = _network.GetFirstPeer();
+        NetPeer peer = _network.FirstPeer;
         int attempRetry = 0;
         while ((peer == null || peer.ConnectionState != ConnectionState.Connected) && attempRetry < 10)
         {
             yield return new WaitForSeconds(0.5f);
-            peer = _network.GetFirstPeer();
+            peer = _network.FirstPeer;
             attempRetry++;
         }
         if (peer == null || peer.ConnectionState != ConnectionState.Connected)
@@ -1116,7 +1119,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     
     public void SendPublicMessage(string message)
     {
-        NetPeer peer = _network.GetFirstPeer();
+        NetPeer peer = _network.FirstPeer;
         // Whitespace-only messages are not sent. Only incoming messages are added to the chat
         // logs.
         if (string.IsNullOrEmpty(message.Trim()) || peer == null || peer.ConnectionState != ConnectionState.Connected)
@@ -1141,12 +1144,12 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         _writer.Put((short)1200);
         _writer.Put(JsonWrapper.SerializeObject(publicMessage));
         peer.Send(_writer, DeliveryMethod.ReliableOrdered);
-        peer.Flush();
+        _network.TriggerUpdate();
     }
 
     public void SendPrivateMessage(string message, string to)
     {
-        NetPeer peer = _network.GetFirstPeer();
+        NetPeer peer = _network.FirstPeer;
         if (string.IsNullOrEmpty(message.Trim()) || peer == null || peer.ConnectionState != ConnectionState.Connected)
         {
             return;
@@ -1163,12 +1166,12 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         _writer.Put((short)1201);
         _writer.Put(JsonWrapper.SerializeObject(privateMessage));
         peer.Send(_writer, DeliveryMethod.ReliableOrdered);
-        peer.Flush();
+        _network.TriggerUpdate();
     }
 
     public void SendClanMessage(string message)
     {
-        NetPeer peer = _network.GetFirstPeer();
+        NetPeer peer = _network.FirstPeer;
         if (string.IsNullOrEmpty(message.Trim()) || peer == null || peer.ConnectionState != ConnectionState.Connected || !SGPlayersManager.PlayerMe.joinedClan)
         {
             return;
@@ -1187,7 +1190,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
         _writer.Put((short)1202);
         _writer.Put(JsonWrapper.SerializeObject(clanMessage));
         peer.Send(_writer, DeliveryMethod.ReliableOrdered);
-        peer.Flush();
+        _network.TriggerUpdate();
     }
 
     private void OnPublicMessage(NetDataReader reader)

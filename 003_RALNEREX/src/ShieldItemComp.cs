@@ -77,7 +77,7 @@ public class ShieldItemComp : MonoBehaviour
 
             {
 
-                if (res.ErrorCode == ErrorCodeSupport.None)
+                if (res.ErrorCode == ErrorCode.OK)
 
                 {
 

@@ -40,19 +40,19 @@ public class SubscribeFreeGiftResponse : SGUBaseReceiveResponse
 
 		switch (subsciptionType)
 		{
-		case (int)SubscritionType.FACEBOOK:
+		case (int)SubscritionType.Facebook:
 			SGPlayersManager.PlayerMe.subscribeFB = 1;
 			break;
-		case (int)SubscritionType.YOUTUBE:
+		case (int)SubscritionType.YouTube:
 			SGPlayersManager.PlayerMe.subscribeYoutube = 1;
 			break;
-		case (int)SubscritionType.REDDIT:
+		case (int)SubscritionType.Reddit:
 			SGPlayersManager.PlayerMe.subscribeReddit = 1;
 			break;
-		case (int)SubscritionType.TWITTER:
+		case (int)SubscritionType.Twitter:
 			SGPlayersManager.PlayerMe.subscribeTwitter = 1;
 			break;
-		case (int)SubscritionType.DISCORD:
+		case (int)SubscritionType.Discord:
 			SGPlayersManager.PlayerMe.subscribeDiscord = 1;
 			break;
 

@@ -60,7 +60,7 @@ public class PopupTutorialPickItem : UIDialog
             ListAbilityItem = new List<TutorialAbilityItemPrefab>();
         }
 
-        PlayerMe localPlayer = SGPlayersManager.PlayerMe;
+        PlayerMeModel localPlayer = SGPlayersManager.PlayerMe;
         foreach (KeyValuePair<int, AbilityDetail> item in localPlayer.Inventory.listAbility)
         {
             var itemPrefab = GameObject.Instantiate(Go_PrefabAbility) as GameObject;
@@ -95,7 +95,7 @@ public class PopupTutorialPickItem : UIDialog
             ListEquipmentItem = new List<TutorialEquipmentItemPrefab>();
         }
 
-        PlayerMe localPlayer = SGPlayersManager.PlayerMe;
+        PlayerMeModel localPlayer = SGPlayersManager.PlayerMe;
         foreach (KeyValuePair<string, ItemDetail> item in localPlayer.Inventory.listItems)
         {
             if (item.Value.ClassItem.Equals("Weapon"))

@@ -72,7 +72,7 @@ public class UpgradeLvAbilityResponse : SGUBaseReceiveResponse
         BaseSkill _ability = SGResourceManager.GetAbilityByID(ItemId);
 		if(_ability != null)
 		{
-			PFLog.LogEvent.UpgradeAbility(_ability.displayName, Item_Level);
+			RALNEREX.PFLog.LogEvent.UpgradeAbility(_ability.displayName, Item_Level);
 			ADAnalytic.AbilityUpgrade(ItemId, Item_Level, _diffValue, expDiff);
 		}
 	}

@@ -60,7 +60,7 @@ public class UpgradeLvCharacterResponse : SGUBaseReceiveResponse
 		ConfigCharacterRecord _config = SGConfigManager.configCharacter.GetCharacterByID(charId);
 		if(_config != null)
 		{
-			PFLog.LogEvent.CharacterLevelUp(_config.displayName, newCharLevel);
+			RALNEREX.PFLog.LogEvent.CharacterLevelUp(_config.displayName, newCharLevel);
 			ADAnalytic.CharacterLevelUp(newCharLevel, charId);
 			ADAnalytic.SpendVirtualCurrency("Level Up Character", charId.ToString(), _config.displayName, "GO", "Coin", _diffValue);
 		}

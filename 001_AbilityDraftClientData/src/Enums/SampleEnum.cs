@@ -5,8 +5,8 @@ namespace AbilityDraft.ClientData.Enums
     /// </summary>
     public enum SampleEnum
     {
-        One,
-        Two,
-        Three
+        TEST0,
+        TEST1,
+        TEST2
     }
 }

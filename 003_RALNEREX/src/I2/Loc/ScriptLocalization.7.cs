@@ -7,7 +7,7 @@ namespace I2.Loc;
 /// positional flags on every line. Keep them aligned if one is changed, or texts will differ in how
 /// right-to-left fixing and parameters are applied.
 /// </summary>
-public static class ScriptLocalization
+public static partial class ScriptLocalization
 {
 	/// <summary>
 	/// The property name and the quoted key are separate. Renaming the property does not change

@@ -23,7 +23,7 @@ namespace RALNEREX.UnityNetwork
                     object o = bf.Deserialize(m);
                     Type type = this.GetType();
 
-                    FieldInfo[] fields = type.GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
                     object[] values = (object[])o;
                     if (fields.Length != values.Length)
                     {

@@ -25,7 +25,7 @@ namespace RALNEREX.UnityNetwork
             request.id = (int)this.MessageType;
 
             Type type = this.GetType();
-            var fields = type.GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+            var fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
             if (fields.Length > 0)
             {
                 object[] fieldValues = new object[fields.Length];

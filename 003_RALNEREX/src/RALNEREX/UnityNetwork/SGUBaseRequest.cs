@@ -19,7 +19,7 @@ namespace RALNEREX.UnityNetwork
             request.id = (int)this.RequestType;
 
             Type type = this.GetType();
-            var fields = type.GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+            var fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
             if (fields.Length > 0)
             {
                 object[] fieldValues = new object[fields.Length];

@@ -12,7 +12,8 @@ namespace RALNEREX.UnityNetwork
             None,
             Requesting,
             Completed,
-            Timeout
+            Timeout,
+            LostConnection
         }
 
         public SGURequestUnit(ISGURequest request, Action<NetDataReader, SGURequestUnit> callback = null, float requestTimeOut = 10f)

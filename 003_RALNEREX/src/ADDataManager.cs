@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using PlayFab;
+using PlayFab.ClientModels;
+using UnityEngine;
+
+/// <summary>
+/// The session's cache of clan, social, leaderboard, catalog and news data. Leaderboards stay null
+/// until loaded.
+/// </summary>
+public static partial class ADDataManager
+{
+    public static PFGroupObjectInfo myClanInfo;
+    public static Dictionary<string, PFMemberInfoDetail> myMembersInfo = new Dictionary<string, PFMemberInfoDetail>();
+    public static Dictionary<string, PFMemberInfoDetail> myApplicantsInfo = new Dictionary<string, PFMemberInfoDetail>();
+    public static List<ClanChatInfo> myClanLogChat = new List<ClanChatInfo>();
+    public static Dictionary<string, PFSearchClanResult> searchClanResults;
+    public static List<string> membersOnline;
+    public static int countMemberOnline;
+
+    public static List<PFLeaderboardInfo> clanLeaderboard;
+    public static List<PFLeaderboardInfo> globalLeaderboard;
+    public static List<PFLeaderboardInfo> localLeaderboard;
+
+    public static List<CatalogItem> catalogItems = new List<CatalogItem>();
+
+    /// <summary>
+    /// Told the clan id when the player joins a clan.
+    /// </summary>
+    public static Action<string> meJoinedIntoClan;
+    public static event Action OnUpdateCatalogItemCompleted;
+
+    /// <summary>
+    /// The player left the clan or was removed: all of their clan data goes.
+    /// </summary>
+    public static void ClearClanMeData()
+    {
+        if (SGPlayersManager.PlayerMe != null)
+            SGPlayersManager.PlayerMe.memberMeInfo = null;
+        myClanInfo = null;
+        myMembersInfo = new Dictionary<string, PFMemberInfoDetail>();
+        myApplicantsInfo = new Dictionary<string, PFMemberInfoDetail>();
+        myClanLogChat = new List<ClanChatInfo>();
+        membersOnline = null;
+        countMemberOnline = 0;
+        clanLeaderboard = null;
+    }
+
+    /// <summary>
+    /// On sign-out: every cached list goes.
+    /// </summary>
+    public static void ClearAll()
+    {
+        ClearClanMeData();
+        searchClanResults = null;
+        globalLeaderboard = null;
+        localLeaderboard = null;
+        catalogItems = new List<CatalogItem>();
+    }
+
+    /// <summary>
+    /// A new account starts at the first tutorial step.
+    /// </summary>
+    public static void UpdateNewlyAccount()
+    {
+        SGPlayersManager.PlayerMe.Property.TutorialStep = 0;
+    }
+
+    public static void ReceivedCatalogItems(List<CatalogItem> items)
+    {
+        catalogItems = items ?? new List<CatalogItem>();
+        OnUpdateCatalogItemCompleted?.Invoke();
+    }
+
+    public static void SetPlayerNewGiftbox(ItemInstance item)
+    {
+        string description = null;
+        if (item.CustomData != null)
+            item.CustomData.TryGetValue("description", out description);
+        SGPlayersManager.PlayerMe.giftboxes[item.ItemInstanceId] = new PFGiftbox
+        {
+            itemId = item.ItemId,
+            instanceId = item.ItemInstanceId,
+            title = item.DisplayName,
+            description = description ?? string.Empty,
+            timeExpired = item.Expiration.HasValue ? item.Expiration.Value : DateTime.Now,
+            usesLeft = item.RemainingUses.HasValue ? item.RemainingUses.Value : 0
+        };
+    }
+}

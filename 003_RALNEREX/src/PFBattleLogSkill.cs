@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// An ability in a battle log entry.
+/// </summary>
+[Serializable]
+public class PFBattleLogSkill
+{
+    public int id;
+    public int lvl;
+}

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// An equipped character (read-only data "CharacterEquipped").
+/// </summary>
+[Serializable]
+public class PFCharacterEquipped
+{
+    public int id;
+}

@@ -1,0 +1,145 @@
+// Stand-in for the game server's battle clock: countdown pushes, end of battle and its result data.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALNEREX.UnityNetwork;
+
+namespace GameServerStandIn
+{
+    public partial class GameServer
+    {
+        /// <summary>Seconds a battle lasts on the server's clock.</summary>
+        public static int BattleSeconds = 90;
+
+        private class Battle
+        {
+            public bool Pve, Paused;
+            public int Mode, Idx, Speed = 1, PlayerHP = 1, ChallengerHP = 1, TimeLeft = BattleSeconds;
+            public double Acc;
+            public string OpponentId, OpponentName;
+        }
+
+        private readonly Dictionary<string, Battle> battles = new Dictionary<string, Battle>();
+
+        private void StartBattle(PlayerState p, Battle b)
+        {
+            battles[p.PlayFabId] = b;
+        }
+
+        private void TickBattles(double dt)
+        {
+            foreach (KeyValuePair<string, Battle> kv in battles.ToList())
+            {
+                Battle b = kv.Value;
+                if (b.Paused) continue;
+                b.Acc += dt * Math.Max(1, b.Speed);
+                while (b.Acc >= 1 && battles.ContainsKey(kv.Key))
+                {
+                    b.Acc -= 1;
+                    b.TimeLeft--;
+                    if (b.Pve) PushLocked(kv.Key, MessageFromServerType.GAME_COUNT_DOWN_PVE, new MS_GameCountdownPVE { time = b.TimeLeft });
+                    else PushLocked(kv.Key, MessageFromServerType.GAME_COUNT_DOWN, new MS_GameCountdown { time = b.TimeLeft });
+                    if (b.TimeLeft <= 0) EndBattle(GetPlayer(kv.Key), b, ResultByHP(b));
+                }
+            }
+        }
+
+        private static int ResultByHP(Battle b)
+        {
+            // GameController.ResultMatch: Win 0, Lose 1, Draw 2.
+            return b.ChallengerHP <= 0 || b.PlayerHP > b.ChallengerHP ? 0 : b.PlayerHP <= 0 || b.PlayerHP < b.ChallengerHP ? 1 : 2;
+        }
+
+        private void OnMessage(PlayerState p, MessageToServer type, object[] body)
+        {
+            battles.TryGetValue(p.PlayFabId, out Battle b);
+            switch (type)
+            {
+                case MessageToServer.UPDATE_HP:
+                case MessageToServer.UPDATE_HP_PVE:
+                    if (b == null) break;
+                    MC2S_UpdateHP hp = Fill<MC2S_UpdateHP>(body);
+                    b.PlayerHP = hp.playerHP;
+                    b.ChallengerHP = hp.challengerHP;
+                    if (b.PlayerHP <= 0 || b.ChallengerHP <= 0) EndBattle(p, b, ResultByHP(b));
+                    break;
+                case MessageToServer.PAUSE_GAME:
+                    if (b != null) b.Paused = Fill<MC2S_PauseGame>(body).isPause;
+                    break;
+                case MessageToServer.SPEED_BATTLE:
+                    if (b != null) b.Speed = Fill<MC2S_SpeedBattle>(body).speed;
+                    break;
+                case MessageToServer.QUIT_GAME:
+                    if (b != null) EndBattle(p, b, 1);
+                    break;
+                case MessageToServer.UPDATE_DATA_PURCHASE:
+                    // Sent by the client once PlayFab validated a store receipt; the Reward* requests need it.
+                    p.Purchases.Add(Fill<MC2S_UpdateDataPurchase>(body).id ?? "");
+                    break;
+                default:
+                    break; // damage/heal logs and the test message are only received
+            }
+        }
+
+        private void EndBattle(PlayerState p, Battle b, int result)
+        {
+            battles.Remove(p.PlayFabId);
+            JObjectLeague league = new JObjectLeague(cfg.Find("ConfigLeagueMatch", "rank", p.Rank));
+            int gold = result == 0 ? league.VictoryGold : 0;
+            int exp = result == 0 ? league.ExpGain : league.ExpGain / 2;
+            p.Gold += gold;
+            p.Exp += exp;
+            PFAccountLevelChangedInfo levelUp = LevelUp(p);
+            PFBattleLogInfo playerLog = new PFBattleLogInfo { id = p.PlayFabId, nn = p.Nickname, lv = p.Level, rp = p.RankPoint, r = result, lId = Guid.NewGuid().ToString("N"), gm = b.Mode, t = DateTime.UtcNow.ToString("o") };
+            PFBattleLogInfo challengerLog = new PFBattleLogInfo { id = b.OpponentId, nn = b.OpponentName, lv = p.Level, r = result, tl = 0, lId = playerLog.lId, gm = b.Mode, rev = 0, t = playerLog.t };
+            PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem, userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
+
+            if (b.Pve)
+            {
+                if (result == 0) { p.TowerLevel++; win.userTowerLevel = p.TowerLevel; }
+                PushLocked(p.PlayFabId, MessageFromServerType.END_BATTLE_PVE, new MS_EndBattlePVE { resultBattle = result });
+                PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_USER_DATA_PVE, new MS_UpdateUserDataPVE { countWin = result == 0 ? 1 : 0, playerLog = playerLog, challengerLog = challengerLog, battleWinReward = win, levelChangedInfo = levelUp });
+                return;
+            }
+
+            int rp = result == 0 ? 20 : result == 1 ? -10 : 0;
+            p.RankPoint = Math.Max(0, p.RankPoint + rp);
+            PlayerState.Opponents ops = GetOpponents(p, b.Mode);
+            ops.Results[b.Idx] = result;
+            if (result == 0) ops.TotalWin++;
+            ops.Idx = Math.Min(b.Idx + 1, 8);
+            bool manual = b.Mode == (int)GameMode.VS_1_1_MANUAL;
+            int streak = result == 0 ? (manual ? ++p.WinStreakManual : ++p.WinStreak) : (manual ? p.WinStreakManual = 0 : p.WinStreak = 0);
+            PushLocked(p.PlayFabId, MessageFromServerType.END_BATTLE, new MS_EndBattle { resultBattle = result });
+            PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_USER_DATA, new MS_UpdateUserData
+            {
+                gameMode = b.Mode, idxOpponent = b.Idx, resultBattle = result, countWin = ops.TotalWin, winStreak = streak,
+                userExp = p.Exp, expReward = exp, rankPointChanged = rp, playerLog = playerLog, challengerLog = challengerLog,
+                battleWinReward = win, levelChangedInfo = levelUp
+            });
+        }
+
+        /// <summary>Account level from ConfigAccountLevel's cumulative XP; the level's gem reward is granted.</summary>
+        private PFAccountLevelChangedInfo LevelUp(PlayerState p)
+        {
+            int level = p.Level;
+            Newtonsoft.Json.Linq.JObject row;
+            while ((row = cfg.Find("ConfigAccountLevel", "level", level)) != null && p.Exp >= I(row, "cumXP", int.MaxValue)) level++;
+            if (level == p.Level) return null;
+            int gems = I(cfg.Find("ConfigAccountLevel", "level", level - 1), "gemReward");
+            p.Level = level;
+            p.Gem += gems;
+            return new PFAccountLevelChangedInfo { newLevel = level, gemReward = gems, levelBalanceChanged = 1 };
+        }
+
+        private struct JObjectLeague
+        {
+            public int VictoryGold, ExpGain;
+            public JObjectLeague(Newtonsoft.Json.Linq.JObject row)
+            {
+                VictoryGold = I(row, "victoryGold", 20);
+                ExpGain = I(row, "expGain", 10);
+            }
+        }
+    }
+}

@@ -1,0 +1,174 @@
+// Stand-in for Unity's animation API (Animator, its state/clip/parameter info, Animation, AnimationCurve): parameters and the played state are kept, nothing is animated.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+        public int nameHash { get; set; }
+        public AnimatorControllerParameterType type { get; set; }
+        public float defaultFloat { get; set; }
+        public int defaultInt { get; set; }
+        public bool defaultBool { get; set; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int fullPathHash { get; internal set; }
+        public int shortNameHash { get; internal set; }
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+        public float speed { get; internal set; }
+        public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash; }
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; internal set; }
+        public float weight { get; internal set; }
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string stringParameter { get; set; }
+        public float floatParameter { get; set; }
+        public int intParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
+        public string functionName { get; set; }
+        public float time { get; set; }
+    }
+
+    /// <summary>Keeps the parameters by hash and the state each layer was last told to play (default "Idle").</summary>
+    public class Animator : Behaviour
+    {
+        static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
+        readonly Dictionary<int, AnimatorControllerParameter> m_Params = new Dictionary<int, AnimatorControllerParameter>();
+        readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
+        readonly Dictionary<int, int> m_LayerState = new Dictionary<int, int>();
+        readonly HashSet<int> m_KnownStates = new HashSet<int>();
+
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public AnimatorControllerParameter[] parameters { get { return m_Params.Values.ToArray(); } }
+
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+            }
+            int h = (int)~crc;
+            lock (s_Names) s_Names[h] = name;
+            return h;
+        }
+
+        void SetParam(int hash, AnimatorControllerParameterType type, object value)
+        {
+            if (!m_Params.ContainsKey(hash))
+            {
+                string n; lock (s_Names) s_Names.TryGetValue(hash, out n);
+                m_Params[hash] = new AnimatorControllerParameter { name = n, nameHash = hash, type = type };
+            }
+            m_Values[hash] = value;
+        }
+        T GetParam<T>(int hash) { return m_Values.TryGetValue(hash, out object v) && v is T t ? t : default(T); }
+
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+        public void SetBool(int id, bool value) { SetParam(id, AnimatorControllerParameterType.Bool, value); }
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+        public bool GetBool(int id) { return GetParam<bool>(id); }
+        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
+        public void SetFloat(int id, float value) { SetParam(id, AnimatorControllerParameterType.Float, value); }
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+        public float GetFloat(int id) { return GetParam<float>(id); }
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
+        public void SetInteger(int id, int value) { SetParam(id, AnimatorControllerParameterType.Int, value); }
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+        public int GetInteger(int id) { return GetParam<int>(id); }
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void SetTrigger(int id) { SetParam(id, AnimatorControllerParameterType.Trigger, true); }
+        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
+        public void ResetTrigger(int id) { SetParam(id, AnimatorControllerParameterType.Trigger, false); }
+
+        public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
+        public void Play(string stateName, int layer) { Play(StringToHash(stateName), layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
+        public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
+        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            if (stateNameHash == 0) return; // 0 means "the current state" in the engine
+            m_KnownStates.Add(stateNameHash);
+            m_LayerState[layer < 0 ? 0 : layer] = stateNameHash;
+        }
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName, -1); }
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer) { Play(stateName, layer); }
+        public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName, -1); }
+        public bool HasState(int layerIndex, int stateID) { return m_KnownStates.Contains(stateID); }
+
+        int StateOf(int layer) { return m_LayerState.TryGetValue(layer, out int h) ? h : StringToHash("Idle"); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            int h = StateOf(layerIndex);
+            return new AnimatorStateInfo { shortNameHash = h, fullPathHash = h, length = 1f, speed = speed };
+        }
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            string n; lock (s_Names) s_Names.TryGetValue(StateOf(layerIndex), out n);
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = n ?? "", length = 1f }, weight = 1f } };
+        }
+
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { }
+    }
+
+    /// <summary>The legacy Animation component: only present, never plays.</summary>
+    public sealed class Animation : Behaviour { }
+
+    public struct Keyframe
+    {
+        public float time { get; set; }
+        public float value { get; set; }
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    /// <summary>Evaluated as straight lines between the keys.</summary>
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys { get; set; }
+        public AnimationCurve() { keys = new Keyframe[0]; }
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0f;
+            if (time <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (time <= keys[i].time)
+                {
+                    Keyframe a = keys[i - 1], b = keys[i];
+                    return b.time == a.time ? b.value : a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
+                }
+            return keys[keys.Length - 1].value;
+        }
+    }
+}
