@@ -1,9 +1,7 @@
-using AbilityDraft.ClientData.AbilitySkill;
 using I2.Loc;
 using PlayFab;
 using PlayFab.ClientModels;
 using PlayFab.Json;
-using SGTUtilities;
 using RALNEREX.UnityNetwork;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using AbilityDraft.ClientData;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

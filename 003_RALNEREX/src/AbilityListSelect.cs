@@ -1,4 +1,3 @@
-using AbilityDraft;
 using DG.Tweening;
 using I2.Loc;
 using SuperScrollView;

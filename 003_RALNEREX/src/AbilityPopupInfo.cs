@@ -1,9 +1,7 @@
-using AbilityDraft;
 using DG.Tweening;
 using I2.Loc;
 using SuperScrollView;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AbilityDraft.ClientData;
 using DG.Tweening;
 using I2.Loc;
-using SGUtils;
 using RALNEREX.UnityNetwork;
 using SuperScrollView;
 using UnityEngine;
@@ -659,7 +657,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 					{
 						if (data.ItemSkill.specification.ContainsKey(item2.Key))
 						{
-							ListSlotInfoAbility[num].SetData(item2.Key, item2.Value.Name, data.ItemSkill.specification[item2.Key], isCSV: false);
+							ListSlotInfoAbility[num].SetData(item2.Key, item2.Value.Name, data.ItemSkill.specification[item2.Key], subStat: false);
 							num++;
 						}
 						continue;
@@ -694,17 +692,17 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 		SummonStat dicStatSummonByLevel = configByid.GetDicStatSummonByLevel(data.Level);
 		if (data.ItemSkill.specification.ContainsKey("cooldown"))
 		{
-			ListSlotInfoAbility[num].SetData("cooldown", dicStatSummonByLevel.cooldown.Name, data.ItemSkill.specification["cooldown"], isCSV: false);
+			ListSlotInfoAbility[num].SetData("cooldown", dicStatSummonByLevel.cooldown.Name, data.ItemSkill.specification["cooldown"], subStat: false);
 			num++;
 		}
 		if (data.ItemSkill.specification.ContainsKey("duration"))
 		{
-			ListSlotInfoAbility[num].SetData("duration", dicStatSummonByLevel.duration.Name, data.ItemSkill.specification["duration"], isCSV: false);
+			ListSlotInfoAbility[num].SetData("duration", dicStatSummonByLevel.duration.Name, data.ItemSkill.specification["duration"], subStat: false);
 			num++;
 		}
 		if (dicStatSummonByLevel.summon != null && dicStatSummonByLevel.summon.ContainsKey("infoCount"))
 		{
-			ListSlotInfoAbility[num].SetData("summon", dicStatSummonByLevel.summon["infoCount"].Name, data.ItemSkill.specification["infoCount"], isCSV: true);
+			ListSlotInfoAbility[num].SetData("summon", dicStatSummonByLevel.summon["infoCount"].Name, data.ItemSkill.specification["infoCount"], subStat: true);
 			// Removes the header entry from the config's sub-stat dictionary. Later lookups for
 			// the same level will no longer find infoCount if the config returns the same
 			// instance.
@@ -729,7 +727,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		ListSlotInfoAbility[num].SetData("summonLevel", dicStatSummonByLevel.summonLevel["infoLevel"].Name, data.ItemSkill.specification["infoLevel"], isCSV: true);
+		ListSlotInfoAbility[num].SetData("summonLevel", dicStatSummonByLevel.summonLevel["infoLevel"].Name, data.ItemSkill.specification["infoLevel"], subStat: true);
 		dicStatSummonByLevel.summonLevel.Remove("infoLevel");
 		if (isUpgrade)
 		{

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using I2.Loc;
-using SGCharacters;
-using SGConfig;
-using SGConst;
 using RALNEREX.UnityNetwork;
 using SuperScrollView;
-using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using I2.Loc;
-using RALNEREX.CloudCode.ClientData;
 using RALNEREX.UnityNetwork;
 using System;
 using UnityEngine;

@@ -3,7 +3,6 @@ using UnityEngine.AI;
 using System;
 using System.Collections.Generic;
 using I2.Loc;
-using TMPro;
 using UltimateReplay;
 using System.Linq;
 

@@ -1050,7 +1050,7 @@ public class BaseController : MonoBehaviour
 			return true;
 		}
 		
-		if ((int)(ActorType.AroundTargeted & s.validTargetsMask) != 0)
+		if (s.targetMech == BaseSkill.TargetingMechanic.AroundTargeted)
 		{
 			return true;
 		}
@@ -2150,7 +2150,7 @@ public class BaseController : MonoBehaviour
 	}
 
 	//Use skill functions
-	public void UseSkill(BaseSkill skill, GameObject target, bool setAsAutoQueueSkill)
+	public void UseSkill(BaseSkill skill, GameObject target, bool setAsAutoQueueSkill = false)
 	{
 		// AroundLocation skills never queue here. They enter AOE select mode and wait for
 		// SubmitAOETarget, dropping any queued or auto skill.
@@ -2171,7 +2171,7 @@ public class BaseController : MonoBehaviour
 				skill.targetMech == BaseSkill.TargetingMechanic.AroundTargeted)
 			{
 				//See if the target is correct, based on the valid targets mask
-				if( skill.validTargetsMask != ActorType.None && ((int)(ActorType.AroundTargeted & skill.validTargetsMask)) == 0)
+				if( skill.validTargetsMask != ActorType.None && skill.targetMech != BaseSkill.TargetingMechanic.AroundTargeted)
 				{
 					if( skill.IsValidTarget(target) )
 					{
@@ -2454,7 +2454,7 @@ public class BaseController : MonoBehaviour
 		return null;
 	}
 	
-	public virtual void FindNewTarget(bool callFromSkill)
+	public virtual void FindNewTarget(bool callFromSkill = false)
 	{
 		GameObject oldTarget = null;
 		if (callFromSkill)

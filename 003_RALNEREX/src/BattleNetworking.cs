@@ -43,7 +43,7 @@ public class BattleNetworking : ManualSingletonMono<BattleNetworking>
         ManualSingletonMono<SGUNet>.Instance.RemoveMessageServerHandler(MessageFromServerType.END_BATTLE_PVE);
 
         if (Singleton<GameModeManager>.IsInstanceValid()
-            && Singleton<GameModeManager>.Instance.gameMode == GameMode.PVP
+            && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO
             && ManualSingletonMono<GameController>.Instance != null)
         {
             GameController controller = ManualSingletonMono<GameController>.Instance;

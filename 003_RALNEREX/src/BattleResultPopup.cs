@@ -234,11 +234,11 @@ public class ResultDialogUI : UIDialog
 
         // Rank badges and the point change show only in PVP outside the tutorial. A missing
         // TutorialController counts as not being in the tutorial.
-        rankWin.SetActive(resultMatch == GameController.ResultMatch.Win && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVP && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
-        rankDraw.SetActive(resultMatch == GameController.ResultMatch.Draw && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVP && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
-        rankLose.SetActive(resultMatch == GameController.ResultMatch.Lose && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVP && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
+        rankWin.SetActive(resultMatch == GameController.ResultMatch.Win && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
+        rankDraw.SetActive(resultMatch == GameController.ResultMatch.Draw && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
+        rankLose.SetActive(resultMatch == GameController.ResultMatch.Lose && Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
 
-        lbRankPointChanged.gameObject.SetActive(Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVP && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
+        lbRankPointChanged.gameObject.SetActive(Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO && (TutorialController.instance == null || !TutorialController.instance.isTutorial));
 
         // Replay match
         if (Singleton<MatchTypeManager>.Instance.IsReplayMatch)

@@ -53,7 +53,7 @@ public class BattleStartUI : MonoBehaviour
 
         // Arena sides come from the live player models. Replay sides come from the saved battle
         // log.
-        if (MatchTypeManager.Instance.matchType == MatchType.ArenaMatch)
+        if (MatchTypeManager.Instance.matchType == MatchType.NormalMatch)
         {
             LoadPlayer();
             LoadEnemy();
@@ -370,7 +370,7 @@ public class BattleStartUI : MonoBehaviour
         GameController.MainCam.enabled = true;
         GameController.MainCamCtrl.enabled = true;
 
-        if (MatchTypeManager.Instance.matchType == MatchType.ArenaMatch)
+        if (MatchTypeManager.Instance.matchType == MatchType.NormalMatch)
         {
             GameController.Instance.ReadyBattle();
         }

@@ -1,10 +1,8 @@
 using PlayFab.ClientModels;
 using UnityEngine.UI;
 using I2.Loc;
-using Raltelix.GameAnalyticsSDK;
 using PlayFab;
 using System;
-using ServerSideData;
 
 /// <summary>
 /// Nickname dialog: checks the name locally, then sets the PlayFab display name; during the

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Core;
-using FIMSpace.Basics;
 using PigeonCoopToolkit.Effects.Trails;
 using UltimateReplay;
 

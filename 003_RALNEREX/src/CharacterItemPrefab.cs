@@ -1,8 +1,5 @@
-using SGCore;
-using SGCore.UI;
 using System;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -9,6 +9,6 @@ public enum ChestType
     CRYSTAL,
     EPIC,
     LEGENDARY,
-    IMMORTAL
-    
+    IMMORTAL,
+    NONE = -1
 };

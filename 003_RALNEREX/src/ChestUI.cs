@@ -126,7 +126,7 @@ public class ChestUI : MonoBehaviour {
 					// the slot as it was, so the player can tap again.
 					if (state == SGURequestUnit.State.Completed)
 					{
-						if (res.ErrorCode == OpenChestResponse.ErrorCodes.OK)
+						if (res.ErrorCode == ErrorCode.OK)
 						{
 							// The slot is emptied before the reward popup opens, so a second tap
 							// cannot send the open request again.

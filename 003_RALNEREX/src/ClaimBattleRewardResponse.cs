@@ -136,13 +136,13 @@ public class ClaimBattleRewardResponse : SGUBaseReceiveResponse
         }
 
         // Only the ranked and manual modes store the list; any other mode discards it.
-        if (gameMode == (int)GameMode.RANKED)
+        if (gameMode == (int)GameMode.VS_1_1_AUTO)
         {
             SGPlayersManager.PlayerMe.opponents = opponentModifier;
             SGPlayersManager.PlayerMe.opponentDataDetails = opponentDetail;
             GlobalTimer.SetTimeRefreshListOpponentCountdown(timeRefresh);
         }
-        else if (gameMode == (int)GameMode.MANUAL)
+        else if (gameMode == (int)GameMode.VS_1_1_MANUAL)
         {
             SGPlayersManager.PlayerMe.opponentsManual = opponentModifier;
             SGPlayersManager.PlayerMe.opponentManualDataDetails = opponentDetail;

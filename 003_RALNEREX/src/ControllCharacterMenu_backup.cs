@@ -1,8 +1,6 @@
 using DG.Tweening;
 using I2.Loc;
 using PlayFab.Json;
-using SGCore;
-using SGCore.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

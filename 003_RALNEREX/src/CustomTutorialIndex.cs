@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GarneVia.GameMenu;
 
 /// <summary>
 /// Inspector-set marker for a UI element, holding its index and a hide flag.

@@ -205,7 +205,7 @@ public class DarkFlightSkill : BaseSkill
         bool check = false;
         for (int i = 0; i < temp.Count; i++)
         {
-            if (temp[i].id == (int)SE_TypeEnum1.Stunned || temp[i].id == (int)SE_TypeEnum1.Immobilized)
+            if (temp[i].id == (int)StatusEffectDef.Stun || temp[i].id == (int)StatusEffectDef.Root)
             {
                 check = true;
             }
@@ -223,7 +223,7 @@ public class DarkFlightSkill : BaseSkill
                 // Bots leap to dodge a long cast still in its first half second, or a crit boost
                 // being performed.
                 if (target.IsCasting == true && (target.currSkill.timeCast >= 1 && target.currSkill.castTimer < 0.5f)
-                    || (target.IsPerforming == true && target.currSkill.id == (int)SkillIDEnum.CoupDeGrace))
+                    || (target.IsPerforming == true && target.currSkill.id == (int)SkillDef.CoupDeGrace))
                 {
                     return true;
                 }

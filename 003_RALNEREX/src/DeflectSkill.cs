@@ -115,9 +115,8 @@ public class DeflectSkill : BaseSkill
                 if (target.currSkill != null)
                 {
                     // Bots guard against the crit boost, the blast, and ranged attacks.
-                    if (target.currSkill.id == (int)SkillIDEnum.CoupDeGrace 
-                        || target.currSkill.id == (int)SkillIDEnum.DeafeningBlast
-                        || target.currSkill.id == (int)SkillIDEnum.SharpShot
+                    if (target.currSkill.id == (int)SkillDef.CoupDeGrace 
+                        || target.currSkill.id == (int)SkillDef.DeafeningBlast
                         || target.Character.UsingRangedWeapon() //Cổ có thể block đạn
                         )
                     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using AbilityDraft.ClientData;
 using DG.Tweening;
 using SuperScrollView;
 using I2.Loc;

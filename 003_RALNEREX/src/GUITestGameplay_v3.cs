@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TMPro;
 using I2.Loc;
-using AbilityDraft.ClientDataTypeModel;
 
 /// <summary>
 /// Debug screen that applies saved test settings to the player, a second fighter and the enemy,

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using LiteNetLib;
 using PlayFab;
 using PlayFab.ClientModels;
-using SGTDatabase;
 using RALNEREX.UnityNetwork;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,11 +1,7 @@
 using UnityEngine;
-using AbilityDraft.ClientDataType;
-using AbilityDraft.ClientData;
 using I2.Loc;
-using DarkTonic.MasterAudio;
 using UnityEngine.UI;
 using DG.Tweening;
-using GameDataEditor;
 
 public class GuardianAbilityPVEUI : MonoBehaviour
 {

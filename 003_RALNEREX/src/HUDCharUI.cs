@@ -1,5 +1,3 @@
-using AbilityDraft.ClientData;
-using Lean.Gui;
 using Pathfinding.Serialization.JsonFx;
 using System;
 using System.Collections;
@@ -93,7 +91,7 @@ public class HUDCharUI : MonoBehaviour
 		ownerCharacter = _character;
 		ownerIsPlayer = isPlayer;
 		// The AUTO title appears only for a character that has at least one skill slot.
-		if (GameModeManager.Instance.gameMode == GameMode.AUTO && _character.Controller.skillSlots.Count > 0)
+		if (GameModeManager.Instance.gameMode == GameMode.VS_1_1_AUTO && _character.Controller.skillSlots.Count > 0)
 		{
 			lbTitle.text = I2.Loc.ScriptLocalization.UI_AUTO;
 			lbTitle.gameObject.SetActive (true);

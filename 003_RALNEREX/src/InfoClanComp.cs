@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PlayFab.AdminModels;
 using System;
 
 /// <summary>

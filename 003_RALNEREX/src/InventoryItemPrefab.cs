@@ -48,12 +48,12 @@ public class InventoryItemPrefab : MonoBehaviour
         }
         // Star count maps to fill on a five-star strip, e.g. 3 stars gives 0.6.
         ListStar.fillAmount = data.itemDetail.Star / 5f;
-        Sprite rareBG = SGResourceManager.GetRarityBackground(data.itemDetail.Rarity.GetRarityName());
+        Sprite rareBG = SGResourceManager.GetRarityBackground(ADSharedUtils.GetRarityName(data.itemDetail.Rarity));
         if (rareBG != null)
         {
             Img_Background.sprite = rareBG;
         }
-        Sprite rareBterder = SGResourceManager.GetRarityFrames(data.itemDetail.Rarity.GetRarityName());
+        Sprite rareBterder = SGResourceManager.GetRarityFrames(ADSharedUtils.GetRarityName(data.itemDetail.Rarity));
         if (rareBterder != null)
         {
             Img_boder.sprite = rareBterder;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Values;
 
 /// <summary>
 /// Groups a fixed row of item cells so one call wires all their buttons.

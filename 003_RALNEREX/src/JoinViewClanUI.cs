@@ -27,7 +27,7 @@ public class JoinViewClanUI : MonoBehaviour
         // while there are no cached search results.
         if (ADDataManager.searchClanResults == null)
         {
-            ManualSingletonMono<SGUNet>.Instance.Request(new SearchClanRequest(string.Empty, 0, 0, true), (res, state, unit) =>
+            ManualSingletonMono<SGUNet>.Instance.Request<SearchClanResponse>(new SearchClanRequest(string.Empty, 0, 0, true), (res, state, unit) =>
             {
                 if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
                 {
@@ -67,7 +67,7 @@ public class JoinViewClanUI : MonoBehaviour
             joinType = joinTypeFilter;
             isLocationAny = toggleLocationAny.isOn;
         }
-        ManualSingletonMono<SGUNet>.Instance.Request(new SearchClanRequest(inputKeySearch.text, joinType, rankPoint, isLocationAny), (res, state, unit) =>
+        ManualSingletonMono<SGUNet>.Instance.Request<SearchClanResponse>(new SearchClanRequest(inputKeySearch.text, joinType, rankPoint, isLocationAny), (res, state, unit) =>
             {
                 if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == RALNEREX.UnityNetwork.ErrorCode.OK)
                 {

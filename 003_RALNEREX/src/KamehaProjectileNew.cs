@@ -126,7 +126,7 @@ public class KamehaProjectileNew : BaseProjectile
                     else
                     {
                         other.gameObject.GetComponent<BaseController>().AniCtrl.animator.SetTrigger("BlockGetHitTrigger");
-                        ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked", target.transform, HUDTextType.Block, textShowTime: .7f);
+                        ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked", target.transform, HUDTextType.Block, .7f);
                         fx.SetActive(false);
                         
                         

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PlayFab.LeaderboardModels;
 using System;
-using PlayFab.EventsModels;
 
 /// <summary>
 /// Clan leaderboard row; it only reports clicks, and the list that owns it fills the labels and

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PlayFab.EventsModels;
-using PlayFab.LeaderboardModels;
 using System;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using I2.Loc;
-using RALNEREX.Response;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using System;
 using I2.Loc;
-using SGTDatabase;
 using RALNEREX.UnityNetwork;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,13 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using RALNEREX.UnityNetwork;
-using Gs2.Unity.Util;
 using I2.Loc;
 using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
-using RALNEREX.ClientData;
-using TMPro;
 
 /// <summary>
 /// Drives the global and clan chat feeds. Rows under each content object are pooled and reused by

@@ -1,5 +1,4 @@
 using I2.Loc;
-using RALNEREX.CloudCode.ClientData;
 using RALNEREX.UnityNetwork;
 using System;
 using System.Collections;
@@ -129,7 +128,7 @@ public class MainGameUI : ManualSingletonMono<MainGameUI>
         // non-PVE mode uses WinStreakManual.
         if (isBattleScene && Singleton<GameModeManager>.Instance.gameMode != GameMode.VS_PVE)
         {
-            int winStreak = (Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVP_RANK ? SGPlayersManager.PlayerMe.Property.WinStreak : SGPlayersManager.PlayerMe.Property.WinStreakManual);
+            int winStreak = (Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO ? SGPlayersManager.PlayerMe.Property.WinStreak : SGPlayersManager.PlayerMe.Property.WinStreakManual);
             lbWinStreak.text = string.Format("{0}: {1}", ScriptLocalization.UI_WINSTREAK, winStreak);
             lbWinStreak.gameObject.SetActive((TutorialController.instance != null && TutorialController.instance.isTutorial) ? false : true);
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GarneVia.GameMenu;
 
 /// <summary>
 /// Inspector-set marker that tags a main UI element with an index.

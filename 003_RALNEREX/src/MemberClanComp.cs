@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using PlayFab.GroupsModels;
 
 /// <summary>
 /// Member or applicant row in clan views; the Accept and Refuse buttons act on the applicant in

@@ -8,7 +8,6 @@ using SuperScrollView;
 using RALNEREX.UnityNetwork;
 using UnityEngine;
 using UnityEngine.UI;
-using wvw;
 
 /// <summary>
 /// Matchmaking menu for the two 1v1 modes (VS_1_1_AUTO and VS_1_1_MANUAL); every lookup branches on

@@ -2,7 +2,6 @@ using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GameDataEditor;
 
 /// <summary>
 /// Auto-sliding carousel of special offers, then an optional level pack and an optional tier pack,

@@ -142,7 +142,7 @@ public class MudGolemSkill : BaseSkill
 			component.cooldownHurlBoulderShardgolem = cooldownHurlBoulderShardgolem;
 			component.projectile = skillEffect.projectilePrefab;
 			component.statusEffect = ConvertStatusEffect(statusEffect[0].seInstance);
-			component.FindNewTarget(newTarget: true);
+			component.FindNewTarget(true);
 			// Toggling the agent off and on re-seats it on the NavMesh at the new position.
 			component.Navigation.agent.enabled = false;
 			component.Navigation.agent.enabled = true;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AbilityDraft;
 using UnityEngine.UI;
 using DG.Tweening;
 using I2.Loc;

@@ -1,4 +1,3 @@
-using AbilityDraft;
 using RALNEREX.UnityNetwork;
 using System;
 using System.Collections.Generic;
@@ -52,7 +51,7 @@ public class OpponentComp : MonoBehaviour
 
         int numMatchPlayed = -1;
         PFListOpponent pfList = null;
-        if(Singleton<GameModeManager>.Instance.gameMode == GameMode.PVA)
+        if(Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO)
         {
             pfList = SGPlayersManager.PlayerMe.opponents;
         }

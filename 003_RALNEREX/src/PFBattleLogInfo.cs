@@ -23,10 +23,10 @@ public class PFBattleLogInfo
     public int tpd;
     public int tad;
     public int th;
-    public string lId;
+    public int lId;
     public int cId;
     public int lg;
-    public string oId;
+    public int oId;
     public int gm;
     public int mId;
     public int rpc;

@@ -7,9 +7,9 @@ using System;
 [Serializable]
 public class PFDailyDealDetail
 {
-    public string id;
-    public string rid;
-    public string cid;
+    public int id;
+    public int rid;
+    public int cid;
     public int v;
     public int b;
     public int geu;

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 using I2.Loc;
 
-using AbilityDraft.ClientDataModel;
 
 using System;
 
@@ -564,7 +563,7 @@ public class PVEUI : MonoBehaviour
 
         UIManager.ShowLoading();
 
-        ManualSingletonMono<RALNEREX.UnityNetwork.SGUNet>.Instance.Request<PVEMatchResponse>(new PVEMatchRequest(), (PVEMatchResponse res, RALNEREX.UnityNetwork.SGURequestUnit.State state, RALNEREX.UnityNetwork.SGURequestUnit unit) =>
+        ManualSingletonMono<SGUNet>.Instance.Request<PVEMatchResponse>(new PVEMatchRequest(), (PVEMatchResponse res, RALNEREX.UnityNetwork.SGURequestUnit.State state, RALNEREX.UnityNetwork.SGURequestUnit unit) =>
 
         {
 
@@ -979,7 +978,7 @@ public class PVEUI : MonoBehaviour
 
         SfxController.Sound.BtnCancel();
 
-        MainMenuUI.instance.ChangeUI(MenuUI.Battle);
+        MainMenuUI.instance.ChangeUI(MainMenuUI.MenuUI.Battle);
 
     }
 

@@ -7,7 +7,7 @@ using DG.Tweening;
 public class PlayerDemoController : BaseController
 {
     float moveToRemoveTimer;
-    [SerializeField] bool manualControl = true;
+    [SerializeField] public bool manualControl = true;
     public float minClickDistance = 1.75f;
 
     bool isMoving;

@@ -108,7 +108,7 @@ public class PopupBattleDetailUI : UIDialog
         base.Hidden();
 
         // Reopens the dialog this one was opened from, so back navigation returns there.
-        if (logDetail != null && logDetail.prevDialog != DIALOG.None)
+        if (logDetail != null && logDetail.prevDialog != UIDialogName.None)
         {
             UIManager.ShowDialog(logDetail.prevDialog);
         }

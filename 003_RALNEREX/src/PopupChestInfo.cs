@@ -5,7 +5,6 @@ using System.Linq;
 using DG.Tweening;
 using I2.Loc;
 using PlayFab.ClientModels;
-using RALNEREX.Logging;
 using RALNEREX.UnityNetwork;
 using UnityEngine;
 using UnityEngine.Advertisements;

@@ -1,4 +1,3 @@
-using GameClient;
 using I2.Loc;
 using RALNEREX.UnityNetwork;
 using UnityEngine;

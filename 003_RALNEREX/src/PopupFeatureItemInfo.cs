@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AbilityDraft.ClientDataTypeModel;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.Events;

@@ -310,7 +310,7 @@ public class PopupFighterList : UIDialog
         _character.InitCharacterStats();
 
         // Animations are chosen after the weapon is set, to match it.
-        _character.Controller.AniCtrl.InitAnimByCurrentWeapon(isInit: true);
+        _character.Controller.AniCtrl.InitAnimByCurrentWeapon(true);
     }
     #endregion
 }

@@ -2,7 +2,6 @@ using System.Collections;
 using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
-using RALNEREX.DataModel;
 using PlayFab.Json;
 
 public class PopupSpecialOffer : UIDialog
@@ -346,13 +345,13 @@ public class PopupSpecialOffer : UIDialog
         {
             // Processing is an intermediate callback; the same handler is expected to be called
             // again with the final state.
-            if (res.purchaseState == PurchaseState.PROCESSING)
+            if (res.purchaseState == PurchaseState.INCOMPLETE)
             {
                 Debug.Log("Purchase still in progress");
                 return;
             }
 
-            if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PurchaseUnit.PurchaseError.NONE)
+            if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PlayFab.PlayFabErrorCode.Success)
             {
                 UIManager.ShowMessage($"Purchase Failed! ErrorCode = {(int)res.errorCode}");
             }

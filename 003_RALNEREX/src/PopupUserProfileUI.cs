@@ -6,8 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
-using Load;
-using AbilityDraft.ClientData;
 using DG.Tweening;
 
 public class PopupUserProfileUI : UIDialog
@@ -155,7 +153,7 @@ public class PopupUserProfileUI : UIDialog
 
 		// If a previous dialog was recorded it is reopened instead of restoring the main menu
 		// elements.
-		if (param != null && param.prevDialog != UIDialogType.Unspecified)
+		if (param != null && param.prevDialog != UIDialogName.None)
 		{
 			UIManager.ShowDialog(param.prevDialog);
 		}

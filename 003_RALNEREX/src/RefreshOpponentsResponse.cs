@@ -95,13 +95,13 @@ public class RefreshOpponentsResponse : SGUBaseReceiveResponse
         }
 
         // Any mode other than ranked or manual updates gems only and drops the list.
-        if (gameMode == (int)GameMode.RANKED)
+        if (gameMode == (int)GameMode.VS_1_1_AUTO)
         {
             SGPlayersManager.PlayerMe.opponents = opponentModifier;
             SGPlayersManager.PlayerMe.opponentDataDetails = opponentDetail;
             GlobalTimer.SetTimeRefreshListOpponentCountdown(timeRefresh);
         }
-        else if (gameMode == (int)GameMode.MANUAL)
+        else if (gameMode == (int)GameMode.VS_1_1_MANUAL)
         {
             SGPlayersManager.PlayerMe.opponentsManual = opponentModifier;
             SGPlayersManager.PlayerMe.opponentManualDataDetails = opponentDetail;

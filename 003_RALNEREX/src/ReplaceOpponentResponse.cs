@@ -56,7 +56,7 @@ public class ReplaceOpponentResponse : SGUBaseReceiveResponse
         GameModeManager.battleType = BattleType.NORMAL;
 
         // The mode's list and detail map must already exist, or the indexing throws.
-        if (gameMode == (int) GameMode.RANKED)
+        if (gameMode == (int) GameMode.VS_1_1_AUTO)
         {
             // idxReplace must be inside pfIds; the old id's details are dropped and the new entry
             // only fills name, clan, level and rank.
@@ -70,7 +70,7 @@ public class ReplaceOpponentResponse : SGUBaseReceiveResponse
                 rank = rank
             };
         }
-        else if (gameMode == (int) GameMode.MANUAL)
+        else if (gameMode == (int) GameMode.VS_1_1_MANUAL)
         {
             SGPlayersManager.PlayerMe.opponentsManual.pfIds[idxReplace] = newPFId;
             SGPlayersManager.PlayerMe.opponentManualDataDetails.Remove(oldPFId);

@@ -5,7 +5,6 @@ using System;
 using System.Threading.Tasks;
 using Firebase.Analytics;
 using System.Collections.Generic;
-using Unity.Cloud.BugReporting;
 
 /// <summary>
 /// Persistent singleton that starts Firebase Analytics, tags the player, builds invite links and

@@ -180,7 +180,7 @@ public class SGHUDTextManager : ManualSingletonMono<SGHUDTextManager>
     /// hp is written straight to fillAmount, so it is expected as a fraction from 0 to 1, not raw
     /// health.
     /// </summary>
-    public void SetCrrentHP(float hp, bool isPlayer)
+    public void SetCrrentHP(float hp, bool isPlayer = false)
     {
         if (isPlayer)
         {

@@ -7,7 +7,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using Spine.Unity;
-using static SGConstant;
 
 /// <summary>
 /// Central cache for sprites, textures, spine data, prefabs, skills and downloaded images. All

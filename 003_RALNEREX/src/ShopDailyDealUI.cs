@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using RALNEREX.UnityNetwork;
 using I2.Loc;
-using SpriteExtensions;
 
 /// <summary>
 /// Fills the daily and featured deal slots from the server's daily deal list and keeps two refresh

@@ -18,9 +18,9 @@ public class ShopGemItemComp : MonoBehaviour {
         ADAnalytic.TransactionStart("currency", priceLocalized, itemId, SGPlayersManager.PlayerMe.Level);
         ManualSingletonMono<PurchaseManager>.
             Instance.BuyProductID(itemId, delegate (PurchaseUnit res) {
-                if (res.purchaseState == PurchaseState.UNKNOW) {
+                if (res.purchaseState == PurchaseState.INCOMPLETE) {
                     UnityEngine.Debug.Log("Purchase still in progress");
-                } else if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PurchaseErrorCode.NoError) {
+                } else if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PlayFab.PlayFabErrorCode.Success) {
                     UIManager.ShowMessage("Purchase Failed! ErrorCode = " + (int)res.errorCode);
                 } else if (res.purchaseState == PurchaseState.COMPLETED) {
                     ManualSingletonMono<PurchaseManager>.

@@ -62,9 +62,9 @@ public class ShopOfferItemComp : MonoBehaviour {
             ADAnalytic.TransactionStart("offer", priceLocalized, config.productId, SGPlayersManager.PlayerMe.Level);
             ManualSingletonMono<PurchaseManager>.
                Instance.BuyProductID(config.productId, delegate (PurchaseUnit res) {
-                   if (res.purchaseState == PurchaseState.UNKNOW) {
+                   if (res.purchaseState == PurchaseState.INCOMPLETE) {
                        UnityEngine.Debug.Log("Purchase still in progress");
-                   } else if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PurchaseErrorCode.NoError) {
+                   } else if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PlayFab.PlayFabErrorCode.Success) {
                        UIManager.ShowMessage("Purchase Failed! ErrorCode = " + (int)res.errorCode);
                    } else if (res.purchaseState == PurchaseState.COMPLETED) {
                        StartCoroutine(RequestRewardTierPack(delegate (bool success) {
@@ -182,9 +182,9 @@ public class ShopOfferItemComp : MonoBehaviour {
             ADAnalytic.TransactionStart("offer", priceLocalized, config.productId, SGPlayersManager.PlayerMe.Level);
             ManualSingletonMono<PurchaseManager>.
                Instance.BuyProductID(config.productId, delegate (PurchaseUnit res) {
-                   if (res.purchaseState == PurchaseState.UNKNOW) {
+                   if (res.purchaseState == PurchaseState.INCOMPLETE) {
                        UnityEngine.Debug.Log("Purchase still in progress");
-                   } else if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PurchaseErrorCode.NoError) {
+                   } else if (res.purchaseState == PurchaseState.FAILED || res.errorCode != PlayFab.PlayFabErrorCode.Success) {
                        UIManager.ShowMessage("Purchase Failed! ErrorCode = " + (int)res.errorCode);
                    } else if (res.purchaseState == PurchaseState.COMPLETED) {
                        StartCoroutine(RequestRewardLevelPack(delegate (bool success) {

@@ -47,7 +47,7 @@ public class SkillCooldownManager : MonoBehaviour
             // mode is kept.
             if (ManualSingletonMono<GameController>.Instance != null && !ManualSingletonMono<GameController>.Instance.isSceneTestGamePlay)
             {
-                if (Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVP || Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVE)
+                if (Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_AUTO || Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_PVE)
                 {
                     if (!ManualSingletonMono<GameController>.Instance.isDemoAbility)
                         _Instance.cooldownType = CooldownType.FixedOrderLoop;

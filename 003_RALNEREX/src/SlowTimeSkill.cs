@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using ScriptableObjectArchitecture;
 
 /// <summary>
 /// Area skill that slows every target around the caster's position at perform time, and reapplies

@@ -145,7 +145,7 @@ public class Summon1Skill : BaseSkill
             controller.Character.IsDied = false;
             controller.Init();
             minion.SetActive(true);
-            controller.FindNewTarget(forceFind: true);
+            controller.FindNewTarget(true);
             // Turning the agent off and on places the pooled minion onto the NavMesh at its new
             // position.
             controller.Navigation.agent.enabled = false;
@@ -185,7 +185,7 @@ public class Summon1Skill : BaseSkill
     {
         yield return new WaitForSeconds(0.35f);
         actTargetInfo.targeted.GetComponent<BaseController>().AddState(ConvertStatusEffect(statusEffect[0].seInstance, 0));
-        actTargetInfo.targeted.GetComponent<BaseController>().FindNewTarget(forceFind: true);
+        actTargetInfo.targeted.GetComponent<BaseController>().FindNewTarget(true);
 
         GameObject[] objs = GameObject.FindGameObjectsWithTag("Skeleton");
         foreach (var targetObj in objs)

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using ScriptableObjectArchitecture;
-using DigitalOpus.MB.Core;
 
 /// <summary>
 /// Summons minions in front of the caster that chase the target. Unlike Summon1 it has no
@@ -157,6 +155,6 @@ public class Summon2Skill : BaseSkill
         yield return new WaitForSeconds(0.35f);
         // After the delay the target picks a new target, so it can react to the minions that just
         // spawned.
-        actTargetInfo.targeted.GetComponent<BaseController>().FindNewTarget(forceFind: true);
+        actTargetInfo.targeted.GetComponent<BaseController>().FindNewTarget(true);
     }
 }

@@ -87,7 +87,7 @@ public class TestStatsComp_v2 : MonoBehaviour
     {
         var weaponType = (int)character.currWeapon.weaponType;
         weaponType += step;
-        if (weaponType == WeaponType.Torc.ToInt() || weaponType == WeaponType.Bracelet.ToInt() || weaponType == WeaponType.Staff.ToInt())
+        if (weaponType == (int)WeaponType.Torc || weaponType == (int)WeaponType.Bracelet || weaponType == (int)WeaponType.Staff)
         {
             weaponType += step;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ClientData;
 using MessageBox;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -147,7 +146,7 @@ public class TestStatsComp_v3 : MonoBehaviour
         weaponEquipped.itemType = (int)WeaponType.Blade;
         listItemEquipped.Add(weaponEquipped);
 
-        accessoryEquipped.itemType = (int)EquipmentType.Necklace;
+        accessoryEquipped.itemType = (int)EquipmentType.Accessory;
         listItemEquipped.Add(accessoryEquipped);
 
         armorEquipped.itemType = (int)EquipmentType.Armor;
@@ -246,7 +245,7 @@ public class TestStatsComp_v3 : MonoBehaviour
     {
         var weaponType = (int)character.currWeapon.weaponType;
         weaponType += step;
-        if (weaponType == WeaponType.Torc.ToInt() || weaponType == WeaponType.Bracelet.ToInt() || weaponType == WeaponType.Staff.ToInt())
+        if (weaponType == (int)WeaponType.Torc || weaponType == (int)WeaponType.Bracelet || weaponType == (int)WeaponType.Staff)
         {
             weaponType += step;
         }
@@ -440,7 +439,7 @@ public class TestStatsComp_v3 : MonoBehaviour
             {
                 switch (listItemEquipped[i].itemType)
                 {
-                    case (int)EquipmentType.Necklace:
+                    case (int)EquipmentType.Accessory:
                         if (listItemEquipped[i].itemID != -1)
                         {
                             accessory.sprite = SGResourceManager.GetEquipmentIcon(SGConfigManager.configEquipment.GetEquipmentByID(listItemEquipped[i].itemID).icon);

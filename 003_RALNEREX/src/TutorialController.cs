@@ -444,7 +444,7 @@ public class TutorialController : MonoBehaviour
 
 
         }
-        else if (arrowType != TutorialArrowType.Default)
+        else if (arrowType != TutorialArrowType.arrow)
         {
             arrowObj.SetActive(false);
             buttonBorderObj.SetActive(true);

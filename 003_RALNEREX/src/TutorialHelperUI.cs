@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Zenvalia;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using PlayFab.ClientModels;
 using PlayFab.Json;
-using RedBlueGames.Tools.TextTyper;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using UnityEngine.UI.Extensions;
 using UnityEngine.Events;
 
 public class UIDialogController : MonoBehaviour

@@ -54,6 +54,15 @@ namespace UnityEngine
         public void SetTexture(string n, Texture v) { m_Props[n] = v; }
         public Texture GetTexture(string n) => m_Props.TryGetValue(n, out object v) ? (Texture)v : null;
         public void SetVector(string n, Vector4 v) { m_Props[n] = v; }
+        public void SetTextureOffset(string n, Vector2 v) { m_Props[n + "_ST_Offset"] = v; }
+        public void SetTextureScale(string n, Vector2 v) { m_Props[n + "_ST_Scale"] = v; }
+        public void SetColor(int id, Color v) { SetColor(Shader.NameOf(id), v); }
+        public Color GetColor(int id) => GetColor(Shader.NameOf(id));
+        public void SetFloat(int id, float v) { SetFloat(Shader.NameOf(id), v); }
+        public float GetFloat(int id) => GetFloat(Shader.NameOf(id));
+        public void SetTexture(int id, Texture v) { SetTexture(Shader.NameOf(id), v); }
+        public void SetTextureOffset(int id, Vector2 v) { SetTextureOffset(Shader.NameOf(id), v); }
+        public void SetTextureScale(int id, Vector2 v) { SetTextureScale(Shader.NameOf(id), v); }
         public bool HasProperty(string n) => true;
         public void EnableKeyword(string k) { }
         public void DisableKeyword(string k) { }
@@ -61,7 +70,18 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
+        static readonly List<string> s_Names = new List<string>();
+        /// <summary>One id a property name, the same for every material, so the id and name overloads share a value.</summary>
+        public static int PropertyToID(string name)
+        {
+            lock (s_Names)
+            {
+                int id = s_Names.IndexOf(name);
+                if (id < 0) { id = s_Names.Count; s_Names.Add(name); }
+                return id;
+            }
+        }
+        internal static string NameOf(int id) { lock (s_Names) return id >= 0 && id < s_Names.Count ? s_Names[id] : "#" + id; }
     }
 }
 
@@ -234,7 +254,6 @@ namespace UnityEngine.UI
         public override Texture mainTexture => texture;
     }
 
-    public enum Transition { None, ColorTint, SpriteSwap, Animation }
     [Serializable]
     public struct ColorBlock
     {
@@ -272,6 +291,7 @@ namespace UnityEngine.UI
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
         public Graphic targetGraphic { get; set; }
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
         public Transition transition { get; set; } = Transition.ColorTint;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public SpriteState spriteState { get; set; }

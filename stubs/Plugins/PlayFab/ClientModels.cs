@@ -331,6 +331,24 @@ namespace PlayFab.ClientModels
         public List<PlayerLeaderboardEntry> Leaderboard;
     }
 
+    public class GetTitleNewsRequest : PlayFabRequestCommon
+    {
+        public int? Count;
+    }
+
+    public class GetTitleNewsResult : PlayFabResultCommon
+    {
+        public List<TitleNewsItem> News;
+    }
+
+    public class TitleNewsItem
+    {
+        public string NewsId;
+        public string Title;
+        public string Body;
+        public DateTime Timestamp;
+    }
+
     public class UpdateUserTitleDisplayNameRequest : PlayFabRequestCommon
     {
         public string DisplayName;

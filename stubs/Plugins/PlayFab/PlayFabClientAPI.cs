@@ -117,6 +117,11 @@ namespace PlayFab
             PlayFabStandIn.Call("/Client/GetLeaderboardAroundPlayer", request, () => new GetLeaderboardAroundPlayerResult { Leaderboard = PlayFabStandIn.LeaderboardAround(request.PlayFabId, request.StatisticName, request.MaxResultsCount) }, resultCallback, errorCallback, customData);
         }
 
+        public static void GetTitleNews(GetTitleNewsRequest request, Action<GetTitleNewsResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        {
+            PlayFabStandIn.Call("/Client/GetTitleNews", request, () => new GetTitleNewsResult { News = PlayFabStandIn.News(request.Count) }, resultCallback, errorCallback, customData);
+        }
+
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
         {
             PlayFabStandIn.Call("/Client/UpdateUserTitleDisplayName", request, () => new UpdateUserTitleDisplayNameResult { DisplayName = PlayFabStandIn.SetDisplayName(request.DisplayName) }, resultCallback, errorCallback, customData);

@@ -79,6 +79,7 @@ namespace PlayFab
             public Dictionary<string, JToken> TitleData = new Dictionary<string, JToken>();
             public string CatalogVersion;
             public List<JObject> Catalog = new List<JObject>();
+            public List<TitleNewsItem> News = new List<TitleNewsItem>();
             public Dictionary<string, Recharge> VirtualCurrencyRecharge = new Dictionary<string, Recharge>();
             public SeedPlayer NewPlayer = new SeedPlayer();
         }
@@ -423,6 +424,12 @@ namespace PlayFab
                 r[kv.Key] = new VirtualCurrencyRechargeTime { RechargeMax = kv.Value.RechargeMax, RechargeTime = next, SecondsToRecharge = (int)Math.Ceiling((next - now).TotalSeconds) };
             }
             return r;
+        }
+
+        internal static List<TitleNewsItem> News(int? count)
+        {
+            Me();
+            return SeedData.News.OrderByDescending(n => n.Timestamp).Take(count ?? 10).ToList();
         }
 
         internal static List<CatalogItem> Catalog(string version)

@@ -11,45 +11,30 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object { }
 
-    public class AnimationClip : Object
-    {
-        public float length { get; set; }
-    }
+    public class AnimationClip : Object { }
 
     public class AnimatorControllerParameter
     {
         public string name { get; set; }
         public int nameHash { get; set; }
         public AnimatorControllerParameterType type { get; set; }
-        public float defaultFloat { get; set; }
-        public int defaultInt { get; set; }
-        public bool defaultBool { get; set; }
     }
 
     public struct AnimatorStateInfo
     {
         public int fullPathHash { get; internal set; }
         public int shortNameHash { get; internal set; }
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public float speed { get; internal set; }
         public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash; }
     }
 
     public struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     public sealed class AnimationEvent
     {
         public string stringParameter { get; set; }
-        public float floatParameter { get; set; }
-        public int intParameter { get; set; }
-        public Object objectReferenceParameter { get; set; }
-        public string functionName { get; set; }
-        public float time { get; set; }
     }
 
     /// <summary>Keeps the parameters by hash and the state each layer was last told to play (default "Idle").</summary>
@@ -60,6 +45,18 @@ namespace UnityEngine
         readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
         readonly Dictionary<int, int> m_LayerState = new Dictionary<int, int>();
         readonly HashSet<int> m_KnownStates = new HashSet<int>();
+        static readonly Dictionary<RuntimeAnimatorController, HashSet<int>> s_ControllerStates = new Dictionary<RuntimeAnimatorController, HashSet<int>>();
+
+        /// <summary>The states seen played: shared by the animators of one controller, else this animator's own.</summary>
+        HashSet<int> KnownStates
+        {
+            get
+            {
+                if (runtimeAnimatorController == null) return m_KnownStates;
+                if (!s_ControllerStates.TryGetValue(runtimeAnimatorController, out HashSet<int> set)) s_ControllerStates[runtimeAnimatorController] = set = new HashSet<int>();
+                return set;
+            }
+        }
 
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
@@ -115,24 +112,23 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             if (stateNameHash == 0) return; // 0 means "the current state" in the engine
-            m_KnownStates.Add(stateNameHash);
+            KnownStates.Add(stateNameHash);
             m_LayerState[layer < 0 ? 0 : layer] = stateNameHash;
         }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName, -1); }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer) { Play(stateName, layer); }
-        public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName, -1); }
-        public bool HasState(int layerIndex, int stateID) { return m_KnownStates.Contains(stateID); }
+        public bool HasState(int layerIndex, int stateID) { return KnownStates.Contains(stateID); }
 
         int StateOf(int layer) { return m_LayerState.TryGetValue(layer, out int h) ? h : StringToHash("Idle"); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             int h = StateOf(layerIndex);
-            return new AnimatorStateInfo { shortNameHash = h, fullPathHash = h, length = 1f, speed = speed };
+            return new AnimatorStateInfo { shortNameHash = h, fullPathHash = h };
         }
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
             string n; lock (s_Names) s_Names.TryGetValue(StateOf(layerIndex), out n);
-            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = n ?? "", length = 1f }, weight = 1f } };
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = n ?? "" } } };
         }
 
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
@@ -146,8 +142,8 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public float time { get; set; }
-        public float value { get; set; }
+        public float time { get; }
+        public float value { get; }
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
@@ -155,8 +151,7 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        public Keyframe[] keys { get; set; }
-        public AnimationCurve() { keys = new Keyframe[0]; }
+        readonly Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
         public float Evaluate(float time)
         {

@@ -18,11 +18,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>The player has no keyboard, mouse or touch screen: nothing is ever pressed or polled as touching.</summary>
@@ -30,19 +28,14 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return false; } }
         /// <summary>A handler reading the finger of the tap that called it (the player's `tap`) gets a touch at the screen's centre.</summary>
-        public static Touch GetTouch(int index) { return new Touch { fingerId = index, position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Stationary, tapCount = 1 }; }
-        public static bool GetKey(KeyCode key) { return false; }
+        public static Touch GetTouch(int index) { return new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Stationary }; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
     }
 
     public sealed class SleepTimeout
@@ -51,22 +44,16 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-
     public static class Screen
     {
-        public static int width { get; internal set; } = 1920;
-        public static int height { get; internal set; } = 1080;
-        public static float dpi { get { return 96f; } }
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
     }
 
     public static class SystemInfo
     {
-        public const string unsupportedIdentifier = "n/a";
-        public static string deviceModel { get { return "PC"; } }
+        public static string deviceModel { get { return ReadFirst("/sys/class/dmi/id/product_name", null) ?? "PC"; } }
         public static string deviceName { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         /// <summary>Stable for this machine and user.</summary>
@@ -79,17 +66,33 @@ namespace UnityEngine
             }
         }
         public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static int processorFrequency { get { return 2000; } }
+        /// <summary>MHz from /proc/cpuinfo; 0 when unknown (as the engine answers).</summary>
+        public static int processorFrequency
+        {
+            get
+            {
+                string line = ReadFirst("/proc/cpuinfo", "cpu MHz");
+                return line != null && double.TryParse(line.Substring(line.IndexOf(':') + 1).Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double mhz) ? (int)mhz : 0;
+            }
+        }
+        static string ReadFirst(string path, string prefix)
+        {
+            try
+            {
+                if (!System.IO.File.Exists(path)) return null;
+                foreach (string l in System.IO.File.ReadLines(path)) if (prefix == null ? l.Trim().Length > 0 : l.StartsWith(prefix)) return l.Trim();
+            }
+            catch (Exception) { }
+            return null;
+        }
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
     }
 
     public static class QualitySettings
     {
-        public static string[] names { get; } = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
-        static int s_Level = 2;
+        static int s_Level;
         public static int GetQualityLevel() { return s_Level; }
-        public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = Mathf.Clamp(index, 0, names.Length - 1); }
+        public static void SetQualityLevel(int index) { s_Level = index; }
     }
 
     public sealed class RectTransformUtility
@@ -100,14 +103,6 @@ namespace UnityEngine
             if (cam == null) return new Vector2(worldPoint.x, worldPoint.y);
             Vector3 s = cam.WorldToScreenPoint(worldPoint);
             return new Vector2(s.x, s.y);
-        }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            var c = new Vector3[4];
-            rect.GetWorldCorners(c);
-            Vector2 a = WorldToScreenPoint(cam, c[0]), b = WorldToScreenPoint(cam, c[2]);
-            return screenPoint.x >= a.x && screenPoint.x <= b.x && screenPoint.y >= a.y && screenPoint.y <= b.y;
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum AppStore { NotSpecified, GooglePlay, AmazonAppStore, AppleAppStore, MacAppStore, WinRT, fake }
+    public enum AppStore { NotSpecified, GooglePlay, AppleAppStore }
     public enum ProductType { Consumable, NonConsumable, Subscription }
     public enum PurchaseProcessingResult { Complete, Pending }
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
@@ -26,7 +26,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
-        void InitiatePurchase(Product product);
         void ConfirmPendingPurchase(Product product);
     }
 
@@ -34,9 +33,7 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
+        internal ProductDefinition(string id) { this.id = id; storeSpecificId = id; }
     }
 
     /// <summary>No store answers here, so no localized price is known: the price is 0 with an empty price string.</summary>
@@ -44,8 +41,6 @@ namespace UnityEngine.Purchasing
     {
         public decimal localizedPrice { get; internal set; }
         public string localizedPriceString { get; internal set; } = "";
-        public string localizedTitle { get; internal set; } = "";
-        public string localizedDescription { get; internal set; } = "";
         public string isoCurrencyCode { get; internal set; } = "USD";
     }
 
@@ -53,10 +48,8 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; } = new ProductMetadata();
-        public bool availableToPurchase { get { return true; } }
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
         internal Product(ProductDefinition definition) { this.definition = definition; }
     }
 
@@ -64,10 +57,7 @@ namespace UnityEngine.Purchasing
     {
         readonly List<Product> m_Products;
         internal ProductCollection(IEnumerable<Product> products) { m_Products = products.ToList(); }
-        public Product[] all { get { return m_Products.ToArray(); } }
-        public HashSet<Product> set { get { return new HashSet<Product>(m_Products); } }
         public Product WithID(string id) { return m_Products.FirstOrDefault(p => p.definition.id == id); }
-        public Product WithStoreSpecificID(string id) { return m_Products.FirstOrDefault(p => p.definition.storeSpecificId == id); }
     }
 
     public class PurchaseEventArgs
@@ -78,8 +68,7 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule : IPurchasingModule
     {
-        public AppStore appStore { get; private set; }
-        public static StandardPurchasingModule Instance() { return Instance(AppStore.NotSpecified); }
+        internal AppStore appStore { get; private set; }
         public static StandardPurchasingModule Instance(AppStore androidStore) { return new StandardPurchasingModule { appStore = androidStore }; }
     }
 
@@ -87,14 +76,13 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> m_Products = new List<ProductDefinition>();
         internal AppStore m_Store;
-        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(m_Products); } }
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
         {
             return new ConfigurationBuilder { m_Store = (first as StandardPurchasingModule)?.appStore ?? AppStore.NotSpecified };
         }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            if (!string.IsNullOrEmpty(id) && !m_Products.Any(p => p.id == id)) m_Products.Add(new ProductDefinition(id, type));
+            if (!string.IsNullOrEmpty(id) && !m_Products.Any(p => p.id == id)) m_Products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -134,11 +122,11 @@ namespace UnityEngine.Purchasing
         public void InitiatePurchase(string productId)
         {
             Product p = products.WithID(productId);
-            if (p == null) { m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable); return; }
-            InitiatePurchase(p);
+            if (p == null) { m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(productId)), PurchaseFailureReason.ProductUnavailable); return; }
+            Purchase(p);
         }
 
-        public void InitiatePurchase(Product product)
+        void Purchase(Product product)
         {
             if (!UnityPurchasing.TakeAllowance(product.definition.id))
             {

@@ -66,7 +66,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     /// <summary>Unity Ads: initialized and always ready; showing an ad reports it watched to the end (Finished).</summary>
@@ -74,15 +73,9 @@ namespace UnityEngine.Advertisements
     {
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get; private set; }
-        public static bool isShowing { get { return false; } }
-        public static bool debugMode { get; set; }
-        public static void Initialize(string gameId) { Initialize(gameId, false); }
         public static void Initialize(string gameId, bool testMode) { isInitialized = true; Debug.Log("Advertisement: initialized " + gameId); }
         public static bool IsReady() { return true; }
         public static bool IsReady(string placementId) { return true; }
-        public static void Show() { Show(null, null); }
-        public static void Show(string placementId) { Show(placementId, null); }
-        public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Debug.Log("Advertisement: ad " + (placementId ?? "default") + " watched");
