@@ -131,6 +131,65 @@ public static class ADUtils
         });
     }
 
+    /// <summary>
+    /// A new weapon's stat lines as the item popup shows them: damage, then cooldown reduction and
+    /// critical chance when the weapon has them.
+    /// </summary>
+    public static List<LineInfoStatsData> GetMainStatsForLineInfo(ConfigWeaponRecord weapon)
+    {
+        List<LineInfoStatsData> lines = new List<LineInfoStatsData>();
+        AddStatLine(lines, StatAbilityAndEquipment.Damage, weapon.atkDamage, true);
+        AddStatLine(lines, StatAbilityAndEquipment.CooldownReduction, weapon.cooldownReduction, false);
+        AddStatLine(lines, StatAbilityAndEquipment.CriticalChance, weapon.incrCritRate, false);
+        return lines;
+    }
+
+    /// <summary>
+    /// A new equipment's stat lines: hit points, then pushback resistance, attack speed, movement
+    /// speed and spell damage when it has them.
+    /// </summary>
+    public static List<LineInfoStatsData> GetMainStatsForLineInfo(ConfigEquipmentRecord equipment)
+    {
+        List<LineInfoStatsData> lines = new List<LineInfoStatsData>();
+        AddStatLine(lines, StatAbilityAndEquipment.HitPoint, equipment.maxHP, true);
+        AddStatLine(lines, StatAbilityAndEquipment.PushbackDistanceResist, equipment.resistPushBack, false);
+        AddStatLine(lines, StatAbilityAndEquipment.AttackSpeed, equipment.incrAtkSpd, false);
+        AddStatLine(lines, StatAbilityAndEquipment.MovementSpeed, equipment.bonusMovSpeed, false);
+        AddStatLine(lines, StatAbilityAndEquipment.SpellDamage, equipment.incrSpellDmg, false);
+        return lines;
+    }
+
+    /// <summary>
+    /// The bonus stat lines of an item from its custom data ("item_bonus" JSON and
+    /// "bonusAttrLevel"), and its rarity; no lines and Common without a bonus.
+    /// </summary>
+    public static List<LineInfoStatsData> GetBonusStatsForLineInfo(string itemId, Dictionary<string, string> customData, out AbilityRarity rarity)
+    {
+        List<LineInfoStatsData> lines = new List<LineInfoStatsData>();
+        rarity = GetOpenChestItemRarity(customData);
+        string bonus;
+        int id;
+        if (customData == null || !customData.TryGetValue("item_bonus", out bonus) || string.IsNullOrEmpty(bonus) || !int.TryParse(itemId, out id))
+            return lines;
+        string levelText;
+        int level;
+        if (!customData.TryGetValue("bonusAttrLevel", out levelText) || !int.TryParse(levelText, out level))
+            level = 1;
+        var attrs = PlayFab.Json.JsonWrapper.DeserializeObject<Dictionary<string, int>>(bonus);
+        BonusAttribute bonusAttribute = ADSharedUtils.GetBonusAttributes(id, attrs, level);
+        foreach (KeyValuePair<string, float> item in ADSharedUtils.GetBonusAttributesValue_Dictionary(bonusAttribute))
+        {
+            lines.Add(new LineInfoStatsData(item.Key, item.Value.ToString(), item.Key, true));
+        }
+        return lines;
+    }
+
+    private static void AddStatLine(List<LineInfoStatsData> lines, string statId, float value, bool always)
+    {
+        if (always || value != 0)
+            lines.Add(new LineInfoStatsData(statId, Math.Round(value, 3).ToString(), statId));
+    }
+
     private static string Translate(string key, string fallback)
     {
         string text = LocalizationManager.GetTranslation(key);

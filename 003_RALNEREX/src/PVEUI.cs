@@ -978,7 +978,7 @@ public class PVEUI : MonoBehaviour
 
         SfxController.Sound.BtnCancel();
 
-        MainMenuUI.instance.ChangeUI(MainMenuUI.MenuUI.Battle);
+        MainMenuUI.instance.ChangeUI(MenuUI.Battle);
 
     }
 

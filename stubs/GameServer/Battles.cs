@@ -8,6 +8,7 @@ namespace GameServerStandIn
 {
     public partial class GameServer
     {
+        static int s_LastLogId;
         /// <summary>Seconds a battle lasts on the server's clock.</summary>
         public static int BattleSeconds = 90;
 
@@ -90,7 +91,7 @@ namespace GameServerStandIn
             p.Gold += gold;
             p.Exp += exp;
             PFAccountLevelChangedInfo levelUp = LevelUp(p);
-            PFBattleLogInfo playerLog = new PFBattleLogInfo { id = p.PlayFabId, nn = p.Nickname, lv = p.Level, rp = p.RankPoint, r = result, lId = Guid.NewGuid().ToString("N"), gm = b.Mode, t = DateTime.UtcNow.ToString("o") };
+            PFBattleLogInfo playerLog = new PFBattleLogInfo { id = p.PlayFabId, nn = p.Nickname, lv = p.Level, rp = p.RankPoint, r = result, lId = System.Threading.Interlocked.Increment(ref s_LastLogId), gm = b.Mode, t = DateTime.UtcNow.ToString("o") };
             PFBattleLogInfo challengerLog = new PFBattleLogInfo { id = b.OpponentId, nn = b.OpponentName, lv = p.Level, r = result, tl = 0, lId = playerLog.lId, gm = b.Mode, rev = 0, t = playerLog.t };
             PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem, userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
 

@@ -352,7 +352,7 @@ namespace GameServerStandIn
                 {
                     PFDailyDeal deal = new PFDailyDeal();
                     foreach (JObject row in cfg.Table("ConfigDailyDeal").OfType<JObject>().Take(6))
-                        deal.list.Add(new PFDailyDealDetail { id = (string)row["id"], rid = (string)row["id"], cid = (string)row["category"], v = 1, b = p.Claimed.Contains("deal:" + row["id"]) ? 1 : 0, gou = I(row, "goldPricePerUnit"), fgo = I(row, "fixedGoldPrice"), geu = I(row, "gemPricePerUnit"), fge = I(row, "fixedGemPrice") });
+                        deal.list.Add(new PFDailyDealDetail { id = (int)row["id"], rid = (string)row["category"] == "Exp" ? 1010301 : 3010200, cid = (int)row["id"], v = 1, b = p.Claimed.Contains("deal:" + row["id"]) ? 1 : 0, gou = I(row, "goldPricePerUnit"), fgo = I(row, "fixedGoldPrice"), geu = I(row, "gemPricePerUnit"), fge = I(row, "fixedGemPrice") });
                     int secondsToMidnight = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
                     w.Put(secondsToMidnight); w.Put(secondsToMidnight);
                     Bytes(w, deal);
