@@ -72,7 +72,8 @@ public class InventoryUI : MonoBehaviour
 
     void OnDisable()
     {
-        // Leaving the screen saves what was changed in its tabs.
+        // Leaving the screen saves the abilities; the equipment tab saves its items itself when it
+        // is closed (EquipmentUI.OnDisable).
         SaveChanges();
     }
 
@@ -84,7 +85,7 @@ public class InventoryUI : MonoBehaviour
 
     public void ChangeUI(int index)
     {
-        // Leaving a tab saves what was changed in it.
+        // Leaving a tab saves the abilities changed in it.
         if (index != indexUI)
             SaveChanges();
         indexUI = index;
@@ -108,13 +109,13 @@ public class InventoryUI : MonoBehaviour
 
     void SaveChanges()
     {
-        if (CharacterData == null)
+        // The tutorial shows scripted slots that are not the player's.
+        if (CharacterData == null || (TutorialController.instance != null && TutorialController.instance.isTutorial))
             return;
         if (AbilityListSelect.Instance != null)
         {
             AbilityListSelect.Instance.CheckUpdateEquipAbility();
         }
-        CheckUpdateEquipItem();
     }
 
     public void RefreshCharacterUI()
