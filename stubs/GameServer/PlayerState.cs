@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
@@ -46,6 +47,10 @@ namespace GameServerStandIn
             if (string.IsNullOrEmpty(path)) path = Path.Combine(AppContext.BaseDirectory, "player.json");
             PlayerState p = File.Exists(path) ? JsonConvert.DeserializeObject<PlayerState>(File.ReadAllText(path)) : new PlayerState();
             p.PlayFabId = playFabId;
+            // The currencies a new player starts with are PlayFab's (GO, GE, M1, TK), so client and server agree.
+            string pf = Path.Combine(AppContext.BaseDirectory, "PlayFab", "PlayFabSeed.json");
+            JToken c = File.Exists(pf) ? JObject.Parse(File.ReadAllText(pf))["NewPlayer"]?["VirtualCurrency"] : null;
+            if (c != null) { p.Gold = (int?)c["GO"] ?? 0; p.Gem = (int?)c["GE"] ?? 0; p.Material1 = (int?)c["M1"] ?? 0; p.TowerKey = (int?)c["TK"] ?? 0; }
             if (string.IsNullOrEmpty(p.Nickname)) p.Nickname = "Player_" + playFabId;
             return p;
         }

@@ -12,18 +12,28 @@ using Object = UnityEngine.Object;
 
 public static class Program
 {
-    /// <summary>Scene name -> root components (class names in Assembly-CSharp), one root GameObject each. The first is the boot scene.</summary>
+    /// <summary>
+    /// Scene name -> root components (class names in Assembly-CSharp), one root GameObject each. The first is the boot scene.
+    /// "A/B/Name" makes an object Name under the object A/B (a plain object when no entry made it), with the component
+    /// Name if Assembly-CSharp or UnityEngine(.UI) has that class; a field Name of a component on its parent points at it.
+    /// </summary>
     public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
     {
         ["scene_boot"] = new[] { "GameStartup" },
-        ["scene_login"] = new[] { "SGUNet", "SGConfigManager", "SGResourceManager", "UIManager", "UIDialogManager", "LaunchGameUI", "DownloadAssetUI", "GameAuthenUI" },
-        ["scene_ui"] = new[] { "MainGameUI" },
+        ["scene_login"] = new[] { "Main/SGUNet", "Main/SGConfigManager", "Main/SGResourceManager", "Main/ADBundleManager", "Main/PurchaseManager",
+            "Main/GPGSUtils", "Main/SGFacebookAPI", "Main/SfxController", "Main/UIManager", "Main/UIManager/UIDialogManager", "Main/UIManager/UIMessageBox",
+            "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/Btn01/Text", "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/Btn02/Text",
+            "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/Btn03/Text", "Main/UIManager/Loading", "Main/UIManager/UINotification",
+            "Main/UIManager/UIFloatingText", "LaunchGameUI", "DownloadAssetUI", "GameAuthenUI" },
+        ["scene_ui"] = new[] { "MainMenuUI", "UnityAdsManager", "TutorialController" },
     };
 
     /// <summary>Inspector values: "Class.field" -> value, set right after the scene makes the component (before Awake).</summary>
     public static readonly Dictionary<string, object> Inspector = new Dictionary<string, object>
     {
         ["SGUNet.buildVersion"] = Application.version,
+        ["SGUNet.serverEnv"] = "REAL",
+        ["SGUNet.serverTitleData"] = "GameStatus",
     };
 
     static readonly ConcurrentQueue<string> s_Input = new ConcurrentQueue<string>();
@@ -73,7 +83,7 @@ public static class Program
     static Type GameType(string name)
     {
         Assembly game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "Assembly-CSharp") ?? Assembly.Load("Assembly-CSharp");
-        return game.GetType(name, false);
+        return game.GetType(name, false) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + name, false) ?? typeof(Object).Assembly.GetType("UnityEngine." + name, false);
     }
 
     /// <summary>Registers each table scene with SceneManager: one root GameObject per component, then the inspector values.</summary>
@@ -84,11 +94,17 @@ public static class Program
             string sceneName = kv.Key; string[] roots = kv.Value;
             SceneManager.RegisterScene(sceneName, () =>
             {
-                foreach (string cls in roots)
+                var made = new Dictionary<string, GameObject>();
+                foreach (string entry in roots)
                 {
+                    int slash = entry.LastIndexOf('/');
+                    string cls = entry.Substring(slash + 1);
                     Type t = GameType(cls);
-                    if (t == null || !typeof(Component).IsAssignableFrom(t)) { Console.Out.WriteLine("[Player] " + sceneName + ": no component " + cls + " in the build, skipped"); continue; }
-                    Component c = new GameObject(cls).AddComponent(t);
+                    if (t != null && !typeof(Component).IsAssignableFrom(t)) t = null;
+                    if (slash < 0 && t == null) { Console.Out.WriteLine("[Player] " + sceneName + ": no component " + cls + " in the build, skipped"); continue; }
+                    GameObject go = Made(made, entry);
+                    Component c = t != null ? go.AddComponent(t) : null;
+                    if (c == null) continue;
                     foreach (var iv in Inspector.Where(i => i.Key.StartsWith(cls + ".")))
                     {
                         FieldInfo f = t.GetField(iv.Key.Substring(cls.Length + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -98,6 +114,23 @@ public static class Program
                 }
             });
         }
+    }
+
+    static GameObject Made(Dictionary<string, GameObject> made, string path)
+    {
+        if (made.TryGetValue(path, out GameObject go)) return go;
+        int slash = path.LastIndexOf('/');
+        string name = path.Substring(slash + 1);
+        made[path] = go = new GameObject(name);
+        if (slash < 0) return go;
+        GameObject parent = Made(made, path.Substring(0, slash));
+        go.transform.SetParent(parent.transform, false);
+        foreach (Component pc in parent.GetComponents<Component>())
+        {
+            FieldInfo pf = pc.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (pf != null && pf.FieldType == typeof(GameObject)) pf.SetValue(pc, go);
+        }
+        return go;
     }
 
     /// <summary>Calls a public method on a live component found by class name, as a button listener would.</summary>

@@ -174,6 +174,7 @@ namespace UnityEngine
             if (systemTypeInstance == typeof(TextAsset))
                 return Directory.Exists(dir) ? Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
                     .Select(f => (Object)new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray() : new Object[0];
+            if (path.EndsWith("/")) return new Object[0]; // a folder: no non-text assets are written
             Object p = Load(path, systemTypeInstance);
             return p == null ? new Object[0] : new[] { p };
         }

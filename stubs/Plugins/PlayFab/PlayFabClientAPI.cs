@@ -139,6 +139,7 @@ namespace PlayFab
                 string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
                 string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
                 int portNumber = string.IsNullOrEmpty(port) ? 9000 : int.Parse(port);
+                Console.WriteLine("[PlayFab] matchmake -> " + (string.IsNullOrEmpty(host) ? "127.0.0.1" : host) + ":" + portNumber);
                 return new MatchmakeResult
                 {
                     LobbyID = "lobby-" + portNumber,

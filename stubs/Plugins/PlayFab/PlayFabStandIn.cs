@@ -359,6 +359,12 @@ namespace PlayFab
             return Clone(data.Where(kv => keys == null || keys.Count == 0 || keys.Contains(kv.Key)).ToDictionary(kv => kv.Key, kv => kv.Value));
         }
 
+        /// <summary>Sets a title data entry (until Reset), as the title's admin would.</summary>
+        public static void SetTitleData(string key, string value)
+        {
+            SeedData.TitleData[key] = new JValue(value);
+        }
+
         internal static Dictionary<string, string> TitleData(List<string> keys)
         {
             return SeedData.TitleData.Where(kv => keys == null || keys.Count == 0 || keys.Contains(kv.Key)).ToDictionary(kv => kv.Key, kv => Text(kv.Value));

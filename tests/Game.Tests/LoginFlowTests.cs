@@ -1,0 +1,169 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using GameServerStandIn;
+using I2.Loc;
+using LiteNetLib;
+using LiteNetLib.Utils;
+using PlayFab;
+using PlayFab.ClientModels;
+using RALNEREX.UnityNetwork;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Issue 6 (J1-J4) and issue 3's player job: the player's start from the boot scene to scene_ui, account switch, forced logout.</summary>
+public class LoginFlowTests : IDisposable
+{
+    readonly GameServer server = new GameServer();
+    int auths;
+
+    public LoginFlowTests()
+    {
+        Program.RegisterScenes();
+        EngineHost.Reset();
+        PlayFabStandIn.Reset();
+        PlayerPrefs.DeleteAll();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        Application.logMessageReceived += OnLog;
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        EngineHost.Reset();
+        server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
+
+    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>Frames paced to real time (LiteNetLib runs on it), until done or the seconds pass.</summary>
+    static bool Run(Func<bool> done, double seconds = 8, Action eachFrame = null)
+    {
+        var clock = Stopwatch.StartNew();
+        double next = 0;
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            EngineHost.Step();
+            eachFrame?.Invoke();
+            next += EngineHost.FrameStep;
+            double ahead = next - clock.Elapsed.TotalSeconds;
+            if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+        }
+        return done();
+    }
+
+    /// <summary>As the player starts: the boot scene, then on to scene_ui with the game server's auth answered.</summary>
+    void StartToMainMenu()
+    {
+        EngineHost.LoadScene("scene_boot");
+        int before = auths;
+        Assert.True(Run(() => Scene == "scene_ui" && auths > before), "stuck in " + Scene);
+    }
+
+    static FieldInfo[] ConfigTables => typeof(SGConfigManager).GetFields(BindingFlags.Public | BindingFlags.Static)
+        .Where(f => typeof(ISGConfigDataTable).IsAssignableFrom(f.FieldType)).ToArray();
+
+    [Fact]
+    public void StartLoadsConfigsSignsInAndReachesMainMenuWithPlayerMe()
+    {
+        foreach (FieldInfo f in ConfigTables) f.SetValue(null, null);
+
+        StartToMainMenu();
+
+        foreach (FieldInfo f in ConfigTables)
+            Assert.True(((System.Collections.IList)f.FieldType.GetField("Records").GetValue(f.GetValue(null))).Count > 0, f.Name);
+        string id = PlayerPrefs.GetString("CustomUID");
+        Assert.False(string.IsNullOrEmpty(id));
+        Assert.Equal(Net.PlayFabId, SGPlayersManager.PlayerMe.PlayFabId);
+        Assert.Equal(1000, SGPlayersManager.PlayerMe.Property.Gold);
+        Assert.Equal(("127.0.0.1", server.Port), (Net.host, Net.port));
+        Assert.Equal(Net.GameServerAuthTicket, server.Player(Net.PlayFabId).Ticket);
+        Assert.NotNull(MainMenuUI.instance);
+    }
+
+    [Theory]
+    [InlineData("{\"maintain\":1,\"clientVersion\":\"0.0.8\",\"serverVersion\":\"\"}", "UI_SERVER_MAINTENANCE")]
+    [InlineData("{\"maintain\":0,\"clientVersion\":\"0.0.9\",\"serverVersion\":\"\"}", "UI_OLD_VERSION")]
+    public void TitleDataStatusStopsTheLoginOfAnExistingAccountWithItsMessage(string status, string term)
+    {
+        PlayerPrefs.SetString("CustomUID", "device-1");
+        PFAuthManager.LoginWithCustomID("device-1", null, null);
+        PlayFabStandIn.SetTitleData("GameStatus", status);
+
+        EngineHost.LoadScene("scene_boot");
+        Assert.True(Run(() => UIMessageBox.isShown));
+        Run(() => false, 1);
+
+        Assert.Equal("scene_login", Scene);
+        Assert.Equal(LocalizationManager.GetTranslation(term), UIManager.messageBox.contentMessage.text);
+        Assert.False(UnityEngine.Object.FindObjectOfType<GameAuthenUI>(true).gameObject.activeSelf);
+        Assert.Null(Net.LobbyId); // no matchmaking, no game server
+        UIManager.messageBox.OnBtnClick(0);
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    [Fact]
+    public void GoogleNotSignedInKeepsTheAccountAndChoosingAnotherAccountSignsInAsIt()
+    {
+        StartToMainMenu();
+        string first = Net.PlayFabId, device = PlayerPrefs.GetString("CustomUID");
+        bool? google = null;
+        ManualSingletonMono<GPGSUtils>.Instance.Connect(ok => google = ok);
+        Assert.False(google);
+        Assert.True(PlayFabClientAPI.IsClientLoggedIn());
+        Assert.Equal(first, SGPlayersManager.PlayerMe.PlayFabId);
+
+        // Another account, found through a Google sign-in (as GPGSUtils.LoginGPGS would): PlayFab is now signed in as it.
+        LoginResult other = null;
+        PlayFabClientAPI.LoginWithGoogleAccount(new LoginWithGoogleAccountRequest { ServerAuthCode = "google-2", CreateAccount = true,
+            InfoRequestParameters = PFAuthManager.loginInfoRequestParams }, r => other = r, null);
+        var popup = new GameObject("PopupChooseAccount").AddComponent<PopupChooseAccount>();
+        popup.OnShow(new ChooseAccountInfo { playFabId = other.PlayFabId, displayName = "Two", authType = GameAuthType.GOOGLE_PLAY, payload = other.InfoResultPayload });
+
+        popup.OnClickedChooseAccount();
+
+        Assert.Equal("scene_login", Scene);
+        int before = auths;
+        Assert.True(Run(() => Scene == "scene_ui" && auths > before));
+        Assert.Equal(device, PlayerPrefs.GetString("CustomUID"));
+        Assert.Equal(other.PlayFabId, SGPlayersManager.PlayerMe.PlayFabId);
+        Assert.NotEqual(first, other.PlayFabId);
+    }
+
+    [Fact]
+    public void SignInElsewhereDropsCredentialsAndReturnsToLogin()
+    {
+        StartToMainMenu();
+        string id = Net.PlayFabId;
+        DisconnectInfo? lost = null;
+        Net.OnDisconnected += d => lost = d;
+
+        // The same account authenticates from another device.
+        var listener = new EventBasedNetListener();
+        var device = new NetManager(listener);
+        listener.PeerConnectedEvent += peer =>
+        {
+            LiteMessage msg = new AuthTicketRequest(id, "other-device", "lobby", false).GetRequestData();
+            var w = new NetDataWriter();
+            w.Put((short)1001); w.Put(msg.id); w.Put(id); w.PutBytesWithLength(msg.data);
+            peer.Send(w, DeliveryMethod.ReliableOrdered);
+        };
+        device.Start();
+        device.Connect("127.0.0.1", server.Port, GameServer.ConnectionKey);
+        try { Assert.True(Run(() => lost != null, 5, device.PollEvents)); }
+        finally { device.Stop(); }
+
+        Assert.True(UIMessageBox.isShown);
+        UIManager.messageBox.OnBtnClick(0);
+        Assert.False(PlayFabClientAPI.IsClientLoggedIn());
+        Assert.True(Run(() => Scene == "scene_login", 2));
+    }
+}
