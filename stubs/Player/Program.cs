@@ -12,19 +12,23 @@ using Object = UnityEngine.Object;
 
 public static class Program
 {
+    const string MsgButtons = "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/";
+
     /// <summary>
     /// Scene name -> root components (class names in Assembly-CSharp), one root GameObject each. The first is the boot scene.
     /// "A/B/Name" makes an object Name under the object A/B (a plain object when no entry made it), with the component
-    /// Name if Assembly-CSharp or UnityEngine(.UI) has that class; a field Name of a component on its parent points at it.
+    /// Name if Assembly-CSharp or UnityEngine(.UI) has that class ("A/B/Name:Class" gives it the component Class); a
+    /// GameObject field Name of a component on its parent points at it. "Main" is kept across scenes by UIManager's
+    /// DontDestroyOnLoad of its root, so the managers under it (SGUNet with its connection, ...) live on as in the game.
     /// </summary>
     public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
     {
         ["scene_boot"] = new[] { "GameStartup" },
         ["scene_login"] = new[] { "Main/SGUNet", "Main/SGConfigManager", "Main/SGResourceManager", "Main/ADBundleManager", "Main/PurchaseManager",
-            "Main/GPGSUtils", "Main/SGFacebookAPI", "Main/SfxController", "Main/UIManager", "Main/UIManager/UIDialogManager", "Main/UIManager/UIMessageBox",
-            "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/Btn01/Text", "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/Btn02/Text",
-            "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/Btn03/Text", "Main/UIManager/Loading", "Main/UIManager/UINotification",
-            "Main/UIManager/UIFloatingText", "LaunchGameUI", "DownloadAssetUI", "GameAuthenUI" },
+            "Main/GPGSUtils", "Main/SGFacebookAPI", "Main/SfxController", "Main/UIManager", "Main/UIManager/UIDialogManager", "Main/UIManager/Loading",
+            "Main/UIManager/UINotification", "Main/UIManager/UIFloatingText", "Main/UIManager/UIMessageBox",
+            MsgButtons + "Btn01:Button", MsgButtons + "Btn01/Text", MsgButtons + "Btn02:Button", MsgButtons + "Btn02/Text",
+            MsgButtons + "Btn03:Button", MsgButtons + "Btn03/Text", "LaunchGameUI", "DownloadAssetUI", "GameAuthenUI" },
         ["scene_ui"] = new[] { "MainMenuUI", "UnityAdsManager", "TutorialController" },
     };
 
@@ -95,10 +99,11 @@ public static class Program
             SceneManager.RegisterScene(sceneName, () =>
             {
                 var made = new Dictionary<string, GameObject>();
-                foreach (string entry in roots)
+                foreach (string line in roots)
                 {
+                    string entry = line.Split(':')[0];
                     int slash = entry.LastIndexOf('/');
-                    string cls = entry.Substring(slash + 1);
+                    string cls = line.Substring(line.LastIndexOfAny(new[] { '/', ':' }) + 1);
                     Type t = GameType(cls);
                     if (t != null && !typeof(Component).IsAssignableFrom(t)) t = null;
                     if (slash < 0 && t == null) { Console.Out.WriteLine("[Player] " + sceneName + ": no component " + cls + " in the build, skipped"); continue; }

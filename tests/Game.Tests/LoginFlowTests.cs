@@ -66,6 +66,7 @@ public class LoginFlowTests : IDisposable
         EngineHost.LoadScene("scene_boot");
         int before = auths;
         Assert.True(Run(() => Scene == "scene_ui" && auths > before), "stuck in " + Scene);
+        EngineHost.Step(); // the menu's first frame: its Start has run
     }
 
     static FieldInfo[] ConfigTables => typeof(SGConfigManager).GetFields(BindingFlags.Public | BindingFlags.Static)
@@ -106,7 +107,7 @@ public class LoginFlowTests : IDisposable
         Assert.Equal(LocalizationManager.GetTranslation(term), UIManager.messageBox.contentMessage.text);
         Assert.False(UnityEngine.Object.FindObjectOfType<GameAuthenUI>(true).gameObject.activeSelf);
         Assert.Null(Net.LobbyId); // no matchmaking, no game server
-        UIManager.messageBox.OnBtnClick(0);
+        UIManager.messageBox.OnBtnClick(1); // its OK button
         Assert.True(EngineHost.QuitRequested);
     }
 
@@ -161,8 +162,8 @@ public class LoginFlowTests : IDisposable
         try { Assert.True(Run(() => lost != null, 5, device.PollEvents)); }
         finally { device.Stop(); }
 
-        Assert.True(UIMessageBox.isShown);
-        UIManager.messageBox.OnBtnClick(0);
+        Assert.Equal("Oops Network Error. Someone Logged Your Account", UIManager.messageBox.contentMessage.text);
+        UIManager.messageBox.OnBtnClick(1); // its OK button
         Assert.False(PlayFabClientAPI.IsClientLoggedIn());
         Assert.True(Run(() => Scene == "scene_login", 2));
     }
