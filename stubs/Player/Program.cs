@@ -38,6 +38,7 @@ public static class Program
         ["SGUNet.buildVersion"] = Application.version,
         ["SGUNet.serverEnv"] = "REAL",
         ["SGUNet.serverTitleData"] = "GameStatus",
+        ["SGUNet.backupPort"] = Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "9000",
     };
 
     static readonly ConcurrentQueue<string> s_Input = new ConcurrentQueue<string>();

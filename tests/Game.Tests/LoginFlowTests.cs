@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using GameServerStandIn;
 using I2.Loc;
 using LiteNetLib;
@@ -44,21 +42,7 @@ public class LoginFlowTests : IDisposable
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
     static string Scene => SceneManager.GetActiveScene().name;
 
-    /// <summary>Frames paced to real time (LiteNetLib runs on it), until done or the seconds pass.</summary>
-    static bool Run(Func<bool> done, double seconds = 8, Action eachFrame = null)
-    {
-        var clock = Stopwatch.StartNew();
-        double next = 0;
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Step();
-            eachFrame?.Invoke();
-            next += EngineHost.FrameStep;
-            double ahead = next - clock.Elapsed.TotalSeconds;
-            if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
-        }
-        return done();
-    }
+    static bool Run(Func<bool> done, double seconds = 8, Action eachFrame = null) => RealTime.Run(done, seconds, eachFrame);
 
     /// <summary>As the player starts: the boot scene, then on to scene_ui with the game server's auth answered.</summary>
     void StartToMainMenu()

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using GameServerStandIn;
 using LiteNetLib;
 using PlayFab;
@@ -44,20 +42,7 @@ public class NetworkTests : IDisposable
 
     void OnLog(string message, string stack, LogType type) { log.Add(message); }
 
-    /// <summary>Frames paced to real time (LiteNetLib runs on it), until done or the seconds pass.</summary>
-    static bool Run(Func<bool> done, double seconds = 4)
-    {
-        var clock = Stopwatch.StartNew();
-        double next = 0;
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Step();
-            next += EngineHost.FrameStep;
-            double ahead = next - clock.Elapsed.TotalSeconds;
-            if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
-        }
-        return done();
-    }
+    static bool Run(Func<bool> done, double seconds = 4) => RealTime.Run(done, seconds);
 
     /// <summary>The PlayFab sign-in as GameAuthenUI.DoConnectPlayFabSuccess takes it: ids on SGUNet, PlayerMe filled.</summary>
     string SignIn()
