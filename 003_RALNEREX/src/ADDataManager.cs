@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using PlayFab;
 using PlayFab.ClientModels;
+using RALNEREX.UnityNetwork;
 using UnityEngine;
 
 /// <summary>
 /// The session's cache of clan, social, leaderboard, catalog and news data. Leaderboards stay null
 /// until loaded.
 /// </summary>
-public static partial class ADDataManager
+public static class ADDataManager
 {
     public static PFGroupObjectInfo myClanInfo;
     public static Dictionary<string, PFMemberInfoDetail> myMembersInfo = new Dictionary<string, PFMemberInfoDetail>();
@@ -86,5 +87,50 @@ public static partial class ADDataManager
             timeExpired = item.Expiration.HasValue ? item.Expiration.Value : DateTime.Now,
             usesLeft = item.RemainingUses.HasValue ? item.RemainingUses.Value : 0
         };
+    }
+
+    /// <summary>
+    /// After the game server accepts the sign-in: the player's clan and its chat are fetched.
+    /// </summary>
+    public static void InitOnAuthSuccess()
+    {
+        TryGetClanMeInfo();
+    }
+
+    /// <summary>
+    /// When the player is in a clan, fetches it (GetClanInfoResponse stores it) and its chat.
+    /// </summary>
+    public static void TryGetClanMeInfo()
+    {
+        PlayerMeModel me = SGPlayersManager.PlayerMe;
+        if (me == null || !me.joinedClan)
+            return;
+        ManualSingletonMono<SGUNet>.Instance.Request<GetClanInfoResponse>(new GetClanInfoRequest(me.memberMeInfo.clanId, me.memberMeInfo.cn, true));
+        ManualSingletonMono<SGUNet>.Instance.Request<GetClanChatResponse>(new GetClanChatRequest());
+    }
+
+    /// <summary>
+    /// The global chat log arrives from the server after sign-in (MS_UpdateLogChat, which also
+    /// draws it); once it is there the callback runs.
+    /// </summary>
+    public static void GetGlobalChatContent(Action callback)
+    {
+        if (SGUNet.globalChatInitialized)
+            callback?.Invoke();
+    }
+
+    public static List<TitleNewsItem> news;
+
+    public static void GetTitleNews(Action<GetTitleNewsResult> success, Action<PlayFabError> error)
+    {
+        PlayFabClientAPI.GetTitleNews(new GetTitleNewsRequest(), res =>
+        {
+            news = res.News;
+            success?.Invoke(res);
+        }, err =>
+        {
+            Debug.LogError(err.GenerateErrorReport());
+            error?.Invoke(err);
+        });
     }
 }
