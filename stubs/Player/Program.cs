@@ -12,32 +12,17 @@ using Object = UnityEngine.Object;
 
 public static class Program
 {
-    const string MsgButtons = "Main/UIManager/UIMessageBox/guiControlLocation/Buttons/";
-
     /// <summary>
-    /// Scene name -> root components (class names in Assembly-CSharp), one root GameObject each. The first is the boot scene.
-    /// "A/B/Name" makes an object Name under the object A/B (a plain object when no entry made it), with the component
-    /// Name if Assembly-CSharp or UnityEngine(.UI) has that class ("A/B/Name:Class" gives it the component Class); a
-    /// GameObject field Name of a component on its parent points at it. "Main" is kept across scenes by UIManager's
-    /// DontDestroyOnLoad of its root, so the managers under it (SGUNet with its connection, ...) live on as in the game.
+    /// The scene table: each scene is the file Scenes/&lt;name&gt;.scene beside the player, in the engine stand-in's
+    /// SceneBuilder syntax (one line a root component or object, "Class.field = value" for inspector values). The first
+    /// is the boot scene.
     /// </summary>
-    public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
-    {
-        ["scene_boot"] = new[] { "GameStartup" },
-        ["scene_login"] = new[] { "Main/SGUNet", "Main/SGConfigManager", "Main/SGResourceManager", "Main/ADBundleManager", "Main/PurchaseManager",
-            "Main/GPGSUtils", "Main/SGFacebookAPI", "Main/SfxController", "Main/UIManager", "Main/UIManager/UIDialogManager", "Main/UIManager/Loading",
-            "Main/UIManager/UINotification", "Main/UIManager/UIFloatingText", "Main/UIManager/UIMessageBox",
-            MsgButtons + "Btn01:Button", MsgButtons + "Btn01/Text", MsgButtons + "Btn02:Button", MsgButtons + "Btn02/Text",
-            MsgButtons + "Btn03:Button", MsgButtons + "Btn03/Text", "LaunchGameUI", "DownloadAssetUI", "GameAuthenUI" },
-        ["scene_ui"] = new[] { "MainMenuUI", "UnityAdsManager", "TutorialController" },
-    };
+    public static readonly string[] Scenes = { "scene_boot", "scene_login", "scene_ui" };
 
-    /// <summary>Inspector values: "Class.field" -> value, set right after the scene makes the component (before Awake).</summary>
-    public static readonly Dictionary<string, object> Inspector = new Dictionary<string, object>
+    /// <summary>Inspector values that a scene file can't hold as text: "Class.field" -> value, added to every scene.</summary>
+    public static Dictionary<string, string> Inspector => new Dictionary<string, string>
     {
         ["SGUNet.buildVersion"] = Application.version,
-        ["SGUNet.serverEnv"] = "REAL",
-        ["SGUNet.serverTitleData"] = "GameStatus",
         ["SGUNet.backupPort"] = Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "9000",
     };
 
@@ -56,7 +41,7 @@ public static class Program
         }) { IsBackground = true };
         reader.Start();
 
-        EngineHost.LoadScene(Scenes.Keys.First());
+        EngineHost.LoadScene(Scenes[0]);
         var clock = System.Diagnostics.Stopwatch.StartNew();
         double wallNext = 0;
         float waitUntil = 0f;
@@ -85,58 +70,15 @@ public static class Program
         return 0;
     }
 
-    static Type GameType(string name)
-    {
-        Assembly game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "Assembly-CSharp") ?? Assembly.Load("Assembly-CSharp");
-        return game.GetType(name, false) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + name, false) ?? typeof(Object).Assembly.GetType("UnityEngine." + name, false);
-    }
-
-    /// <summary>Registers each table scene with SceneManager: one root GameObject per component, then the inspector values.</summary>
+    /// <summary>Registers each scene of the table with SceneManager; the scene's objects are built when it loads.</summary>
     public static void RegisterScenes()
     {
-        foreach (var kv in Scenes)
+        foreach (string name in Scenes)
         {
-            string sceneName = kv.Key; string[] roots = kv.Value;
-            SceneManager.RegisterScene(sceneName, () =>
-            {
-                var made = new Dictionary<string, GameObject>();
-                foreach (string line in roots)
-                {
-                    string entry = line.Split(':')[0];
-                    int slash = entry.LastIndexOf('/');
-                    string cls = line.Substring(line.LastIndexOfAny(new[] { '/', ':' }) + 1);
-                    Type t = GameType(cls);
-                    if (t != null && !typeof(Component).IsAssignableFrom(t)) t = null;
-                    if (slash < 0 && t == null) { Console.Out.WriteLine("[Player] " + sceneName + ": no component " + cls + " in the build, skipped"); continue; }
-                    GameObject go = Made(made, entry);
-                    Component c = t != null ? go.AddComponent(t) : null;
-                    if (c == null) continue;
-                    foreach (var iv in Inspector.Where(i => i.Key.StartsWith(cls + ".")))
-                    {
-                        FieldInfo f = t.GetField(iv.Key.Substring(cls.Length + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        if (f == null) Console.Out.WriteLine("[Player] no field " + iv.Key);
-                        else f.SetValue(c, Convert(iv.Value?.ToString(), f.FieldType));
-                    }
-                }
-            });
+            string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene");
+            SceneManager.RegisterScene(name, () => SceneBuilder.Build(name, System.IO.File.ReadAllLines(file)
+                .Concat(Inspector.Select(kv => kv.Key + " = " + kv.Value)), false));
         }
-    }
-
-    static GameObject Made(Dictionary<string, GameObject> made, string path)
-    {
-        if (made.TryGetValue(path, out GameObject go)) return go;
-        int slash = path.LastIndexOf('/');
-        string name = path.Substring(slash + 1);
-        made[path] = go = new GameObject(name);
-        if (slash < 0) return go;
-        GameObject parent = Made(made, path.Substring(0, slash));
-        go.transform.SetParent(parent.transform, false);
-        foreach (Component pc in parent.GetComponents<Component>())
-        {
-            FieldInfo pf = pc.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (pf != null && pf.FieldType == typeof(GameObject)) pf.SetValue(pc, go);
-        }
-        return go;
     }
 
     /// <summary>Calls a public method on a live component found by class name, as a button listener would.</summary>
@@ -146,27 +88,24 @@ public static class Program
         int dot = target.LastIndexOf('.');
         if (dot <= 0) { Console.Out.WriteLine("[Player] tap: expected Component.Method"); return; }
         string cls = target.Substring(0, dot), method = target.Substring(dot + 1);
+        int hash = cls.IndexOf('#'), nth = hash > 0 ? int.Parse(cls.Substring(hash + 1)) : 1;
+        if (hash > 0) cls = cls.Substring(0, hash);
         MonoBehaviour[] live = Object.FindObjectsOfType<MonoBehaviour>(true).Where(b => b.GetType().Name == cls || b.GetType().FullName == cls).ToArray();
-        MonoBehaviour comp = live.FirstOrDefault(b => b.isActiveAndEnabled) ?? live.FirstOrDefault();
-        if (comp == null) { Console.Out.WriteLine("[Player] tap: no live " + cls); return; }
-        MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        MonoBehaviour[] active = live.Where(b => b.isActiveAndEnabled).ToArray();
+        if (active.Length > 0) live = active;
+        MonoBehaviour comp = live.ElementAtOrDefault(nth - 1);
+        if (comp == null) { Console.Out.WriteLine("[Player] tap: no live " + cls + (hash > 0 ? " #" + nth : "")); return; }
+        MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
         if (m == null) { Console.Out.WriteLine("[Player] tap: no public " + cls + "." + method + " with " + args.Length + " argument(s)"); return; }
         try
         {
             ParameterInfo[] ps = m.GetParameters();
-            object[] values = ps.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+            object[] values = ps.Select((p, i) => i < args.Length ? SceneBuilder.Value(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             m.Invoke(comp, values);
         }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
         catch (Exception e) { Console.Out.WriteLine("[Player] tap failed: " + e.Message); }
-    }
-
-    static object Convert(string s, Type t)
-    {
-        if (t == typeof(string)) return s;
-        if (t.IsEnum) return Enum.Parse(t, s, true);
-        if (t == typeof(bool)) return s == "1" || bool.Parse(s);
-        return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
     /// <summary>Splits on spaces; "double quotes" keep spaces inside one argument.</summary>

@@ -146,11 +146,25 @@ namespace UnityEngine
             if (s_Cache.TryGetValue((path, type), out Object cached) && cached != null) return cached;
             Object result;
             string file = FindFile(path);
-            if (type.IsAssignableFrom(typeof(TextAsset)) && file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Stem(path) };
+            if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                GameObject root = Prefab(path, file);
+                result = type == typeof(Object) || type == typeof(GameObject) ? root : root.GetComponent(type) ?? root.GetComponentInChildren(type, true);
+                if (result == null) return null;
+            }
+            else if (type.IsAssignableFrom(typeof(TextAsset)) && file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Stem(path) };
             else if (type == typeof(TextAsset)) return null;
             else result = Placeholder(type, Stem(path));
             if (result != null) s_Cache[(path, type)] = result;
             return result;
+        }
+        /// <summary>The prefab file's root object, built once (not live).</summary>
+        static GameObject Prefab(string path, string file)
+        {
+            if (s_Cache.TryGetValue((path, typeof(GameObject)), out Object cached) && cached != null) return (GameObject)cached;
+            GameObject root = SceneBuilder.Build(file, File.ReadAllLines(file), true).FirstOrDefault() ?? new GameObject(Stem(path), true);
+            s_Cache[(path, typeof(GameObject))] = root;
+            return root;
         }
         /// <summary>A blank asset of the type: a prefab GameObject (not live) for GameObject/Object/components, else a new instance.</summary>
         internal static Object Placeholder(Type type, string name)
@@ -174,7 +188,10 @@ namespace UnityEngine
             if (systemTypeInstance == typeof(TextAsset))
                 return Directory.Exists(dir) ? Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
                     .Select(f => (Object)new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray() : new Object[0];
-            if (path.EndsWith("/")) return new Object[0]; // a folder: no non-text assets are written
+            if (Directory.Exists(dir)) // a folder: its prefab files
+                return Directory.GetFiles(dir, "*.prefab").OrderBy(f => f)
+                    .Select(f => Load(path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f), systemTypeInstance)).Where(o => o != null).ToArray();
+            if (path.EndsWith("/")) return new Object[0];
             Object p = Load(path, systemTypeInstance);
             return p == null ? new Object[0] : new[] { p };
         }

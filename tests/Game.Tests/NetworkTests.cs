@@ -22,7 +22,7 @@ public class NetworkTests : IDisposable
         PlayFabStandIn.Reset();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
-        // As scene_login builds it (stubs/Player Program.Scenes and Inspector); the backup server is this test's server.
+        // As scene_login builds it (stubs/Player/Scenes/scene_login.scene); the backup server is this test's server.
         net = new GameObject("SGUNet").AddComponent<SGUNet>();
         net.buildVersion = Application.version;
         net.serverEnv = SGUNet.ServerEnvironment.REAL;
