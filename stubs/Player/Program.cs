@@ -13,11 +13,13 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     /// <summary>
-    /// The scene table: each scene is the file Scenes/&lt;name&gt;.scene beside the player, in the engine stand-in's
-    /// SceneBuilder syntax (one line a root component or object, "Class.field = value" for inspector values). The first
-    /// is the boot scene.
+    /// The scene table: each scene is the file Scenes/&lt;name&gt;.scene beside the player, followed by its parts
+    /// Scenes/&lt;name&gt;.&lt;part&gt;.scene, in the engine stand-in's SceneBuilder syntax (one line a root component or object,
+    /// "Class.field = value" for inspector values). The boot scene comes first.
     /// </summary>
-    public static readonly string[] Scenes = { "scene_boot", "scene_login", "scene_ui" };
+    public static string[] Scenes => new[] { "scene_boot" }.Concat(System.IO.Directory.GetFiles(SceneDir, "*.scene")
+        .Select(f => System.IO.Path.GetFileName(f).Split('.')[0]).Where(n => n != "scene_boot").Distinct().OrderBy(n => n)).ToArray();
+    static string SceneDir => System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes");
 
     /// <summary>Inspector values that a scene file can't hold as text: "Class.field" -> value, added to every scene.</summary>
     public static Dictionary<string, string> Inspector => new Dictionary<string, string>
@@ -31,7 +33,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 0f;
+        float seconds = args.Length > 0 && args[0] != "-" ? float.Parse(args[0], CultureInfo.InvariantCulture) : 0f;
         RegisterScenes();
         var reader = new Thread(() =>
         {
@@ -41,7 +43,7 @@ public static class Program
         }) { IsBackground = true };
         reader.Start();
 
-        EngineHost.LoadScene(Scenes[0]);
+        EngineHost.LoadScene(args.Length > 1 ? args[1] : Scenes[0]); // a named scene plays as the editor plays it
         var clock = System.Diagnostics.Stopwatch.StartNew();
         double wallNext = 0;
         float waitUntil = 0f;
@@ -75,8 +77,9 @@ public static class Program
     {
         foreach (string name in Scenes)
         {
-            string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene");
-            SceneManager.RegisterScene(name, () => SceneBuilder.Build(name, System.IO.File.ReadAllLines(file)
+            string[] files = new[] { name + ".scene" }.Concat(System.IO.Directory.GetFiles(SceneDir, name + ".*.scene")
+                .Select(System.IO.Path.GetFileName).OrderBy(f => f)).ToArray();
+            SceneManager.RegisterScene(name, () => SceneBuilder.Build(name, files.SelectMany(f => System.IO.File.ReadAllLines(System.IO.Path.Combine(SceneDir, f)))
                 .Concat(Inspector.Select(kv => kv.Key + " = " + kv.Value)), false));
         }
     }

@@ -14,7 +14,7 @@ namespace UnityEngine
     /// "A/B/Name" makes an object Name under the object A/B (made as a plain object when no line made it), with the
     /// component Name when the game or the engine has that class; "A/B/Name:Class" gives it the component Class instead
     /// (several lines may add several components to one object); "-A/B/Name" makes it inactive.
-    /// "Class.field = value" sets a field of the last component of Class made so far. A value "@path" is the prefab
+    /// "Class.field = value" sets a field of the last component of Class made so far, once every object is made. A value "@path" is the prefab
     /// (or asset) Resources.Load gives for that path, a value naming an object of this file is that object (or its
     /// component of the field's type), "a, b, c" fills an array or a list, "{...}" or "[...]" is JSON.
     /// After the build, a GameObject or component field of a component that is named like one of its object's children,
@@ -44,12 +44,19 @@ namespace UnityEngine
             var made = new Dictionary<string, GameObject>();
             var roots = new List<GameObject>();
             var last = new Dictionary<string, Component>();
+            var values = new List<(Component c, string target, string value)>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 int eq = line.IndexOf(" = ", StringComparison.Ordinal);
-                if (eq > 0) { Assign(source, line.Substring(0, eq).Trim(), line.Substring(eq + 3).Trim(), last, made); continue; }
+                if (eq > 0)
+                {
+                    string target = line.Substring(0, eq).Trim();
+                    int dot = target.LastIndexOf('.');
+                    if (dot > 0 && last.TryGetValue(target.Substring(0, dot), out Component owner)) values.Add((owner, target, line.Substring(eq + 3).Trim()));
+                    continue; // else the class is not in this file
+                }
                 bool inactive = line.StartsWith("-");
                 if (inactive) line = line.Substring(1);
                 int colon = line.IndexOf(':');
@@ -63,6 +70,7 @@ namespace UnityEngine
                 Component c = go.GetComponent(t) is Component had && had.GetType() == t ? had : Engine.AddComponent(go, t, false);
                 if (c != null) last[t.Name] = c;
             }
+            foreach (var (c, target, value) in values) Assign(source, c, target, value, made);
             foreach (var kv in made)
             {
                 Transform parent = kv.Value.transform.m_Parent;
@@ -101,12 +109,9 @@ namespace UnityEngine
             return null;
         }
 
-        static void Assign(string source, string target, string value, Dictionary<string, Component> last, Dictionary<string, GameObject> made)
+        static void Assign(string source, Component c, string target, string value, Dictionary<string, GameObject> made)
         {
-            int dot = target.LastIndexOf('.');
-            string cls = dot > 0 ? target.Substring(0, dot) : "";
-            if (dot <= 0 || !last.TryGetValue(cls, out Component c)) return; // the class is not in this file
-            FieldInfo f = Field(c.GetType(), target.Substring(dot + 1));
+            FieldInfo f = Field(c.GetType(), target.Substring(target.LastIndexOf('.') + 1));
             if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
             try { f.SetValue(c, Value(value, f.FieldType, made)); }
             catch (Exception e) { Debug.LogWarning(source + ": " + target + " = " + value + ": " + e.Message); }
