@@ -25,6 +25,7 @@ namespace GameServerStandIn
         private void StartBattle(PlayerState p, Battle b)
         {
             battles[p.PlayFabId] = b;
+            TakeRevengeTarget(p, b);
         }
 
         private void TickBattles(double dt)
@@ -77,8 +78,13 @@ namespace GameServerStandIn
                     // Sent by the client once PlayFab validated a store receipt; the Reward* requests need it.
                     p.Purchases.Add(Fill<MC2S_UpdateDataPurchase>(body).id ?? "");
                     break;
+                case MessageToServer.LOG_DAMAGE:
+                case MessageToServer.LOG_ABILITY_DAMAGE:
+                case MessageToServer.LOG_HEAL:
+                    LogBattleStat(p, type, body);
+                    break;
                 default:
-                    break; // damage/heal logs and the test message are only received
+                    break; // the test message is only received
             }
         }
 
@@ -93,13 +99,15 @@ namespace GameServerStandIn
             PFAccountLevelChangedInfo levelUp = LevelUp(p);
             PFBattleLogInfo playerLog = new PFBattleLogInfo { id = p.PlayFabId, nn = p.Nickname, lv = p.Level, rp = p.RankPoint, r = result, lId = System.Threading.Interlocked.Increment(ref s_LastLogId), gm = b.Mode, t = DateTime.UtcNow.ToString("o") };
             PFBattleLogInfo challengerLog = new PFBattleLogInfo { id = b.OpponentId, nn = b.OpponentName, lv = p.Level, r = result, tl = 0, lId = playerLog.lId, gm = b.Mode, rev = 0, t = playerLog.t };
+            WriteBattleLogs(p, b, playerLog, challengerLog);
             PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem, userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
 
             if (b.Pve)
             {
-                if (result == 0) { p.TowerLevel++; win.userTowerLevel = p.TowerLevel; }
+                if (result == 0) { RecordTowerClear(p, b); p.TowerLevel++; win.userTowerLevel = p.TowerLevel; }
                 PushLocked(p.PlayFabId, MessageFromServerType.END_BATTLE_PVE, new MS_EndBattlePVE { resultBattle = result });
                 PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_USER_DATA_PVE, new MS_UpdateUserDataPVE { countWin = result == 0 ? 1 : 0, playerLog = playerLog, challengerLog = challengerLog, battleWinReward = win, levelChangedInfo = levelUp });
+                if (result == 0) foreach (string id in playerPeer.Keys.ToList()) PushLocked(id, MessageFromServerType.UPDATE_PVE_LEADERBOARD, new MS_NotiUpdatePVELeaderboard());
                 return;
             }
 

@@ -73,7 +73,7 @@ namespace GameServerStandIn
                 case RequestType.FIGHT_OPPONENT:
                     return Fight(p, Fill<FightBattleRequest>(body).gameMode, -1, w);
                 case RequestType.REVENGE_USER:
-                    return Fight(p, (int)GameMode.VS_1_1_AUTO, -1, w);
+                    return Revenge(p, Fill<RevengeUserRequest>(body), w);
                 case RequestType.REMATCH_BATTLE:
                 {
                     RematchBattleRequest r = Fill<RematchBattleRequest>(body);
@@ -112,7 +112,7 @@ namespace GameServerStandIn
                     return ErrorCode.OK;
                 }
                 case RequestType.REPLAY_DEFENSE_LOG:
-                    return ErrorCode.FileNotFound; // this server keeps no replay files
+                    return ReplayDefenseLog(Fill<ReplayDefenseLogRequest>(body), w);
                 case RequestType.CLAIM_BATTLE_REWARD:
                 {
                     ClaimBattleRewardRequest r = Fill<ClaimBattleRewardRequest>(body);
@@ -151,16 +151,16 @@ namespace GameServerStandIn
                 case RequestType.BUY_TOWER_KEY:
                 {
                     int count = Math.Max(1, Fill<BuyTowerKeyRequest>(body).count);
-                    if ((e = Pay(p, 0, 10 * count)) != ErrorCode.OK) return e;
+                    if ((e = Pay(p, 0, GemPerTowerKey * count)) != ErrorCode.OK) return e;
                     p.TowerKey += count;
                     w.Put(p.TowerKey); w.Put(p.Gem);
                     return ErrorCode.OK;
                 }
                 case RequestType.GET_PVE_LEADERBOARD:
-                    Bytes(w, players.Values.OrderByDescending(x => x.TowerLevel).Select((x, i) => new PFLeaderboardPVEInfo { playFabId = x.PlayFabId, displayName = x.Nickname, level = x.Level, statValue = x.TowerLevel, idxTowerLevel = i }).ToList());
+                    Bytes(w, PveLeaderboard());
                     return ErrorCode.OK;
                 case RequestType.GET_PVE_MATCH_REPLAY:
-                    Bytes(w, new List<PFPlayerMatchReplayPVEInfo>());
+                    Bytes(w, PveMatchReplays(p));
                     return ErrorCode.OK;
 
                 // ---- inventory ----

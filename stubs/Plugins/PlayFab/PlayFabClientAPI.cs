@@ -93,7 +93,7 @@ namespace PlayFab
             PlayFabStandIn.Call("/Client/GetUserReadOnlyData", request, () =>
             {
                 var p = PlayFabStandIn.Find(request.PlayFabId);
-                return new GetUserDataResult { Data = PlayFabStandIn.Pick(p.ReadOnlyData, request.Keys), DataVersion = p.ReadOnlyDataVersion };
+                return new GetUserDataResult { Data = PlayFabStandIn.Pick(PlayFabServerStandIn.ReadOnlyData(p), request.Keys), DataVersion = p.ReadOnlyDataVersion };
             }, resultCallback, errorCallback, customData);
         }
 

@@ -108,7 +108,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -206,7 +206,7 @@ namespace PlayFab
             Player me = Me();
             if (string.IsNullOrEmpty(playFabId)) return me;
             Player p;
-            if (!Data.Players.TryGetValue(playFabId, out p)) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
+            if (!Data.Players.TryGetValue(playFabId, out p) && (p = PlayFabServerStandIn.Known(playFabId)) == null) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
             return p;
         }
 
@@ -340,7 +340,7 @@ namespace PlayFab
             }
             if (q.GetUserReadOnlyData)
             {
-                r.UserReadOnlyData = Pick(p.ReadOnlyData, q.UserReadOnlyDataKeys);
+                r.UserReadOnlyData = Pick(PlayFabServerStandIn.ReadOnlyData(p), q.UserReadOnlyDataKeys);
                 r.UserReadOnlyDataVersion = p.ReadOnlyDataVersion;
             }
             return Clone(r);
