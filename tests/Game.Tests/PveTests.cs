@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using GameServerStandIn;
+using PlayFab;
+using RALNEREX.UnityNetwork;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Issue 12 (J9-J13): tower keys, the PVE tower and its boards, battle logs and replays, revenge and rematch.</summary>
+public class PveTests : IDisposable
+{
+    readonly GameServer server = new GameServer();
+
+    public PveTests()
+    {
+        Program.RegisterScenes();
+        EngineHost.Reset();
+        PlayFabStandIn.Reset();
+        PlayerPrefs.DeleteAll();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
+    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
+    PlayerState Server => server.Player(Net.PlayFabId);
+    static string Message => UIManager.messageBox.contentMessage.text;
+
+    static bool Run(Func<bool> done, double seconds = 8) => RealTime.Run(done, seconds);
+
+    static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
+
+    /// <summary>The player's start to scene_ui, then the tower screen as the menu's PVE button shows it.</summary>
+    PVEUI StartToTower()
+    {
+        EngineHost.LoadScene("scene_boot");
+        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && Net.PlayFabId != null && server.Player(Net.PlayFabId).Ticket != null, 20));
+        EngineHost.Step();
+        PVEUI pve = Find<PVEUI>();
+        pve.gameObject.SetActive(true);
+        EngineHost.Step();
+        return pve;
+    }
+
+    [Fact]
+    public void TowerKeysAreBoughtWithGemsRefusedWithTooFewAndOneComesForAWatchedAd()
+    {
+        PVEUI pve = StartToTower();
+        pve.OnClickShowPopupBuyTowerKey();
+        PopupBuyTowerKey popup = Find<PopupBuyTowerKey>();
+        int gems = Me.Property.Gem, keys = Me.Property.TowerKey;
+
+        popup.OnClickBtnIncrease();
+        popup.OnClickBuyTowerKey();
+        Assert.True(Run(() => Me.Property.TowerKey == keys + 2));
+        Assert.Equal((gems - 10, keys + 2), (Me.Property.Gem, Server.TowerKey));
+        Assert.Equal(gems - 10, Server.Gem);
+
+        Me.Property.Gem = Server.Gem = 9;
+        popup.OnClickBuyTowerKey();
+        Run(() => false, 0.5);
+        Assert.Equal("Not Enough Gem!", Message);
+        Assert.Equal((9, keys + 2), (Server.Gem, Server.TowerKey));
+
+        Me.Property.TowerKey = Server.TowerKey = 1;
+        popup.OnClickWatchVideoAds();
+        Assert.True(Run(() => Me.Property.TowerKey == 2));
+        Assert.Equal(2, Server.TowerKey);
+    }
+
+    /// <summary>A tower floor won as the battle scene reports it: the match, ready, the tower guardian's HP to 0.</summary>
+    void WinTowerFloor()
+    {
+        int level = Me.Property.TowerLevel;
+        Net.Request<PVEMatchResponse>(new PVEMatchRequest());
+        Net.Request<ReadyBattlePVEResponse>(new ReadyBattlePVERequest(), (r, state, unit) => { if (state == SGURequestUnit.State.Completed) Net.SendMessageToServer(new MC2S_UpdateHPPVE(500, 0)); });
+        Assert.True(Run(() => Me.Property.TowerLevel == level + 1));
+    }
+
+    [Fact]
+    public void PveLeaderboardAndReplayBoardListTheirRowsWithThePlayersOwn()
+    {
+        PVEUI pve = StartToTower();
+        server.Player("other").Nickname = "Other";
+        server.Player("other").TowerLevel = 3;
+        WinTowerFloor();
+
+        pve.OnClickShowPopupPVELeaderboard();
+        Assert.True(Run(() => pve.popupPVELeaderboard.GetComponentsInChildren<PVELeaderboardItemComp>().Length == 2));
+        var rows = pve.popupPVELeaderboard.GetComponentsInChildren<PVELeaderboardItemComp>().Select(r => (r.lbIndex.text, r.pfId, r.lbTowerLevel.text));
+        Assert.Equal(new[] { ("1", "other", "3"), ("2", Net.PlayFabId, "1") }, rows);
+
+        pve.OnClickShowPopupMatchReplay();
+        Assert.True(Run(() => pve.popupPVEMatchReplay.GetComponentsInChildren<PVEMatchReplayItem>().Length == 3));
+        PVEMatchReplayItem[] replays = pve.popupPVEMatchReplay.GetComponentsInChildren<PVEMatchReplayItem>();
+        Assert.All(replays, r => Assert.Equal(Server.Nickname, r.lbNickName.text));
+        Assert.Equal(new[] { true, false, false }, new[] { replays[0].iconMinTime.activeSelf, replays[0].iconMinHp.activeSelf, replays[0].iconFirstComplete.activeSelf });
+    }
+}
