@@ -104,4 +104,23 @@ public class PveTests : IDisposable
         Assert.All(replays, r => Assert.Equal(Server.Nickname, r.lbNickName.text));
         Assert.Equal(new[] { true, false, false }, new[] { replays[0].iconMinTime.activeSelf, replays[0].iconMinHp.activeSelf, replays[0].iconFirstComplete.activeSelf });
     }
+
+    [Fact]
+    public void TowerStartBelowLevelFourStaysLockedAndFromFourTakesAKeyForTheServersFloor()
+    {
+        PVEUI pve = StartToTower();
+        int keys = Server.TowerKey;
+        Me.Level = 3;
+        pve.OnClickButtonStart();
+        Run(() => false, 0.5);
+        Assert.Equal("Minimum Level Require is Level: 4", Message);
+        Assert.Equal(keys, Server.TowerKey);
+
+        Me.Level = 4;
+        pve.OnClickButtonStart();
+        Assert.True(Run(() => Me.Property.TowerKey == keys - 1));
+        Assert.Equal(GameMode.VS_PVE, Singleton<GameModeManager>.Instance.gameMode);
+        Assert.Equal((keys - 1, keys - 1), (Server.TowerKey, Me.Property.TowerKey));
+        Assert.Equal(("Boss Guardian 1", 1), (SGPlayersManager.Challenger.Nickname, SGPlayersManager.Challenger.Level));
+    }
 }
