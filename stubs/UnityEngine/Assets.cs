@@ -121,7 +121,8 @@ namespace UnityEngine
             => new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
     }
 
-    /// <summary>Loads assets by path: text files from &lt;app dir&gt;/Resources, blank placeholders for the rest.</summary>
+    /// <summary>Loads assets by path: text files from &lt;app dir&gt;/Resources, prefab (.prefab) and ScriptableObject (.asset) files
+    /// built by SceneBuilder, blank placeholders for the rest.</summary>
     public static class Resources
     {
         static readonly Dictionary<(string, Type), Object> s_Cache = new Dictionary<(string, Type), Object>();
@@ -151,6 +152,11 @@ namespace UnityEngine
                 GameObject root = Prefab(path, file);
                 result = type == typeof(Object) || type == typeof(GameObject) ? root : root.GetComponent(type) ?? root.GetComponentInChildren(type, true);
                 if (result == null) return null;
+            }
+            else if (file != null && file.EndsWith(".asset") && (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type)))
+            {
+                result = SceneBuilder.BuildAsset(file, File.ReadAllLines(file), Stem(path));
+                if (result == null || !type.IsInstanceOfType(result)) return null;
             }
             else if (type.IsAssignableFrom(typeof(TextAsset)) && file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Stem(path) };
             else if (type == typeof(TextAsset)) return null;

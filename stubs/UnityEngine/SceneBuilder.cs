@@ -53,7 +53,7 @@ namespace UnityEngine
                 if (eq > 0)
                 {
                     string target = line.Substring(0, eq).Trim();
-                    int dot = target.LastIndexOf('.');
+                    int dot = target.IndexOf('.');
                     if (dot > 0 && last.TryGetValue(target.Substring(0, dot), out Component owner)) values.Add((owner, target, line.Substring(eq + 3).Trim()));
                     continue; // else the class is not in this file
                 }
@@ -109,12 +109,53 @@ namespace UnityEngine
             return null;
         }
 
-        static void Assign(string source, Component c, string target, string value, Dictionary<string, GameObject> made)
+        /// <summary>
+        /// Sets "Class.field", or a field of a nested serializable object ("Class.a.b", "Class.list[0].b": a missing
+        /// object or list entry is made on the way).
+        /// </summary>
+        static void Assign(string source, object c, string target, string value, Dictionary<string, GameObject> made)
         {
-            FieldInfo f = Field(c.GetType(), target.Substring(target.LastIndexOf('.') + 1));
-            if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
-            try { f.SetValue(c, Value(value, f.FieldType, made)); }
+            object owner = c;
+            string[] steps = target.Substring(target.IndexOf('.') + 1).Split('.');
+            try
+            {
+                for (int i = 0; i < steps.Length; i++)
+                {
+                    string name = steps[i];
+                    int br = name.IndexOf('['), index = br > 0 ? int.Parse(name.Substring(br + 1, name.Length - br - 2)) : -1;
+                    FieldInfo f = Field(owner.GetType(), br > 0 ? name.Substring(0, br) : name);
+                    if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
+                    bool end = i == steps.Length - 1;
+                    if (end && index < 0) { f.SetValue(owner, Value(value, f.FieldType, made)); return; }
+                    object next = f.GetValue(owner);
+                    if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
+                    if (index >= 0)
+                    {
+                        var list = (IList)next;
+                        Type et = f.FieldType.GetGenericArguments()[0];
+                        while (list.Count <= index) list.Add(end || typeof(Object).IsAssignableFrom(et) ? null : Activator.CreateInstance(et));
+                        if (end) { list[index] = Value(value, et, made); return; }
+                        next = list[index];
+                    }
+                    owner = next;
+                }
+            }
             catch (Exception e) { Debug.LogWarning(source + ": " + target + " = " + value + ": " + e.Message); }
+        }
+
+        /// <summary>A ScriptableObject asset file (.asset): a line naming its class, then "Class.field = value" lines.</summary>
+        public static ScriptableObject BuildAsset(string source, IEnumerable<string> lines, string name)
+        {
+            ScriptableObject so = null;
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                int eq = line.IndexOf(" = ", StringComparison.Ordinal);
+                if (eq < 0) { so = ScriptableObject.CreateInstance(line); if (so != null) so.name = name; }
+                else if (so != null) Assign(source, so, line.Substring(0, eq).Trim(), line.Substring(eq + 3).Trim(), null);
+            }
+            return so;
         }
 
         /// <summary>Converts a value of a line to the field's type.</summary>
