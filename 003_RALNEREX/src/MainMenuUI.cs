@@ -75,6 +75,13 @@ public class MainMenuUI : MonoBehaviour
         CustomMainMenuUI.lastestMainMenuUI = LastestMainMenuUI.NONE;
         ChangeUINow(startUI);
 
+        // Back from a battle that changed the account level or the league (MS_UpdateUserData), the menu shows it;
+        // the level-up dialog's OK goes on to the league change.
+        if (PopupAccountLevelUp.levelUpContent != null)
+            UIManager.ShowDialog(UIDialogName.PopupAccountLevelUp);
+        else if (PopupRankUpDown.rankChangedInfo != null)
+            UIManager.ShowDialog(UIDialogName.PopupRankUpDown);
+
         InvokeRepeating("UpdateTimeRechargeTK", 0f, 1f);
     }
 

@@ -87,6 +87,9 @@ namespace GameServerStandIn
                 {
                     net.PollEvents();
                     double dt = (DateTime.UtcNow - lastTick).TotalSeconds;
+                    // A new day (UTC): every connected player gets the daily reset.
+                    if (DateTime.UtcNow.Date != lastTick.Date)
+                        foreach (string id in playerPeer.Keys.ToList()) PushLocked(id, MessageFromServerType.DAILY_RESET, new MS_DailyReset());
                     lastTick = DateTime.UtcNow;
                     TickBattles(dt);
                 }

@@ -1,4 +1,5 @@
-// Stand-in for Google Play Games plugin (GooglePlayGames, .BasicApi): configured and activated, but no one is ever signed in.
+// Stand-in for Google Play Games plugin (GooglePlayGames, .BasicApi): configured and activated; the Google account that the
+// setting GPGS_ACCOUNT names signs in (its name is the server auth code PlayFab redeems), without it no one is signed in.
 using System;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
@@ -44,17 +45,21 @@ namespace GooglePlayGames
         public static void InitializeInstance(PlayGamesClientConfiguration config) { Instance.configuration = config; }
         public static PlayGamesPlatform Activate() { return Instance; }
 
-        public bool IsAuthenticated() { return false; }
+        string signedIn;
 
-        // There is no Google account on this machine: sign-in fails.
+        public bool IsAuthenticated() { return signedIn != null; }
+
+        // The machine's Google account is the one GPGS_ACCOUNT names; without it sign-in fails.
         public void Authenticate(Action<bool> callback, bool silent)
         {
-            if (DebugLogEnabled) Debug.Log("[GPGS] sign-in: not signed in");
-            if (callback != null) callback(false);
+            string account = Environment.GetEnvironmentVariable("GPGS_ACCOUNT");
+            signedIn = string.IsNullOrEmpty(account) ? null : account;
+            if (DebugLogEnabled) Debug.Log("[GPGS] sign-in: " + (signedIn ?? "not signed in"));
+            if (callback != null) callback(signedIn != null);
         }
 
-        public void SignOut() { }
-        public string GetServerAuthCode() { return null; }
-        public void GetAnotherServerAuthCode(bool reAuthenticate, Action<string> callback) { if (callback != null) callback(null); }
+        public void SignOut() { signedIn = null; }
+        public string GetServerAuthCode() { return signedIn; }
+        public void GetAnotherServerAuthCode(bool reAuthenticate, Action<string> callback) { if (callback != null) callback(signedIn); }
     }
 }
