@@ -464,11 +464,11 @@ public class TestPopupEquipment : MonoBehaviour
                 break;
         }
     }
-}
 
 [Serializable]
 public class TestData
 {
     public int id;
     public int level;
+}
 }
