@@ -1,4 +1,5 @@
-// Stand-in for the Firebase SDK (Firebase, .Analytics, .Messaging, .DynamicLinks): dependencies are there, analytics go to the console, no push token or link ever arrives.
+// Stand-in for the Firebase SDK (Firebase, .Analytics, .Messaging, .DynamicLinks): dependencies are there, analytics go to the console,
+// messaging hands each install its registration token, short links are made here; no push message or link ever arrives.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,11 +67,27 @@ namespace Firebase.Messaging
         public MessageReceivedEventArgs(FirebaseMessage message) { Message = message; }
     }
 
-    // There is no push service here, so neither event is raised.
+    // There is no push service here: a new TokenReceived handler gets this install's registration token (as the SDK
+    // raises it once messaging starts), and no message is ever received.
     public static class FirebaseMessaging
     {
-        public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
+        static EventHandler<TokenReceivedEventArgs> tokenReceived;
+        public static event EventHandler<TokenReceivedEventArgs> TokenReceived
+        {
+            add { tokenReceived += value; value(null, new TokenReceivedEventArgs(Token)); }
+            remove { tokenReceived -= value; }
+        }
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
+
+        /// <summary>One token an install: a hash of the app id and its data folder.</summary>
+        public static string Token
+        {
+            get
+            {
+                byte[] h = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(Application.identifier + "/" + Application.persistentDataPath));
+                return Convert.ToBase64String(h).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            }
+        }
     }
 }
 
@@ -130,14 +147,18 @@ namespace Firebase.DynamicLinks
         public ReceivedDynamicLink ReceivedDynamicLink { get; set; }
     }
 
-    // Short links need Firebase's service, which is not here: the task faults. No link ever opens the app.
+    // Firebase's link service is not here: a short link is the prefix and a short hash of the long link, made at once.
+    // No link ever opens the app.
     public static class DynamicLinks
     {
         public static event EventHandler<ReceivedDynamicLinkEventArgs> DynamicLinkReceived;
 
         public static Task<ShortDynamicLink> GetShortLinkAsync(DynamicLinkComponents components, DynamicLinkOptions options)
         {
-            return Task.FromException<ShortDynamicLink>(new InvalidOperationException("Firebase Dynamic Links service is not available"));
+            Uri longLink = components.LongDynamicLink;
+            byte[] h = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(longLink.ToString()));
+            string suffix = Convert.ToBase64String(h, 0, 6).Replace('+', '-').Replace('/', '_');
+            return Task.FromResult(new ShortDynamicLink { Url = new Uri(components.DynamicLinkPrefix.TrimEnd('/') + "/" + suffix), Warnings = new string[0] });
         }
     }
 }

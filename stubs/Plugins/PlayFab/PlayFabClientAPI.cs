@@ -156,6 +156,8 @@ namespace PlayFab
             {
                 var me = PlayFabStandIn.Me();
                 Console.WriteLine("[PlayFab] event " + me.PlayFabId + " " + request.EventName + " " + Json.JsonWrapper.SerializeObject(request.Body));
+                me.Events.Add(request);
+                PlayFabStandIn.Save();
                 return new WriteEventResponse { EventId = Guid.NewGuid().ToString("N") };
             }, resultCallback, errorCallback, customData);
         }
@@ -177,6 +179,8 @@ namespace PlayFab
             PlayFabStandIn.Call("/Client/AndroidDevicePushNotificationRegistration", request, () =>
             {
                 var me = PlayFabStandIn.Me();
+                me.PushDeviceToken = request.DeviceToken;
+                PlayFabStandIn.Save();
                 Console.WriteLine("[PlayFab] push token registered for " + me.PlayFabId);
                 return new AndroidDevicePushNotificationRegistrationResult();
             }, resultCallback, errorCallback, customData);

@@ -50,6 +50,8 @@ namespace PlayFab
             public Dictionary<string, DateTime> RechargeClock = new Dictionary<string, DateTime>();
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
             public int FilesVersion;
+            public string PushDeviceToken;
+            public List<WriteClientPlayerEventRequest> Events = new List<WriteClientPlayerEventRequest>();
         }
 
         class State
