@@ -136,14 +136,14 @@ public class TestStatsComp_v3 : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds the six slots with the weapon first. The weapon's itemType is a WeaponType while the
-    /// others are EquipmentType values, so code must tell slots apart by itemClass, not by
-    /// itemType.
+    /// Builds the six slots with the weapon first. Every slot's itemType is an EquipmentType value,
+    /// the weapon's EquipmentType.Weapon, which the equipment popup and the saved-settings loader
+    /// look it up by.
     /// </summary>
     private void Awake()
     {
         weaponEquipped.itemClass = "Weapon";
-        weaponEquipped.itemType = (int)WeaponType.Blade;
+        weaponEquipped.itemType = (int)EquipmentType.Weapon;
         listItemEquipped.Add(weaponEquipped);
 
         accessoryEquipped.itemType = (int)EquipmentType.Accessory;

@@ -66,6 +66,7 @@ namespace UnityEngine
                 if (t == null && colon >= 0) Debug.LogWarning(source + ": no component " + cls + " in the build");
                 GameObject go = Made(made, roots, path, asset);
                 if (inactive) go.m_ActiveSelf = false;
+                last["Transform"] = go.transform; // "Transform.localPosition = x, y, z", "Transform.tag = Player"
                 if (t == null) continue;
                 Component c = go.GetComponent(t) is Component had && had.GetType() == t ? had : Engine.AddComponent(go, t, false);
                 if (c != null) last[t.Name] = c;
@@ -112,6 +113,8 @@ namespace UnityEngine
         static void Assign(string source, Component c, string target, string value, Dictionary<string, GameObject> made)
         {
             FieldInfo f = Field(c.GetType(), target.Substring(target.LastIndexOf('.') + 1));
+            PropertyInfo p = f == null ? c.GetType().GetProperty(target.Substring(target.LastIndexOf('.') + 1)) : null;
+            if (p != null && p.CanWrite) { p.SetValue(c, Value(value, p.PropertyType, made)); return; }
             if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
             try { f.SetValue(c, Value(value, f.FieldType, made)); }
             catch (Exception e) { Debug.LogWarning(source + ": " + target + " = " + value + ": " + e.Message); }
@@ -135,7 +138,8 @@ namespace UnityEngine
             {
                 if (s == "null") return null;
                 if (s.StartsWith("@")) return Resources.Load(s.Substring(1), t == typeof(Object) ? typeof(GameObject) : t);
-                if (made == null || !made.TryGetValue(s, out GameObject go)) throw new ArgumentException("no object " + s);
+                GameObject go = made == null ? GameObject.Find(s) : made.TryGetValue(s, out GameObject m) ? m : null; // no table: a live object (a tap's argument)
+                if (go == null) throw new ArgumentException("no object " + s);
                 return t == typeof(GameObject) || t == typeof(Object) ? go : go.GetComponent(t);
             }
             if (t.IsEnum) return Enum.Parse(t, s, true);
