@@ -66,6 +66,7 @@ namespace UnityEngine
                 if (t == null && colon >= 0) Debug.LogWarning(source + ": no component " + cls + " in the build");
                 GameObject go = Made(made, roots, path, asset);
                 if (inactive) go.m_ActiveSelf = false;
+                last["Transform"] = go.transform; // "Transform.localPosition = x, y, z", "Transform.tag = Player"
                 if (t == null) continue;
                 Component c = go.GetComponent(t) is Component had && had.GetType() == t ? had : Engine.AddComponent(go, t, false);
                 if (c != null) last[t.Name] = c;
@@ -124,8 +125,10 @@ namespace UnityEngine
                     string name = steps[i];
                     int br = name.IndexOf('['), index = br > 0 ? int.Parse(name.Substring(br + 1, name.Length - br - 2)) : -1;
                     FieldInfo f = Field(owner.GetType(), br > 0 ? name.Substring(0, br) : name);
-                    if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
                     bool end = i == steps.Length - 1;
+                    PropertyInfo p = f == null && end ? owner.GetType().GetProperty(name) : null;
+                    if (p != null && p.CanWrite) { p.SetValue(owner, Value(value, p.PropertyType, made)); return; }
+                    if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
                     if (end && index < 0) { f.SetValue(owner, Value(value, f.FieldType, made)); return; }
                     object next = f.GetValue(owner);
                     if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
@@ -176,7 +179,8 @@ namespace UnityEngine
             {
                 if (s == "null") return null;
                 if (s.StartsWith("@")) return Resources.Load(s.Substring(1), t == typeof(Object) ? typeof(GameObject) : t);
-                if (made == null || !made.TryGetValue(s, out GameObject go)) throw new ArgumentException("no object " + s);
+                GameObject go = made == null ? GameObject.Find(s) : made.TryGetValue(s, out GameObject m) ? m : null; // no table: a live object (a tap's argument)
+                if (go == null) throw new ArgumentException("no object " + s);
                 return t == typeof(GameObject) || t == typeof(Object) ? go : go.GetComponent(t);
             }
             if (t.IsEnum) return Enum.Parse(t, s, true);
