@@ -6,15 +6,15 @@ using RALNEREX.UnityNetwork;
 using UnityEngine;
 
 /// <summary>
-/// The session's cache of clan, social, leaderboard, catalog and news data. Leaderboards stay null
-/// until loaded.
+/// The session's cache of clan, social, leaderboard, catalog and news data. Leaderboards and the clan's members,
+/// applicants and chat stay null until loaded.
 /// </summary>
 public static class ADDataManager
 {
     public static PFGroupObjectInfo myClanInfo;
-    public static Dictionary<string, PFMemberInfoDetail> myMembersInfo = new Dictionary<string, PFMemberInfoDetail>();
-    public static Dictionary<string, PFMemberInfoDetail> myApplicantsInfo = new Dictionary<string, PFMemberInfoDetail>();
-    public static List<ClanChatInfo> myClanLogChat = new List<ClanChatInfo>();
+    public static Dictionary<string, PFMemberInfoDetail> myMembersInfo;
+    public static Dictionary<string, PFMemberInfoDetail> myApplicantsInfo;
+    public static List<ClanChatInfo> myClanLogChat;
     public static Dictionary<string, PFSearchClanResult> searchClanResults;
     public static List<string> membersOnline;
     public static int countMemberOnline;
@@ -39,9 +39,9 @@ public static class ADDataManager
         if (SGPlayersManager.PlayerMe != null)
             SGPlayersManager.PlayerMe.memberMeInfo = null;
         myClanInfo = null;
-        myMembersInfo = new Dictionary<string, PFMemberInfoDetail>();
-        myApplicantsInfo = new Dictionary<string, PFMemberInfoDetail>();
-        myClanLogChat = new List<ClanChatInfo>();
+        myMembersInfo = null;
+        myApplicantsInfo = null;
+        myClanLogChat = null;
         membersOnline = null;
         countMemberOnline = 0;
         clanLeaderboard = null;
