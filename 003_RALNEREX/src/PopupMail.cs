@@ -134,6 +134,7 @@ public class PopupMail : UIDialog
     {
         popupInboxContent.lbTitle.text = itemComp.lbTitle.text;
         popupInboxContent.lbContent.text = itemComp.content;
+        popupInboxContent.id = itemComp.id;
         popupInboxContent.btnDelete.SetActive(true);
         popupInboxContent.gameObject.SetActive(true);
 
