@@ -143,7 +143,7 @@ namespace GameServerStandIn
                     w.Put(p.TowerLevel); w.Put(p.TowerKey);
                     return ErrorCode.OK;
                 case RequestType.READY_BATTLE_PVE:
-                    StartBattle(p, new Battle { Pve = true, Mode = (int)GameMode.VS_PVE, OpponentId = "tower_" + p.TowerLevel, OpponentName = "Tower " + p.TowerLevel });
+                    StartBattle(p, new Battle { Pve = true, Mode = (int)GameMode.VS_PVE, OpponentId = "tower_" + p.TowerLevel, OpponentName = (p.TowerLevel % 10 == 0 ? "Boss Guardian " : "Guardian ") + (p.TowerLevel + 1) });
                     return ErrorCode.OK;
                 case RequestType.VIDEO_REWARD_PVE:
                     w.Put(++p.TowerKey);
