@@ -25,7 +25,7 @@ namespace GameServerStandIn
         private void StartBattle(PlayerState p, Battle b)
         {
             battles[p.PlayFabId] = b;
-            TakeRevengeTarget(p, b);
+            OnBattleStart(p, b);
         }
 
         private void TickBattles(double dt)

@@ -67,15 +67,20 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary>MC2S_LogDamage / LogAbilityDamage / LogHeal: the sums the battle logs carry.</summary>
+        /// <summary>
+        /// MC2S_LogDamage / LogAbilityDamage / LogHeal, the sums the battle logs carry. A fighter reports the damage it takes
+        /// (all of it, then its ability part again) and the heal it gets; isPlayer names that fighter.
+        /// </summary>
         private void LogBattleStat(PlayerState p, MessageToServer type, object[] body)
         {
             if (!battles.ContainsKey(p.PlayFabId)) return;
             if (!battleStats.TryGetValue(p.PlayFabId, out int[] s)) battleStats[p.PlayFabId] = s = new int[6];
-            int stat = type == MessageToServer.LOG_DAMAGE ? 0 : type == MessageToServer.LOG_ABILITY_DAMAGE ? 1 : 2;
-            int amount = type == MessageToServer.LOG_HEAL ? Fill<MC2S_LogHeal>(body).heal : Fill<MC2S_LogDamage>(body).damage;
-            bool isPlayer = type == MessageToServer.LOG_HEAL ? Fill<MC2S_LogHeal>(body).isPlayer : Fill<MC2S_LogDamage>(body).isPlayer;
-            s[(isPlayer ? 0 : 3) + stat] += amount;
+            MC2S_LogDamage m = Fill<MC2S_LogDamage>(body); // the three messages share the layout (amount, isPlayer)
+            bool byPlayer = type == MessageToServer.LOG_HEAL ? m.isPlayer : !m.isPlayer;
+            int side = byPlayer ? 0 : 3;
+            if (type == MessageToServer.LOG_HEAL) s[side + 2] += m.damage;
+            else if (type == MessageToServer.LOG_DAMAGE) s[side] += m.damage;
+            else { s[side + 1] += m.damage; s[side] -= m.damage; }
         }
 
         /// <summary>
@@ -135,9 +140,10 @@ namespace GameServerStandIn
             return ErrorCode.OK;
         }
 
-        /// <summary>A battle started after a revenge fights the logged attacker.</summary>
-        private void TakeRevengeTarget(PlayerState p, Battle b)
+        /// <summary>A battle starts with no sums; one started after a revenge fights the logged attacker.</summary>
+        private void OnBattleStart(PlayerState p, Battle b)
         {
+            battleStats.Remove(p.PlayFabId);
             if (b.Pve || !revengeTargets.TryGetValue(p.PlayFabId, out PFBattleLogInfo log)) return;
             revengeTargets.Remove(p.PlayFabId);
             b.OpponentId = log.id;

@@ -123,4 +123,38 @@ public class PveTests : IDisposable
         Assert.Equal((keys - 1, keys - 1), (Server.TowerKey, Me.Property.TowerKey));
         Assert.Equal(("Boss Guardian 1", 1), (SGPlayersManager.Challenger.Nickname, SGPlayersManager.Challenger.Level));
     }
+
+    [Fact]
+    public void AFightIsLoggedForBothSidesAndItsDetailShowsTheSums()
+    {
+        StartToTower();
+        bool ready = false;
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest("rival", GameMode.VS_1_1_AUTO, Map.FloatingIsland), (r, state, unit) => ready = state == SGURequestUnit.State.Completed);
+        Assert.True(Run(() => ready));
+        // As BattleNetworking reports the fighters' events: each fighter's damage taken (then its ability part) and heal got.
+        Net.SendMessageToServer(new MC2S_LogDamage(40, false));
+        Net.SendMessageToServer(new MC2S_LogAbilityDamage(15, false));
+        Net.SendMessageToServer(new MC2S_LogDamage(30, true));
+        Net.SendMessageToServer(new MC2S_LogHeal(7, true));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 1));
+
+        PFBattleLogInfo attack = Me.attackLogs.logs[0];
+        Assert.Equal(("rival", (int)TYPELOG.ATTACK, 30, 0, 0), (attack.id, attack.tl, attack.tpd, attack.tad, attack.th));
+        PFBattleLogInfo stored = null, defense = null;
+        PlayFabClientAPI.GetUserReadOnlyData(new PlayFab.ClientModels.GetUserDataRequest(), r => stored = PlayFab.Json.JsonWrapper.DeserializeObject<PFBattleLogCollection>(r.Data["AttackLog"].Value).logs[0], null);
+        PlayFabClientAPI.GetUserReadOnlyData(new PlayFab.ClientModels.GetUserDataRequest { PlayFabId = "rival" }, r => defense = PlayFab.Json.JsonWrapper.DeserializeObject<PFBattleLogCollection>(r.Data["DefenseLog"].Value).logs[0], null);
+        Assert.Equal(attack.lId, stored.lId);
+        Assert.Equal((Net.PlayFabId, (int)TYPELOG.DEFENSE, attack.lId, (int)GameController.ResultMatch.Lose), (defense.id, defense.tl, defense.oId, defense.r));
+
+        BattleLogComp row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
+        row.challengerLogInfo = attack;
+        row.UpdateUIComp();
+        row.OnClickShowBattleDetail();
+        PopupBattleDetailUI detail = null;
+        Assert.True(Run(() => (detail = Find<PopupBattleDetailUI>()) != null && detail.UIContent.activeSelf));
+        // The player's sums (25 physical, 15 ability, 7 heal) show on the labels PopupBattleDetailUI names lbChallenger*.
+        Assert.Equal(new[] { "30", "0", "0", "25", "15", "7" }, new[] { detail.lbPlayerPhysDmg, detail.lbPlayerAbilityDmg, detail.lbPlayerHeal,
+            detail.lbChallengerPhysDmg, detail.lbChallengerAbilityDmg, detail.lbChallengerHeal }.Select(t => t.text));
+    }
 }
