@@ -81,6 +81,7 @@ namespace GameServerStandIn
                     if (r.idxOpponent < 0 || r.idxOpponent > 8) return ErrorCode.LIST_OPPONENT_NULL;
                     if ((e = Pay(p, 0, I(mm, "gemRevenge") * (ops.Revenges[r.idxOpponent] + 1))) != ErrorCode.OK) return e;
                     ops.Revenges[r.idxOpponent]++;
+                    AfterReply = () => SyncCurrencies(p); // the reply has no gem count
                     return Fight(p, r.gameMode, r.idxOpponent, w);
                 }
                 case RequestType.READY_BATTLE:

@@ -150,6 +150,12 @@ namespace GameServerStandIn
             b.OpponentName = log.nn;
         }
 
+        /// <summary>The player's currencies as the server holds them (MS_SyncVirtualCurrency).</summary>
+        private void SyncCurrencies(PlayerState p)
+        {
+            PushLocked(p.PlayFabId, MessageFromServerType.SYNC_VIRTUAL_CURRENCY, new MS_SyncVirtualCurrency { userGold = p.Gold, usergem = p.Gem, material = p.Material1, towerKey = p.TowerKey });
+        }
+
         /// <summary>ReplayDefenseLogRequest: the link of the attacker's replay file that holds their log logId.</summary>
         private ErrorCode ReplayDefenseLog(ReplayDefenseLogRequest r, NetDataWriter w)
         {

@@ -11,6 +11,7 @@ using Xunit;
 public class PveTests : IDisposable
 {
     readonly GameServer server = new GameServer();
+    int auths;
 
     public PveTests()
     {
@@ -20,14 +21,18 @@ public class PveTests : IDisposable
         PlayerPrefs.DeleteAll();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
     {
+        Application.logMessageReceived -= OnLog;
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
     }
+
+    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
@@ -42,7 +47,8 @@ public class PveTests : IDisposable
     PVEUI StartToTower()
     {
         EngineHost.LoadScene("scene_boot");
-        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && Net.PlayFabId != null && server.Player(Net.PlayFabId).Ticket != null, 20));
+        int before = auths;
+        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && auths > before));
         EngineHost.Step();
         PVEUI pve = Find<PVEUI>();
         pve.gameObject.SetActive(true);
@@ -156,5 +162,57 @@ public class PveTests : IDisposable
         // The player's sums (25 physical, 15 ability, 7 heal) show on the labels PopupBattleDetailUI names lbChallenger*.
         Assert.Equal(new[] { "30", "0", "0", "25", "15", "7" }, new[] { detail.lbPlayerPhysDmg, detail.lbPlayerAbilityDmg, detail.lbPlayerHeal,
             detail.lbChallengerPhysDmg, detail.lbChallengerAbilityDmg, detail.lbChallengerHeal }.Select(t => t.text));
+    }
+
+    /// <summary>A new start on the account of the device id (as after an account switch).</summary>
+    void StartAs(string device)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.SetString("CustomUID", device);
+        StartToTower();
+    }
+
+    [Fact]
+    public void RevengeFightsTheLoggedAttackerAndARematchCostsGemRevengeTimesNPlusOne()
+    {
+        StartAs("defender");
+        string defender = Net.PlayFabId;
+        StartAs("attacker");
+        string attacker = Net.PlayFabId;
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest(defender, GameMode.VS_1_1_AUTO, Map.FloatingIsland));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 1));
+
+        StartAs("defender");
+        PFBattleLogInfo log = Me.defenseLogs.logs.Single();
+        Assert.Equal((attacker, (int)GameController.ResultMatch.Lose), (log.id, log.r));
+        var row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
+        row.challengerLogInfo = log;
+        row.UpdateUIComp();
+        Assert.True(row.btnRevenge.activeSelf);
+        row.OnClickedRevenge();
+        Assert.True(Run(() => SGPlayersManager.Challenger?.Nickname == server.Player(attacker).Nickname));
+        Assert.Equal(BattleType.REVENGE, GameModeManager.battleType);
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest(null, GameMode.VS_1_1_AUTO, Map.FloatingIsland));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 1));
+        Assert.Equal(attacker, Me.attackLogs.logs[0].id);
+
+        // From an opponent row: the n-th rematch of that opponent costs gemRevenge * n (5, then 10, then 15).
+        var opponent = new GameObject("OpponentComp").AddComponent<OpponentComp>();
+        opponent.idx = 4;
+        Singleton<GameModeManager>.Instance.gameMode = GameMode.VS_1_1_AUTO;
+        Me.Property.Gem = Server.Gem = 20;
+        opponent.OnClickedRevenge();
+        Assert.True(Run(() => Me.Property.Gem == 15));
+        EngineHost.Step(2); // the answered request leaves SGUNet's list on the next frame
+        opponent.OnClickedRevenge();
+        Assert.True(Run(() => Me.Property.Gem == 5));
+        EngineHost.Step(2);
+        GameObject box = Find<UIMessageBox>().guiControlLocation;
+        Assert.False(box.activeSelf);
+        opponent.OnClickedRevenge();
+        Assert.True(Run(() => box.activeSelf)); // ServerErrorHandler's box for NOT_ENOUGH_GEM
+        Assert.Equal(5, Server.Gem);
     }
 }
