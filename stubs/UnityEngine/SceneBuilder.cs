@@ -110,8 +110,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sets "Class.field", or a field of a nested serializable object ("Class.a.b", "Class.list[0].b": a missing
-        /// object or list entry is made on the way).
+        /// Sets "Class.field" (or a settable property, such as "Class.tag"), or a field of a nested serializable object
+        /// ("Class.a.b", "Class.list[0].b": a missing object or list entry is made on the way).
         /// </summary>
         static void Assign(string source, object c, string target, string value, Dictionary<string, GameObject> made)
         {
@@ -124,8 +124,10 @@ namespace UnityEngine
                     string name = steps[i];
                     int br = name.IndexOf('['), index = br > 0 ? int.Parse(name.Substring(br + 1, name.Length - br - 2)) : -1;
                     FieldInfo f = Field(owner.GetType(), br > 0 ? name.Substring(0, br) : name);
-                    if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
                     bool end = i == steps.Length - 1;
+                    PropertyInfo pi = f == null && end && br < 0 ? owner.GetType().GetProperty(name) : null;
+                    if (pi != null && pi.CanWrite) { pi.SetValue(owner, Value(value, pi.PropertyType, made)); return; } // such as a component's tag
+                    if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
                     if (end && index < 0) { f.SetValue(owner, Value(value, f.FieldType, made)); return; }
                     object next = f.GetValue(owner);
                     if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
