@@ -146,12 +146,19 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
+        // The backend is shared: the game server's stand-in writes it too (UpdateFromServer), so a newer file is read again.
+        static DateTime stateTime;
+
         static State Data
         {
             get
             {
-                if (state == null)
+                DateTime time = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default(DateTime);
+                if (state == null || time != stateTime)
+                {
                     state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    stateTime = time;
+                }
                 return state;
             }
         }
@@ -175,6 +182,26 @@ namespace PlayFab
         {
             Directory.CreateDirectory(Folder);
             File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
+            stateTime = File.GetLastWriteTimeUtc(StatePath);
+        }
+
+        /// <summary>
+        /// What the game's server writes through PlayFab's server API: a player's display name, and a read-only data
+        /// key rewritten by the given function (its old value, or null, in; the new value out). Unknown players are skipped.
+        /// </summary>
+        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, Func<string, string> readOnlyValue = null)
+        {
+            Player p;
+            if (playFabId == null || !Data.Players.TryGetValue(playFabId, out p)) return;
+            if (displayName != null) p.DisplayName = displayName;
+            if (readOnlyKey != null)
+            {
+                UserDataRecord old;
+                p.ReadOnlyData.TryGetValue(readOnlyKey, out old);
+                p.ReadOnlyData[readOnlyKey] = new UserDataRecord { Value = readOnlyValue(old?.Value), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
+            Save();
         }
 
         static T Clone<T>(T value)
