@@ -116,7 +116,7 @@ namespace GameServerStandIn
             {
                 gameMode = b.Mode, idxOpponent = b.Idx, resultBattle = result, countWin = ops.TotalWin, winStreak = streak,
                 userExp = p.Exp, expReward = exp, rankPointChanged = rp, playerLog = playerLog, challengerLog = challengerLog,
-                battleWinReward = win, levelChangedInfo = levelUp
+                battleWinReward = win, levelChangedInfo = levelUp, rankChangedInfo = RankChange(p)
             });
         }
 
@@ -131,6 +131,20 @@ namespace GameServerStandIn
             p.Level = level;
             p.Gem += gems;
             return new PFAccountLevelChangedInfo { newLevel = level, gemReward = gems, levelBalanceChanged = 1 };
+        }
+
+        /// <summary>The league whose rankPointRange starts at or below the rank points; on a change the new league, and on a promotion its chest, opened.</summary>
+        private PFRankChangedInfo RankChange(PlayerState p)
+        {
+            int rank = 0;
+            Newtonsoft.Json.Linq.JObject row;
+            for (int r = 0; (row = cfg.Find("ConfigLeagueMatch", "rank", r)) != null; r++)
+                if (p.RankPoint >= int.Parse(((string)row["rankPointRange"] ?? "0").Split('-')[0])) rank = r;
+            if (rank == p.Rank) return null;
+            int old = p.Rank;
+            p.Rank = rank;
+            return new PFRankChangedInfo { newRank = rank, rankBalanceChanged = rank - old,
+                chestReward = rank > old ? OpenChest(p, (string)cfg.Find("ConfigLeagueMatch", "rank", rank)["chestReward"]) : null };
         }
 
         private struct JObjectLeague

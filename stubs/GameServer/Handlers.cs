@@ -55,7 +55,7 @@ namespace GameServerStandIn
                     if (string.IsNullOrWhiteSpace(r.newNickname)) return ErrorCode.INTERNAL_SERVER_ERROR;
                     p.Nickname = r.newNickname; p.CountChangedName++;
                     // As the game's server does through PlayFab: the display name of the next sign-in, and COMMON's count.
-                    PlayFab.PlayFabStandIn.UpdateFromServer(p.PlayFabId, p.Nickname, "COMMON", v => { JObject c = v != null ? JObject.Parse(v) : new JObject(); c["ccn"] = p.CountChangedName; return c.ToString(Newtonsoft.Json.Formatting.None); });
+                    PlayFab.PlayFabStandIn.UpdateFromServer(p.PlayFabId, p.Nickname, "COMMON", new JObject { ["ccn"] = p.CountChangedName });
                     w.Put(p.Nickname);
                     return ErrorCode.OK;
                 }

@@ -340,6 +340,8 @@ namespace UnityEngine.UI
             if (value && m_Group != null) m_Group.NotifyToggleOn(this, notify);
             if (notify) onValueChanged.Invoke(m_IsOn);
         }
+        // A scene or prefab sets the group's field (m_Group); the toggle joins it when enabled, as Unity's does.
+        void OnEnable() { if (m_Group != null) group = m_Group; }
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) isOn = !isOn; }
         public virtual void OnSubmit(BaseEventData eventData) { if (IsInteractable()) isOn = !isOn; }
     }

@@ -108,7 +108,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads" })
+            foreach (string sub in new[] { "Files", "Uploads", "FromServer" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -146,19 +146,12 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
-        // The backend is shared: the game server's stand-in writes it too (UpdateFromServer), so a newer file is read again.
-        static DateTime stateTime;
-
         static State Data
         {
             get
             {
-                DateTime time = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default(DateTime);
-                if (state == null || time != stateTime)
-                {
+                if (state == null)
                     state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
-                    stateTime = time;
-                }
                 return state;
             }
         }
@@ -182,26 +175,6 @@ namespace PlayFab
         {
             Directory.CreateDirectory(Folder);
             File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
-            stateTime = File.GetLastWriteTimeUtc(StatePath);
-        }
-
-        /// <summary>
-        /// What the game's server writes through PlayFab's server API: a player's display name, and a read-only data
-        /// key rewritten by the given function (its old value, or null, in; the new value out). Unknown players are skipped.
-        /// </summary>
-        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, Func<string, string> readOnlyValue = null)
-        {
-            Player p;
-            if (playFabId == null || !Data.Players.TryGetValue(playFabId, out p)) return;
-            if (displayName != null) p.DisplayName = displayName;
-            if (readOnlyKey != null)
-            {
-                UserDataRecord old;
-                p.ReadOnlyData.TryGetValue(readOnlyKey, out old);
-                p.ReadOnlyData[readOnlyKey] = new UserDataRecord { Value = readOnlyValue(old?.Value), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-                p.ReadOnlyDataVersion++;
-            }
-            Save();
         }
 
         static T Clone<T>(T value)
@@ -224,7 +197,48 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return Data.Players[loggedId];
+            return FromServer(Data.Players[loggedId]);
+        }
+
+        static string FromServerPath(string playFabId) { return Path.Combine(Folder, "FromServer", playFabId + ".json"); }
+
+        /// <summary>
+        /// What the game's server writes through PlayFab's server API, from its own process: a player's display name and
+        /// fields set inside a read-only data value (a JSON object). Kept in Folder/FromServer/&lt;playFabId&gt;.json until
+        /// that player's next call or sign-in takes it in.
+        /// </summary>
+        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, JObject readOnlyFields = null)
+        {
+            string path = FromServerPath(playFabId);
+            JObject pending = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+            if (displayName != null) pending["DisplayName"] = displayName;
+            if (readOnlyKey != null)
+            {
+                JObject fields = pending["ReadOnly"] as JObject ?? (JObject)(pending["ReadOnly"] = new JObject());
+                JObject key = fields[readOnlyKey] as JObject ?? (JObject)(fields[readOnlyKey] = new JObject());
+                key.Merge(readOnlyFields);
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, pending.ToString());
+        }
+
+        static Player FromServer(Player p)
+        {
+            string path = FromServerPath(p.PlayFabId);
+            if (!File.Exists(path)) return p;
+            JObject pending = JObject.Parse(File.ReadAllText(path));
+            File.Delete(path);
+            if (pending["DisplayName"] != null) p.DisplayName = (string)pending["DisplayName"];
+            foreach (var kv in pending["ReadOnly"] as JObject ?? new JObject())
+            {
+                UserDataRecord old;
+                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
+                value.Merge(kv.Value);
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
+            Save();
+            return p;
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
@@ -250,7 +264,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = Data.Players[id];
+            Player p = FromServer(Data.Players[id]);
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
