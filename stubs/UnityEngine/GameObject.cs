@@ -140,6 +140,9 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value = null) { m_GameObject.SendMessageUpwards(methodName, value); }
     }
 
+    /// <summary>An engine component that moves on by itself each frame (Animator, NavMeshAgent, Rigidbody).</summary>
+    internal interface IEngineTick { void Tick(float dt); }
+
     public class Behaviour : Component
     {
         internal bool m_Enabled = true;

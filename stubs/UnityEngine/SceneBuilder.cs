@@ -66,6 +66,7 @@ namespace UnityEngine
                 if (t == null && colon >= 0) Debug.LogWarning(source + ": no component " + cls + " in the build");
                 GameObject go = Made(made, roots, path, asset);
                 if (inactive) go.m_ActiveSelf = false;
+                last["Transform"] = go.transform; // "Transform.localPosition = x, y, z", "Transform.tag = Player"
                 if (t == null) continue;
                 Component c = go.GetComponent(t) is Component had && had.GetType() == t ? had : Engine.AddComponent(go, t, false);
                 if (c != null) last[t.Name] = c;
@@ -112,7 +113,10 @@ namespace UnityEngine
         static void Assign(string source, Component c, string target, string value, Dictionary<string, GameObject> made)
         {
             FieldInfo f = Field(c.GetType(), target.Substring(target.LastIndexOf('.') + 1));
+            PropertyInfo p = f == null ? c.GetType().GetProperty(target.Substring(target.LastIndexOf('.') + 1)) : null;
+            if (p != null && p.CanWrite) { p.SetValue(c, Value(value, p.PropertyType, made)); return; }
             if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
+            if (value == "null") Engine.s_KeepNull.GetOrCreateValue(c).Add(f.Name);
             try { f.SetValue(c, Value(value, f.FieldType, made)); }
             catch (Exception e) { Debug.LogWarning(source + ": " + target + " = " + value + ": " + e.Message); }
         }

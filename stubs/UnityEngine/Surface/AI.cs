@@ -1,8 +1,8 @@
-// Stand-in for UnityEngine.AI (NavMeshAgent): no navigation mesh; a destination is reached at once, in a straight line.
+// Stand-in for UnityEngine.AI (NavMeshAgent): no navigation mesh; the agent walks to its destination in a straight line at its speed.
 namespace UnityEngine.AI
 {
-    /// <summary>An enabled agent with a speed moves its transform to the destination as soon as it is set; it then has no path left.</summary>
-    public class NavMeshAgent : Behaviour
+    /// <summary>An enabled agent walks its transform toward the destination at its speed each frame (turned to face it); at the destination it has no path left.</summary>
+    public class NavMeshAgent : Behaviour, IEngineTick
     {
         Vector3 m_Destination;
         bool m_HasPath;
@@ -21,13 +21,20 @@ namespace UnityEngine.AI
             if (!enabled || !gameObject.activeInHierarchy) { Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh."); return false; }
             m_Destination = target;
             isStopped = false;
-            m_HasPath = speed <= 0f;
-            if (m_HasPath) return true;
-            Vector3 d = new Vector3(target.x - transform.position.x, 0f, target.z - transform.position.z);
-            if (d.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(d);
-            transform.position = target;
+            m_HasPath = true;
             return true;
         }
-        public void ResetPath() { m_HasPath = false; m_Destination = transform.position; }
+        public void ResetPath() { m_HasPath = false; m_Destination = transform.position; velocity = Vector3.zero; }
+
+        void IEngineTick.Tick(float dt)
+        {
+            if (!m_HasPath || isStopped || speed <= 0f) { velocity = Vector3.zero; return; }
+            Vector3 p = transform.position, d = new Vector3(m_Destination.x - p.x, 0f, m_Destination.z - p.z);
+            float left = d.magnitude, step = speed * dt;
+            if (left <= Mathf.Max(stoppingDistance, 1e-4f)) { m_HasPath = false; velocity = Vector3.zero; return; }
+            transform.rotation = Quaternion.LookRotation(d);
+            velocity = d / left * speed;
+            transform.position = step >= left ? new Vector3(m_Destination.x, p.y, m_Destination.z) : p + d / left * step;
+        }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's animation API (Animator, its state/clip/parameter info, Animation, AnimationCurve): parameters and the played state are kept, nothing is animated.
+// Stand-in for Unity's animation API (Animator, its state/clip/parameter info, Animation, AnimationCurve): parameters and the played state are kept,
+// nothing is drawn; the fighters' attack and cast states run their length and send the animation events of their clips.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,9 +38,21 @@ namespace UnityEngine
         public string stringParameter { get; set; }
     }
 
-    /// <summary>Keeps the parameters by hash and the state each layer was last told to play (default "Idle").</summary>
-    public class Animator : Behaviour
+    /// <summary>
+    /// Keeps the parameters by hash and the state each layer was last told to play (default "Idle"). The fighters'
+    /// controller is played as values: AttackTrigger (or SpecialAttackTrigger) enters "Attack" for AttackLength seconds at
+    /// the animator's speed and sends the clip's event half way, "Shoot" for the ranged weapon layers (Weapon 6, 18, 21)
+    /// else "Hit"; AbilityTrigger/ActionTrigger enter "Cast", whose "ReadySkill" event comes after CastEventTime and
+    /// which CastEndTrigger ends; Death1Trigger enters "Death". A finished state goes back to the last idle state played.
+    /// Events go to the components of the animator's object, as the engine sends them.
+    /// </summary>
+    public class Animator : Behaviour, IEngineTick
     {
+        public static float AttackLength = 1f, CastLength = 1f, CastEventTime = 0.3f;
+        float m_StateTime = -1f, m_StateLength, m_EventTime;
+        string m_Event;
+        object m_EventArg;
+        int m_Idle = StringToHash("Idle");
         static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
         readonly Dictionary<int, AnimatorControllerParameter> m_Params = new Dictionary<int, AnimatorControllerParameter>();
         readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
@@ -114,6 +127,45 @@ namespace UnityEngine
             if (stateNameHash == 0) return; // 0 means "the current state" in the engine
             KnownStates.Add(stateNameHash);
             m_LayerState[layer < 0 ? 0 : layer] = stateNameHash;
+            if (layer > 0) return;
+            string n; lock (s_Names) s_Names.TryGetValue(stateNameHash, out n);
+            if (n != null && n.ToLowerInvariant().Contains("idle")) m_Idle = stateNameHash;
+            m_StateTime = -1f; m_Event = null;
+        }
+
+        bool Consume(string trigger)
+        {
+            int h = StringToHash(trigger);
+            if (!GetParam<bool>(h) || !(m_Params.TryGetValue(h, out var p) && p.type == AnimatorControllerParameterType.Trigger)) return false;
+            m_Values[h] = false;
+            return true;
+        }
+
+        void Enter(string state, float length, string evt, object arg, float evtTime)
+        {
+            Play(StringToHash(state), 0, 0f);
+            m_StateTime = 0f; m_StateLength = length; m_Event = evt; m_EventArg = arg; m_EventTime = evtTime;
+        }
+
+        void IEngineTick.Tick(float dt)
+        {
+            if (Consume("Death1Trigger")) { Enter("Death", float.PositiveInfinity, null, null, 0f); return; }
+            bool special = Consume("SpecialAttackTrigger");
+            if (Consume("AttackTrigger") || special)
+            {
+                int w = GetInteger("Weapon");
+                Enter("Attack", AttackLength, w == 6 || w == 18 || w == 21 ? "Shoot" : "Hit", 0, AttackLength / 2f);
+            }
+            else if (Consume("AbilityTrigger") | Consume("ActionTrigger")) Enter("Cast", CastLength, "ReadySkill", null, CastEventTime);
+            else if (Consume("CastEndTrigger") && m_StateTime >= 0f && StateOf(0) == StringToHash("Cast")) m_StateTime = m_StateLength;
+            if (m_StateTime < 0f) return;
+            m_StateTime += dt * speed;
+            if (m_Event != null && m_StateTime >= m_EventTime)
+            {
+                string e = m_Event; m_Event = null;
+                gameObject.SendMessage(e, m_EventArg);
+            }
+            if (m_StateTime >= m_StateLength && m_StateTime >= 0f) Play(m_Idle, 0, 0f);
         }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { Play(stateName, -1); }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer) { Play(stateName, layer); }
