@@ -232,8 +232,16 @@ namespace UnityEngine
             for (Type t = info.Type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(ScriptableObject) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Engine.IsSerialized(f) || typeof(Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || !seen.Add(f.Name)) continue;
+                    if (!Engine.IsSerialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType) || !seen.Add(f.Name)) continue;
                     FieldInfo fi = f;
+                    if (typeof(Object).IsAssignableFrom(f.FieldType))
+                    {
+                        // An engine object is read from "@<Resources path>" (the prefab files' syntax) and never written.
+                        JsonPropertyInfo r = info.CreateJsonPropertyInfo(typeof(string), f.Name);
+                        r.Set = (o, v) => { if (v is string s && s.StartsWith("@")) fi.SetValue(o, Resources.Load(s.Substring(1), fi.FieldType == typeof(Object) ? typeof(GameObject) : fi.FieldType)); };
+                        info.Properties.Add(r);
+                        continue;
+                    }
                     JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
                     p.Get = o => fi.GetValue(o);
                     p.Set = (o, v) => fi.SetValue(o, v);
