@@ -121,7 +121,8 @@ namespace UnityEngine
             => new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
     }
 
-    /// <summary>Loads assets by path: text files from &lt;app dir&gt;/Resources, blank placeholders for the rest.</summary>
+    /// <summary>Loads assets by path: text files from &lt;app dir&gt;/Resources, prefab (.prefab) and ScriptableObject (.asset) files
+    /// built by SceneBuilder, blank placeholders for the rest.</summary>
     public static class Resources
     {
         static readonly Dictionary<(string, Type), Object> s_Cache = new Dictionary<(string, Type), Object>();
@@ -151,6 +152,11 @@ namespace UnityEngine
                 GameObject root = Prefab(path, file);
                 result = type == typeof(Object) || type == typeof(GameObject) ? root : root.GetComponent(type) ?? root.GetComponentInChildren(type, true);
                 if (result == null) return null;
+            }
+            else if (file != null && file.EndsWith(".asset") && (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type)))
+            {
+                result = SceneBuilder.BuildAsset(file, File.ReadAllLines(file), Stem(path));
+                if (result == null || !type.IsInstanceOfType(result)) return null;
             }
             else if (type.IsAssignableFrom(typeof(TextAsset)) && file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Stem(path) };
             else if (type == typeof(TextAsset)) return null;
@@ -232,16 +238,8 @@ namespace UnityEngine
             for (Type t = info.Type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(ScriptableObject) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Engine.IsSerialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType) || !seen.Add(f.Name)) continue;
+                    if (!Engine.IsSerialized(f) || typeof(Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || !seen.Add(f.Name)) continue;
                     FieldInfo fi = f;
-                    if (typeof(Object).IsAssignableFrom(f.FieldType))
-                    {
-                        // An engine object is read from "@<Resources path>" (the prefab files' syntax) and never written.
-                        JsonPropertyInfo r = info.CreateJsonPropertyInfo(typeof(string), f.Name);
-                        r.Set = (o, v) => { if (v is string s && s.StartsWith("@")) fi.SetValue(o, Resources.Load(s.Substring(1), fi.FieldType == typeof(Object) ? typeof(GameObject) : fi.FieldType)); };
-                        info.Properties.Add(r);
-                        continue;
-                    }
                     JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
                     p.Get = o => fi.GetValue(o);
                     p.Set = (o, v) => fi.SetValue(o, v);

@@ -50,6 +50,8 @@ namespace PlayFab
             public Dictionary<string, DateTime> RechargeClock = new Dictionary<string, DateTime>();
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
             public int FilesVersion;
+            public string PushDeviceToken;
+            public List<WriteClientPlayerEventRequest> Events = new List<WriteClientPlayerEventRequest>();
         }
 
         class State
@@ -108,7 +110,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -206,7 +208,7 @@ namespace PlayFab
             Player me = Me();
             if (string.IsNullOrEmpty(playFabId)) return me;
             Player p;
-            if (!Data.Players.TryGetValue(playFabId, out p)) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
+            if (!Data.Players.TryGetValue(playFabId, out p) && (p = PlayFabServerStandIn.Known(playFabId)) == null) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
             return p;
         }
 
@@ -340,7 +342,7 @@ namespace PlayFab
             }
             if (q.GetUserReadOnlyData)
             {
-                r.UserReadOnlyData = Pick(p.ReadOnlyData, q.UserReadOnlyDataKeys);
+                r.UserReadOnlyData = Pick(PlayFabServerStandIn.ReadOnlyData(p), q.UserReadOnlyDataKeys);
                 r.UserReadOnlyDataVersion = p.ReadOnlyDataVersion;
             }
             return Clone(r);
