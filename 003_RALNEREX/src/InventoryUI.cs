@@ -68,6 +68,9 @@ public class InventoryUI : MonoBehaviour
             CharacterData = SGPlayersManager.PlayerMe.Inventory.listCharacters.Find(r => r.id == SGPlayersManager.PlayerMe.GetCharacterIdEquipped());
         }
         RefreshCharacterUI();
+        // The slots show what the character has on, so that leaving the screen saves only a change.
+        LoadAbilityEquipPlayer();
+        LoadItemEquippedToSlot();
     }
 
     void OnDisable()

@@ -165,73 +165,21 @@ namespace GameServerStandIn
 
                 // ---- inventory ----
                 case RequestType.EQUIP_ABILITY:
-                {
-                    List<PFAbilityEquipped> list = Fill<EquipAbilityRequest>(body).listAbilityIds ?? new List<PFAbilityEquipped>();
-                    w.Put(list.Count > 0 ? list[0].idChar : 0);
-                    w.PutArray(list.Select(a => a.id).ToArray());
-                    w.PutArray(list.Select(a => p.AbilityLevels.TryGetValue(a.id, out int l) ? l : 1).ToArray());
-                    return ErrorCode.OK;
-                }
+                    return EquipAbility(p, body, w);
                 case RequestType.EQUIP_ITEM:
+                    return EquipItem(p, body);
                 case RequestType.EQUIP_CHARACTER:
-                    return ErrorCode.OK;
+                    return EquipCharacter(p, body);
                 case RequestType.UPGRADE_LV_ABILITY:
-                {
-                    int id = Fill<UpgradeLvAbilityRequest>(body).ItemID;
-                    int level = p.AbilityLevels.TryGetValue(id, out int l) ? l : 1;
-                    JObject row = cfg.Find("ConfigUpgradeAbility", "level", level);
-                    if (row == null) return ErrorCode.UPGRADE_LEVEL_ABILITY_NOT_ENOUGH_EXP;
-                    if ((e = Pay(p, I(row, "coinCommon"), 0)) != ErrorCode.OK) return e;
-                    p.AbilityLevels[id] = level + 1;
-                    p.Exp += I(row, "expGainCommon");
-                    PFAccountLevelChangedInfo up = LevelUp(p);
-                    w.Put(id); w.Put(level + 1); w.Put(0); w.Put(p.Gold); w.Put(p.Exp);
-                    Bytes(w, up);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeAbility(p, body, w);
                 case RequestType.UPGRADE_LV_CHARACTER:
-                {
-                    int id = Fill<UpgradeLvCharacterRequest>(body).charId;
-                    int level = p.CharacterLevels.TryGetValue(id, out int l) ? l : 1;
-                    JObject row = cfg.First("ConfigCharacterLevel");
-                    int price = (int)(I(row, "baseGoldRequired", 100) * Math.Pow((double?)row["goldMultiplier"] ?? 1, level - 1));
-                    if ((e = Pay(p, price, 0)) != ErrorCode.OK) return e;
-                    p.CharacterLevels[id] = level + 1;
-                    w.Put(id); w.Put(level + 1); w.Put(0); w.Put(p.Gold);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeCharacter(p, body, w);
                 case RequestType.UPGRADE_LV_ITEM:
-                {
-                    EquipmentUpgradeLvRequest r = Fill<EquipmentUpgradeLvRequest>(body);
-                    int[] item = Item(p, r.ItemInstenceID);
-                    int price = I(JObject.Parse((string)cfg.Find("ConfigEquipmentUpgrade", "level", item[0])?["goldUpgrade"] ?? "{}"), "Tier1", 100);
-                    if ((e = Pay(p, price, 0)) != ErrorCode.OK) return e;
-                    item[0]++;
-                    w.Put(r.ItemInstenceID); w.Put(item[0]); w.Put(item[1]); w.Put(p.Gold);
-                    Bytes(w, r.ItemMaterials);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeItemLevel(p, body, w);
                 case RequestType.UPGRADE_STAR_ITEM:
-                {
-                    string id = Fill<EquipmentUpgradeStarRequest>(body).ItemInstenceID;
-                    int[] item = Item(p, id);
-                    if (p.Material1 < 10 * (item[2] + 1)) return ErrorCode.UPGRADE_STAR_EQUIPMENT_NOT_ENOUGH_MATERIAL;
-                    p.Material1 -= 10 * (item[2] + 1);
-                    item[2]++;
-                    w.Put(id); w.Put(item[2]); w.Put(p.Material1);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeItemStar(p, body, w);
                 case RequestType.UPGRADE_ENHANCE_ITEM:
-                {
-                    string id = Fill<EquipmentUpgradeEnhanceRequest>(body).ItemInstenceID;
-                    int[] item = Item(p, id);
-                    if (p.Material1 < 5 * (item[3] + 1)) return ErrorCode.UPGRADE_ENHANCE_EQUIPMENT_NOT_ENOUGH_MATERIAL;
-                    if ((e = Pay(p, 100 * (item[3] + 1), 0)) != ErrorCode.OK) return e;
-                    p.Material1 -= 5 * (item[3] + 1);
-                    item[3]++;
-                    w.Put(id); w.Put(item[3]); w.Put(p.Gold); w.Put(p.Material1);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeItemEnhance(p, body, w);
 
                 // ---- chests ----
                 case RequestType.OPEN_CHEST:
@@ -253,7 +201,7 @@ namespace GameServerStandIn
                         chest = p.ChestSlots[key];
                         if (r.openType == (int)OpenChestType.GEM)
                         {
-                            if ((e = Pay(p, 0, 10 * (r.chestType + 1))) != ErrorCode.OK) return e;
+                            if ((e = Pay(p, 0, ChestGemPrice(p, key))) != ErrorCode.OK) return e;
                         }
                         else if (p.ChestOpenAt[key] == default || p.ChestOpenAt[key] > DateTime.UtcNow) return ErrorCode.CHEST_ON_COUNTDOWN;
                         p.ChestSlots[key] = null;
@@ -269,14 +217,14 @@ namespace GameServerStandIn
                     CountdownChestRequest r = Fill<CountdownChestRequest>(body);
                     if (r.chestKey < 0 || r.chestKey >= p.ChestSlots.Length || string.IsNullOrEmpty(p.ChestSlots[r.chestKey])) return ErrorCode.INTERNAL_SERVER_ERROR;
                     if (p.ChestOpenAt.Any(t => t > DateTime.UtcNow)) return ErrorCode.CHEST_ON_COUNTDOWN;
-                    p.ChestOpenAt[r.chestKey] = DateTime.UtcNow.AddHours(3);
+                    p.ChestOpenAt[r.chestKey] = DateTime.UtcNow.AddSeconds(ChestOpenSeconds(p.ChestSlots[r.chestKey]));
                     w.Put(p.ChestOpenAt[r.chestKey].ToString("o")); w.Put(Now());
                     return ErrorCode.OK;
                 }
                 case RequestType.ADS_REDUCE_COUNTDOWN:
                 {
                     int idx = Fill<AdsChestTimeRequest>(body).idxSlot;
-                    if (idx < 0 || idx >= p.ChestSlots.Length || p.ChestOpenAt[idx] == default) return ErrorCode.INTERNAL_SERVER_ERROR;
+                    if (idx < 0 || idx >= p.ChestSlots.Length || p.ChestOpenAt[idx] == default || !CanAdsReduceChest(p)) return ErrorCode.INTERNAL_SERVER_ERROR;
                     p.AdsReduceChest++;
                     p.ChestOpenAt[idx] = p.ChestOpenAt[idx].AddMinutes(-30);
                     ChestRewardResponse reward = null;
@@ -535,7 +483,9 @@ namespace GameServerStandIn
             }
             p.Gold += gold;
             int type = Math.Max(0, Array.IndexOf(new[] { "CH_SILVER", "CH_GOLDEN", "CH_PLATINUM", "CH_CRYSTAL" }, chestId));
-            return new ChestRewardResponse { goldReward = gold, itemsReward = new List<ItemGrantResponse>(), itemsExp = new List<ItemRewardExp>(), chestType = type };
+            ChestRewardResponse reward = new ChestRewardResponse { goldReward = gold, itemsReward = new List<ItemGrantResponse>(), itemsExp = new List<ItemRewardExp>(), chestType = type };
+            AddCollectionRewards(p, chestId, reward);
+            return reward;
         }
 
         private static int[] Item(PlayerState p, string instanceId)

@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 namespace GameServerStandIn
 {
     /// <summary>What the stand-in server keeps about one player (currencies, progress, clan, shop state).</summary>
-    public class PlayerState
+    public partial class PlayerState
     {
         public string PlayFabId;
         public string Nickname;
@@ -51,6 +51,7 @@ namespace GameServerStandIn
             string pf = Path.Combine(AppContext.BaseDirectory, "PlayFab", "PlayFabSeed.json");
             JToken c = File.Exists(pf) ? JObject.Parse(File.ReadAllText(pf))["NewPlayer"]?["VirtualCurrency"] : null;
             if (c != null) { p.Gold = (int?)c["GO"] ?? 0; p.Gem = (int?)c["GE"] ?? 0; p.Material1 = (int?)c["M1"] ?? 0; p.TowerKey = (int?)c["TK"] ?? 0; }
+            p.SeedCollection(File.Exists(pf) ? JObject.Parse(File.ReadAllText(pf))["NewPlayer"] : null);
             if (string.IsNullOrEmpty(p.Nickname)) p.Nickname = "Player_" + playFabId;
             return p;
         }

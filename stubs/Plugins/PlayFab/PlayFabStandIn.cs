@@ -146,12 +146,19 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
+        static DateTime stateStamp;
+
+        /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                if (state == null)
-                    state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
+                if (state == null || stamp != default && stamp != stateStamp)
+                {
+                    state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    stateStamp = stamp;
+                }
                 return state;
             }
         }
@@ -174,7 +181,34 @@ namespace PlayFab
         internal static void Save()
         {
             Directory.CreateDirectory(Folder);
-            File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
+            string temp = StatePath + "." + Environment.ProcessId + ".tmp";
+            File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
+            File.Move(temp, StatePath, true);
+            stateStamp = File.GetLastWriteTimeUtc(StatePath);
+        }
+
+        /// <summary>
+        /// PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only
+        /// data records. False when no such player is stored here.
+        /// </summary>
+        public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+            p.ReadOnlyDataVersion++;
+            Save();
+            return true;
+        }
+
+        /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
+        public static bool GrantItems(string playFabId, List<ItemInstance> items)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            p.Inventory.AddRange(items);
+            Save();
+            return true;
         }
 
         static T Clone<T>(T value)
