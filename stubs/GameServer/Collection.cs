@@ -227,8 +227,9 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A chest's cards and items for the player's rank: its ability cards go to the owned abilities (one kind per
-        /// owned ability, up to abilityType kinds) and it holds equipmentStack pieces of the rank's first drop tier;
-        /// the pieces are granted to the player's PlayFab inventory too.
+        /// owned ability, up to abilityType kinds), it holds equipmentStack pieces of the rank's first drop tier and
+        /// characterStack fighters the player has not got yet; pieces and fighters are granted to the player's PlayFab
+        /// inventory too.
         /// </summary>
         private void AddCollectionRewards(PlayerState p, string chestId, ChestRewardResponse reward)
         {
@@ -256,6 +257,18 @@ namespace GameServerStandIn
                 p.ItemRarity[inst] = 0;
                 reward.itemsReward.Add(new ItemGrantResponse { id = id, instanceId = inst, itemClass = "Equipment", customData = data });
                 grants.Add(new PlayFab.ClientModels.ItemInstance { ItemId = id, ItemInstanceId = inst, ItemClass = "Equipment", DisplayName = (string)pieces[(p.Items.Count + i) % pieces.Length]["displayName"], CustomData = new Dictionary<string, string>(data) });
+            }
+            for (int i = 0; i < row.GetCharacterStackByRank(p.Rank); i++)
+            {
+                JObject fighter = cfg.Table("ConfigCharacter").OfType<JObject>().FirstOrDefault(r => !p.CharacterLevels.ContainsKey((int)r["id"]));
+                if (fighter == null) break;
+                int id = (int)fighter["id"];
+                string inst = p.NewInstanceId();
+                var data = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "0" };
+                p.CharacterLevels[id] = 1;
+                p.CharacterExp[id] = 0;
+                reward.itemsReward.Add(new ItemGrantResponse { id = id.ToString(), instanceId = inst, itemClass = "Character", customData = data });
+                grants.Add(new PlayFab.ClientModels.ItemInstance { ItemId = id.ToString(), ItemInstanceId = inst, ItemClass = "Character", DisplayName = (string)fighter["displayName"], CustomData = new Dictionary<string, string>(data) });
             }
             if (grants.Count > 0) PlayFab.PlayFabStandIn.GrantItems(p.PlayFabId, grants);
         }
