@@ -308,7 +308,8 @@ public class InventoryUI : MonoBehaviour
         List<int> ids = new List<int>();
         foreach (BaseCharacter fighter in ListSLotFighter)
         {
-            if (fighter != null && fighter.characterId != 0)
+            // A character stands in one slot at most; an empty slot may still carry the default model's id.
+            if (fighter != null && fighter.characterId != 0 && !ids.Contains(fighter.characterId))
                 ids.Add(fighter.characterId);
         }
         if (ids.Count == 0)

@@ -54,7 +54,7 @@ namespace GameServerStandIn
         private static readonly object configGate = new object();
 
         /// <summary>The shared config tables, loaded once (the client in the same process may have loaded them already).</summary>
-        private static void LoadSharedConfigs()
+        public static void LoadSharedConfigs()
         {
             lock (configGate)
                 if (SGConfigManager.configUpgradeAbility == null || SGConfigManager.configOpenChest == null) SGConfigManager.LoadAllConfigLocal();
