@@ -71,6 +71,10 @@ public class PurchaseManager : ManualSingletonMono<PurchaseManager>, IStoreListe
 	public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
 	{
 		UnityEngine.Debug.LogError(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
+		if (purchaseHandlers.TryGetValue(product.definition.id, out System.Action<PurchaseUnit> handler) && handler != null)
+		{
+			handler(new PurchaseUnit(product, PurchaseState.FAILED, PlayFabErrorCode.Unknown, failureReason));
+		}
 		purchaseHandlers.Clear();
 	}
 

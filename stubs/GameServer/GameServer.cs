@@ -240,7 +240,7 @@ namespace GameServerStandIn
             peerPlayer[peer.Id] = pfId;
             playerPeer[pfId] = peer;
             if (type == RequestType.AUTH_CONNECTION)
-                AfterReply = () => PushLocked(pfId, MessageFromServerType.UPDATE_LOG_CHAT, new MS_UpdateLogChat { globalLogChat = globalChat, privateLogChat = p.PrivateLog });
+                AfterReply = () => { PushLocked(pfId, MessageFromServerType.UPDATE_LOG_CHAT, new MS_UpdateLogChat { globalLogChat = globalChat, privateLogChat = p.PrivateLog }); PushNewOffers(p); };
             return ErrorCode.OK;
         }
 

@@ -338,11 +338,13 @@ namespace GameServerStandIn
                     string id = Fill<BuyShieldRequest>(body).itemId;
                     JObject row = cfg.Find("ConfigShield", "id", id);
                     if (row == null) return ErrorCode.INTERNAL_SERVER_ERROR;
-                    if (p.ShieldUntil > DateTime.UtcNow) return ErrorCode.USER_HAD_SHIELD;
+                    // A shield on its cooldown can't be bought again; another one extends the running shield.
+                    if (p.ShieldCooldowns.TryGetValue(id, out DateTime cd) && cd > DateTime.UtcNow) return ErrorCode.SHIELD_IN_COOLDOWN;
                     if ((e = Pay(p, I(row, "goldPrice"), I(row, "gemPrice"))) != ErrorCode.OK) return e;
-                    p.ShieldUntil = DateTime.UtcNow.AddHours(I(row, "timeExpiredByHour", 8));
+                    p.ShieldUntil = (p.ShieldUntil > DateTime.UtcNow ? p.ShieldUntil : DateTime.UtcNow).AddHours(I(row, "timeExpiredByHour", 8));
+                    p.ShieldCooldowns[id] = DateTime.UtcNow.AddHours(I(row, "timeCooldownByHour", 24));
                     w.Put(p.Gold); w.Put(p.Gem); w.Put(Now()); w.Put(p.ShieldUntil.ToString("o"));
-                    Bytes(w, new Dictionary<string, string> { [id] = Now(I(row, "timeCooldownByHour", 24)) });
+                    Bytes(w, new Dictionary<string, string> { [id] = p.ShieldCooldowns[id].ToString("o") });
                     return ErrorCode.OK;
                 }
                 case RequestType.REMOVE_SHIELD:
@@ -381,7 +383,7 @@ namespace GameServerStandIn
                 }
                 case RequestType.VALIDATE_SPECIAL_OFFER:
                     p.ValidatedOffer = Fill<ValidateSpecialOfferRequest>(body).offerId;
-                    return cfg.Find("ConfigSpecialOfferProduct", "id", p.ValidatedOffer ?? "") != null ? ErrorCode.OK : ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    return OfferProduct(p, p.ValidatedOffer) != null ? ErrorCode.OK : ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
                 case RequestType.VALIDATE_TIER_PACK:
                     p.ValidatedTier = Fill<ValidateTierPackRequest>(body).tier;
                     return cfg.Find("ConfigTierPack", "tier", p.ValidatedTier) != null ? ErrorCode.OK : ErrorCode.CONF_TIER_PACK_NOT_FOUND;
@@ -390,9 +392,12 @@ namespace GameServerStandIn
                     return cfg.Find("ConfigLevelPack", "id", p.ValidatedLevelPack) != null ? ErrorCode.OK : ErrorCode.CONF_LEVEL_PACK_NOT_FOUND;
                 case RequestType.REWARD_SPECIAL_OFFER:
                 {
-                    JObject row = cfg.Find("ConfigSpecialOfferProduct", "id", p.ValidatedOffer ?? "");
+                    string product = OfferProduct(p, p.ValidatedOffer);
                     // Only a purchase the client reported as validated (MC2S_UpdateDataPurchase) is rewarded.
-                    if (row == null || !p.Purchases.Remove((string)row["productId"] ?? p.ValidatedOffer)) return ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    if (product == null || !p.Purchases.Remove(product)) return ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    JToken reward = CatalogOffers().First(x => (string)x["ItemId"] == p.ValidatedOffer)["CustomData"];
+                    p.Gold += I(reward, "goldReward"); p.Gem += I(reward, "gemReward"); p.Material1 += I(reward, "materialReward"); p.TowerKey += I(reward, "towerKeyReward");
+                    p.Offers.Remove(p.ValidatedOffer);
                     w.Put(p.ValidatedOffer); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.Material1); w.Put(p.TowerKey);
                     return ErrorCode.OK;
                 }
@@ -424,26 +429,35 @@ namespace GameServerStandIn
                 case RequestType.GET_QUEST_BATTLEPASS:
                 {
                     int secondsToMidnight = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
-                    w.Put(secondsToMidnight); w.Put(""); w.Put(""); w.Put(""); w.Put(""); w.Put(1);
+                    BattlePassQuest bp = BattlePass(p);
+                    w.Put(secondsToMidnight); w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.Reward)); w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.DailyQuest));
+                    w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.WeeklyQuest)); w.Put(""); w.Put(bp.CurSeason);
+                    // The client takes the quests from the push that follows.
+                    AfterReply = () => PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_BATTLEPASS_DATA, new MS_UpdateBattlePass { battlePassQuest = bp });
                     return ErrorCode.OK;
                 }
                 case RequestType.CLAM_QUEST_BATTLEPASS:
                 {
                     BattlePassClamQuestRequest r = Fill<BattlePassClamQuestRequest>(body);
+                    QuestCell quest = (r.QuestCategory == "DailyQuest" ? BattlePass(p).DailyQuest : BattlePass(p).WeeklyQuest.WeeklyIndex[0]).DataQuest.Find(q => q.id == r.id);
+                    if (quest == null || quest.f == 0) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
                     if (!p.Claimed.Add("quest:" + r.QuestCategory + ":" + r.id)) return ErrorCode.BATTLEPASS_QUEST_CLAMED;
-                    p.BattleStar += 10;
-                    w.Put(r.id); w.Put(p.BattleStar); w.Put(0); w.Put(0); w.Put(0);
+                    JObject row = cfg.Find("ConfigBattlePass", "questID", r.id);
+                    p.BattleStar += I(row, "rewardBattleStars"); p.Gold += I(row, "rewardGold"); p.Gem += I(row, "rewardCrypton"); p.Material1 += I(row, "rewardMaterial");
+                    // The client adds these rewards to its own totals.
+                    w.Put(r.id); w.Put(I(row, "rewardBattleStars")); w.Put(I(row, "rewardGold")); w.Put(I(row, "rewardCrypton")); w.Put(I(row, "rewardMaterial"));
                     return ErrorCode.OK;
                 }
                 case RequestType.CLAM_REWARD_BATTLEPASS:
                 {
+                    // The client's reward index: level index + 2, reached at 10 stars a level.
                     int level = Fill<BattlePassClamPromotionRequest>(body).LevelReward;
-                    JObject row = cfg.Find("ConfigBattlePassReward", "levelBattlePass", level);
-                    if (row == null || p.BattleStar < I(row, "expStarBattlePass")) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
+                    JObject row = cfg.Find("ConfigBattlePassReward", "levelBattlePass", level + 2);
+                    if (row == null || p.BattleStar / 10 <= level) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
                     if (!p.Claimed.Add("bp:" + level)) return ErrorCode.BATTLEPASS_REWARD_CLAMED;
-                    p.Gold += I(row, "rewardGold");
+                    p.Gold += I(row, "rewardGold"); p.Gem += I(row, "rewardCrypto");
                     ChestRewardResponse reward = I(row, "rewardSilverChest") > 0 ? OpenChest(p, "CH_SILVER") : null;
-                    w.Put(level); w.Put(I(row, "rewardGold")); w.Put(0);
+                    w.Put(level); w.Put(I(row, "rewardGold")); w.Put(I(row, "rewardCrypto"));
                     Bytes(w, reward);
                     return ErrorCode.OK;
                 }

@@ -26,6 +26,9 @@ namespace GameServerStandIn
         public HashSet<string> Purchases = new HashSet<string>();
         public HashSet<string> Claimed = new HashSet<string>();
         public Dictionary<string, DateTime> Boosters = new Dictionary<string, DateTime>();
+        public Dictionary<string, DateTime> ShieldCooldowns = new Dictionary<string, DateTime>();
+        public Dictionary<string, DateTime> Offers = new Dictionary<string, DateTime>(); // special offer id -> its end
+        public Dictionary<string, int> Quests = new Dictionary<string, int>(); // battle-pass quest id -> progress
         public DateTime ShieldUntil, FreeChestAt, MailCooldownUntil;
         public int ValidatedTier = -1, ValidatedLevelPack = -1;
         public string ValidatedOffer;

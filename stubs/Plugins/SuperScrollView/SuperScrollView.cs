@@ -49,7 +49,8 @@ namespace SuperScrollView
             foreach (LoopListViewItem2 item in mPool) if (item) item.gameObject.SetActive(false);
         }
 
-        // The row prefab is scene data that is not here: the row is a fresh object named after the prefab.
+        // The row prefab is scene data: an inactive child of the list named after the prefab is copied when the scene has
+        // one, else the row is a fresh object named after the prefab.
         public LoopListViewItem2 NewListViewItem(string itemPrefabName)
         {
             LoopListViewItem2 item = mPool.Find(x => x && x.ItemPrefabName == itemPrefabName);
@@ -58,9 +59,11 @@ namespace SuperScrollView
                 mPool.Remove(item);
                 return item;
             }
-            var go = new GameObject(itemPrefabName);
+            Transform template = transform.Find(itemPrefabName);
+            var go = template != null && !template.gameObject.activeSelf ? UnityEngine.Object.Instantiate(template.gameObject, transform, false) : new GameObject(itemPrefabName);
             go.transform.SetParent(transform, false);
-            item = go.AddComponent<LoopListViewItem2>();
+            go.SetActive(true);
+            item = go.GetComponent<LoopListViewItem2>() ?? go.AddComponent<LoopListViewItem2>();
             item.ItemPrefabName = itemPrefabName;
             item.ParentListView = this;
             return item;
