@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameServerStandIn;
+using LiteNetLib;
+using LiteNetLib.Utils;
+using PlayFab;
+using PlayFab.ClientModels;
+using RALNEREX.UnityNetwork;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Issue 15 (J30-J35): clans, chat, leaderboards and league, mail. The player runs in the engine; a second player
+/// is a bare connection to the same game server that sends what its client would.</summary>
+public class SocialTests : IDisposable
+{
+    readonly GameServer server = new GameServer();
+    readonly List<Peer> peers = new List<Peer>();
+    int auths;
+
+    public SocialTests()
+    {
+        Program.RegisterScenes();
+        EngineHost.Reset();
+        PlayFabStandIn.Reset();
+        PlayerPrefs.DeleteAll();
+        ADDataManager.ClearAll();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        Application.logMessageReceived += OnLog;
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        foreach (Peer p in peers) p.Dispose();
+        EngineHost.Reset();
+        server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
+
+    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
+    static T Find<T>() where T : Object => Object.FindObjectOfType<T>(true);
+    static bool Run(Func<bool> done, double seconds = 5) => RealTime.Run(done, seconds);
+
+    void StartToMainMenu()
+    {
+        EngineHost.LoadScene("scene_boot");
+        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && auths > 0, 10));
+        EngineHost.Step();
+    }
+
+    Peer Other(string id)
+    {
+        var p = new Peer(server.Port, id);
+        peers.Add(p);
+        Assert.True(RealTime.Run(() => p.Replied(RequestType.AUTH_CONNECTION), 5, p.Poll));
+        return p;
+    }
+
+    bool Until(Func<bool> done, double seconds = 5) => RealTime.Run(done, seconds, () => peers.ForEach(p => p.Poll()));
+
+    /// <summary>Types into the field and taps, as the player would; returns the message box text if one opened.</summary>
+    static string Tap(Action tap)
+    {
+        UIManager.messageBox.contentMessage.text = "";
+        tap();
+        return UIMessageBox.isShown ? UIManager.messageBox.contentMessage.text : null;
+    }
+
+    [Fact]
+    public void J30_ClanCreateChecksGoldAndNameCostsGoldAndSettingsReachMembers()
+    {
+        StartToMainMenu();
+        UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
+        CreateSettingClanUI create = Find<CreateSettingClanUI>();
+        Assert.True(create.gameObject.activeInHierarchy);
+
+        Me.Property.Gold = 999;
+        create.inputClanName.text = "Alpha";
+        Assert.NotNull(Tap(create.OnClickedCreate));
+        UIManager.messageBox.OnBtnClick(1);
+        Me.Property.Gold = 1000;
+        foreach (string bad in new[] { "", "admin" })
+        {
+            create.inputClanName.text = bad;
+            Assert.NotNull(Tap(create.OnClickedCreate));
+            UIManager.messageBox.OnBtnClick(1);
+        }
+        Assert.Equal(1000, server.Player(Me.PlayFabId).Gold);
+
+        create.inputClanName.text = "Alpha";
+        create.OnClickedCreate();
+        Assert.True(Until(() => Me.joinedClan));
+        Assert.Equal(0, Me.Property.Gold);
+        Assert.Equal(0, server.Player(Me.PlayFabId).Gold);
+        Assert.True(Find<MyClanUI>().gameObject.activeInHierarchy);
+
+        Peer member = Other("MEMBER01");
+        member.Send(new JoinClanRequest(Me.memberMeInfo.clanId));
+        Assert.True(Until(() => ADDataManager.myMembersInfo != null && ADDataManager.myMembersInfo.ContainsKey("MEMBER01")));
+
+        Find<MyClanUI>().OnClickedSetting();
+        create.inputDescription.text = "We fight";
+        create.OnChangedJoinType(1);
+        create.OnClickedChangeSetting();
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.CHANGED_CLAN_SETTING)));
+        Assert.Equal((int)ClanJoinType.INVITATION, ADDataManager.myClanInfo.jt);
+        Assert.Equal("We fight", ADDataManager.myClanInfo.desc);
+    }
+
+    [Fact]
+    public void J31_J32_SearchJoinPromoteDemoteAndLeave()
+    {
+        StartToMainMenu();
+        Peer leader = Other("LEADER01");
+        leader.Send(new CreateClanRequest("Beta", "", 0, (int)ClanJoinType.OPEN));
+        Assert.True(Until(() => leader.Replied(RequestType.CREATE_CLAN)));
+
+        UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
+        PopupClanMainUI hub = PopupClanMainUI.instance;
+        hub.toggleCreateSetting.isOn = false;
+        hub.toggleJoinView.isOn = true;
+        hub.OnToggleChanged();
+        JoinViewClanUI join = Find<JoinViewClanUI>();
+        join.inputKeySearch.text = "bet";
+        join.OnClickedSearch();
+        Assert.True(Until(() => Find<InfoClanComp>() != null && Find<InfoClanComp>().gameObject.activeInHierarchy));
+        Find<InfoClanComp>().OnClickedButton();
+        PopupClanInfo info = Find<PopupClanInfo>();
+        Assert.True(Until(() => info.lbCountMember.text == "1/30"));
+        info.OnClickedJoinClan();
+        Assert.True(Until(() => Me.joinedClan && leader.Pushed(MessageFromServerType.MEMBER_JOINED_CLAN)));
+        Assert.Equal("Beta", Me.memberMeInfo.cn);
+
+        leader.Send(new ChangeMemberRoleRequest(Me.PlayFabId, (int)ClanMemberType.ELDER));
+        Assert.True(Until(() => Me.memberMeInfo.mt == (int)ClanMemberType.ELDER));
+        leader.Send(new ChangeMemberRoleRequest(Me.PlayFabId, (int)ClanMemberType.MEMBER));
+        Assert.True(Until(() => Me.memberMeInfo.mt == (int)ClanMemberType.MEMBER));
+
+        UIManager.messageBox.OnBtnClick(1);
+        hub.toggleJoinView.isOn = false;
+        hub.toggleCreateSetting.isOn = true;
+        hub.OnToggleChanged();
+        MyClanUI mine = Find<MyClanUI>();
+        Assert.True(Until(() => mine.lbCountMember.text == "2/30"));
+        mine.OnClickedLeaveClan();
+        UIManager.messageBox.OnBtnClick(1); // Yes
+        Assert.True(Until(() => leader.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN)));
+        Assert.Null(server.Player(Me.PlayFabId).ClanId);
+    }
+
+    [Fact]
+    public void J33_PublicAndClanMessagesReachTheOtherPlayer()
+    {
+        StartToMainMenu();
+        UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
+        CreateSettingClanUI create = Find<CreateSettingClanUI>();
+        create.inputClanName.text = "Gamma";
+        create.OnClickedCreate();
+        Assert.True(Until(() => Me.joinedClan));
+        Peer member = Other("MEMBER02");
+        member.Send(new JoinClanRequest(Me.memberMeInfo.clanId));
+        Assert.True(Until(() => member.Replied(RequestType.JOIN_CLAN)));
+
+        MainChatUI chat = Find<MainChatUI>();
+        chat.chatInput.text = "hello all";
+        chat.SendPublicMessage();
+        Assert.True(Until(() => member.Chats(1200).Any(j => j.Contains("hello all"))));
+        member.Chat(1200, "{\"content\":{\"m\":\"hi there\",\"n\":\"Two\"}}");
+        Assert.True(Until(() => Rows(chat.globalChatContent).Contains("hi there")));
+
+        chat.toggleGlobal.isOn = false;
+        chat.toggleClan.isOn = true;
+        chat.OnToggleChanged();
+        member.Chat(1202, "{\"content\":{\"m\":\"clan only\"}}");
+        Assert.True(Until(() => Rows(chat.clanChatContent).Any(m => m.Contains("clan only"))));
+        chat.clanInput.text = "to my clan";
+        chat.SendClanMessage();
+        Assert.True(Until(() => member.Chats(1202).Any(j => j.Contains("to my clan"))));
+    }
+
+    static List<string> Rows(GameObject content) => Enumerable.Range(0, content.transform.childCount)
+        .Select(i => content.transform.GetChild(i).GetComponent<LineChatItemComp>()).Where(c => c.gameObject.activeSelf).Select(c => c.lbMessage.text).ToList();
+
+    [Fact]
+    public void J34_BoardsShowThePlayersOwnRowAndTheLeagueShowsEveryTier()
+    {
+        StartToMainMenu();
+        server.Player(Me.PlayFabId).RankPoint = 120;
+        UIManager.ShowDialog(UIDialogName.PopupLeaderBoard);
+        PopupLeaderBoard board = Find<PopupLeaderBoard>();
+        Assert.True(Until(() => board.leaderboardMe.lbRankPoint.text == "120"));
+
+        board.toggleGlobal.isOn = false;
+        board.toggleLocal.isOn = true;
+        board.OnToggleChangedLeaderboardType();
+        Assert.True(Until(() => board.leaderboardMeLocal.lbRankPoint.text == "120"));
+
+        board.toggleRanking.isOn = false;
+        board.toggleClan.isOn = true;
+        board.OnToggleChanged();
+        Assert.True(Until(() => ADDataManager.clanLeaderboard != null));
+
+        board.OnClickedLeagueArena();
+        Assert.True(Until(() => Find<PopupLeagueItemUnlock>() != null));
+        string[] tiers = Object.FindObjectsOfType<LeagueItemUnlockComp>().Select(c => c.lbRankName.text).ToArray();
+        Assert.Equal(ConfigLeagueMatch.ListArenaInfo.Count, tiers.Length);
+        Assert.Contains("Bronze III", tiers);
+    }
+
+    [Fact]
+    public void J35_InboxMailIsDeletedGiftIsClaimedAndNewsShows()
+    {
+        StartToMainMenu();
+        UIManager.ShowDialog(UIDialogName.PopupMail);
+        PopupMail mail = Find<PopupMail>();
+        MailItemComp inbox = mail.inboxContent.GetComponentInChildren<MailItemComp>();
+        Assert.Equal("Welcome", inbox.lbTitle.text);
+        Assert.Equal("Season one", mail.newsContent.GetComponentInChildren<MailItemComp>().lbTitle.text);
+
+        inbox.OnClickedRead();
+        mail.popupInboxContent.OnClickedDelete();
+        Assert.False(inbox.gameObject.activeSelf);
+        string stored = null;
+        PlayFabClientAPI.GetUserData(new GetUserDataRequest { Keys = new List<string> { "Inbox" } }, r => stored = r.Data["Inbox"].Value, null);
+        Assert.Equal(0, JsonUtility.FromJson<PFInbox>(stored).listInboxes.Count);
+
+        MailItemComp gift = mail.giftboxContent.GetComponentInChildren<MailItemComp>();
+        Assert.Equal("Welcome gift", gift.lbTitle.text);
+        int gold = Me.Property.Gold;
+        gift.OnClickedReceive();
+        Assert.True(Until(() => !gift.gameObject.activeSelf));
+        Assert.True(Me.Property.Gold > gold);
+        Assert.Contains("gift:" + gift.itemInstanceId, server.Player(Me.PlayFabId).Claimed);
+    }
+
+    /// <summary>A second player's bare connection: it authenticates, sends requests and chat, and keeps what it receives.</summary>
+    sealed class Peer : IDisposable
+    {
+        readonly EventBasedNetListener listener = new EventBasedNetListener();
+        readonly NetManager net;
+        readonly NetPeer peer;
+        readonly string id;
+        readonly List<(short cmd, int type, string text)> got = new List<(short, int, string)>();
+
+        public Peer(int port, string playFabId)
+        {
+            id = playFabId;
+            net = new NetManager(listener);
+            listener.NetworkReceiveEvent += (p, r, ch, dm) =>
+            {
+                short cmd = r.GetShort();
+                got.Add(cmd >= 1200 ? (cmd, 0, r.GetString()) : (cmd, r.GetInt(), cmd == 1001 ? r.GetInt().ToString() : null));
+            };
+            net.Start();
+            peer = net.Connect("127.0.0.1", port, GameServer.ConnectionKey);
+            RealTime.Run(() => peer.ConnectionState == ConnectionState.Connected, 3, Poll);
+            Send(new AuthTicketRequest(id, "ticket-" + id, "lobby", false));
+        }
+
+        public void Poll() => net.PollEvents();
+
+        public void Send(SGUBaseRequest request)
+        {
+            LiteMessage msg = request.GetRequestData();
+            var w = new NetDataWriter();
+            w.Put((short)1001); w.Put(msg.id); w.Put(id); w.PutBytesWithLength(msg.data);
+            peer.Send(w, DeliveryMethod.ReliableOrdered);
+        }
+
+        public void Chat(short cmd, string json)
+        {
+            var w = new NetDataWriter();
+            w.Put(cmd); w.Put(json);
+            peer.Send(w, DeliveryMethod.ReliableOrdered);
+        }
+
+        public bool Replied(RequestType type) => got.Any(g => g.cmd == 1001 && g.type == (int)type && g.text == "0");
+        public bool Pushed(MessageFromServerType type) => got.Any(g => g.cmd == 1002 && g.type == (int)type);
+        public IEnumerable<string> Chats(short cmd) => got.Where(g => g.cmd == cmd).Select(g => g.text).ToList();
+
+        public void Dispose() => net.Stop();
+    }
+}
