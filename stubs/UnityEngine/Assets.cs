@@ -194,8 +194,9 @@ namespace UnityEngine
             if (systemTypeInstance == typeof(TextAsset))
                 return Directory.Exists(dir) ? Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
                     .Select(f => (Object)new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray() : new Object[0];
-            if (Directory.Exists(dir)) // a folder: its prefab files
-                return Directory.GetFiles(dir, "*.prefab").OrderBy(f => f)
+            bool view = systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject) || typeof(Component).IsAssignableFrom(systemTypeInstance);
+            if (Directory.Exists(dir)) // a folder: its prefab files; for other asset types (sprites, ...) each file, a blank one named after it
+                return Directory.GetFiles(dir, view ? "*.prefab" : "*").Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
                     .Select(f => Load(path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f), systemTypeInstance)).Where(o => o != null).ToArray();
             if (path.EndsWith("/")) return new Object[0];
             Object p = Load(path, systemTypeInstance);
