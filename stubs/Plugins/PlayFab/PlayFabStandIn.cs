@@ -110,7 +110,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads", "ServerData" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData", "FromServer" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -148,12 +148,19 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
+        static DateTime stateStamp;
+
+        /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                if (state == null)
-                    state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
+                if (state == null || stamp != default && stamp != stateStamp)
+                {
+                    state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    stateStamp = stamp;
+                }
                 return state;
             }
         }
@@ -176,7 +183,34 @@ namespace PlayFab
         internal static void Save()
         {
             Directory.CreateDirectory(Folder);
-            File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
+            string temp = StatePath + "." + Environment.ProcessId + ".tmp";
+            File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
+            File.Move(temp, StatePath, true);
+            stateStamp = File.GetLastWriteTimeUtc(StatePath);
+        }
+
+        /// <summary>
+        /// PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only
+        /// data records. False when no such player is stored here.
+        /// </summary>
+        public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+            p.ReadOnlyDataVersion++;
+            Save();
+            return true;
+        }
+
+        /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
+        public static bool GrantItems(string playFabId, List<ItemInstance> items)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            p.Inventory.AddRange(items);
+            Save();
+            return true;
         }
 
         static T Clone<T>(T value)
@@ -199,7 +233,48 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return Data.Players[loggedId];
+            return FromServer(Data.Players[loggedId]);
+        }
+
+        static string FromServerPath(string playFabId) { return Path.Combine(Folder, "FromServer", playFabId + ".json"); }
+
+        /// <summary>
+        /// What the game's server writes through PlayFab's server API, from its own process: a player's display name and
+        /// fields set inside a read-only data value (a JSON object). Kept in Folder/FromServer/&lt;playFabId&gt;.json until
+        /// that player's next call or sign-in takes it in.
+        /// </summary>
+        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, JObject readOnlyFields = null)
+        {
+            string path = FromServerPath(playFabId);
+            JObject pending = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+            if (displayName != null) pending["DisplayName"] = displayName;
+            if (readOnlyKey != null)
+            {
+                JObject fields = pending["ReadOnly"] as JObject ?? (JObject)(pending["ReadOnly"] = new JObject());
+                JObject key = fields[readOnlyKey] as JObject ?? (JObject)(fields[readOnlyKey] = new JObject());
+                key.Merge(readOnlyFields);
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, pending.ToString());
+        }
+
+        static Player FromServer(Player p)
+        {
+            string path = FromServerPath(p.PlayFabId);
+            if (!File.Exists(path)) return p;
+            JObject pending = JObject.Parse(File.ReadAllText(path));
+            File.Delete(path);
+            if (pending["DisplayName"] != null) p.DisplayName = (string)pending["DisplayName"];
+            foreach (var kv in pending["ReadOnly"] as JObject ?? new JObject())
+            {
+                UserDataRecord old;
+                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
+                value.Merge(kv.Value);
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
+            Save();
+            return p;
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
@@ -225,7 +300,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = Data.Players[id];
+            Player p = FromServer(Data.Players[id]);
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
