@@ -155,6 +155,7 @@ public class PveTests : IDisposable
 
         BattleLogComp row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
         row.challengerLogInfo = attack;
+        row.playerLogInfo = null; // as PopupBattleLogUI fills a row
         row.UpdateUIComp();
         row.OnClickShowBattleDetail();
         PopupBattleDetailUI detail = null;
