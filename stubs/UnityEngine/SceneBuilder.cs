@@ -129,7 +129,11 @@ namespace UnityEngine
                     PropertyInfo p = f == null && end ? owner.GetType().GetProperty(name) : null;
                     if (p != null && p.CanWrite) { p.SetValue(owner, Value(value, p.PropertyType, made)); return; }
                     if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
-                    if (end && index < 0) { f.SetValue(owner, Value(value, f.FieldType, made)); return; }
+                    if (end && index < 0)
+                    {
+                        if (value == "null" && owner is Component oc) Engine.s_KeepNull.GetOrCreateValue(oc).Add(f.Name);
+                        f.SetValue(owner, Value(value, f.FieldType, made)); return;
+                    }
                     object next = f.GetValue(owner);
                     if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
                     if (index >= 0)
