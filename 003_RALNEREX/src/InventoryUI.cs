@@ -68,6 +68,9 @@ public class InventoryUI : MonoBehaviour
             CharacterData = SGPlayersManager.PlayerMe.Inventory.listCharacters.Find(r => r.id == SGPlayersManager.PlayerMe.GetCharacterIdEquipped());
         }
         RefreshCharacterUI();
+        // The slots show what the character has on, so that leaving the screen saves only a change.
+        LoadAbilityEquipPlayer();
+        LoadItemEquippedToSlot();
     }
 
     void OnDisable()
@@ -305,7 +308,8 @@ public class InventoryUI : MonoBehaviour
         List<int> ids = new List<int>();
         foreach (BaseCharacter fighter in ListSLotFighter)
         {
-            if (fighter != null && fighter.characterId != 0)
+            // A character stands in one slot at most; an empty slot may still carry the default model's id.
+            if (fighter != null && fighter.characterId != 0 && !ids.Contains(fighter.characterId))
                 ids.Add(fighter.characterId);
         }
         if (ids.Count == 0)

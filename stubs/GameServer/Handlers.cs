@@ -75,7 +75,7 @@ namespace GameServerStandIn
                 case RequestType.FIGHT_OPPONENT:
                     return Fight(p, Fill<FightBattleRequest>(body).gameMode, -1, w);
                 case RequestType.REVENGE_USER:
-                    return Fight(p, (int)GameMode.VS_1_1_AUTO, -1, w);
+                    return Revenge(p, Fill<RevengeUserRequest>(body), w);
                 case RequestType.REMATCH_BATTLE:
                 {
                     RematchBattleRequest r = Fill<RematchBattleRequest>(body);
@@ -114,7 +114,7 @@ namespace GameServerStandIn
                     return ErrorCode.OK;
                 }
                 case RequestType.REPLAY_DEFENSE_LOG:
-                    return ErrorCode.FileNotFound; // this server keeps no replay files
+                    return ReplayDefenseLog(Fill<ReplayDefenseLogRequest>(body), w);
                 case RequestType.CLAIM_BATTLE_REWARD:
                 {
                     ClaimBattleRewardRequest r = Fill<ClaimBattleRewardRequest>(body);
@@ -145,7 +145,7 @@ namespace GameServerStandIn
                     w.Put(p.TowerLevel); w.Put(p.TowerKey);
                     return ErrorCode.OK;
                 case RequestType.READY_BATTLE_PVE:
-                    StartBattle(p, new Battle { Pve = true, Mode = (int)GameMode.VS_PVE, OpponentId = "tower_" + p.TowerLevel, OpponentName = "Tower " + p.TowerLevel });
+                    StartBattle(p, new Battle { Pve = true, Mode = (int)GameMode.VS_PVE, OpponentId = "tower_" + p.TowerLevel, OpponentName = (p.TowerLevel % 10 == 0 ? "Boss Guardian " : "Guardian ") + (p.TowerLevel + 1) });
                     return ErrorCode.OK;
                 case RequestType.VIDEO_REWARD_PVE:
                     w.Put(++p.TowerKey);
@@ -153,87 +153,35 @@ namespace GameServerStandIn
                 case RequestType.BUY_TOWER_KEY:
                 {
                     int count = Math.Max(1, Fill<BuyTowerKeyRequest>(body).count);
-                    if ((e = Pay(p, 0, 10 * count)) != ErrorCode.OK) return e;
+                    if ((e = Pay(p, 0, GemPerTowerKey * count)) != ErrorCode.OK) return e;
                     p.TowerKey += count;
                     w.Put(p.TowerKey); w.Put(p.Gem);
                     return ErrorCode.OK;
                 }
                 case RequestType.GET_PVE_LEADERBOARD:
-                    Bytes(w, players.Values.OrderByDescending(x => x.TowerLevel).Select((x, i) => new PFLeaderboardPVEInfo { playFabId = x.PlayFabId, displayName = x.Nickname, level = x.Level, statValue = x.TowerLevel, idxTowerLevel = i }).ToList());
+                    Bytes(w, PveLeaderboard());
                     return ErrorCode.OK;
                 case RequestType.GET_PVE_MATCH_REPLAY:
-                    Bytes(w, new List<PFPlayerMatchReplayPVEInfo>());
+                    Bytes(w, PveMatchReplays(p));
                     return ErrorCode.OK;
 
                 // ---- inventory ----
                 case RequestType.EQUIP_ABILITY:
-                {
-                    List<PFAbilityEquipped> list = Fill<EquipAbilityRequest>(body).listAbilityIds ?? new List<PFAbilityEquipped>();
-                    w.Put(list.Count > 0 ? list[0].idChar : 0);
-                    w.PutArray(list.Select(a => a.id).ToArray());
-                    w.PutArray(list.Select(a => p.AbilityLevels.TryGetValue(a.id, out int l) ? l : 1).ToArray());
-                    return ErrorCode.OK;
-                }
+                    return EquipAbility(p, body, w);
                 case RequestType.EQUIP_ITEM:
+                    return EquipItem(p, body);
                 case RequestType.EQUIP_CHARACTER:
-                    return ErrorCode.OK;
+                    return EquipCharacter(p, body);
                 case RequestType.UPGRADE_LV_ABILITY:
-                {
-                    int id = Fill<UpgradeLvAbilityRequest>(body).ItemID;
-                    int level = p.AbilityLevels.TryGetValue(id, out int l) ? l : 1;
-                    JObject row = cfg.Find("ConfigUpgradeAbility", "level", level);
-                    if (row == null) return ErrorCode.UPGRADE_LEVEL_ABILITY_NOT_ENOUGH_EXP;
-                    if ((e = Pay(p, I(row, "coinCommon"), 0)) != ErrorCode.OK) return e;
-                    p.AbilityLevels[id] = level + 1;
-                    p.Exp += I(row, "expGainCommon");
-                    PFAccountLevelChangedInfo up = LevelUp(p);
-                    w.Put(id); w.Put(level + 1); w.Put(0); w.Put(p.Gold); w.Put(p.Exp);
-                    Bytes(w, up);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeAbility(p, body, w);
                 case RequestType.UPGRADE_LV_CHARACTER:
-                {
-                    int id = Fill<UpgradeLvCharacterRequest>(body).charId;
-                    int level = p.CharacterLevels.TryGetValue(id, out int l) ? l : 1;
-                    JObject row = cfg.First("ConfigCharacterLevel");
-                    int price = (int)(I(row, "baseGoldRequired", 100) * Math.Pow((double?)row["goldMultiplier"] ?? 1, level - 1));
-                    if ((e = Pay(p, price, 0)) != ErrorCode.OK) return e;
-                    p.CharacterLevels[id] = level + 1;
-                    w.Put(id); w.Put(level + 1); w.Put(0); w.Put(p.Gold);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeCharacter(p, body, w);
                 case RequestType.UPGRADE_LV_ITEM:
-                {
-                    EquipmentUpgradeLvRequest r = Fill<EquipmentUpgradeLvRequest>(body);
-                    int[] item = Item(p, r.ItemInstenceID);
-                    int price = I(JObject.Parse((string)cfg.Find("ConfigEquipmentUpgrade", "level", item[0])?["goldUpgrade"] ?? "{}"), "Tier1", 100);
-                    if ((e = Pay(p, price, 0)) != ErrorCode.OK) return e;
-                    item[0]++;
-                    w.Put(r.ItemInstenceID); w.Put(item[0]); w.Put(item[1]); w.Put(p.Gold);
-                    Bytes(w, r.ItemMaterials);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeItemLevel(p, body, w);
                 case RequestType.UPGRADE_STAR_ITEM:
-                {
-                    string id = Fill<EquipmentUpgradeStarRequest>(body).ItemInstenceID;
-                    int[] item = Item(p, id);
-                    if (p.Material1 < 10 * (item[2] + 1)) return ErrorCode.UPGRADE_STAR_EQUIPMENT_NOT_ENOUGH_MATERIAL;
-                    p.Material1 -= 10 * (item[2] + 1);
-                    item[2]++;
-                    w.Put(id); w.Put(item[2]); w.Put(p.Material1);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeItemStar(p, body, w);
                 case RequestType.UPGRADE_ENHANCE_ITEM:
-                {
-                    string id = Fill<EquipmentUpgradeEnhanceRequest>(body).ItemInstenceID;
-                    int[] item = Item(p, id);
-                    if (p.Material1 < 5 * (item[3] + 1)) return ErrorCode.UPGRADE_ENHANCE_EQUIPMENT_NOT_ENOUGH_MATERIAL;
-                    if ((e = Pay(p, 100 * (item[3] + 1), 0)) != ErrorCode.OK) return e;
-                    p.Material1 -= 5 * (item[3] + 1);
-                    item[3]++;
-                    w.Put(id); w.Put(item[3]); w.Put(p.Gold); w.Put(p.Material1);
-                    return ErrorCode.OK;
-                }
+                    return UpgradeItemEnhance(p, body, w);
 
                 // ---- chests ----
                 case RequestType.OPEN_CHEST:
@@ -255,7 +203,7 @@ namespace GameServerStandIn
                         chest = p.ChestSlots[key];
                         if (r.openType == (int)OpenChestType.GEM)
                         {
-                            if ((e = Pay(p, 0, 10 * (r.chestType + 1))) != ErrorCode.OK) return e;
+                            if ((e = Pay(p, 0, ChestGemPrice(p, key))) != ErrorCode.OK) return e;
                         }
                         else if (p.ChestOpenAt[key] == default || p.ChestOpenAt[key] > DateTime.UtcNow) return ErrorCode.CHEST_ON_COUNTDOWN;
                         p.ChestSlots[key] = null;
@@ -271,14 +219,14 @@ namespace GameServerStandIn
                     CountdownChestRequest r = Fill<CountdownChestRequest>(body);
                     if (r.chestKey < 0 || r.chestKey >= p.ChestSlots.Length || string.IsNullOrEmpty(p.ChestSlots[r.chestKey])) return ErrorCode.INTERNAL_SERVER_ERROR;
                     if (p.ChestOpenAt.Any(t => t > DateTime.UtcNow)) return ErrorCode.CHEST_ON_COUNTDOWN;
-                    p.ChestOpenAt[r.chestKey] = DateTime.UtcNow.AddHours(3);
+                    p.ChestOpenAt[r.chestKey] = DateTime.UtcNow.AddSeconds(ChestOpenSeconds(p.ChestSlots[r.chestKey]));
                     w.Put(p.ChestOpenAt[r.chestKey].ToString("o")); w.Put(Now());
                     return ErrorCode.OK;
                 }
                 case RequestType.ADS_REDUCE_COUNTDOWN:
                 {
                     int idx = Fill<AdsChestTimeRequest>(body).idxSlot;
-                    if (idx < 0 || idx >= p.ChestSlots.Length || p.ChestOpenAt[idx] == default) return ErrorCode.INTERNAL_SERVER_ERROR;
+                    if (idx < 0 || idx >= p.ChestSlots.Length || p.ChestOpenAt[idx] == default || !CanAdsReduceChest(p)) return ErrorCode.INTERNAL_SERVER_ERROR;
                     p.AdsReduceChest++;
                     p.ChestOpenAt[idx] = p.ChestOpenAt[idx].AddMinutes(-30);
                     ChestRewardResponse reward = null;
@@ -340,11 +288,13 @@ namespace GameServerStandIn
                     string id = Fill<BuyShieldRequest>(body).itemId;
                     JObject row = cfg.Find("ConfigShield", "id", id);
                     if (row == null) return ErrorCode.INTERNAL_SERVER_ERROR;
-                    if (p.ShieldUntil > DateTime.UtcNow) return ErrorCode.USER_HAD_SHIELD;
+                    // A shield on its cooldown can't be bought again; another one extends the running shield.
+                    if (p.ShieldCooldowns.TryGetValue(id, out DateTime cd) && cd > DateTime.UtcNow) return ErrorCode.SHIELD_IN_COOLDOWN;
                     if ((e = Pay(p, I(row, "goldPrice"), I(row, "gemPrice"))) != ErrorCode.OK) return e;
-                    p.ShieldUntil = DateTime.UtcNow.AddHours(I(row, "timeExpiredByHour", 8));
+                    p.ShieldUntil = (p.ShieldUntil > DateTime.UtcNow ? p.ShieldUntil : DateTime.UtcNow).AddHours(I(row, "timeExpiredByHour", 8));
+                    p.ShieldCooldowns[id] = DateTime.UtcNow.AddHours(I(row, "timeCooldownByHour", 24));
                     w.Put(p.Gold); w.Put(p.Gem); w.Put(Now()); w.Put(p.ShieldUntil.ToString("o"));
-                    Bytes(w, new Dictionary<string, string> { [id] = Now(I(row, "timeCooldownByHour", 24)) });
+                    Bytes(w, new Dictionary<string, string> { [id] = p.ShieldCooldowns[id].ToString("o") });
                     return ErrorCode.OK;
                 }
                 case RequestType.REMOVE_SHIELD:
@@ -383,7 +333,7 @@ namespace GameServerStandIn
                 }
                 case RequestType.VALIDATE_SPECIAL_OFFER:
                     p.ValidatedOffer = Fill<ValidateSpecialOfferRequest>(body).offerId;
-                    return cfg.Find("ConfigSpecialOfferProduct", "id", p.ValidatedOffer ?? "") != null ? ErrorCode.OK : ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    return OfferProduct(p, p.ValidatedOffer) != null ? ErrorCode.OK : ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
                 case RequestType.VALIDATE_TIER_PACK:
                     p.ValidatedTier = Fill<ValidateTierPackRequest>(body).tier;
                     return cfg.Find("ConfigTierPack", "tier", p.ValidatedTier) != null ? ErrorCode.OK : ErrorCode.CONF_TIER_PACK_NOT_FOUND;
@@ -392,9 +342,12 @@ namespace GameServerStandIn
                     return cfg.Find("ConfigLevelPack", "id", p.ValidatedLevelPack) != null ? ErrorCode.OK : ErrorCode.CONF_LEVEL_PACK_NOT_FOUND;
                 case RequestType.REWARD_SPECIAL_OFFER:
                 {
-                    JObject row = cfg.Find("ConfigSpecialOfferProduct", "id", p.ValidatedOffer ?? "");
+                    string product = OfferProduct(p, p.ValidatedOffer);
                     // Only a purchase the client reported as validated (MC2S_UpdateDataPurchase) is rewarded.
-                    if (row == null || !p.Purchases.Remove((string)row["productId"] ?? p.ValidatedOffer)) return ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    if (product == null || !p.Purchases.Remove(product)) return ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    JToken reward = CatalogOffers().First(x => (string)x["ItemId"] == p.ValidatedOffer)["CustomData"];
+                    p.Gold += I(reward, "goldReward"); p.Gem += I(reward, "gemReward"); p.Material1 += I(reward, "materialReward"); p.TowerKey += I(reward, "towerKeyReward");
+                    p.Offers.Remove(p.ValidatedOffer);
                     w.Put(p.ValidatedOffer); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.Material1); w.Put(p.TowerKey);
                     return ErrorCode.OK;
                 }
@@ -426,26 +379,35 @@ namespace GameServerStandIn
                 case RequestType.GET_QUEST_BATTLEPASS:
                 {
                     int secondsToMidnight = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
-                    w.Put(secondsToMidnight); w.Put(""); w.Put(""); w.Put(""); w.Put(""); w.Put(1);
+                    BattlePassQuest bp = BattlePass(p);
+                    w.Put(secondsToMidnight); w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.Reward)); w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.DailyQuest));
+                    w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.WeeklyQuest)); w.Put(""); w.Put(bp.CurSeason);
+                    // The client takes the quests from the push that follows.
+                    AfterReply = () => PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_BATTLEPASS_DATA, new MS_UpdateBattlePass { battlePassQuest = bp });
                     return ErrorCode.OK;
                 }
                 case RequestType.CLAM_QUEST_BATTLEPASS:
                 {
                     BattlePassClamQuestRequest r = Fill<BattlePassClamQuestRequest>(body);
+                    QuestCell quest = (r.QuestCategory == "DailyQuest" ? BattlePass(p).DailyQuest : BattlePass(p).WeeklyQuest.WeeklyIndex[0]).DataQuest.Find(q => q.id == r.id);
+                    if (quest == null || quest.f == 0) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
                     if (!p.Claimed.Add("quest:" + r.QuestCategory + ":" + r.id)) return ErrorCode.BATTLEPASS_QUEST_CLAMED;
-                    p.BattleStar += 10;
-                    w.Put(r.id); w.Put(p.BattleStar); w.Put(0); w.Put(0); w.Put(0);
+                    JObject row = cfg.Find("ConfigBattlePass", "questID", r.id);
+                    p.BattleStar += I(row, "rewardBattleStars"); p.Gold += I(row, "rewardGold"); p.Gem += I(row, "rewardCrypton"); p.Material1 += I(row, "rewardMaterial");
+                    // The client adds these rewards to its own totals.
+                    w.Put(r.id); w.Put(I(row, "rewardBattleStars")); w.Put(I(row, "rewardGold")); w.Put(I(row, "rewardCrypton")); w.Put(I(row, "rewardMaterial"));
                     return ErrorCode.OK;
                 }
                 case RequestType.CLAM_REWARD_BATTLEPASS:
                 {
+                    // The client's reward index: level index + 2, reached at 10 stars a level.
                     int level = Fill<BattlePassClamPromotionRequest>(body).LevelReward;
-                    JObject row = cfg.Find("ConfigBattlePassReward", "levelBattlePass", level);
-                    if (row == null || p.BattleStar < I(row, "expStarBattlePass")) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
+                    JObject row = cfg.Find("ConfigBattlePassReward", "levelBattlePass", level + 2);
+                    if (row == null || p.BattleStar / 10 <= level) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
                     if (!p.Claimed.Add("bp:" + level)) return ErrorCode.BATTLEPASS_REWARD_CLAMED;
-                    p.Gold += I(row, "rewardGold");
+                    p.Gold += I(row, "rewardGold"); p.Gem += I(row, "rewardCrypto");
                     ChestRewardResponse reward = I(row, "rewardSilverChest") > 0 ? OpenChest(p, "CH_SILVER") : null;
-                    w.Put(level); w.Put(I(row, "rewardGold")); w.Put(0);
+                    w.Put(level); w.Put(I(row, "rewardGold")); w.Put(I(row, "rewardCrypto"));
                     Bytes(w, reward);
                     return ErrorCode.OK;
                 }
@@ -537,7 +499,9 @@ namespace GameServerStandIn
             }
             p.Gold += gold;
             int type = Math.Max(0, Array.IndexOf(new[] { "CH_SILVER", "CH_GOLDEN", "CH_PLATINUM", "CH_CRYSTAL" }, chestId));
-            return new ChestRewardResponse { goldReward = gold, itemsReward = new List<ItemGrantResponse>(), itemsExp = new List<ItemRewardExp>(), chestType = type };
+            ChestRewardResponse reward = new ChestRewardResponse { goldReward = gold, itemsReward = new List<ItemGrantResponse>(), itemsExp = new List<ItemRewardExp>(), chestType = type };
+            AddCollectionRewards(p, chestId, reward);
+            return reward;
         }
 
         private static int[] Item(PlayerState p, string instanceId)

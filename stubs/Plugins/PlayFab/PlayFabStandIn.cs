@@ -50,6 +50,8 @@ namespace PlayFab
             public Dictionary<string, DateTime> RechargeClock = new Dictionary<string, DateTime>();
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
             public int FilesVersion;
+            public string PushDeviceToken;
+            public List<WriteClientPlayerEventRequest> Events = new List<WriteClientPlayerEventRequest>();
         }
 
         class State
@@ -108,7 +110,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads", "FromServer" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData", "FromServer" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -146,12 +148,19 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
+        static DateTime stateStamp;
+
+        /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                if (state == null)
-                    state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
+                if (state == null || stamp != default && stamp != stateStamp)
+                {
+                    state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    stateStamp = stamp;
+                }
                 return state;
             }
         }
@@ -174,7 +183,34 @@ namespace PlayFab
         internal static void Save()
         {
             Directory.CreateDirectory(Folder);
-            File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
+            string temp = StatePath + "." + Environment.ProcessId + ".tmp";
+            File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
+            File.Move(temp, StatePath, true);
+            stateStamp = File.GetLastWriteTimeUtc(StatePath);
+        }
+
+        /// <summary>
+        /// PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only
+        /// data records. False when no such player is stored here.
+        /// </summary>
+        public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+            p.ReadOnlyDataVersion++;
+            Save();
+            return true;
+        }
+
+        /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
+        public static bool GrantItems(string playFabId, List<ItemInstance> items)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            p.Inventory.AddRange(items);
+            Save();
+            return true;
         }
 
         static T Clone<T>(T value)
@@ -247,7 +283,7 @@ namespace PlayFab
             Player me = Me();
             if (string.IsNullOrEmpty(playFabId)) return me;
             Player p;
-            if (!Data.Players.TryGetValue(playFabId, out p)) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
+            if (!Data.Players.TryGetValue(playFabId, out p) && (p = PlayFabServerStandIn.Known(playFabId)) == null) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
             return p;
         }
 
@@ -381,7 +417,7 @@ namespace PlayFab
             }
             if (q.GetUserReadOnlyData)
             {
-                r.UserReadOnlyData = Pick(p.ReadOnlyData, q.UserReadOnlyDataKeys);
+                r.UserReadOnlyData = Pick(PlayFabServerStandIn.ReadOnlyData(p), q.UserReadOnlyDataKeys);
                 r.UserReadOnlyDataVersion = p.ReadOnlyDataVersion;
             }
             return Clone(r);
