@@ -96,11 +96,11 @@ namespace GameServerStandIn
             int exp = result == 0 ? league.ExpGain : league.ExpGain / 2;
             p.Gold += gold;
             p.Exp += exp;
-            PFAccountLevelChangedInfo levelUp = LevelUp(p);
+            PFAccountLevelChangedInfo levelUp = LevelUp(p); // the clients add its gems to userGem themselves
             PFBattleLogInfo playerLog = new PFBattleLogInfo { id = p.PlayFabId, nn = p.Nickname, lv = p.Level, rp = p.RankPoint, r = result, lId = System.Threading.Interlocked.Increment(ref s_LastLogId), gm = b.Mode, t = DateTime.UtcNow.ToString("o") };
             PFBattleLogInfo challengerLog = new PFBattleLogInfo { id = b.OpponentId, nn = b.OpponentName, lv = p.Level, r = result, tl = 0, lId = playerLog.lId, gm = b.Mode, rev = 0, t = playerLog.t };
             WriteBattleLogs(p, b, playerLog, challengerLog);
-            PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem, userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
+            PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem - (levelUp?.gemReward ?? 0), userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
 
             if (b.Pve)
             {

@@ -62,7 +62,9 @@ namespace GameServerStandIn
                 case RequestType.REFRESH_LIST_OPPONENT:
                 {
                     RefreshOpponentsRequest r = Fill<RefreshOpponentsRequest>(body);
-                    if (r.refreshNew && (e = Pay(p, 0, I(mm, "gemRefreshList"))) != ErrorCode.OK) return e;
+                    // A new list costs gems while the list's refresh timer runs, as the client's check; after it, it is free.
+                    bool paid = r.refreshNew && p.OpponentLists.TryGetValue(r.gameMode, out PlayerState.Opponents cur) && cur.Refresh > DateTime.UtcNow;
+                    if (paid && (e = Pay(p, 0, I(mm, "gemRefreshList"))) != ErrorCode.OK) return e;
                     PlayerState.Opponents ops = GetOpponents(p, r.gameMode, r.refreshNew);
                     w.Put(r.gameMode); w.Put(p.Gem); w.Put(ops.Idx); w.Put(ops.TotalWin); w.Put(ops.Refresh.ToString("o"));
                     WriteOpponents(w, p, ops, true);
@@ -512,7 +514,7 @@ namespace GameServerStandIn
             if (idx < 0) idx = ops.Idx;
             List<GeneralItemEquipped> build = OpponentBuild(idx);
             w.Put("Fighter " + (idx + 1)); w.Put(""); w.Put(p.Level); w.Put(p.Rank); w.Put(p.RankPoint); w.Put(0);
-            w.Put(0); // mapId: Map.FloatingIsland
+            w.Put(idx % 2); // mapId: Map.FloatingIsland (0) and Map.GroundOnFire (1) in turn down the list
             Bytes(w, new List<int>());
             Bytes(w, build);
             return ErrorCode.OK;

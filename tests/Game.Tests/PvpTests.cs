@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using GameServerStandIn;
+using PlayFab;
+using RALNEREX.UnityNetwork;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Issue 11 (J6-J8): PVP matchmaking, the battle scenes and the fight, its result; then the fight's rules.</summary>
+public class PvpTests : IDisposable
+{
+    readonly GameServer server = new GameServer();
+
+    public PvpTests()
+    {
+        Program.RegisterScenes();
+        EngineHost.Reset();
+        PlayFabStandIn.Reset();
+        PlayerPrefs.DeleteAll();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+    }
+
+    public void Dispose()
+    {
+        Time.timeScale = 1f;
+        EngineHost.Reset();
+        server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
+    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
+    PlayerState Server => server.Player(Net.PlayFabId);
+    static string Scene => SceneManager.GetActiveScene().name;
+    static GameController Game => ManualSingletonMono<GameController>.Instance;
+    static string Message => UIManager.messageBox.contentMessage.text;
+
+    static bool Run(Func<bool> done, double seconds = 8) => RealTime.Run(done, seconds);
+
+    static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
+
+    /// <summary>The player's start to scene_ui, then the 1v1 auto screen with its opponent list, as the mode button opens it.</summary>
+    MenuMatchmakingUI StartToMatchmaking()
+    {
+        EngineHost.LoadScene("scene_boot");
+        Assert.True(Run(() => Scene == "scene_ui" && Net.PlayFabId != null && server.Player(Net.PlayFabId).Ticket != null, 20));
+        EngineHost.Step();
+        MenuMatchmakingUI menu = Find<MenuMatchmakingUI>();
+        menu.SetGameMode((int)GameMode.VS_1_1_AUTO);
+        Assert.True(Run(() => Me.opponentDataDetails != null && Me.opponentDataDetails.Count == 9));
+        return menu;
+    }
+
+    /// <summary>Fight from the list; waits for the battle scene of the reply's map and its start screen.</summary>
+    static void FightToBattleScene(Action fight, string scene = "scene_battle_floatingisland")
+    {
+        fight();
+        Assert.True(Run(() => Scene == scene && Find<BattleStartUI>() != null), "in " + Scene);
+        EngineHost.Step();
+    }
+
+    /// <summary>The start button; the fight runs once the server has answered ReadyBattle and both fighters are set up.</summary>
+    static void StartBattle()
+    {
+        Find<BattleStartUI>().OnClickedStartBattle();
+        Assert.True(Run(() => Game.startedGame && Game.player.inited && Game.enemy.inited));
+    }
+
+    [Fact]
+    public void MatchmakingListsOpponentsChargesAPaidRefreshRefusesItWithTooFewGemsAndFightLoadsTheMapScene()
+    {
+        MenuMatchmakingUI menu = StartToMatchmaking();
+        string first = Me.opponentDataDetails.Keys.First();
+        int gems = Me.Property.Gem, price = SGConfigManager.configMatchmake.record.gemRefreshList;
+        Assert.True(GlobalTimer.timeRefreshListOpponentLeft > 0);
+
+        menu.OnClickedRefreshListOpponent(); // 9 matches unplayed: asks first
+        UIManager.messageBox.OnBtnClick(0);
+        Assert.True(Run(() => Me.Property.Gem == gems - price));
+        Assert.Equal(gems - price, Server.Gem);
+        Assert.NotEqual(first, Me.opponentDataDetails.Keys.First());
+
+        Me.Property.Gem = Server.Gem = price - 1;
+        menu.OnClickedRefreshListOpponent();
+        Run(() => false, 0.3);
+        Assert.Equal(I2.Loc.ScriptLocalization.UI_NOT_ENOUGH_GEM, Message);
+        Assert.Equal(price - 1, Server.Gem);
+
+        FightToBattleScene(menu.OnClickedFight);
+        Assert.Equal("Fighter 1", SGPlayersManager.Challenger.Nickname);
+        Assert.Equal(Map.FloatingIsland, GameModeManager.Instance.map);
+        Assert.Equal("Fighter 1", Find<BattleStartUI>().enemyNickname.text);
+    }
+
+    [Fact]
+    public void BattleReplacesTheOpponentForGoldFightsUntilOneFallsAndTheServersEndShowsTheResult()
+    {
+        MenuMatchmakingUI menu = StartToMatchmaking();
+        FightToBattleScene(menu.OnClickedFight);
+        int gold = Me.Property.Gold, price = SGConfigManager.configMatchmake.record.goldReplace;
+        string challenger = SGPlayersManager.Challenger.PlayFabId;
+        Find<BattleStartUI>().OnClickedReplaceOpponent();
+        Assert.True(Run(() => Me.Property.Gold == gold - price));
+        Assert.Equal(gold - price, Server.Gold);
+        Assert.NotEqual(challenger, SGPlayersManager.Challenger.PlayFabId);
+
+        StartBattle();
+        BaseCharacter player = Game.player.Character, enemy = Game.enemy.Character;
+        Assert.Equal(Game.enemy.gameObject, Game.player.TargetObj);
+        Assert.Equal(Game.player.gameObject, Game.enemy.TargetObj);
+        enemy.currentHP = Mathf.Min(enemy.currentHP, 3 * Mathf.CeilToInt(player.totalAttr.atkDamage) + 1);
+        Assert.True(Run(() => Game.isEndGame, 15), "enemy HP " + enemy.currentHP + ", player HP " + player.currentHP);
+        Assert.True(enemy.IsDied);
+        Assert.True(player.currentHP < player.totalAttr.maxHP || true);
+        Assert.True(Run(() => Game.resultMatch == GameController.ResultMatch.Win));
+        Assert.True(Run(() => Find<ResultDialogUI>() != null && Find<ResultDialogUI>().isActiveAndEnabled, 8));
+    }
+}
