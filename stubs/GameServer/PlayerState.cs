@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 namespace GameServerStandIn
 {
     /// <summary>What the stand-in server keeps about one player (currencies, progress, clan, shop state).</summary>
-    public class PlayerState
+    public partial class PlayerState
     {
         public string PlayFabId;
         public string Nickname;
@@ -26,6 +26,9 @@ namespace GameServerStandIn
         public HashSet<string> Purchases = new HashSet<string>();
         public HashSet<string> Claimed = new HashSet<string>();
         public Dictionary<string, DateTime> Boosters = new Dictionary<string, DateTime>();
+        public Dictionary<string, DateTime> ShieldCooldowns = new Dictionary<string, DateTime>();
+        public Dictionary<string, DateTime> Offers = new Dictionary<string, DateTime>(); // special offer id -> its end
+        public Dictionary<string, int> Quests = new Dictionary<string, int>(); // battle-pass quest id -> progress
         public DateTime ShieldUntil, FreeChestAt, MailCooldownUntil;
         public int ValidatedTier = -1, ValidatedLevelPack = -1;
         public string ValidatedOffer;
@@ -51,6 +54,7 @@ namespace GameServerStandIn
             string pf = Path.Combine(AppContext.BaseDirectory, "PlayFab", "PlayFabSeed.json");
             JToken c = File.Exists(pf) ? JObject.Parse(File.ReadAllText(pf))["NewPlayer"]?["VirtualCurrency"] : null;
             if (c != null) { p.Gold = (int?)c["GO"] ?? 0; p.Gem = (int?)c["GE"] ?? 0; p.Material1 = (int?)c["M1"] ?? 0; p.TowerKey = (int?)c["TK"] ?? 0; }
+            p.SeedCollection(File.Exists(pf) ? JObject.Parse(File.ReadAllText(pf))["NewPlayer"] : null);
             if (string.IsNullOrEmpty(p.Nickname)) p.Nickname = "Player_" + playFabId;
             return p;
         }

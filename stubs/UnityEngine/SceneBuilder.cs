@@ -111,8 +111,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sets "Class.field", or a field of a nested serializable object ("Class.a.b", "Class.list[0].b": a missing
-        /// object or list entry is made on the way).
+        /// Sets "Class.field" (or a settable property, such as "Class.tag"), or a field of a nested serializable object
+        /// ("Class.a.b", "Class.list[0].b": a missing object or list entry is made on the way).
         /// </summary>
         static void Assign(string source, object c, string target, string value, Dictionary<string, GameObject> made)
         {
