@@ -227,7 +227,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A chest's cards and items for the player's rank: its ability cards go to the owned abilities (one kind per
-        /// owned ability, up to abilityType kinds), it holds equipmentStack pieces of the rank's first drop tier and
+        /// owned ability, up to abilityType kinds), it holds equipmentStack pieces (weapons and equipment by turns) of the rank's first drop tier and
         /// characterStack fighters the player has not got yet; pieces and fighters are granted to the player's PlayFab
         /// inventory too.
         /// </summary>
@@ -246,17 +246,21 @@ namespace GameServerStandIn
                 reward.itemsExp.Add(new ItemRewardExp { itemId = owned[i].ToString(), expReward = n });
             }
             string tier = (SGConfigManager.configLeagueMatch.GetConfigByRank(p.Rank)?.equipmentTierDrop ?? "1").Split(';')[0];
-            JObject[] pieces = cfg.Table("ConfigEquipment").OfType<JObject>().Where(r => r["tier"]?.ToString() == tier).ToArray();
+            // Pieces alternate weapon and equipment of the tier.
+            JObject[][] pools = { cfg.Table("ConfigWeapon").OfType<JObject>().Where(r => r["tier"]?.ToString() == tier).ToArray(), cfg.Table("ConfigEquipment").OfType<JObject>().Where(r => r["tier"]?.ToString() == tier).ToArray() };
             var grants = new List<PlayFab.ClientModels.ItemInstance>();
-            for (int i = 0; i < row.GetEquipmentStackByRank(p.Rank) && pieces.Length > 0; i++)
+            for (int i = 0; i < row.GetEquipmentStackByRank(p.Rank); i++)
             {
-                string id = (string)pieces[(p.Items.Count + i) % pieces.Length]["id"].ToString(), inst = p.NewInstanceId();
+                JObject[] pool = pools[i % 2].Length > 0 ? pools[i % 2] : pools[(i + 1) % 2];
+                if (pool.Length == 0) break;
+                JObject piece = pool[(p.Items.Count + i) % pool.Length];
+                string cls = pool == pools[0] ? "Weapon" : "Equipment", id = piece["id"].ToString(), inst = p.NewInstanceId();
                 var data = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "0", ["item_star"] = "1", ["bonusAttrLevel"] = "1" };
                 p.Items[inst] = new[] { 1, 0, 1, 1 };
                 p.ItemIds[inst] = id;
                 p.ItemRarity[inst] = 0;
-                reward.itemsReward.Add(new ItemGrantResponse { id = id, instanceId = inst, itemClass = "Equipment", customData = data });
-                grants.Add(new PlayFab.ClientModels.ItemInstance { ItemId = id, ItemInstanceId = inst, ItemClass = "Equipment", DisplayName = (string)pieces[(p.Items.Count + i) % pieces.Length]["displayName"], CustomData = new Dictionary<string, string>(data) });
+                reward.itemsReward.Add(new ItemGrantResponse { id = id, instanceId = inst, itemClass = cls, customData = data });
+                grants.Add(new PlayFab.ClientModels.ItemInstance { ItemId = id, ItemInstanceId = inst, ItemClass = cls, DisplayName = (string)piece["displayName"], CustomData = new Dictionary<string, string>(data) });
             }
             for (int i = 0; i < row.GetCharacterStackByRank(p.Rank); i++)
             {

@@ -149,19 +149,23 @@ namespace PlayFab
         }
 
         static DateTime stateStamp;
+        static readonly object stateGate = new object();
 
         /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
-                if (state == null || stamp != default && stamp != stateStamp)
+                lock (stateGate)
                 {
-                    state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
-                    stateStamp = stamp;
+                    DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
+                    if (state == null || stamp != default && stamp != stateStamp)
+                    {
+                        state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                        stateStamp = stamp;
+                    }
+                    return state;
                 }
-                return state;
             }
         }
 
@@ -182,11 +186,14 @@ namespace PlayFab
 
         internal static void Save()
         {
-            Directory.CreateDirectory(Folder);
-            string temp = StatePath + "." + Environment.ProcessId + ".tmp";
-            File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
-            File.Move(temp, StatePath, true);
-            stateStamp = File.GetLastWriteTimeUtc(StatePath);
+            lock (stateGate)
+            {
+                Directory.CreateDirectory(Folder);
+                string temp = StatePath + "." + Environment.ProcessId + ".tmp";
+                File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
+                File.Move(temp, StatePath, true);
+                stateStamp = File.GetLastWriteTimeUtc(StatePath);
+            }
         }
 
         /// <summary>
@@ -195,22 +202,28 @@ namespace PlayFab
         /// </summary>
         public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
         {
-            Player p;
-            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-            foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-            p.ReadOnlyDataVersion++;
-            Save();
-            return true;
+            lock (stateGate)
+            {
+                Player p;
+                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+                foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+                Save();
+                return true;
+            }
         }
 
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
         public static bool GrantItems(string playFabId, List<ItemInstance> items)
         {
-            Player p;
-            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-            p.Inventory.AddRange(items);
-            Save();
-            return true;
+            lock (stateGate)
+            {
+                Player p;
+                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+                p.Inventory.AddRange(items);
+                Save();
+                return true;
+            }
         }
 
         static T Clone<T>(T value)
