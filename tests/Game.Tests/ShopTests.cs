@@ -21,6 +21,7 @@ public class ShopTests : IDisposable
         PlayFabStandIn.Reset();
         PlayerPrefs.DeleteAll();
         UIMessageBox.isShown = false;
+        GlobalTimer.timeGetFreeChestLeft = 0; // a new app run's
         // The store is set up once an app run: a new run's PurchaseManager sets it up again as its listener.
         typeof(PurchaseManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         server.Start(0);
