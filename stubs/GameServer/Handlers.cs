@@ -366,11 +366,18 @@ namespace GameServerStandIn
                     JObject row = cfg.Find("ConfigDailyDeal", "id", r.id);
                     if (row == null) return ErrorCode.DAILY_DEAL_ITEM_NOT_AVAIABLE;
                     if (p.Claimed.Contains("deal:" + r.id)) return ErrorCode.DAILY_DEAL_BOUGHT_ALREADY;
-                    bool gem = r.buyMethod == (int)OpenChestType.GEM;
+                    bool gem = r.buyMethod == 1; // ShopDailyDealComp: 0 gold, 1 gems
                     if ((e = Pay(p, gem ? 0 : I(row, "goldPricePerUnit") + I(row, "fixedGoldPrice"), gem ? I(row, "gemPricePerUnit") + I(row, "fixedGemPrice") : 0)) != ErrorCode.OK) return e;
                     p.Claimed.Add("deal:" + r.id);
+                    // The deal's goods: ability cards (the listed ability's exp) or a chest's content.
+                    JObject goods = JObject.Parse((string)row["itemReward"] ?? "{}");
+                    List<ItemGrantResponse> items = new List<ItemGrantResponse>();
+                    if (goods["card"] != null)
+                        items.Add(new ItemGrantResponse { id = "3010200", instanceId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), itemClass = "Ability", customData = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "1" } });
+                    ChestRewardResponse chest = goods["chest"] != null ? OpenChest(p, ChestId(Array.IndexOf(new[] { "SILVER", "GOLD", "PLATINUM", "CRYSTAL" }, (string)goods["chest"]))) : null;
                     w.Put(r.id); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.BattleStar);
-                    Bytes(w, new List<ItemGrantResponse>());
+                    Bytes(w, items);
+                    Bytes(w, chest);
                     return ErrorCode.OK;
                 }
                 case RequestType.REWARD_SUBSCRIPTION:

@@ -134,10 +134,11 @@ public class ShopTests : IDisposable
         Object.FindObjectOfType<PopupFeatureItemInfo>().OnClickBuy();
         Assert.True(Run(() => Me.Property.Gold == 980));
         Assert.Equal(1, Me.dailyDeal.list.Find(d => d.id == 1).b);
+        Assert.True(Me.Inventory.listAbility.ContainsKey(3010200)); // the deal's ability cards
         CloseMessage();
 
         BuyDailyDealResponse again = null;
-        Net.Request(new BuyDailyDealRequest(1, (int)OpenChestType.COIN), (BuyDailyDealResponse res, SGURequestUnit.State state, SGURequestUnit unit) => again = res);
+        Net.Request(new BuyDailyDealRequest(1, 0), (BuyDailyDealResponse res, SGURequestUnit.State state, SGURequestUnit unit) => again = res);
         Assert.True(Run(() => again != null));
         Assert.Equal(ErrorCode.DAILY_DEAL_BOUGHT_ALREADY, again.ErrorCode);
         Assert.Equal(980, Server.Gold);
