@@ -111,8 +111,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sets "Class.field", or a field of a nested serializable object ("Class.a.b", "Class.list[0].b": a missing
-        /// object or list entry is made on the way).
+        /// Sets "Class.field" (or a settable property, such as "Class.tag"), or a field of a nested serializable object
+        /// ("Class.a.b", "Class.list[0].b": a missing object or list entry is made on the way).
         /// </summary>
         static void Assign(string source, object c, string target, string value, Dictionary<string, GameObject> made)
         {
@@ -129,7 +129,11 @@ namespace UnityEngine
                     PropertyInfo p = f == null && end ? owner.GetType().GetProperty(name) : null;
                     if (p != null && p.CanWrite) { p.SetValue(owner, Value(value, p.PropertyType, made)); return; }
                     if (f == null) { Debug.LogWarning(source + ": no field " + target); return; }
-                    if (end && index < 0) { f.SetValue(owner, Value(value, f.FieldType, made)); return; }
+                    if (end && index < 0)
+                    {
+                        if (value == "null" && owner is Component oc) Engine.s_KeepNull.GetOrCreateValue(oc).Add(f.Name);
+                        f.SetValue(owner, Value(value, f.FieldType, made)); return;
+                    }
                     object next = f.GetValue(owner);
                     if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
                     if (index >= 0)
