@@ -1,4 +1,5 @@
-// Stand-in for the game server's clans: in-memory clans, their members, applicants, chat and card donations.
+// Stand-in for the game server's clans: in-memory clans, their members, applicants, chat and card donations; invitations,
+// clan mail and donated cards reach the players' PlayFab data (PlayFabServerDrops).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -135,6 +136,7 @@ namespace GameServerStandIn
                         if (me == null) return ErrorCode.CLAN_NOT_FOUND;
                         if (string.IsNullOrEmpty(r.pfId) || GetPlayer(r.pfId).ClanId != null) return ErrorCode.CLAN_INVITE_TARGET_INVALID;
                         my.Invited.Add(r.pfId);
+                        PlayFab.PlayFabServerDrops.AddInbox(r.pfId, (int)MailType.CLAN_INVITATION, my.Info.cn, Newtonsoft.Json.JsonConvert.SerializeObject(new PFClanInvitationMessage { gId = my.Id, nn = p.Nickname, lv = p.Level, cn = my.Info.cn }));
                         w.Put(r.action); w.Put(my.Id);
                         return ErrorCode.OK;
                     }
@@ -197,6 +199,7 @@ namespace GameServerStandIn
                     if (p.MailCooldownUntil > DateTime.UtcNow) return ErrorCode.CLAN_SEND_MAIL_LIMITED;
                     p.MailCooldownUntil = DateTime.UtcNow.AddHours(I(cfg.First("ConfigClan"), "timeMailCooldownByHour", 8));
                     my.Info.dtRefreshCountMail = p.MailCooldownUntil.ToString("o");
+                    foreach (string id in my.Members.Keys) PlayFab.PlayFabServerDrops.AddInbox(id, (int)MailType.CLAN_MESSAGE, my.Info.cn, Fill<SendMailInClanRequest>(body).msg);
                     w.Put(my.Info.dtRefreshCountMail);
                     return ErrorCode.OK;
                 }
@@ -224,8 +227,14 @@ namespace GameServerStandIn
                     if (p.Donation >= I(cfg.Find("ConfigLeagueMatch", "rank", p.Rank), "dailyDonationLimit", 60)) return ErrorCode.CLAN_DONATION_DAILY_LIMITED;
                     req.dInfo.cr++;
                     p.Donation++;
+                    PlayFab.PlayFabServerDrops.AddItemExp(req.s, req.dInfo.cId.ToString(), 1);
+                    PlayFab.PlayFabServerDrops.AddItemExp(p.PlayFabId, req.dInfo.cId.ToString(), -1);
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
-                    AfterReply = () => ToClan(my, MessageFromServerType.RECEIVED_DONATED, new MS_ReceivedDonate { dId = req.dInfo.dId, numCardReceived = req.dInfo.cr });
+                    AfterReply = () =>
+                    {
+                        ToClan(my, MessageFromServerType.RECEIVED_DONATED, new MS_ReceivedDonate { dId = req.dInfo.dId, numCardReceived = req.dInfo.cr });
+                        PushLocked(req.s, MessageFromServerType.NOTI_UPDATE_INVENTORY, new MS_NotiUpdateInventory());
+                    };
                     return ErrorCode.OK;
                 }
                 default:

@@ -18,10 +18,13 @@ public class SocialTests : IDisposable
 {
     readonly GameServer server = new GameServer();
     readonly List<Peer> peers = new List<Peer>();
+    readonly string playFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
     int auths;
 
     public SocialTests()
     {
+        // A folder of this run's own: other test runs on the machine use the default one.
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "RalnerexPlayFab-social-" + Environment.ProcessId));
         Program.RegisterScenes();
         EngineHost.Reset();
         PlayFabStandIn.Reset();
@@ -38,7 +41,9 @@ public class SocialTests : IDisposable
         foreach (Peer p in peers) p.Dispose();
         EngineHost.Reset();
         server.Stop();
+        PlayFabStandIn.Reset();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", playFabDir);
     }
 
     void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
@@ -114,7 +119,7 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void J31_J32_SearchJoinPromoteDemoteAndLeave()
+    public void J31_SearchJoinLeaveAndAnInvitationInTheMailJoinsAgain()
     {
         StartToMainMenu();
         Peer leader = Other("LEADER01");
@@ -136,13 +141,8 @@ public class SocialTests : IDisposable
         info.OnClickedJoinClan();
         Assert.True(Until(() => Me.joinedClan && leader.Pushed(MessageFromServerType.MEMBER_JOINED_CLAN)));
         Assert.Equal("Beta", Me.memberMeInfo.cn);
-
-        leader.Send(new ChangeMemberRoleRequest(Me.PlayFabId, (int)ClanMemberType.ELDER));
-        Assert.True(Until(() => Me.memberMeInfo.mt == (int)ClanMemberType.ELDER));
-        leader.Send(new ChangeMemberRoleRequest(Me.PlayFabId, (int)ClanMemberType.MEMBER));
-        Assert.True(Until(() => Me.memberMeInfo.mt == (int)ClanMemberType.MEMBER));
-
         UIManager.messageBox.OnBtnClick(1);
+
         hub.toggleJoinView.isOn = false;
         hub.toggleCreateSetting.isOn = true;
         hub.OnToggleChanged();
@@ -151,7 +151,72 @@ public class SocialTests : IDisposable
         mine.OnClickedLeaveClan();
         UIManager.messageBox.OnBtnClick(1); // Yes
         Assert.True(Until(() => leader.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN)));
+        Assert.False(Me.joinedClan);
         Assert.Null(server.Player(Me.PlayFabId).ClanId);
+        hub.CloseDialog();
+
+        leader.Send(new InvitationClanRequest(ClanAction.SEND, "", Me.PlayFabId));
+        Assert.True(Until(() => leader.Replied(RequestType.INVITATION_CLAN)));
+        UIManager.ShowDialog(UIDialogName.PopupMail);
+        PopupMail mail = Find<PopupMail>();
+        MailItemComp invitation = mail.inboxContent.GetComponentsInChildren<MailItemComp>().Single(m => m.groupId != null);
+        Assert.Equal("Beta", invitation.lbClanName.text);
+        invitation.OnClickedAccept();
+        Assert.True(Until(() => Me.joinedClan));
+        Assert.Equal(server.Player("LEADER01").ClanId, server.Player(Me.PlayFabId).ClanId);
+    }
+
+    [Fact]
+    public void J32_LeaderAcceptsPromotesDemotesMailsAndKicks()
+    {
+        StartToMainMenu();
+        UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
+        CreateSettingClanUI create = Find<CreateSettingClanUI>();
+        create.inputClanName.text = "Delta";
+        create.OnChangedJoinType(1); // by invitation: joining is applying
+        create.OnClickedCreate();
+        Assert.True(Until(() => Me.joinedClan));
+        Peer member = Other("MEMBER03");
+        member.Send(new JoinClanRequest(Me.memberMeInfo.clanId));
+        Assert.True(Until(() => member.Replied(RequestType.JOIN_CLAN) && ADDataManager.myApplicantsInfo.ContainsKey("MEMBER03")));
+
+        PopupClanMainUI hub = PopupClanMainUI.instance;
+        hub.toggleCreateSetting.isOn = false;
+        hub.toggleApplication.isOn = true;
+        hub.OnToggleChanged();
+        MemberClanComp applicant = Find<ApplicationClanUI>().applicantContent.GetComponentInChildren<MemberClanComp>();
+        Assert.Equal("MEMBER03", applicant.pfId);
+        applicant.OnClickedAccept();
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_JOINED_CLAN)));
+
+        hub.toggleApplication.isOn = false;
+        hub.toggleCreateSetting.isOn = true;
+        hub.OnToggleChanged();
+        MyClanUI mine = Find<MyClanUI>();
+        Assert.True(Until(() => mine.lbCountMember.text == "2/30"));
+        MemberClanComp row = mine.prefabContent.GetComponentsInChildren<MemberClanComp>().Single(m => m.pfId == "MEMBER03");
+        row.OnClickedButton();
+        mine.OnClickedPromote();
+        UIManager.messageBox.OnBtnClick(1); // Yes
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_PROMOTED)));
+        Assert.Equal((int)ClanMemberType.ELDER, row.memberType);
+        mine.OnClickedDemote();
+        UIManager.messageBox.OnBtnClick(1);
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_DEMOTED)));
+        Assert.Equal((int)ClanMemberType.MEMBER, row.memberType);
+
+        mine.inputMail.text = "War at nine";
+        mine.OnClickedSendMail();
+        Assert.True(Until(() => server.Player(Me.PlayFabId).MailCooldownUntil > DateTime.UtcNow));
+        string inbox = null;
+        PlayFabClientAPI.GetUserData(new GetUserDataRequest { Keys = new List<string> { "Inbox" } }, r => inbox = r.Data["Inbox"].Value, null);
+        Assert.Contains(JsonUtility.FromJson<PFInbox>(inbox).listInboxes, m => m.t == (int)MailType.CLAN_MESSAGE && m.mc == "War at nine");
+
+        mine.OnClickedKick();
+        UIManager.messageBox.OnBtnClick(1);
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN)));
+        Assert.Null(server.Player("MEMBER03").ClanId);
+        Assert.False(row.gameObject.activeSelf);
     }
 
     [Fact]
@@ -182,6 +247,17 @@ public class SocialTests : IDisposable
         chat.clanInput.text = "to my clan";
         chat.SendClanMessage();
         Assert.True(Until(() => member.Chats(1202).Any(j => j.Contains("to my clan"))));
+
+        int exp = Me.Inventory.listAbility[3010100].Exp;
+        UIManager.ShowDialog(UIDialogName.PopupAbilityDonation);
+        PopupAbilityDonation request = Find<PopupAbilityDonation>();
+        request.content.GetComponentsInChildren<AbilityDonateComp>().Single(c => c.id == 3010100).OnClickedItem();
+        request.OnClickedRequestDonate();
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.NEW_DONATION_REQUEST)));
+        string donationId = ADDataManager.myClanLogChat.Last(c => c.dInfo != null).dInfo.dId;
+        member.Send(new DonateRequest(ClanDonateAction.DONATE, donationId, 0));
+        Assert.True(Until(() => Me.Inventory.listAbility[3010100].Exp == exp + 1));
+        Assert.Equal(1, ADDataManager.myClanLogChat.Last(c => c.dInfo != null).dInfo.cr);
     }
 
     static List<string> Rows(GameObject content) => Enumerable.Range(0, content.transform.childCount)

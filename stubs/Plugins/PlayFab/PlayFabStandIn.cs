@@ -199,7 +199,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return Data.Players[loggedId];
+            return PlayFabServerDrops.Take(Data.Players[loggedId]);
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
