@@ -246,7 +246,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return FromServer(Data.Players[loggedId]);
+            return FromServer(PlayFabServerDrops.Take(Data.Players[loggedId]));
         }
 
         static string FromServerPath(string playFabId) { return Path.Combine(Folder, "FromServer", playFabId + ".json"); }
