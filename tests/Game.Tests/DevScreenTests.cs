@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Issue 17: the developer screens of the test scene (scene_test_floatingisland), played on its own.</summary>
+public class DevScreenTests : IDisposable
+{
+    public DevScreenTests()
+    {
+        Program.RegisterScenes();
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        EngineHost.LoadScene("scene_test_floatingisland");
+        Frames(5);
+    }
+
+    public void Dispose()
+    {
+        Time.timeScale = 1f;
+        EngineHost.Reset();
+    }
+
+    static void Frames(int n) { for (int i = 0; i < n; i++) EngineHost.Step(); }
+
+    static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>(true);
+
+    /// <summary>Picks the option with that text, as a finger on the dropdown would (its caption follows).</summary>
+    static void Choose(Dropdown dropdown, string option) => dropdown.value = dropdown.options.FindIndex(o => o.text == option);
+
+    [Fact]
+    public void AbilityPicksSavedByTestSkillsComeBackOnTheNextStartAndGoToTheFighters()
+    {
+        var screen = Find<TestSkills>();
+        for (int i = 0; i < 3; i++) screen.Prev(); // one slot a side
+        screen.Skill(0);
+        screen.ApplySkill(3030300);
+        Choose(screen.buttonSkillsPlayer[0].GetComponentInChildren<Dropdown>(), "3");
+        screen.Skill(4); // the enemy's first slot
+        screen.ApplySkill(3010100);
+        screen.SaveStatsSetting();
+
+        EngineHost.LoadScene("scene_test_floatingisland");
+        Frames(5);
+        screen = Find<TestSkills>();
+        Assert.Equal("1", screen.numberslot.text);
+        Assert.Equal((3030300, 3), (screen.buttonSkillsPlayer[0].GetComponent<TestSkillsButton>().id, screen.buttonSkillsPlayer[0].GetComponent<TestSkillsButton>().level));
+        Assert.Equal("3", screen.buttonSkillsPlayer[0].GetComponentInChildren<Dropdown>().captionText.text);
+        Assert.False(screen.buttonSkillsPlayer[1].activeSelf);
+        Assert.True(screen.CanStartGame());
+        screen.StartGame();
+        GameController game = ManualSingletonMono<GameController>.Instance;
+        Assert.Equal((3030300, 3), (game.player.startingSkills.Single().GetComponent<BaseSkill>().id, game.player.startingSkills.Single().GetComponent<BaseSkill>().level));
+        Assert.Equal(3010100, game.enemy.startingSkills.Single().GetComponent<BaseSkill>().id);
+    }
+}
