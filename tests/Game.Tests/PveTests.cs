@@ -128,6 +128,7 @@ public class PveTests : IDisposable
         Assert.Equal(GameMode.VS_PVE, Singleton<GameModeManager>.Instance.gameMode);
         Assert.Equal((keys - 1, keys - 1), (Server.TowerKey, Me.Property.TowerKey));
         Assert.Equal(("Boss Guardian 1", 1), (SGPlayersManager.Challenger.Nickname, SGPlayersManager.Challenger.Level));
+        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_battle_floatingisland"));
     }
 
     [Fact]
