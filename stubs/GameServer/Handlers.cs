@@ -55,7 +55,11 @@ namespace GameServerStandIn
                     if (string.IsNullOrWhiteSpace(r.newNickname)) return ErrorCode.INTERNAL_SERVER_ERROR;
                     p.Nickname = r.newNickname; p.CountChangedName++;
                     // As the game's server does through PlayFab: the display name of the next sign-in, and COMMON's count.
-                    PlayFab.PlayFabStandIn.UpdateFromServer(p.PlayFabId, p.Nickname, "COMMON", new JObject { ["ccn"] = p.CountChangedName });
+                    PlayFab.PlayFabStandIn.UpdateUserTitleDisplayName(p.PlayFabId, p.Nickname);
+                    string common = PlayFab.PlayFabStandIn.GetUserReadOnlyData(p.PlayFabId, "COMMON");
+                    JObject c = common != null ? JObject.Parse(common) : new JObject();
+                    c["ccn"] = p.CountChangedName;
+                    PlayFab.PlayFabStandIn.UpdateUserReadOnlyData(p.PlayFabId, new Dictionary<string, string> { ["COMMON"] = c.ToString(Newtonsoft.Json.Formatting.None) });
                     w.Put(p.Nickname);
                     return ErrorCode.OK;
                 }

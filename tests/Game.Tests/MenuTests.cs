@@ -310,7 +310,9 @@ public class MenuTests : IDisposable
     {
         StartToMainMenu();
         Me.Donation = 30;
-        PlayFabStandIn.UpdateFromServer(Me.PlayFabId, null, "COMMON", new Newtonsoft.Json.Linq.JObject { ["ccn"] = 1 }); // as the server's day change
+        var common = Newtonsoft.Json.Linq.JObject.Parse(PlayFabStandIn.GetUserReadOnlyData(Me.PlayFabId, "COMMON"));
+        common["ccn"] = 1; // as the server writes it
+        PlayFabStandIn.UpdateUserReadOnlyData(Me.PlayFabId, new Dictionary<string, string> { ["COMMON"] = common.ToString() });
         server.Push(Me.PlayFabId, MessageFromServerType.DAILY_RESET, new MS_DailyReset());
         Assert.True(Run(() => Me.Property.CountChangedName == 1, 3));
         Assert.Equal(0, Me.Donation);

@@ -110,7 +110,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads", "ServerData", "FromServer" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -203,6 +203,24 @@ namespace PlayFab
             return true;
         }
 
+        /// <summary>PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null.</summary>
+        public static string GetUserReadOnlyData(string playFabId, string key)
+        {
+            Player p;
+            UserDataRecord r;
+            return !string.IsNullOrEmpty(playFabId) && Data.Players.TryGetValue(playFabId, out p) && p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+        }
+
+        /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename. False when no such player is stored here.</summary>
+        public static bool UpdateUserTitleDisplayName(string playFabId, string displayName)
+        {
+            Player p;
+            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+            p.DisplayName = displayName;
+            Save();
+            return true;
+        }
+
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
         public static bool GrantItems(string playFabId, List<ItemInstance> items)
         {
@@ -233,48 +251,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return FromServer(Data.Players[loggedId]);
-        }
-
-        static string FromServerPath(string playFabId) { return Path.Combine(Folder, "FromServer", playFabId + ".json"); }
-
-        /// <summary>
-        /// What the game's server writes through PlayFab's server API, from its own process: a player's display name and
-        /// fields set inside a read-only data value (a JSON object). Kept in Folder/FromServer/&lt;playFabId&gt;.json until
-        /// that player's next call or sign-in takes it in.
-        /// </summary>
-        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, JObject readOnlyFields = null)
-        {
-            string path = FromServerPath(playFabId);
-            JObject pending = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
-            if (displayName != null) pending["DisplayName"] = displayName;
-            if (readOnlyKey != null)
-            {
-                JObject fields = pending["ReadOnly"] as JObject ?? (JObject)(pending["ReadOnly"] = new JObject());
-                JObject key = fields[readOnlyKey] as JObject ?? (JObject)(fields[readOnlyKey] = new JObject());
-                key.Merge(readOnlyFields);
-            }
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, pending.ToString());
-        }
-
-        static Player FromServer(Player p)
-        {
-            string path = FromServerPath(p.PlayFabId);
-            if (!File.Exists(path)) return p;
-            JObject pending = JObject.Parse(File.ReadAllText(path));
-            File.Delete(path);
-            if (pending["DisplayName"] != null) p.DisplayName = (string)pending["DisplayName"];
-            foreach (var kv in pending["ReadOnly"] as JObject ?? new JObject())
-            {
-                UserDataRecord old;
-                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
-                value.Merge(kv.Value);
-                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-                p.ReadOnlyDataVersion++;
-            }
-            Save();
-            return p;
+            return Data.Players[loggedId];
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
@@ -300,7 +277,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = FromServer(Data.Players[id]);
+            Player p = Data.Players[id];
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
