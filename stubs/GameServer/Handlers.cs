@@ -68,7 +68,9 @@ namespace GameServerStandIn
                 case RequestType.REFRESH_LIST_OPPONENT:
                 {
                     RefreshOpponentsRequest r = Fill<RefreshOpponentsRequest>(body);
-                    if (r.refreshNew && (e = Pay(p, 0, I(mm, "gemRefreshList"))) != ErrorCode.OK) return e;
+                    // A new list costs gems while the list's refresh timer runs, as the client's check; after it, it is free.
+                    bool paid = r.refreshNew && p.OpponentLists.TryGetValue(r.gameMode, out PlayerState.Opponents cur) && cur.Refresh > DateTime.UtcNow;
+                    if (paid && (e = Pay(p, 0, I(mm, "gemRefreshList"))) != ErrorCode.OK) return e;
                     PlayerState.Opponents ops = GetOpponents(p, r.gameMode, r.refreshNew);
                     w.Put(r.gameMode); w.Put(p.Gem); w.Put(ops.Idx); w.Put(ops.TotalWin); w.Put(ops.Refresh.ToString("o"));
                     WriteOpponents(w, p, ops, true);
@@ -87,6 +89,7 @@ namespace GameServerStandIn
                     if (r.idxOpponent < 0 || r.idxOpponent > 8) return ErrorCode.LIST_OPPONENT_NULL;
                     if ((e = Pay(p, 0, I(mm, "gemRevenge") * (ops.Revenges[r.idxOpponent] + 1))) != ErrorCode.OK) return e;
                     ops.Revenges[r.idxOpponent]++;
+                    AfterReply = () => SyncCurrencies(p); // the reply has no gem count
                     return Fight(p, r.gameMode, r.idxOpponent, w);
                 }
                 case RequestType.READY_BATTLE:
@@ -320,11 +323,18 @@ namespace GameServerStandIn
                     JObject row = cfg.Find("ConfigDailyDeal", "id", r.id);
                     if (row == null) return ErrorCode.DAILY_DEAL_ITEM_NOT_AVAIABLE;
                     if (p.Claimed.Contains("deal:" + r.id)) return ErrorCode.DAILY_DEAL_BOUGHT_ALREADY;
-                    bool gem = r.buyMethod == (int)OpenChestType.GEM;
+                    bool gem = r.buyMethod == 1; // ShopDailyDealComp: 0 gold, 1 gems
                     if ((e = Pay(p, gem ? 0 : I(row, "goldPricePerUnit") + I(row, "fixedGoldPrice"), gem ? I(row, "gemPricePerUnit") + I(row, "fixedGemPrice") : 0)) != ErrorCode.OK) return e;
                     p.Claimed.Add("deal:" + r.id);
+                    // The deal's goods: ability cards (the listed ability's exp) or a chest's content.
+                    JObject goods = JObject.Parse((string)row["itemReward"] ?? "{}");
+                    List<ItemGrantResponse> items = new List<ItemGrantResponse>();
+                    if (goods["card"] != null)
+                        items.Add(new ItemGrantResponse { id = "3010200", instanceId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), itemClass = "Ability", customData = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "1" } });
+                    ChestRewardResponse chest = goods["chest"] != null ? OpenChest(p, ChestId(Array.IndexOf(new[] { "SILVER", "GOLD", "PLATINUM", "CRYSTAL" }, (string)goods["chest"]))) : null;
                     w.Put(r.id); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.BattleStar);
-                    Bytes(w, new List<ItemGrantResponse>());
+                    Bytes(w, items);
+                    Bytes(w, chest);
                     return ErrorCode.OK;
                 }
                 case RequestType.REWARD_SUBSCRIPTION:
@@ -480,7 +490,7 @@ namespace GameServerStandIn
             if (idx < 0) idx = ops.Idx;
             List<GeneralItemEquipped> build = OpponentBuild(idx);
             w.Put("Fighter " + (idx + 1)); w.Put(""); w.Put(p.Level); w.Put(p.Rank); w.Put(p.RankPoint); w.Put(0);
-            w.Put(0); // mapId: Map.FloatingIsland
+            w.Put(idx % 2); // mapId: Map.FloatingIsland (0) and Map.GroundOnFire (1) in turn down the list
             Bytes(w, new List<int>());
             Bytes(w, build);
             return ErrorCode.OK;

@@ -149,19 +149,23 @@ namespace PlayFab
         }
 
         static DateTime stateStamp;
+        static readonly object stateGate = new object();
 
         /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
-                if (state == null || stamp != default && stamp != stateStamp)
+                lock (stateGate)
                 {
-                    state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
-                    stateStamp = stamp;
+                    DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
+                    if (state == null || stamp != default && stamp != stateStamp)
+                    {
+                        state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                        stateStamp = stamp;
+                    }
+                    return state;
                 }
-                return state;
             }
         }
 
@@ -182,11 +186,14 @@ namespace PlayFab
 
         internal static void Save()
         {
-            Directory.CreateDirectory(Folder);
-            string temp = StatePath + "." + Environment.ProcessId + ".tmp";
-            File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
-            File.Move(temp, StatePath, true);
-            stateStamp = File.GetLastWriteTimeUtc(StatePath);
+            lock (stateGate)
+            {
+                Directory.CreateDirectory(Folder);
+                string temp = StatePath + "." + Environment.ProcessId + ".tmp";
+                File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
+                File.Move(temp, StatePath, true);
+                stateStamp = File.GetLastWriteTimeUtc(StatePath);
+            }
         }
 
         /// <summary>
@@ -195,40 +202,52 @@ namespace PlayFab
         /// </summary>
         public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
         {
-            Player p;
-            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-            foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-            p.ReadOnlyDataVersion++;
-            Save();
-            return true;
+            lock (stateGate)
+            {
+                Player p;
+                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+                foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+                Save();
+                return true;
+            }
         }
 
         /// <summary>PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null.</summary>
         public static string GetUserReadOnlyData(string playFabId, string key)
         {
-            Player p;
-            UserDataRecord r;
-            return !string.IsNullOrEmpty(playFabId) && Data.Players.TryGetValue(playFabId, out p) && p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+            lock (stateGate)
+            {
+                Player p;
+                UserDataRecord r;
+                return !string.IsNullOrEmpty(playFabId) && Data.Players.TryGetValue(playFabId, out p) && p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+            }
         }
 
         /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename. False when no such player is stored here.</summary>
         public static bool UpdateUserTitleDisplayName(string playFabId, string displayName)
         {
-            Player p;
-            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-            p.DisplayName = displayName;
-            Save();
-            return true;
+            lock (stateGate)
+            {
+                Player p;
+                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+                p.DisplayName = displayName;
+                Save();
+                return true;
+            }
         }
 
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
         public static bool GrantItems(string playFabId, List<ItemInstance> items)
         {
-            Player p;
-            if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-            p.Inventory.AddRange(items);
-            Save();
-            return true;
+            lock (stateGate)
+            {
+                Player p;
+                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
+                p.Inventory.AddRange(items);
+                Save();
+                return true;
+            }
         }
 
         static T Clone<T>(T value)
@@ -251,7 +270,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return Data.Players[loggedId];
+            return PlayFabServerDrops.Take(Data.Players[loggedId]);
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
