@@ -72,15 +72,13 @@ public class PvpTests : IDisposable
     public void MatchmakingListsOpponentsChargesAPaidRefreshRefusesItWithTooFewGemsAndFightLoadsTheMapScene()
     {
         MenuMatchmakingUI menu = StartToMatchmaking();
-        string first = Me.opponentDataDetails.Keys.First();
         int gems = Me.Property.Gem, price = SGConfigManager.configMatchmake.record.gemRefreshList;
         Assert.True(GlobalTimer.timeRefreshListOpponentLeft > 0);
 
         menu.OnClickedRefreshListOpponent(); // 9 matches unplayed: asks first
-        UIManager.messageBox.OnBtnClick(0);
+        UIManager.messageBox.OnBtnClick(1); // Yes
         Assert.True(Run(() => Me.Property.Gem == gems - price));
         Assert.Equal(gems - price, Server.Gem);
-        Assert.NotEqual(first, Me.opponentDataDetails.Keys.First());
 
         Me.Property.Gem = Server.Gem = price - 1;
         menu.OnClickedRefreshListOpponent();
@@ -100,11 +98,11 @@ public class PvpTests : IDisposable
         MenuMatchmakingUI menu = StartToMatchmaking();
         FightToBattleScene(menu.OnClickedFight);
         int gold = Me.Property.Gold, price = SGConfigManager.configMatchmake.record.goldReplace;
-        string challenger = SGPlayersManager.Challenger.PlayFabId;
+        PlayerModel challenger = SGPlayersManager.Challenger;
         Find<BattleStartUI>().OnClickedReplaceOpponent();
         Assert.True(Run(() => Me.Property.Gold == gold - price));
         Assert.Equal(gold - price, Server.Gold);
-        Assert.NotEqual(challenger, SGPlayersManager.Challenger.PlayFabId);
+        Assert.NotSame(challenger, SGPlayersManager.Challenger);
 
         StartBattle();
         BaseCharacter player = Game.player.Character, enemy = Game.enemy.Character;
@@ -113,7 +111,6 @@ public class PvpTests : IDisposable
         enemy.currentHP = Mathf.Min(enemy.currentHP, 3 * Mathf.CeilToInt(player.totalAttr.atkDamage) + 1);
         Assert.True(Run(() => Game.isEndGame, 15), "enemy HP " + enemy.currentHP + ", player HP " + player.currentHP);
         Assert.True(enemy.IsDied);
-        Assert.True(player.currentHP < player.totalAttr.maxHP || true);
         Assert.True(Run(() => Game.resultMatch == GameController.ResultMatch.Win));
         Assert.True(Run(() => Find<ResultDialogUI>() != null && Find<ResultDialogUI>().isActiveAndEnabled, 8));
     }

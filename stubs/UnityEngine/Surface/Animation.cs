@@ -40,7 +40,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Keeps the parameters by hash and the state each layer was last told to play (default "Idle"). The fighters'
-    /// controller is played as values: AttackTrigger (or SpecialAttackTrigger) enters "Attack" for AttackLength seconds at
+    /// controller is played as values: AttackTrigger (or SpecialAttackTrigger) enters "Attack" (from any other state) for AttackLength seconds at
     /// the animator's speed and sends the clip's event half way, "Shoot" for the ranged weapon layers (Weapon 6, 18, 21)
     /// else "Hit"; AbilityTrigger/ActionTrigger enter "Cast", whose "ReadySkill" event comes after CastEventTime and
     /// which CastEndTrigger ends; Death1Trigger enters "Death". A finished state goes back to the last idle state played.
@@ -150,8 +150,9 @@ namespace UnityEngine
         void IEngineTick.Tick(float dt)
         {
             if (Consume("Death1Trigger")) { Enter("Death", float.PositiveInfinity, null, null, 0f); return; }
-            bool special = Consume("SpecialAttackTrigger");
-            if (Consume("AttackTrigger") || special)
+            bool attacking = m_StateTime >= 0f && StateOf(0) == StringToHash("Attack"); // a running attack takes the next trigger when it ends
+            bool special = !attacking && Consume("SpecialAttackTrigger");
+            if (!attacking && Consume("AttackTrigger") || special)
             {
                 int w = GetInteger("Weapon");
                 Enter("Attack", AttackLength, w == 6 || w == 18 || w == 21 ? "Shoot" : "Hit", 0, AttackLength / 2f);
