@@ -52,6 +52,12 @@ public class CollectionTests : IDisposable
         Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui" && log.Contains("Auth Success!"), 15));
     }
 
+    /// <summary>Plays frames until the condition holds; on a timeout the message holds the log's end.</summary>
+    void Wait(Func<bool> done, double seconds = 3)
+    {
+        Assert.True(RealTime.Run(done, seconds), string.Join("\n", log.Skip(Math.Max(0, log.Count - 15))));
+    }
+
     static T Live<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).FirstOrDefault(c => c.gameObject.activeInHierarchy);
 
     /// <summary>The player's PlayFab read-only data record of that key, as the next sign-in reads it.</summary>
@@ -70,14 +76,14 @@ public class CollectionTests : IDisposable
         slot.OpenChestInfo();
         Assert.True(RealTime.Run(() => Live<PopupChestInfo>() != null, 2));
         Live<PopupChestInfo>().OnClickedStartUnlock();
-        Assert.True(RealTime.Run(() => Me.listChestSlots[0].c == 1, 3));
+        Wait(() => Me.listChestSlots[0].c == 1);
         Assert.InRange(slot.timeRemaining, 28790, 28800); // CH_GOLDEN's timeOpen
 
         int gem = Me.Property.Gem, gold = Me.Property.Gold, items = Me.Inventory.listItems.Count;
         slot.OpenChestInfo();
         Assert.True(RealTime.Run(() => Live<PopupChestInfo>() != null, 2));
         Live<PopupChestInfo>().OnClickedOpenChestByGem();
-        Assert.True(RealTime.Run(() => Live<PopupOpenChest>() != null, 3));
+        Wait(() => Live<PopupOpenChest>() != null);
         Assert.Equal(gem - 16, Me.Property.Gem); // 8 h left: 16 half hours
         Assert.True(Me.Property.Gold > gold);
         Assert.Equal(items + 2, Me.Inventory.listItems.Count);
@@ -101,9 +107,11 @@ public class CollectionTests : IDisposable
     /// <summary>Leaves the menu's scene and starts the player again on the same device: the next sign-in.</summary>
     void StartAgain()
     {
+        string id = Me.PlayFabId;
         EngineHost.Reset();
         log.Clear();
         StartToMainMenu();
+        Assert.Equal(id, Me.PlayFabId);
     }
 
     [Fact]
@@ -117,7 +125,7 @@ public class CollectionTests : IDisposable
         AbilityListSelect.Instance.OnClickBtnUnEquip();
         Assert.Null(hookSlot.ItemData);
         MainMenuUI.instance.ChangeUI(MenuUI.Home);
-        Assert.True(RealTime.Run(() => Me.AbilityEquipped.Count == 1, 3));
+        Wait(() => Me.AbilityEquipped.Count == 1);
         Assert.Equal("{\"Abilities\":[{\"id\":3010100,\"idChar\":1010301}]}", ReadOnly("AbilityEquipped"));
 
         StartAgain();
@@ -136,20 +144,20 @@ public class CollectionTests : IDisposable
         EquipmentUI.Instance.OnClickUnEquipItem();
         Assert.Null(weaponSlot.ItemSelected);
         InventoryUI.Instance.ChangeUI(0);
-        Assert.True(RealTime.Run(() => Me.ItemsEquipped.Count == 1, 3));
+        Wait(() => Me.ItemsEquipped.Count == 1);
         Assert.DoesNotContain("SEEDWEAP00000001", ReadOnly("ItemEquipped"));
         InventoryUI.Instance.ChangeUI(1);
         Tap(EquipmentUI.Instance.OnclickAutoEquip); // then the menu fighter takes the weapon's model
         Assert.Equal("SEEDWEAP00000001", weaponSlot.ItemSelected.instanceId);
         MainMenuUI.instance.ChangeUI(MenuUI.Home);
-        Assert.True(RealTime.Run(() => Me.ItemsEquipped.Count == 2, 3));
+        Wait(() => Me.ItemsEquipped.Count == 2);
 
         // A second fighter from the slot chest, put in the second fighter slot.
         Send<OpenChestResponse>(new OpenChestRequest(ChestType.GOLD, OpenChestType.GEM, 0, true));
         ManualSingletonMono<ControllCharacterMenu>.Instance.ShowPopupFighterUI(2);
         Assert.True(RealTime.Run(() => Live<PopupFighterList>() != null, 2));
         PopupFighterList.Instance.ListCharacter.Single(c => c.CharacterData.id == 1010101).OnClickItemPopupFighter();
-        Assert.True(RealTime.Run(() => Me.CharacterEquipped.Count == 2, 3));
+        Wait(() => Me.CharacterEquipped.Count == 2);
         Assert.Equal("{\"Characters\":[{\"id\":1010301},{\"id\":1010101}]}", ReadOnly("CharacterEquipped"));
 
         StartAgain();
@@ -167,7 +175,7 @@ public class CollectionTests : IDisposable
         Assert.Equal(1010301, list.CharacterSelected.CharacterData.id);
         int gold = Me.Property.Gold;
         list.OnClickedUpgradeCharacter();
-        Assert.True(RealTime.Run(() => list.CharacterSelected.CharacterData.level == 2, 3));
+        Wait(() => list.CharacterSelected.CharacterData.level == 2);
         Assert.Equal(gold - 100, Me.Property.Gold); // ConfigCharacterLevel.baseGoldRequired
         Assert.Equal(0, list.CharacterSelected.CharacterData.exp);
 
@@ -194,7 +202,7 @@ public class CollectionTests : IDisposable
         Assert.Equal(5, upgrade.goldUpgrade); // a level-1 tier-1 common piece: valueUpgrade Tier1
         int gold = Me.Property.Gold;
         upgrade.OnclickBtnUpgrade();
-        Assert.True(RealTime.Run(() => !Me.Inventory.listItems.ContainsKey(material), 3));
+        Wait(() => !Me.Inventory.listItems.ContainsKey(material));
         Assert.Equal(gold - 5, Served.Gold);
         Assert.Equal(gold - 5, Me.Property.Gold);
         Assert.Equal(Served.Items["SEEDWEAP00000001"][1], Me.Inventory.listItems["SEEDWEAP00000001"].Exp);

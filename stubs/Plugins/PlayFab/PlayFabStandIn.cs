@@ -148,24 +148,15 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
-        static DateTime stateStamp;
         static readonly object stateGate = new object();
 
-        /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                lock (stateGate)
-                {
-                    DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
-                    if (state == null || stamp != default && stamp != stateStamp)
-                    {
-                        state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
-                        stateStamp = stamp;
-                    }
-                    return state;
-                }
+                if (state == null)
+                    state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                return state;
             }
         }
 
@@ -189,40 +180,68 @@ namespace PlayFab
             lock (stateGate)
             {
                 Directory.CreateDirectory(Folder);
-                string temp = StatePath + "." + Environment.ProcessId + ".tmp";
-                File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
-                File.Move(temp, StatePath, true);
-                stateStamp = File.GetLastWriteTimeUtc(StatePath);
+                File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
             }
         }
 
-        /// <summary>
-        /// PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only
-        /// data records. False when no such player is stored here.
-        /// </summary>
-        public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
+        /// <summary>PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only data records.</summary>
+        public static void UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
         {
-            lock (stateGate)
-            {
-                Player p;
-                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-                foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-                p.ReadOnlyDataVersion++;
-                Save();
-                return true;
-            }
+            ServerWrite(playFabId, new JObject { ["ReadOnlyData"] = JObject.FromObject(data) });
         }
 
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
-        public static bool GrantItems(string playFabId, List<ItemInstance> items)
+        public static void GrantItems(string playFabId, List<ItemInstance> items)
         {
+            ServerWrite(playFabId, new JObject { ["Inventory"] = JArray.FromObject(items) });
+        }
+
+        static string ServerWrites(string playFabId) { return Path.Combine(Folder, "ServerWrites", playFabId + ".json"); }
+
+        /// <summary>
+        /// A write of the game server: made at once when this process has that player signed in (a test runs the server in
+        /// process), else queued in Folder/ServerWrites/&lt;playFabId&gt;.json for the player's process, which makes it at its
+        /// next call (TakeServerWrites), so that one process alone writes the state.
+        /// </summary>
+        static void ServerWrite(string playFabId, JObject write)
+        {
+            if (string.IsNullOrEmpty(playFabId)) return;
             lock (stateGate)
             {
                 Player p;
-                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-                p.Inventory.AddRange(items);
+                if (loggedId == playFabId && state != null && state.Players.TryGetValue(playFabId, out p))
+                {
+                    Apply(p, write);
+                    Save();
+                    return;
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(ServerWrites(playFabId)));
+                File.AppendAllText(ServerWrites(playFabId), write.ToString(Formatting.None) + "\n");
+            }
+        }
+
+        static void Apply(Player p, JObject write)
+        {
+            foreach (var kv in (JObject)write["ReadOnlyData"] ?? new JObject())
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = (string)kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+            if (write["ReadOnlyData"] != null) p.ReadOnlyDataVersion++;
+            if (write["Inventory"] != null) p.Inventory.AddRange(write["Inventory"].ToObject<List<ItemInstance>>());
+        }
+
+        /// <summary>Makes the game server's queued writes for the player.</summary>
+        static void TakeServerWrites(Player p)
+        {
+            string path = ServerWrites(p.PlayFabId);
+            if (!File.Exists(path)) return;
+            lock (stateGate)
+            {
+                string taking = path + "." + Environment.ProcessId;
+                try { File.Move(path, taking, true); }
+                catch (IOException) { return; }
+                foreach (string line in File.ReadAllLines(taking))
+                    if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
+                File.Delete(taking);
                 Save();
-                return true;
             }
         }
 
@@ -246,6 +265,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
+            TakeServerWrites(Data.Players[loggedId]);
             return Data.Players[loggedId];
         }
 
@@ -357,6 +377,7 @@ namespace PlayFab
         internal static GetPlayerCombinedInfoResultPayload Payload(Player p, GetPlayerCombinedInfoRequestParams q)
         {
             if (q == null) return null;
+            TakeServerWrites(p);
             ApplyRecharge(p);
             var r = new GetPlayerCombinedInfoResultPayload();
             if (q.GetUserAccountInfo)
