@@ -25,7 +25,7 @@ namespace GameServerStandIn
         private void StartBattle(PlayerState p, Battle b)
         {
             battles[p.PlayFabId] = b;
-            TakeRevengeTarget(p, b);
+            OnBattleStart(p, b);
         }
 
         private void TickBattles(double dt)
@@ -96,11 +96,11 @@ namespace GameServerStandIn
             int exp = result == 0 ? league.ExpGain : league.ExpGain / 2;
             p.Gold += gold;
             p.Exp += exp;
-            PFAccountLevelChangedInfo levelUp = LevelUp(p);
+            PFAccountLevelChangedInfo levelUp = LevelUp(p); // the clients add its gems to userGem themselves
             PFBattleLogInfo playerLog = new PFBattleLogInfo { id = p.PlayFabId, nn = p.Nickname, lv = p.Level, rp = p.RankPoint, r = result, lId = System.Threading.Interlocked.Increment(ref s_LastLogId), gm = b.Mode, t = DateTime.UtcNow.ToString("o") };
             PFBattleLogInfo challengerLog = new PFBattleLogInfo { id = b.OpponentId, nn = b.OpponentName, lv = p.Level, r = result, tl = 0, lId = playerLog.lId, gm = b.Mode, rev = 0, t = playerLog.t };
             WriteBattleLogs(p, b, playerLog, challengerLog);
-            PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem, userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
+            PFBattleWinReward win = result != 0 ? null : new PFBattleWinReward { userGold = p.Gold, userGem = p.Gem - (levelUp?.gemReward ?? 0), userMaterial1 = p.Material1, userTowerLevel = p.TowerLevel, goldReward = gold };
 
             if (b.Pve)
             {
@@ -124,7 +124,7 @@ namespace GameServerStandIn
             {
                 gameMode = b.Mode, idxOpponent = b.Idx, resultBattle = result, countWin = ops.TotalWin, winStreak = streak,
                 userExp = p.Exp, expReward = exp, rankPointChanged = rp, playerLog = playerLog, challengerLog = challengerLog,
-                battleWinReward = win, levelChangedInfo = levelUp
+                battleWinReward = win, levelChangedInfo = levelUp, rankChangedInfo = RankChange(p)
             });
         }
 
@@ -139,6 +139,20 @@ namespace GameServerStandIn
             p.Level = level;
             p.Gem += gems;
             return new PFAccountLevelChangedInfo { newLevel = level, gemReward = gems, levelBalanceChanged = 1 };
+        }
+
+        /// <summary>The league whose rankPointRange starts at or below the rank points; on a change the new league, and on a promotion its chest, opened.</summary>
+        private PFRankChangedInfo RankChange(PlayerState p)
+        {
+            int rank = 0;
+            Newtonsoft.Json.Linq.JObject row;
+            for (int r = 0; (row = cfg.Find("ConfigLeagueMatch", "rank", r)) != null; r++)
+                if (p.RankPoint >= int.Parse(((string)row["rankPointRange"] ?? "0").Split('-')[0])) rank = r;
+            if (rank == p.Rank) return null;
+            int old = p.Rank;
+            p.Rank = rank;
+            return new PFRankChangedInfo { newRank = rank, rankBalanceChanged = rank - old,
+                chestReward = rank > old ? OpenChest(p, (string)cfg.Find("ConfigLeagueMatch", "rank", rank)["chestReward"]) : null };
         }
 
         private struct JObjectLeague

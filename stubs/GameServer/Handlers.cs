@@ -54,6 +54,8 @@ namespace GameServerStandIn
                     ChangeNameRequest r = Fill<ChangeNameRequest>(body);
                     if (string.IsNullOrWhiteSpace(r.newNickname)) return ErrorCode.INTERNAL_SERVER_ERROR;
                     p.Nickname = r.newNickname; p.CountChangedName++;
+                    // As the game's server does through PlayFab: the display name of the next sign-in, and COMMON's count.
+                    PlayFab.PlayFabStandIn.UpdateFromServer(p.PlayFabId, p.Nickname, "COMMON", new JObject { ["ccn"] = p.CountChangedName });
                     w.Put(p.Nickname);
                     return ErrorCode.OK;
                 }
@@ -62,7 +64,9 @@ namespace GameServerStandIn
                 case RequestType.REFRESH_LIST_OPPONENT:
                 {
                     RefreshOpponentsRequest r = Fill<RefreshOpponentsRequest>(body);
-                    if (r.refreshNew && (e = Pay(p, 0, I(mm, "gemRefreshList"))) != ErrorCode.OK) return e;
+                    // A new list costs gems while the list's refresh timer runs, as the client's check; after it, it is free.
+                    bool paid = r.refreshNew && p.OpponentLists.TryGetValue(r.gameMode, out PlayerState.Opponents cur) && cur.Refresh > DateTime.UtcNow;
+                    if (paid && (e = Pay(p, 0, I(mm, "gemRefreshList"))) != ErrorCode.OK) return e;
                     PlayerState.Opponents ops = GetOpponents(p, r.gameMode, r.refreshNew);
                     w.Put(r.gameMode); w.Put(p.Gem); w.Put(ops.Idx); w.Put(ops.TotalWin); w.Put(ops.Refresh.ToString("o"));
                     WriteOpponents(w, p, ops, true);
@@ -81,6 +85,7 @@ namespace GameServerStandIn
                     if (r.idxOpponent < 0 || r.idxOpponent > 8) return ErrorCode.LIST_OPPONENT_NULL;
                     if ((e = Pay(p, 0, I(mm, "gemRevenge") * (ops.Revenges[r.idxOpponent] + 1))) != ErrorCode.OK) return e;
                     ops.Revenges[r.idxOpponent]++;
+                    AfterReply = () => SyncCurrencies(p); // the reply has no gem count
                     return Fight(p, r.gameMode, r.idxOpponent, w);
                 }
                 case RequestType.READY_BATTLE:
@@ -143,7 +148,7 @@ namespace GameServerStandIn
                     w.Put(p.TowerLevel); w.Put(p.TowerKey);
                     return ErrorCode.OK;
                 case RequestType.READY_BATTLE_PVE:
-                    StartBattle(p, new Battle { Pve = true, Mode = (int)GameMode.VS_PVE, OpponentId = "tower_" + p.TowerLevel, OpponentName = "Tower " + p.TowerLevel });
+                    StartBattle(p, new Battle { Pve = true, Mode = (int)GameMode.VS_PVE, OpponentId = "tower_" + p.TowerLevel, OpponentName = (p.TowerLevel % 10 == 0 ? "Boss Guardian " : "Guardian ") + (p.TowerLevel + 1) });
                     return ErrorCode.OK;
                 case RequestType.VIDEO_REWARD_PVE:
                     w.Put(++p.TowerKey);
@@ -286,11 +291,13 @@ namespace GameServerStandIn
                     string id = Fill<BuyShieldRequest>(body).itemId;
                     JObject row = cfg.Find("ConfigShield", "id", id);
                     if (row == null) return ErrorCode.INTERNAL_SERVER_ERROR;
-                    if (p.ShieldUntil > DateTime.UtcNow) return ErrorCode.USER_HAD_SHIELD;
+                    // A shield on its cooldown can't be bought again; another one extends the running shield.
+                    if (p.ShieldCooldowns.TryGetValue(id, out DateTime cd) && cd > DateTime.UtcNow) return ErrorCode.SHIELD_IN_COOLDOWN;
                     if ((e = Pay(p, I(row, "goldPrice"), I(row, "gemPrice"))) != ErrorCode.OK) return e;
-                    p.ShieldUntil = DateTime.UtcNow.AddHours(I(row, "timeExpiredByHour", 8));
+                    p.ShieldUntil = (p.ShieldUntil > DateTime.UtcNow ? p.ShieldUntil : DateTime.UtcNow).AddHours(I(row, "timeExpiredByHour", 8));
+                    p.ShieldCooldowns[id] = DateTime.UtcNow.AddHours(I(row, "timeCooldownByHour", 24));
                     w.Put(p.Gold); w.Put(p.Gem); w.Put(Now()); w.Put(p.ShieldUntil.ToString("o"));
-                    Bytes(w, new Dictionary<string, string> { [id] = Now(I(row, "timeCooldownByHour", 24)) });
+                    Bytes(w, new Dictionary<string, string> { [id] = p.ShieldCooldowns[id].ToString("o") });
                     return ErrorCode.OK;
                 }
                 case RequestType.REMOVE_SHIELD:
@@ -312,11 +319,18 @@ namespace GameServerStandIn
                     JObject row = cfg.Find("ConfigDailyDeal", "id", r.id);
                     if (row == null) return ErrorCode.DAILY_DEAL_ITEM_NOT_AVAIABLE;
                     if (p.Claimed.Contains("deal:" + r.id)) return ErrorCode.DAILY_DEAL_BOUGHT_ALREADY;
-                    bool gem = r.buyMethod == (int)OpenChestType.GEM;
+                    bool gem = r.buyMethod == 1; // ShopDailyDealComp: 0 gold, 1 gems
                     if ((e = Pay(p, gem ? 0 : I(row, "goldPricePerUnit") + I(row, "fixedGoldPrice"), gem ? I(row, "gemPricePerUnit") + I(row, "fixedGemPrice") : 0)) != ErrorCode.OK) return e;
                     p.Claimed.Add("deal:" + r.id);
+                    // The deal's goods: ability cards (the listed ability's exp) or a chest's content.
+                    JObject goods = JObject.Parse((string)row["itemReward"] ?? "{}");
+                    List<ItemGrantResponse> items = new List<ItemGrantResponse>();
+                    if (goods["card"] != null)
+                        items.Add(new ItemGrantResponse { id = "3010200", instanceId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), itemClass = "Ability", customData = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "1" } });
+                    ChestRewardResponse chest = goods["chest"] != null ? OpenChest(p, ChestId(Array.IndexOf(new[] { "SILVER", "GOLD", "PLATINUM", "CRYSTAL" }, (string)goods["chest"]))) : null;
                     w.Put(r.id); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.BattleStar);
-                    Bytes(w, new List<ItemGrantResponse>());
+                    Bytes(w, items);
+                    Bytes(w, chest);
                     return ErrorCode.OK;
                 }
                 case RequestType.REWARD_SUBSCRIPTION:
@@ -329,7 +343,7 @@ namespace GameServerStandIn
                 }
                 case RequestType.VALIDATE_SPECIAL_OFFER:
                     p.ValidatedOffer = Fill<ValidateSpecialOfferRequest>(body).offerId;
-                    return cfg.Find("ConfigSpecialOfferProduct", "id", p.ValidatedOffer ?? "") != null ? ErrorCode.OK : ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    return OfferProduct(p, p.ValidatedOffer) != null ? ErrorCode.OK : ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
                 case RequestType.VALIDATE_TIER_PACK:
                     p.ValidatedTier = Fill<ValidateTierPackRequest>(body).tier;
                     return cfg.Find("ConfigTierPack", "tier", p.ValidatedTier) != null ? ErrorCode.OK : ErrorCode.CONF_TIER_PACK_NOT_FOUND;
@@ -338,9 +352,12 @@ namespace GameServerStandIn
                     return cfg.Find("ConfigLevelPack", "id", p.ValidatedLevelPack) != null ? ErrorCode.OK : ErrorCode.CONF_LEVEL_PACK_NOT_FOUND;
                 case RequestType.REWARD_SPECIAL_OFFER:
                 {
-                    JObject row = cfg.Find("ConfigSpecialOfferProduct", "id", p.ValidatedOffer ?? "");
+                    string product = OfferProduct(p, p.ValidatedOffer);
                     // Only a purchase the client reported as validated (MC2S_UpdateDataPurchase) is rewarded.
-                    if (row == null || !p.Purchases.Remove((string)row["productId"] ?? p.ValidatedOffer)) return ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    if (product == null || !p.Purchases.Remove(product)) return ErrorCode.SPECIAL_OFFER_TIME_EXPIRED;
+                    JToken reward = CatalogOffers().First(x => (string)x["ItemId"] == p.ValidatedOffer)["CustomData"];
+                    p.Gold += I(reward, "goldReward"); p.Gem += I(reward, "gemReward"); p.Material1 += I(reward, "materialReward"); p.TowerKey += I(reward, "towerKeyReward");
+                    p.Offers.Remove(p.ValidatedOffer);
                     w.Put(p.ValidatedOffer); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.Material1); w.Put(p.TowerKey);
                     return ErrorCode.OK;
                 }
@@ -372,26 +389,35 @@ namespace GameServerStandIn
                 case RequestType.GET_QUEST_BATTLEPASS:
                 {
                     int secondsToMidnight = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
-                    w.Put(secondsToMidnight); w.Put(""); w.Put(""); w.Put(""); w.Put(""); w.Put(1);
+                    BattlePassQuest bp = BattlePass(p);
+                    w.Put(secondsToMidnight); w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.Reward)); w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.DailyQuest));
+                    w.Put(Newtonsoft.Json.JsonConvert.SerializeObject(bp.WeeklyQuest)); w.Put(""); w.Put(bp.CurSeason);
+                    // The client takes the quests from the push that follows.
+                    AfterReply = () => PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_BATTLEPASS_DATA, new MS_UpdateBattlePass { battlePassQuest = bp });
                     return ErrorCode.OK;
                 }
                 case RequestType.CLAM_QUEST_BATTLEPASS:
                 {
                     BattlePassClamQuestRequest r = Fill<BattlePassClamQuestRequest>(body);
+                    QuestCell quest = (r.QuestCategory == "DailyQuest" ? BattlePass(p).DailyQuest : BattlePass(p).WeeklyQuest.WeeklyIndex[0]).DataQuest.Find(q => q.id == r.id);
+                    if (quest == null || quest.f == 0) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
                     if (!p.Claimed.Add("quest:" + r.QuestCategory + ":" + r.id)) return ErrorCode.BATTLEPASS_QUEST_CLAMED;
-                    p.BattleStar += 10;
-                    w.Put(r.id); w.Put(p.BattleStar); w.Put(0); w.Put(0); w.Put(0);
+                    JObject row = cfg.Find("ConfigBattlePass", "questID", r.id);
+                    p.BattleStar += I(row, "rewardBattleStars"); p.Gold += I(row, "rewardGold"); p.Gem += I(row, "rewardCrypton"); p.Material1 += I(row, "rewardMaterial");
+                    // The client adds these rewards to its own totals.
+                    w.Put(r.id); w.Put(I(row, "rewardBattleStars")); w.Put(I(row, "rewardGold")); w.Put(I(row, "rewardCrypton")); w.Put(I(row, "rewardMaterial"));
                     return ErrorCode.OK;
                 }
                 case RequestType.CLAM_REWARD_BATTLEPASS:
                 {
+                    // The client's reward index: level index + 2, reached at 10 stars a level.
                     int level = Fill<BattlePassClamPromotionRequest>(body).LevelReward;
-                    JObject row = cfg.Find("ConfigBattlePassReward", "levelBattlePass", level);
-                    if (row == null || p.BattleStar < I(row, "expStarBattlePass")) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
+                    JObject row = cfg.Find("ConfigBattlePassReward", "levelBattlePass", level + 2);
+                    if (row == null || p.BattleStar / 10 <= level) return ErrorCode.BATTLEPASS_QUEST_NOT_COMPLETED;
                     if (!p.Claimed.Add("bp:" + level)) return ErrorCode.BATTLEPASS_REWARD_CLAMED;
-                    p.Gold += I(row, "rewardGold");
+                    p.Gold += I(row, "rewardGold"); p.Gem += I(row, "rewardCrypto");
                     ChestRewardResponse reward = I(row, "rewardSilverChest") > 0 ? OpenChest(p, "CH_SILVER") : null;
-                    w.Put(level); w.Put(I(row, "rewardGold")); w.Put(0);
+                    w.Put(level); w.Put(I(row, "rewardGold")); w.Put(I(row, "rewardCrypto"));
                     Bytes(w, reward);
                     return ErrorCode.OK;
                 }
@@ -460,7 +486,7 @@ namespace GameServerStandIn
             if (idx < 0) idx = ops.Idx;
             List<GeneralItemEquipped> build = OpponentBuild(idx);
             w.Put("Fighter " + (idx + 1)); w.Put(""); w.Put(p.Level); w.Put(p.Rank); w.Put(p.RankPoint); w.Put(0);
-            w.Put(0); // mapId: Map.FloatingIsland
+            w.Put(idx % 2); // mapId: Map.FloatingIsland (0) and Map.GroundOnFire (1) in turn down the list
             Bytes(w, new List<int>());
             Bytes(w, build);
             return ErrorCode.OK;

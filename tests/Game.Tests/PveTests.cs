@@ -11,6 +11,7 @@ using Xunit;
 public class PveTests : IDisposable
 {
     readonly GameServer server = new GameServer();
+    int auths;
 
     public PveTests()
     {
@@ -20,14 +21,18 @@ public class PveTests : IDisposable
         PlayerPrefs.DeleteAll();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
     {
+        Application.logMessageReceived -= OnLog;
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
     }
+
+    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
@@ -42,7 +47,8 @@ public class PveTests : IDisposable
     PVEUI StartToTower()
     {
         EngineHost.LoadScene("scene_boot");
-        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && Net.PlayFabId != null && server.Player(Net.PlayFabId).Ticket != null, 20));
+        int before = auths;
+        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && auths > before));
         EngineHost.Step();
         PVEUI pve = Find<PVEUI>();
         pve.gameObject.SetActive(true);
@@ -103,5 +109,110 @@ public class PveTests : IDisposable
         PVEMatchReplayItem[] replays = pve.popupPVEMatchReplay.GetComponentsInChildren<PVEMatchReplayItem>();
         Assert.All(replays, r => Assert.Equal(Server.Nickname, r.lbNickName.text));
         Assert.Equal(new[] { true, false, false }, new[] { replays[0].iconMinTime.activeSelf, replays[0].iconMinHp.activeSelf, replays[0].iconFirstComplete.activeSelf });
+    }
+
+    [Fact]
+    public void TowerStartBelowLevelFourStaysLockedAndFromFourTakesAKeyForTheServersFloor()
+    {
+        PVEUI pve = StartToTower();
+        int keys = Server.TowerKey;
+        Me.Level = 3;
+        pve.OnClickButtonStart();
+        Run(() => false, 0.5);
+        Assert.Equal("Minimum Level Require is Level: 4", Message);
+        Assert.Equal(keys, Server.TowerKey);
+
+        Me.Level = 4;
+        pve.OnClickButtonStart();
+        Assert.True(Run(() => Me.Property.TowerKey == keys - 1));
+        Assert.Equal(GameMode.VS_PVE, Singleton<GameModeManager>.Instance.gameMode);
+        Assert.Equal((keys - 1, keys - 1), (Server.TowerKey, Me.Property.TowerKey));
+        Assert.Equal(("Boss Guardian 1", 1), (SGPlayersManager.Challenger.Nickname, SGPlayersManager.Challenger.Level));
+    }
+
+    [Fact]
+    public void AFightIsLoggedForBothSidesAndItsDetailShowsTheSums()
+    {
+        StartToTower();
+        bool ready = false;
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest("rival", GameMode.VS_1_1_AUTO, Map.FloatingIsland), (r, state, unit) => ready = state == SGURequestUnit.State.Completed);
+        Assert.True(Run(() => ready));
+        // As BattleNetworking reports the fighters' events: each fighter's damage taken (then its ability part) and heal got.
+        Net.SendMessageToServer(new MC2S_LogDamage(40, false));
+        Net.SendMessageToServer(new MC2S_LogAbilityDamage(15, false));
+        Net.SendMessageToServer(new MC2S_LogDamage(30, true));
+        Net.SendMessageToServer(new MC2S_LogHeal(7, true));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 1));
+
+        PFBattleLogInfo attack = Me.attackLogs.logs[0];
+        Assert.Equal(("rival", (int)TYPELOG.ATTACK, 30, 0, 0), (attack.id, attack.tl, attack.tpd, attack.tad, attack.th));
+        PFBattleLogInfo stored = null, defense = null;
+        PlayFabClientAPI.GetUserReadOnlyData(new PlayFab.ClientModels.GetUserDataRequest(), r => stored = PlayFab.Json.JsonWrapper.DeserializeObject<PFBattleLogCollection>(r.Data["AttackLog"].Value).logs[0], null);
+        PlayFabClientAPI.GetUserReadOnlyData(new PlayFab.ClientModels.GetUserDataRequest { PlayFabId = "rival" }, r => defense = PlayFab.Json.JsonWrapper.DeserializeObject<PFBattleLogCollection>(r.Data["DefenseLog"].Value).logs[0], null);
+        Assert.Equal(attack.lId, stored.lId);
+        Assert.Equal((Net.PlayFabId, (int)TYPELOG.DEFENSE, attack.lId, (int)GameController.ResultMatch.Lose), (defense.id, defense.tl, defense.oId, defense.r));
+
+        BattleLogComp row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
+        row.challengerLogInfo = attack;
+        row.UpdateUIComp();
+        row.OnClickShowBattleDetail();
+        PopupBattleDetailUI detail = null;
+        Assert.True(Run(() => (detail = Find<PopupBattleDetailUI>()) != null && detail.UIContent.activeSelf));
+        // The player's sums (25 physical, 15 ability, 7 heal) show on the labels PopupBattleDetailUI names lbChallenger*.
+        Assert.Equal(new[] { "30", "0", "0", "25", "15", "7" }, new[] { detail.lbPlayerPhysDmg, detail.lbPlayerAbilityDmg, detail.lbPlayerHeal,
+            detail.lbChallengerPhysDmg, detail.lbChallengerAbilityDmg, detail.lbChallengerHeal }.Select(t => t.text));
+    }
+
+    /// <summary>A new start on the account of the device id (as after an account switch).</summary>
+    void StartAs(string device)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.SetString("CustomUID", device);
+        StartToTower();
+    }
+
+    [Fact]
+    public void RevengeFightsTheLoggedAttackerAndARematchCostsGemRevengeTimesNPlusOne()
+    {
+        StartAs("defender");
+        string defender = Net.PlayFabId;
+        StartAs("attacker");
+        string attacker = Net.PlayFabId;
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest(defender, GameMode.VS_1_1_AUTO, Map.FloatingIsland));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 1));
+
+        StartAs("defender");
+        PFBattleLogInfo log = Me.defenseLogs.logs.Single();
+        Assert.Equal((attacker, (int)GameController.ResultMatch.Lose), (log.id, log.r));
+        var row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
+        row.challengerLogInfo = log;
+        row.UpdateUIComp();
+        Assert.True(row.btnRevenge.activeSelf);
+        row.OnClickedRevenge();
+        Assert.True(Run(() => SGPlayersManager.Challenger?.Nickname == server.Player(attacker).Nickname));
+        Assert.Equal(BattleType.REVENGE, GameModeManager.battleType);
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest(null, GameMode.VS_1_1_AUTO, Map.FloatingIsland));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 1));
+        Assert.Equal(attacker, Me.attackLogs.logs[0].id);
+
+        // From an opponent row: the n-th rematch of that opponent costs gemRevenge * n (5, then 10, then 15).
+        var opponent = new GameObject("OpponentComp").AddComponent<OpponentComp>();
+        opponent.idx = 4;
+        Singleton<GameModeManager>.Instance.gameMode = GameMode.VS_1_1_AUTO;
+        Me.Property.Gem = Server.Gem = 20;
+        opponent.OnClickedRevenge();
+        Assert.True(Run(() => Me.Property.Gem == 15));
+        EngineHost.Step(2); // the answered request leaves SGUNet's list on the next frame
+        opponent.OnClickedRevenge();
+        Assert.True(Run(() => Me.Property.Gem == 5));
+        EngineHost.Step(2);
+        GameObject box = Find<UIMessageBox>().guiControlLocation;
+        Assert.False(box.activeSelf);
+        opponent.OnClickedRevenge();
+        Assert.True(Run(() => box.activeSelf)); // ServerErrorHandler's box for NOT_ENOUGH_GEM
+        Assert.Equal(5, Server.Gem);
     }
 }

@@ -110,7 +110,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads", "ServerData" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData", "FromServer", "ServerWrites" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -229,20 +229,21 @@ namespace PlayFab
         }
 
         /// <summary>Makes the game server's queued writes for the player.</summary>
-        static void TakeServerWrites(Player p)
+        static Player TakeServerWrites(Player p)
         {
             string path = ServerWrites(p.PlayFabId);
-            if (!File.Exists(path)) return;
+            if (!File.Exists(path)) return p;
             lock (stateGate)
             {
                 string taking = path + "." + Environment.ProcessId;
                 try { File.Move(path, taking, true); }
-                catch (IOException) { return; }
+                catch (IOException) { return p; }
                 foreach (string line in File.ReadAllLines(taking))
                     if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
                 File.Delete(taking);
                 Save();
             }
+            return p;
         }
 
         static T Clone<T>(T value)
@@ -265,8 +266,48 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            TakeServerWrites(Data.Players[loggedId]);
-            return Data.Players[loggedId];
+            return TakeServerWrites(FromServer(PlayFabServerDrops.Take(Data.Players[loggedId])));
+        }
+
+        static string FromServerPath(string playFabId) { return Path.Combine(Folder, "FromServer", playFabId + ".json"); }
+
+        /// <summary>
+        /// What the game's server writes through PlayFab's server API, from its own process: a player's display name and
+        /// fields set inside a read-only data value (a JSON object). Kept in Folder/FromServer/&lt;playFabId&gt;.json until
+        /// that player's next call or sign-in takes it in.
+        /// </summary>
+        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, JObject readOnlyFields = null)
+        {
+            string path = FromServerPath(playFabId);
+            JObject pending = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+            if (displayName != null) pending["DisplayName"] = displayName;
+            if (readOnlyKey != null)
+            {
+                JObject fields = pending["ReadOnly"] as JObject ?? (JObject)(pending["ReadOnly"] = new JObject());
+                JObject key = fields[readOnlyKey] as JObject ?? (JObject)(fields[readOnlyKey] = new JObject());
+                key.Merge(readOnlyFields);
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, pending.ToString());
+        }
+
+        static Player FromServer(Player p)
+        {
+            string path = FromServerPath(p.PlayFabId);
+            if (!File.Exists(path)) return p;
+            JObject pending = JObject.Parse(File.ReadAllText(path));
+            File.Delete(path);
+            if (pending["DisplayName"] != null) p.DisplayName = (string)pending["DisplayName"];
+            foreach (var kv in pending["ReadOnly"] as JObject ?? new JObject())
+            {
+                UserDataRecord old;
+                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
+                value.Merge(kv.Value);
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
+            Save();
+            return p;
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
@@ -292,7 +333,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = Data.Players[id];
+            Player p = FromServer(Data.Players[id]);
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
