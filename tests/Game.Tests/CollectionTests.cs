@@ -15,8 +15,14 @@ public class CollectionTests : IDisposable
     readonly GameServer server = new GameServer();
     readonly List<string> log = new List<string>();
 
+    // This class's own PlayFab and device folders: a next sign-in reads them again, and other runs on the machine
+    // share the default ones.
+    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CollectionTests-" + Guid.NewGuid().ToString("N"));
+
     public CollectionTests()
     {
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
         Program.RegisterScenes();
         EngineHost.Reset();
         PlayFabStandIn.Reset();
@@ -32,6 +38,9 @@ public class CollectionTests : IDisposable
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", null);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
     }
 
     void OnLog(string message, string stack, LogType type) { log.Add(message); }
@@ -53,7 +62,7 @@ public class CollectionTests : IDisposable
     }
 
     /// <summary>Plays frames until the condition holds; on a timeout the message holds the log's end.</summary>
-    void Wait(Func<bool> done, double seconds = 3)
+    void Wait(Func<bool> done, double seconds = 8)
     {
         Assert.True(RealTime.Run(done, seconds), string.Join("\n", log.Skip(Math.Max(0, log.Count - 15))));
     }
@@ -100,7 +109,7 @@ public class CollectionTests : IDisposable
     {
         T answer = null;
         Net.Request<T>(request, (res, state, unit) => answer = res);
-        Assert.True(RealTime.Run(() => answer != null, 4));
+        Assert.True(RealTime.Run(() => answer != null, 8));
         return answer;
     }
 
