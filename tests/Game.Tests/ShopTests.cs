@@ -74,21 +74,31 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
-    public void J20_TabsSwitchPagesAndAChestBoughtWithGemsIsOpened()
+    public void J20_TabsSwitchPagesAndAChestBoughtWithGemsIsOpenedAndRefusedWithTooFewGems()
     {
         ShopUIContainer shop = OpenShop();
         Tab(shop, ShopUIContainer.TabUI.Chest);
         Assert.Equal(new[] { false, false, true, false, false }, shop.childsShopUI.Select(p => p.activeSelf));
-        ShopChestItemComp golden = Live<ShopChestItemComp>();
-        Assert.Equal((1, 60, "Golden Chest"), (golden.itemId, golden.gemPrice, golden.lbTitle.text));
+        ShopChestItemComp golden = Live<ShopChestItemComp>(0), crystal = Live<ShopChestItemComp>(2);
+        Assert.Equal(("Golden Chest", 60, 300), (golden.lbTitle.text, golden.gemPrice, crystal.gemPrice));
 
-        // PopupChestInfo's buy, as the chest item hands it over.
-        OpenChestResponse reply = null;
-        Net.Request(new OpenChestRequest(golden.chestType, OpenChestType.GEM, golden.itemId), (OpenChestResponse res, SGURequestUnit.State state, SGURequestUnit unit) => reply = res);
-        Assert.True(Run(() => reply != null));
-        Assert.Equal(ErrorCode.OK, reply.ErrorCode);
-        Assert.Equal((40, 1000 + reply.rewardContent.goldReward), (Me.Property.Gem, Me.Property.Gold));
-        Assert.Equal((40, Me.Property.Gold), (Server.Gem, Server.Gold));
+        golden.OnClickedItem();
+        Assert.True(Run(() => Object.FindObjectOfType<PopupChestInfo>() != null));
+        Object.FindObjectOfType<PopupChestInfo>().OnClickedBuyChest();
+        Assert.True(Run(() => UISingleton<UIDialogManager>.Instance.IsDialogActivating(UIDialogName.PopupOpenChest)));
+        Assert.Equal((40, 40), (Me.Property.Gem, Server.Gem));
+        Assert.True(Me.Property.Gold > 1000);
+        Assert.Equal(Server.Gold, Me.Property.Gold);
+        Object.FindObjectOfType<PopupOpenChest>().OnClickedSkip();
+        Object.FindObjectOfType<PopupOpenChest>().OnClickedClaim();
+        CloseMessage();
+
+        crystal.OnClickedItem();
+        Assert.True(Run(() => Object.FindObjectOfType<PopupChestInfo>() != null));
+        Object.FindObjectOfType<PopupChestInfo>().OnClickedBuyChest(); // 300 gems with 40: refused by the code
+        Assert.Equal(I2.Loc.ScriptLocalization.ERROR_CODE_201, Message);
+        Run(() => false, 0.2);
+        Assert.Equal(40, Server.Gem);
     }
 
     [Fact]
