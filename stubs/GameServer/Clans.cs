@@ -239,8 +239,11 @@ namespace GameServerStandIn
                     if (p.Donation >= I(cfg.Find("ConfigLeagueMatch", "rank", p.Rank), "dailyDonationLimit", 60)) return ErrorCode.CLAN_DONATION_DAILY_LIMITED;
                     req.dInfo.cr++;
                     p.Donation++;
-                    PlayFab.PlayFabServerDrops.AddItemExp(req.s, req.dInfo.cId.ToString(), 1);
-                    PlayFab.PlayFabServerDrops.AddItemExp(p.PlayFabId, req.dInfo.cId.ToString(), -1);
+                    PlayerState requester = GetPlayer(req.s);
+                    requester.AbilityExp[req.dInfo.cId] = (requester.AbilityExp.TryGetValue(req.dInfo.cId, out int got) ? got : 0) + 1;
+                    p.AbilityExp[req.dInfo.cId] = Math.Max(0, (p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) ? had : 0) - 1);
+                    PlayFab.PlayFabServerDrops.SetItemExp(req.s, req.dInfo.cId.ToString(), requester.AbilityExp[req.dInfo.cId]);
+                    PlayFab.PlayFabServerDrops.SetItemExp(p.PlayFabId, req.dInfo.cId.ToString(), p.AbilityExp[req.dInfo.cId]);
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
                     AfterReply = () =>
                     {

@@ -1,5 +1,5 @@
 // Stands in for PlayFab's server API calls the game server makes for clans: a mail into a player's user data "Inbox"
-// (clan invitations, clan mail) and cards added to a player's ability item (clan donations).
+// (clan invitations, clan mail) and the cards a player has of an ability (clan donations).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,7 @@ namespace PlayFab
     /// <summary>
     /// The game server runs in its own process, so what it hands a player waits in PlayFabStandIn.Folder/ServerData/
     /// &lt;PlayFabId&gt;.drops.json until that player's client next calls PlayFab: the mails are then added to its "Inbox"
-    /// ({"listInboxes":[...]}, each with the next id) and the cards to its item's "item_exp".
+    /// ({"listInboxes":[...]}, each with the next id) and the card counts set as its items' "item_exp".
     /// </summary>
     public static class PlayFabServerDrops
     {
@@ -49,10 +49,10 @@ namespace PlayFab
             Change(playFabId, d => d.Mails.Add(new JObject { ["t"] = type, ["mt"] = title, ["mc"] = content, ["dt"] = DateTime.UtcNow.ToString("o") }));
         }
 
-        /// <summary>Server API: cards (exp) added to, or taken from, the player's item of that id.</summary>
-        public static void AddItemExp(string playFabId, string itemId, int exp)
+        /// <summary>Server API: the cards (exp) the player now has of the item of that id.</summary>
+        public static void SetItemExp(string playFabId, string itemId, int exp)
         {
-            Change(playFabId, d => d.Cards[itemId] = (d.Cards.TryGetValue(itemId, out int had) ? had : 0) + exp);
+            Change(playFabId, d => d.Cards[itemId] = exp);
         }
 
         /// <summary>Hands the player what the game server left for them; returns the player.</summary>
@@ -82,10 +82,7 @@ namespace PlayFab
                 ItemInstance item = p.Inventory.FirstOrDefault(i => i.ItemId == kv.Key);
                 if (item == null) continue;
                 if (item.CustomData == null) item.CustomData = new Dictionary<string, string>();
-                int exp;
-                item.CustomData.TryGetValue("item_exp", out string s);
-                int.TryParse(s, out exp);
-                item.CustomData["item_exp"] = Math.Max(0, exp + kv.Value).ToString();
+                item.CustomData["item_exp"] = kv.Value.ToString();
             }
             PlayFabStandIn.Save();
             return p;
