@@ -17,13 +17,17 @@ public class Interactable : MonoBehaviour
 
     protected virtual void Awake()
     {
-        // Without wired assets the object still takes ability and weapon hits.
+        // Without wired assets the object still takes ability and weapon hits, and dies.
         if (onGetHit.Count == 0)
         {
             onGetHit.Add(ScriptableObject.CreateInstance<GetHitAction>());
             GetNormalHitAction normalHit = ScriptableObject.CreateInstance<GetNormalHitAction>();
             normalHit.name = "NormalHitAction";
             onGetHit.Add(normalHit);
+        }
+        if (onDeath.Count == 0)
+        {
+            onDeath.Add(ScriptableObject.CreateInstance<DieAction>());
         }
     }
 

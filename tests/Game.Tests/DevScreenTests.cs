@@ -30,6 +30,33 @@ public class DevScreenTests : IDisposable
     static void Choose(Dropdown dropdown, string option) => dropdown.value = dropdown.options.FindIndex(o => o.text == option);
 
     [Fact]
+    public void TestGameplayScreenStartsALocalFightWithTheChosenFighterWeaponAndAbilitiesThatRunsToAResult()
+    {
+        var screen = Find<GUITestGameplay_v3>();
+        TestStatsComp_v3 stats = screen.playerStats;
+        Choose(stats.dropdownCharacter, "Sally");
+        stats.DropdownCharacterValueChanged(stats.dropdownCharacter);
+        stats.ShowPopupEquipment((int)EquipmentType.Weapon);
+        Frames(3);
+        var popup = Find<TestPopupEquipment>();
+        Choose(popup.dropdownEquipment, "Knight Greatsword");
+        popup.Equip();
+        screen.testSkill.Skill(0);
+        screen.testSkill.ApplySkill(3030300);
+
+        screen.OnClickedStartGame();
+
+        GameController game = ManualSingletonMono<GameController>.Instance;
+        Assert.Equal(1030101, game.player.Character.characterId);
+        Assert.Equal(2030300, game.player.Character.weaponEquippedId);
+        Assert.Equal(3030300, game.player.startingSkills.Single().GetComponent<BaseSkill>().id);
+        Assert.True(game.startedGame);
+        for (int i = 0; i < 1500 && game.resultMatch == GameController.ResultMatch.None; i++) EngineHost.Step();
+        Assert.NotEqual(GameController.ResultMatch.None, game.resultMatch);
+        Assert.Null(ManualSingletonMono<SGUNet>.Instance); // no sign-in, no server
+    }
+
+    [Fact]
     public void AbilityPicksSavedByTestSkillsComeBackOnTheNextStartAndGoToTheFighters()
     {
         var screen = Find<TestSkills>();
