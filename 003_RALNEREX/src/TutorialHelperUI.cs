@@ -931,6 +931,8 @@ public class TutorialHelperUI : MonoBehaviour
         {
             listMainUIObj = new Dictionary<int, GameObject>();
         }
+        if (ManualSingletonMono<MainGameUI>.Instance == null)
+            return;
 
         // The search passes true, so inactive children are collected too. Without it, objects
         // hidden by an earlier step could never be found again to be shown.

@@ -26,7 +26,14 @@ public static class Program
     {
         ["SGUNet.buildVersion"] = Application.version,
         ["SGUNet.backupPort"] = Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "9000",
+        ["TutorialController.isSkipTutorial"] = (!PlayTutorial).ToString(),
     };
+
+    /// <summary>
+    /// The tutorial on (the game's scene has TutorialController.isSkipTutorial off): the player turns it on
+    /// (UNITY_SKIP_TUTORIAL=1 keeps it off); a test that starts the scenes without Main turns it on itself.
+    /// </summary>
+    public static bool PlayTutorial;
 
     static readonly ConcurrentQueue<string> s_Input = new ConcurrentQueue<string>();
     static volatile bool s_InputClosed;
@@ -34,6 +41,7 @@ public static class Program
     public static int Main(string[] args)
     {
         float seconds = args.Length > 0 && args[0] != "-" ? float.Parse(args[0], CultureInfo.InvariantCulture) : 0f;
+        PlayTutorial = Environment.GetEnvironmentVariable("UNITY_SKIP_TUTORIAL") != "1";
         RegisterScenes();
         var reader = new Thread(() =>
         {

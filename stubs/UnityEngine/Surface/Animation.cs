@@ -101,7 +101,22 @@ namespace UnityEngine
         T GetParam<T>(int hash) { return m_Values.TryGetValue(hash, out object v) && v is T t ? t : default(T); }
 
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public void SetBool(int id, bool value) { SetParam(id, AnimatorControllerParameterType.Bool, value); }
+        public void SetBool(int id, bool value)
+        {
+            string n; lock (s_Names) s_Names.TryGetValue(id, out n);
+            if (value && !GetParam<bool>(id) && n != null && BoolEvents.TryGetValue(n, out string e)) Enter(n, BoolStateLength, e, null, BoolStateLength);
+            SetParam(id, AnimatorControllerParameterType.Bool, value);
+        }
+
+        /// <summary>
+        /// The tutorial NPC's chat box: a bool turned on plays its clip (BoolStateLength seconds), whose end sends the
+        /// event: isStartRight/Left the box in, then ShowNextContent (its first line); isEndRight/Left out, then OnCompleteStep.
+        /// </summary>
+        public static float BoolStateLength = 0.3f;
+        static readonly Dictionary<string, string> BoolEvents = new Dictionary<string, string>
+        {
+            ["isStartRight"] = "ShowNextContent", ["isStartLeft"] = "ShowNextContent", ["isEndRight"] = "OnCompleteStep", ["isEndLeft"] = "OnCompleteStep",
+        };
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return GetParam<bool>(id); }
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
