@@ -18,7 +18,7 @@ namespace GameServerStandIn
         /// <summary>The player's clan, name and role in their PlayFab read-only "COMMON" (clanMemberInfo), read at sign-in; no clan: an empty id.</summary>
         private static void Membership(string playFabId, Clan clan, int mt)
         {
-            PlayFab.PlayFabStandIn.UpdateFromServer(playFabId, null, "COMMON", new Newtonsoft.Json.Linq.JObject { ["clanMemberInfo"] = new Newtonsoft.Json.Linq.JObject { ["clanId"] = clan?.Id ?? "", ["cn"] = clan?.Info.cn ?? "", ["mt"] = mt } });
+            PlayFab.PlayFabStandIn.UpdateUserReadOnlyFields(playFabId, "COMMON", new Newtonsoft.Json.Linq.JObject { ["clanMemberInfo"] = new Newtonsoft.Json.Linq.JObject { ["clanId"] = clan?.Id ?? "", ["cn"] = clan?.Info.cn ?? "", ["mt"] = mt } });
         }
 
         private void ToClan(Clan clan, MessageFromServerType type, SGUBaseMessageFromServer msg)

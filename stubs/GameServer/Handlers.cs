@@ -56,10 +56,7 @@ namespace GameServerStandIn
                     p.Nickname = r.newNickname; p.CountChangedName++;
                     // As the game's server does through PlayFab: the display name of the next sign-in, and COMMON's count.
                     PlayFab.PlayFabStandIn.UpdateUserTitleDisplayName(p.PlayFabId, p.Nickname);
-                    string common = PlayFab.PlayFabStandIn.GetUserReadOnlyData(p.PlayFabId, "COMMON");
-                    JObject c = common != null ? JObject.Parse(common) : new JObject();
-                    c["ccn"] = p.CountChangedName;
-                    PlayFab.PlayFabStandIn.UpdateUserReadOnlyData(p.PlayFabId, new Dictionary<string, string> { ["COMMON"] = c.ToString(Newtonsoft.Json.Formatting.None) });
+                    PlayFab.PlayFabStandIn.UpdateUserReadOnlyFields(p.PlayFabId, "COMMON", new JObject { ["ccn"] = p.CountChangedName });
                     w.Put(p.Nickname);
                     return ErrorCode.OK;
                 }

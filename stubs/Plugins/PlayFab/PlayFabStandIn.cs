@@ -201,17 +201,16 @@ namespace PlayFab
             }
         }
 
-        /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename. False when no such player is stored here.</summary>
-        public static bool UpdateUserTitleDisplayName(string playFabId, string displayName)
+        /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename.</summary>
+        public static void UpdateUserTitleDisplayName(string playFabId, string displayName)
         {
-            lock (stateGate)
-            {
-                Player p;
-                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-                p.DisplayName = displayName;
-                Save();
-                return true;
-            }
+            ServerWrite(playFabId, new JObject { ["DisplayName"] = displayName });
+        }
+
+        /// <summary>The game server's UpdateUserReadOnlyData of some fields inside a read-only value (a JSON object), the rest kept.</summary>
+        public static void UpdateUserReadOnlyFields(string playFabId, string key, JObject fields)
+        {
+            ServerWrite(playFabId, new JObject { ["ReadOnlyFields"] = new JObject { [key] = fields } });
         }
 
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
@@ -250,6 +249,15 @@ namespace PlayFab
                 p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = (string)kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
             if (write["ReadOnlyData"] != null) p.ReadOnlyDataVersion++;
             if (write["Inventory"] != null) p.Inventory.AddRange(write["Inventory"].ToObject<List<ItemInstance>>());
+            if (write["DisplayName"] != null) p.DisplayName = (string)write["DisplayName"];
+            foreach (var kv in (JObject)write["ReadOnlyFields"] ?? new JObject())
+            {
+                UserDataRecord old;
+                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
+                value.Merge(kv.Value);
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
         }
 
         /// <summary>Makes the game server's queued writes for the player.</summary>
@@ -316,7 +324,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = Data.Players[id];
+            Player p = TakeServerWrites(PlayFabServerDrops.Take(Data.Players[id]));
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
