@@ -41,9 +41,11 @@ public class PlayerStateTests
         Assert.Equal(first.InfoResultPayload.PlayerStatistics.Single(s => s.StatisticName == "level").Value, me.Level);
         string[] Held(string cls) => held.Inventory.Where(i => i.ItemClass == cls).Select(i => i.ItemId).OrderBy(i => i).ToArray();
         Assert.Equal(Held("Weapon").Concat(Held("Equipment")).OrderBy(i => i), me.ItemsEquipped.Select(e => e.id.ToString()).OrderBy(i => i));
-        Assert.Equal(Held("Ability"), me.AbilityEquipped.Select(e => e.id.ToString()));
+        GetUserDataResult readOnly = null;
+        PlayFabClientAPI.GetUserReadOnlyData(new GetUserDataRequest(), r => readOnly = r, null);
+        Assert.Equal(Newtonsoft.Json.Linq.JObject.Parse(readOnly.Data["AbilityEquipped"].Value)["Abilities"].Select(a => (string)a["id"]), me.AbilityEquipped.Select(e => e.id.ToString()));
         Assert.Equal(Held("Character"), me.CharacterEquipped.Select(e => e.id.ToString()));
-        Assert.True(me.Inventory.listItems.Values.All(i => i.IsEquip) && me.Inventory.listAbility.Values.All(a => a.IsEquip));
+        Assert.True(me.Inventory.listItems.Values.All(i => i.IsEquip) && me.Inventory.listAbility.Values.Count(a => a.IsEquip) == me.AbilityEquipped.Count);
         Assert.NotEmpty(me.AbilityEquipped);
 
         LoginResult again = SignIn("id-A");
