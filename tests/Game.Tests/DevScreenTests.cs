@@ -81,4 +81,21 @@ public class DevScreenTests : IDisposable
         Assert.Equal((3030300, 3), (game.player.startingSkills.Single().GetComponent<BaseSkill>().id, game.player.startingSkills.Single().GetComponent<BaseSkill>().level));
         Assert.Equal(3010100, game.enemy.startingSkills.Single().GetComponent<BaseSkill>().id);
     }
+
+    [Fact]
+    public void AnimationViewerSwitchesTheFightersWeaponAndPlaysItsStates()
+    {
+        var viewer = Find<TestAnim>();
+        BaseController fighter = viewer.charCtrl;
+        viewer.OnClickedChangeWeaponType(1); // two-hand sword, then the axe
+
+        Assert.Equal("Axe", viewer.lbWeaponType.text);
+        Assert.Equal(WeaponType.Axe, fighter.Character.currWeapon.weaponType);
+        Assert.True(fighter.AniCtrl.animator.GetCurrentAnimatorStateInfo(0).IsName(SGConfigManager.configWeaponAnim.GetIdleAnimByType(WeaponType.Axe)));
+        viewer.OnClickedChangeAnim(3); // idle, relax, run, attack
+        Assert.Equal("Attack", viewer.lbAnimState.text);
+        Assert.True(fighter.IsAttacking);
+        viewer.OnClickedPlayStopAnim();
+        Assert.False(fighter.AniCtrl.animator.enabled);
+    }
 }
