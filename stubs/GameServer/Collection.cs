@@ -64,8 +64,7 @@ namespace GameServerStandIn
         private void SaveEquipped(PlayerState p, string key, JObject value)
         {
             p.Equipped[key] = value.ToString(Newtonsoft.Json.Formatting.None);
-            if (!PlayFab.PlayFabStandIn.UpdateUserReadOnlyData(p.PlayFabId, new Dictionary<string, string> { [key] = p.Equipped[key] }))
-                Console.WriteLine("[GameServer] " + key + " of " + p.PlayFabId + " kept here only: no such player in the PlayFab folder " + PlayFab.PlayFabStandIn.Folder);
+            PlayFab.PlayFabStandIn.UpdateUserReadOnlyData(p.PlayFabId, new Dictionary<string, string> { [key] = p.Equipped[key] });
         }
 
         private ErrorCode EquipAbility(PlayerState p, object[] body, NetDataWriter w)
