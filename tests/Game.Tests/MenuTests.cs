@@ -297,6 +297,7 @@ public class MenuTests : IDisposable
         Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<PopupRankUpDown>() != null, 1));
         PopupRankUpDown rankUp = UnityEngine.Object.FindObjectOfType<PopupRankUpDown>();
         Assert.True(rankUp.goClaim.activeSelf && !rankUp.goOk.activeSelf);
+        Assert.Equal("Promotion", rankUp.lbTitle.text);
         Assert.Equal(1, Me.Rank);
 
         rankUp.OnClickedClaim();
