@@ -147,7 +147,7 @@ namespace GameServerStandIn
             int rank = 0;
             Newtonsoft.Json.Linq.JObject row;
             for (int r = 0; (row = cfg.Find("ConfigLeagueMatch", "rank", r)) != null; r++)
-                if (p.RankPoint >= int.Parse(((string)row["rankPointRange"] ?? "0").Split('-')[0])) rank = r;
+                if (p.RankPoint >= int.Parse(((string)row["rankPointRange"] ?? "0").Split('-')[0].TrimEnd('+'))) rank = r;
             if (rank == p.Rank) return null;
             int old = p.Rank;
             p.Rank = rank;

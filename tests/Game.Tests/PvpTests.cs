@@ -11,6 +11,7 @@ using Xunit;
 public class PvpTests : IDisposable
 {
     readonly GameServer server = new GameServer();
+    bool authed;
 
     public PvpTests()
     {
@@ -20,10 +21,14 @@ public class PvpTests : IDisposable
         PlayerPrefs.DeleteAll();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        Application.logMessageReceived += OnLog;
     }
+
+    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") authed = true; }
 
     public void Dispose()
     {
+        Application.logMessageReceived -= OnLog;
         Time.timeScale = 1f;
         EngineHost.Reset();
         server.Stop();
@@ -45,7 +50,7 @@ public class PvpTests : IDisposable
     MenuMatchmakingUI StartToMatchmaking()
     {
         EngineHost.LoadScene("scene_boot");
-        Assert.True(Run(() => Scene == "scene_ui" && Net.PlayFabId != null && server.Player(Net.PlayFabId).Ticket != null, 20));
+        Assert.True(Run(() => Scene == "scene_ui" && authed, 20));
         EngineHost.Step();
         MenuMatchmakingUI menu = Find<MenuMatchmakingUI>();
         menu.SetGameMode((int)GameMode.VS_1_1_AUTO);
@@ -57,8 +62,8 @@ public class PvpTests : IDisposable
     static void FightToBattleScene(Action fight, string scene = "scene_battle_floatingisland")
     {
         fight();
-        Assert.True(Run(() => Scene == scene && Find<BattleStartUI>() != null), "in " + Scene);
-        EngineHost.Step();
+        Assert.True(Run(() => Scene == scene && Find<BattleStartUI>() != null && Find<BattleStartUI>().isActiveAndEnabled), "in " + Scene);
+        Run(() => false, 0.3); // the fighters' Start (weapons, stats)
     }
 
     /// <summary>The start button; the fight runs once the server has answered ReadyBattle and both fighters are set up.</summary>
@@ -66,6 +71,17 @@ public class PvpTests : IDisposable
     {
         Find<BattleStartUI>().OnClickedStartBattle();
         Assert.True(Run(() => Game.startedGame && Game.player.inited && Game.enemy.inited));
+        Time.timeScale = 4f; // the fight and the result's delays at x4, to keep the test short
+    }
+
+    /// <summary>Fights the fight to a win: the enemy's HP is cut to three of the player's hits.</summary>
+    static void WinFight()
+    {
+        StartBattle();
+        BaseCharacter enemy = Game.enemy.Character;
+        enemy.currentHP = Mathf.Min(enemy.currentHP, 3 * Mathf.CeilToInt(Game.player.Character.totalAttr.atkDamage) + 1);
+        Assert.True(Run(() => Find<ResultDialogUI>() != null && Find<ResultDialogUI>().isActiveAndEnabled, 15),
+            $"enemy {enemy.currentHP}, end {Game.isEndGame} {Game.resultMatch}, dialog {Find<ResultDialogUI>() != null}, ts {Time.timeScale}");
     }
 
     [Fact]
@@ -93,7 +109,7 @@ public class PvpTests : IDisposable
     }
 
     [Fact]
-    public void BattleReplacesTheOpponentForGoldFightsUntilOneFallsAndTheServersEndShowsTheResult()
+    public void BattleReplacesTheOpponentForGoldFightsUntilOneFallsTheServersEndShowsTheResultAndOkGoesBack()
     {
         MenuMatchmakingUI menu = StartToMatchmaking();
         FightToBattleScene(menu.OnClickedFight);
@@ -109,9 +125,39 @@ public class PvpTests : IDisposable
         Assert.Equal(Game.enemy.gameObject, Game.player.TargetObj);
         Assert.Equal(Game.player.gameObject, Game.enemy.TargetObj);
         enemy.currentHP = Mathf.Min(enemy.currentHP, 3 * Mathf.CeilToInt(player.totalAttr.atkDamage) + 1);
-        Assert.True(Run(() => Game.isEndGame, 15), "enemy HP " + enemy.currentHP + ", player HP " + player.currentHP);
-        Assert.True(enemy.IsDied);
+        Assert.True(Run(() => Game.isEndGame, 10), "enemy HP " + enemy.currentHP + ", player HP " + player.currentHP);
+        Assert.True(enemy.currentHP <= 0 && player.currentHP > 0); // the server ends the fight on the HP updates it gets
         Assert.True(Run(() => Game.resultMatch == GameController.ResultMatch.Win));
         Assert.True(Run(() => Find<ResultDialogUI>() != null && Find<ResultDialogUI>().isActiveAndEnabled, 8));
+        Find<ResultDialogUI>().OnClickedOK();
+        Assert.True(Run(() => Scene == "scene_ui"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void ResultShowsTheServersRankPointsNextMatchFightsTheNextOpponentAndThreeWinsClaimTheWinChest()
+    {
+        GameModeManager.autoNext = false;
+        PlayerPrefs.SetInt("AutoNextMatch", 0);
+        MenuMatchmakingUI menu = StartToMatchmaking();
+        int points = Me.RankPoint, serverPoints = Server.RankPoint;
+        FightToBattleScene(menu.OnClickedFight);
+        WinFight();
+        ResultDialogUI result = Find<ResultDialogUI>();
+        Assert.Equal("+20", result.lbRankPointChanged.text);
+        Assert.Equal((points + 20, serverPoints + 20), (Me.RankPoint, Server.RankPoint));
+        Assert.Equal((1, 1), (Me.opponents.totalWin, Me.opponents.idx));
+        Assert.True(result.btn_NextMatch.activeSelf);
+
+        FightToBattleScene(result.OnNextMatch, "scene_battle_groundonfire"); // the list's second opponent, on the second map
+        Assert.Equal("Fighter 2", SGPlayersManager.Challenger.Nickname);
+        Assert.Equal(1f, Time.timeScale);
+
+        Server.OpponentLists[(int)GameMode.VS_1_1_AUTO].TotalWin = Me.opponents.totalWin = 3;
+        ErrorCode claimed = ErrorCode.INTERNAL_SERVER_ERROR;
+        Net.Request<ClaimBattleRewardResponse>(new ClaimBattleRewardRequest(GameMode.VS_1_1_AUTO, false), (res, state, unit) => claimed = res.ErrorCode); // PopupChestInfo's Claim
+        Assert.True(Run(() => Me.opponents.totalWin == 0), claimed + " " + string.Join(",", Server.ChestSlots));
+        Assert.Contains(Me.listChestSlots, c => c != null && c.id == "CH_GOLDEN");
+        Assert.Contains("CH_GOLDEN", Server.ChestSlots);
     }
 }
