@@ -1,4 +1,5 @@
-// Stand-in for the game server's clans: in-memory clans, their members, applicants, chat and card donations.
+// Stand-in for the game server's clans: in-memory clans, their members, applicants, chat and card donations; invitations,
+// clan mail and donated cards reach the players' PlayFab data (PlayFabServerDrops).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,12 @@ namespace GameServerStandIn
             return new PFMemberInfoDetail { eId = p.PlayFabId, nn = p.Nickname, lv = p.Level, mt = mt, rp = p.RankPoint, r = p.Rank, dn = p.Donation };
         }
 
+        /// <summary>The player's clan, name and role in their PlayFab read-only "COMMON" (clanMemberInfo), read at sign-in; no clan: an empty id.</summary>
+        private static void Membership(string playFabId, Clan clan, int mt)
+        {
+            PlayFab.PlayFabStandIn.UpdateUserReadOnlyFields(playFabId, "COMMON", new Newtonsoft.Json.Linq.JObject { ["clanMemberInfo"] = new Newtonsoft.Json.Linq.JObject { ["clanId"] = clan?.Id ?? "", ["cn"] = clan?.Info.cn ?? "", ["mt"] = mt } });
+        }
+
         private void ToClan(Clan clan, MessageFromServerType type, SGUBaseMessageFromServer msg)
         {
             foreach (string id in clan.Members.Keys.ToList()) PushLocked(id, type, msg);
@@ -24,6 +31,7 @@ namespace GameServerStandIn
             clan.Members[p.PlayFabId] = MemberOf(p, (int)ClanMemberType.MEMBER);
             clan.Applicants.Remove(p.PlayFabId);
             p.ClanId = clan.Id;
+            Membership(p.PlayFabId, clan, (int)ClanMemberType.MEMBER);
             ToClan(clan, MessageFromServerType.MEMBER_JOINED_CLAN, new MS_MemberJoinedClan { clanId = clan.Id, clanName = clan.Info.cn, memberPFId = p.PlayFabId, memberInfo = clan.Members[p.PlayFabId] });
         }
 
@@ -47,6 +55,7 @@ namespace GameServerStandIn
                     clan.Members[p.PlayFabId] = MemberOf(p, (int)ClanMemberType.LEADER);
                     clans[clan.Id] = clan;
                     p.ClanId = clan.Id;
+                    Membership(p.PlayFabId, clan, (int)ClanMemberType.LEADER);
                     w.Put(clanCounter); w.Put(p.Gold); w.Put(p.PlayFabId); w.Put(clan.Id);
                     return ErrorCode.OK;
                 }
@@ -106,6 +115,7 @@ namespace GameServerStandIn
                     if (me.mt == (int)ClanMemberType.LEADER && my.Members.Count > 1) return ErrorCode.CLAN_LEADER_LEAVE_INVALID;
                     my.Members.Remove(p.PlayFabId);
                     p.ClanId = null;
+                    Membership(p.PlayFabId, null, 0);
                     if (my.Members.Count == 0) clans.Remove(my.Id);
                     else AfterReply = () => ToClan(my, MessageFromServerType.MEMBER_LEFT_CLAN, new MS_MemberLeftClan { memberPFId = p.PlayFabId });
                     return ErrorCode.OK;
@@ -135,6 +145,7 @@ namespace GameServerStandIn
                         if (me == null) return ErrorCode.CLAN_NOT_FOUND;
                         if (string.IsNullOrEmpty(r.pfId) || GetPlayer(r.pfId).ClanId != null) return ErrorCode.CLAN_INVITE_TARGET_INVALID;
                         my.Invited.Add(r.pfId);
+                        PlayFab.PlayFabServerDrops.AddInbox(r.pfId, (int)MailType.CLAN_INVITATION, my.Info.cn, Newtonsoft.Json.JsonConvert.SerializeObject(new PFClanInvitationMessage { gId = my.Id, nn = p.Nickname, lv = p.Level, cn = my.Info.cn }));
                         w.Put(r.action); w.Put(my.Id);
                         return ErrorCode.OK;
                     }
@@ -159,6 +170,8 @@ namespace GameServerStandIn
                     bool selfDemoted = r.newTargetMemberType == (int)ClanMemberType.LEADER && target != me;
                     target.mt = r.newTargetMemberType;
                     if (selfDemoted) me.mt = (int)ClanMemberType.CO_LEADER; // handing over the lead
+                    Membership(r.targetPFId, my, target.mt);
+                    if (selfDemoted) Membership(p.PlayFabId, my, me.mt);
                     w.Put(r.newTargetMemberType); w.Put(r.targetPFId); w.Put(selfDemoted);
                     AfterReply = () =>
                     {
@@ -179,6 +192,7 @@ namespace GameServerStandIn
                         ToClan(my, MessageFromServerType.MEMBER_LEFT_CLAN, new MS_MemberLeftClan { memberPFId = target, isBeKicked = true });
                         my.Members.Remove(target);
                         GetPlayer(target).ClanId = null;
+                        Membership(target, null, 0);
                     };
                     return ErrorCode.OK;
                 }
@@ -197,6 +211,7 @@ namespace GameServerStandIn
                     if (p.MailCooldownUntil > DateTime.UtcNow) return ErrorCode.CLAN_SEND_MAIL_LIMITED;
                     p.MailCooldownUntil = DateTime.UtcNow.AddHours(I(cfg.First("ConfigClan"), "timeMailCooldownByHour", 8));
                     my.Info.dtRefreshCountMail = p.MailCooldownUntil.ToString("o");
+                    foreach (string id in my.Members.Keys) PlayFab.PlayFabServerDrops.AddInbox(id, (int)MailType.CLAN_MESSAGE, my.Info.cn, Fill<SendMailInClanRequest>(body).msg);
                     w.Put(my.Info.dtRefreshCountMail);
                     return ErrorCode.OK;
                 }
@@ -224,8 +239,17 @@ namespace GameServerStandIn
                     if (p.Donation >= I(cfg.Find("ConfigLeagueMatch", "rank", p.Rank), "dailyDonationLimit", 60)) return ErrorCode.CLAN_DONATION_DAILY_LIMITED;
                     req.dInfo.cr++;
                     p.Donation++;
+                    PlayerState requester = GetPlayer(req.s);
+                    requester.AbilityExp[req.dInfo.cId] = (requester.AbilityExp.TryGetValue(req.dInfo.cId, out int got) ? got : 0) + 1;
+                    p.AbilityExp[req.dInfo.cId] = Math.Max(0, (p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) ? had : 0) - 1);
+                    PlayFab.PlayFabServerDrops.SetItemExp(req.s, req.dInfo.cId.ToString(), requester.AbilityExp[req.dInfo.cId]);
+                    PlayFab.PlayFabServerDrops.SetItemExp(p.PlayFabId, req.dInfo.cId.ToString(), p.AbilityExp[req.dInfo.cId]);
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
-                    AfterReply = () => ToClan(my, MessageFromServerType.RECEIVED_DONATED, new MS_ReceivedDonate { dId = req.dInfo.dId, numCardReceived = req.dInfo.cr });
+                    AfterReply = () =>
+                    {
+                        ToClan(my, MessageFromServerType.RECEIVED_DONATED, new MS_ReceivedDonate { dId = req.dInfo.dId, numCardReceived = req.dInfo.cr });
+                        PushLocked(req.s, MessageFromServerType.NOTI_UPDATE_INVENTORY, new MS_NotiUpdateInventory());
+                    };
                     return ErrorCode.OK;
                 }
                 default:
