@@ -190,28 +190,47 @@ namespace PlayFab
             ServerWrite(playFabId, new JObject { ["ReadOnlyData"] = JObject.FromObject(data) });
         }
 
-        /// <summary>PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null.</summary>
+        /// <summary>
+        /// PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null. From
+        /// another process, the saved state with the writes still queued for the player.
+        /// </summary>
         public static string GetUserReadOnlyData(string playFabId, string key)
         {
+            if (string.IsNullOrEmpty(playFabId)) return null;
             lock (stateGate)
             {
                 Player p;
                 UserDataRecord r;
-                return !string.IsNullOrEmpty(playFabId) && Data.Players.TryGetValue(playFabId, out p) && p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+                if (loggedId != playFabId || state == null)
+                {
+                    State saved = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    if (!saved.Players.TryGetValue(playFabId, out p)) return null;
+                    if (File.Exists(ServerWrites(playFabId)))
+                        foreach (string line in File.ReadAllLines(ServerWrites(playFabId)))
+                            if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
+                }
+                else if (!state.Players.TryGetValue(playFabId, out p)) return null;
+                return p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
             }
         }
 
-        /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename. False when no such player is stored here.</summary>
+        /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename.</summary>
         public static bool UpdateUserTitleDisplayName(string playFabId, string displayName)
         {
-            lock (stateGate)
-            {
-                Player p;
-                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-                p.DisplayName = displayName;
-                Save();
-                return true;
-            }
+            ServerWrite(playFabId, new JObject { ["DisplayName"] = displayName });
+            return true;
+        }
+
+        /// <summary>
+        /// The game server's write of a display name and of fields inside a read-only data value (a JSON object), merged
+        /// into what the value holds.
+        /// </summary>
+        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, JObject readOnlyFields = null)
+        {
+            var write = new JObject();
+            if (displayName != null) write["DisplayName"] = displayName;
+            if (readOnlyKey != null) write["ReadOnlyMerge"] = new JObject { [readOnlyKey] = readOnlyFields ?? new JObject() };
+            ServerWrite(playFabId, write);
         }
 
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
@@ -246,6 +265,15 @@ namespace PlayFab
 
         static void Apply(Player p, JObject write)
         {
+            if (write["DisplayName"] != null) p.DisplayName = (string)write["DisplayName"];
+            foreach (var kv in (JObject)write["ReadOnlyMerge"] ?? new JObject())
+            {
+                UserDataRecord old;
+                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
+                value.Merge(kv.Value);
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
             foreach (var kv in (JObject)write["ReadOnlyData"] ?? new JObject())
                 p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = (string)kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
             if (write["ReadOnlyData"] != null) p.ReadOnlyDataVersion++;
