@@ -190,14 +190,27 @@ namespace PlayFab
             ServerWrite(playFabId, new JObject { ["ReadOnlyData"] = JObject.FromObject(data) });
         }
 
-        /// <summary>PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null.</summary>
+        /// <summary>
+        /// PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null. From
+        /// another process, the saved state with the writes still queued for the player.
+        /// </summary>
         public static string GetUserReadOnlyData(string playFabId, string key)
         {
+            if (string.IsNullOrEmpty(playFabId)) return null;
             lock (stateGate)
             {
                 Player p;
                 UserDataRecord r;
-                return !string.IsNullOrEmpty(playFabId) && Data.Players.TryGetValue(playFabId, out p) && p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+                if (loggedId != playFabId || state == null)
+                {
+                    State saved = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    if (!saved.Players.TryGetValue(playFabId, out p)) return null;
+                    if (File.Exists(ServerWrites(playFabId)))
+                        foreach (string line in File.ReadAllLines(ServerWrites(playFabId)))
+                            if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
+                }
+                else if (!state.Players.TryGetValue(playFabId, out p)) return null;
+                return p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
             }
         }
 
