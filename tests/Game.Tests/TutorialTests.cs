@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameServerStandIn;
+using PlayFab;
+using PlayFab.ClientModels;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Issue 16, J40: the tutorial of a new player, from the player's start.</summary>
+public class TutorialTests : IDisposable
+{
+    readonly GameServer server = new GameServer();
+    readonly List<string> log = new List<string>();
+
+    public TutorialTests()
+    {
+        Program.PlayTutorial = true;
+        Program.RegisterScenes();
+        EngineHost.Reset();
+        PlayFabStandIn.Reset();
+        PlayerPrefs.DeleteAll();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        Application.logMessageReceived += OnLog;
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        EngineHost.Reset();
+        server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        Program.PlayTutorial = false;
+    }
+
+    void OnLog(string message, string stack, LogType type) { log.Add(message); }
+
+    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
+    static T Live<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).FirstOrDefault(c => c.gameObject.activeInHierarchy);
+
+    void StartToMainMenu()
+    {
+        log.Clear();
+        EngineHost.LoadScene("scene_boot");
+        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui" && log.Contains("Auth Success!"), 15));
+    }
+
+    /// <summary>Waits for the NPC's chat box to show the line, then taps its next-text button.</summary>
+    static void NpcSaysThenNext(string line)
+    {
+        Assert.True(RealTime.Run(() => Live<NPCChatBoxController>()?.textChatBox.text == line, 3), "NPC says: " + Live<NPCChatBoxController>()?.textChatBox.text);
+        Live<NPCChatBoxController>().OnClickNextText();
+    }
+
+    static string UserData(string key, bool readOnly = false)
+    {
+        GetUserDataResult data = null;
+        var request = new GetUserDataRequest { Keys = new List<string> { key } };
+        if (readOnly) PlayFabClientAPI.GetUserReadOnlyData(request, r => data = r, e => throw new Exception(e.GenerateErrorReport()));
+        else PlayFabClientAPI.GetUserData(request, r => data = r, e => throw new Exception(e.GenerateErrorReport()));
+        return data.Data.TryGetValue(key, out UserDataRecord record) ? record.Value : null;
+    }
+
+    [Fact]
+    public void NewPlayerIsLedThroughTheStepsResumesAtTheSavedStepAndThePickEquipsThroughTheServer()
+    {
+        StartToMainMenu();
+        Assert.True(TutorialController.instance.isTutorial);
+        Assert.Null(UserData("Tutorial_Step"));
+        NpcSaysThenNext("Welcome to the arena, fighter!");
+        NpcSaysThenNext("I will show you around.");
+        Assert.True(RealTime.Run(() => UserData("Tutorial_Step") == "1", 3));
+
+        EngineHost.Reset(); // the player starts again: it resumes at the saved main step
+        StartToMainMenu();
+        Assert.Equal(1, Me.Property.TutorialStep);
+        NpcSaysThenNext("This is your menu: your fighter, your gear and your chests.");
+        NpcSaysThenNext("Now, let's get you ready for your first battle.");
+        Assert.True(RealTime.Run(() => Live<ChangeNameController>() != null, 3));
+        Assert.Equal("10", UserData("Tutorial_Step"));
+        Assert.False(TutorialController.instance.isTutorial);
+
+        ChangeNameController name = Live<ChangeNameController>();
+        name.inputNickname.text = "Tutee";
+        name.OnClickedChange();
+        Assert.True(RealTime.Run(() => Live<PopupTutorialPickItem>() != null, 3));
+        PopupTutorialPickItem pick = Live<PopupTutorialPickItem>();
+        pick.NPCChatCompled();
+        foreach (TutorialAbilityItemPrefab item in pick.ListAbilityItem) item.OnClickItem();
+        Assert.True(pick.BtnAbilityOk.interactable);
+        pick.OnClickAbility_Ok();
+        Assert.True(RealTime.Run(() => Me.AbilityEquipped.Count == 4, 3));
+        Assert.Equal("{\"Abilities\":[{\"id\":3010100,\"idChar\":1010301},{\"id\":3010200,\"idChar\":1010301},{\"id\":3010300,\"idChar\":1010301},{\"id\":3010400,\"idChar\":1010301}]}", UserData("AbilityEquipped", true));
+        pick.NPCChatCompled();
+        pick.ListEquipmentItem.Single().OnClickItemTutorial();
+        pick.OnClickEquipment_Ok();
+        Assert.True(RealTime.Run(() => Me.ItemsEquipped.Count == 1, 3));
+        Assert.Equal("{\"Items\":[{\"instanceId\":\"SEEDWEAP00000001\",\"idChar\":1010301}]}", UserData("ItemEquipped", true));
+    }
+}
