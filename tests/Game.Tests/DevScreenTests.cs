@@ -30,6 +30,33 @@ public class DevScreenTests : IDisposable
     static void Choose(Dropdown dropdown, string option) => dropdown.value = dropdown.options.FindIndex(o => o.text == option);
 
     [Fact]
+    public void TestGameplayScreenStartsALocalFightWithTheChosenFighterWeaponAndAbilitiesThatRunsToAResult()
+    {
+        var screen = Find<GUITestGameplay_v3>();
+        TestStatsComp_v3 stats = screen.playerStats;
+        Choose(stats.dropdownCharacter, "Sally");
+        stats.DropdownCharacterValueChanged(stats.dropdownCharacter);
+        stats.ShowPopupEquipment((int)EquipmentType.Weapon);
+        Frames(3);
+        var popup = Find<TestPopupEquipment>();
+        Choose(popup.dropdownEquipment, "Knight Greatsword");
+        popup.Equip();
+        screen.testSkill.Skill(0);
+        screen.testSkill.ApplySkill(3030300);
+
+        screen.OnClickedStartGame();
+
+        GameController game = ManualSingletonMono<GameController>.Instance;
+        Assert.Equal(1030101, game.player.Character.characterId);
+        Assert.Equal(2030300, game.player.Character.weaponEquippedId);
+        Assert.Equal(3030300, game.player.startingSkills.Single().GetComponent<BaseSkill>().id);
+        Assert.True(game.startedGame);
+        for (int i = 0; i < 1500 && game.resultMatch == GameController.ResultMatch.None; i++) EngineHost.Step();
+        Assert.NotEqual(GameController.ResultMatch.None, game.resultMatch);
+        Assert.Null(ManualSingletonMono<SGUNet>.Instance); // no sign-in, no server
+    }
+
+    [Fact]
     public void AbilityPicksSavedByTestSkillsComeBackOnTheNextStartAndGoToTheFighters()
     {
         var screen = Find<TestSkills>();
@@ -53,5 +80,22 @@ public class DevScreenTests : IDisposable
         GameController game = ManualSingletonMono<GameController>.Instance;
         Assert.Equal((3030300, 3), (game.player.startingSkills.Single().GetComponent<BaseSkill>().id, game.player.startingSkills.Single().GetComponent<BaseSkill>().level));
         Assert.Equal(3010100, game.enemy.startingSkills.Single().GetComponent<BaseSkill>().id);
+    }
+
+    [Fact]
+    public void AnimationViewerSwitchesTheFightersWeaponAndPlaysItsStates()
+    {
+        var viewer = Find<TestAnim>();
+        BaseController fighter = viewer.charCtrl;
+        viewer.OnClickedChangeWeaponType(1); // two-hand sword, then the axe
+
+        Assert.Equal("Axe", viewer.lbWeaponType.text);
+        Assert.Equal(WeaponType.Axe, fighter.Character.currWeapon.weaponType);
+        Assert.True(fighter.AniCtrl.animator.GetCurrentAnimatorStateInfo(0).IsName(SGConfigManager.configWeaponAnim.GetIdleAnimByType(WeaponType.Axe)));
+        viewer.OnClickedChangeAnim(3); // idle, relax, run, attack
+        Assert.Equal("Attack", viewer.lbAnimState.text);
+        Assert.True(fighter.IsAttacking);
+        viewer.OnClickedPlayStopAnim();
+        Assert.False(fighter.AniCtrl.animator.enabled);
     }
 }

@@ -297,6 +297,7 @@ public class MenuTests : IDisposable
         Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<PopupRankUpDown>() != null, 1));
         PopupRankUpDown rankUp = UnityEngine.Object.FindObjectOfType<PopupRankUpDown>();
         Assert.True(rankUp.goClaim.activeSelf && !rankUp.goOk.activeSelf);
+        Assert.Equal("Promotion", rankUp.lbTitle.text);
         Assert.Equal(1, Me.Rank);
 
         rankUp.OnClickedClaim();
@@ -310,7 +311,9 @@ public class MenuTests : IDisposable
     {
         StartToMainMenu();
         Me.Donation = 30;
-        PlayFabStandIn.UpdateFromServer(Me.PlayFabId, null, "COMMON", new Newtonsoft.Json.Linq.JObject { ["ccn"] = 1 }); // as the server's day change
+        var common = Newtonsoft.Json.Linq.JObject.Parse(PlayFabStandIn.GetUserReadOnlyData(Me.PlayFabId, "COMMON"));
+        common["ccn"] = 1; // as the server writes it
+        PlayFabStandIn.UpdateUserReadOnlyData(Me.PlayFabId, new Dictionary<string, string> { ["COMMON"] = common.ToString() });
         server.Push(Me.PlayFabId, MessageFromServerType.DAILY_RESET, new MS_DailyReset());
         Assert.True(Run(() => Me.Property.CountChangedName == 1, 3));
         Assert.Equal(0, Me.Donation);
