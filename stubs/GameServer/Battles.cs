@@ -15,7 +15,7 @@ namespace GameServerStandIn
         private class Battle
         {
             public bool Pve, Paused;
-            public int Mode, Idx, Speed = 1, PlayerHP = 1, ChallengerHP = 1, TimeLeft = BattleSeconds;
+            public int Mode, Map, Idx, Speed = 1, PlayerHP = 1, ChallengerHP = 1, TimeLeft = BattleSeconds;
             public double Acc;
             public string OpponentId, OpponentName;
         }

@@ -94,7 +94,8 @@ namespace GameServerStandIn
                     ReadyBattleRequest r = Fill<ReadyBattleRequest>(body);
                     PlayerState.Opponents ops = GetOpponents(p, r.gameMode);
                     int idx = Array.IndexOf(ops.Ids, r.challengerId);
-                    StartBattle(p, new Battle { Mode = r.gameMode, Idx = idx >= 0 ? idx : ops.Idx, OpponentId = r.challengerId, OpponentName = "Fighter " + ((idx >= 0 ? idx : ops.Idx) + 1) });
+                    // The client never sets the challenger's id (FightBattleResponse has none): the list's current opponent then.
+                    StartBattle(p, new Battle { Mode = r.gameMode, Map = r.map, Idx = idx >= 0 ? idx : ops.Idx, OpponentId = string.IsNullOrEmpty(r.challengerId) ? ops.Ids[ops.Idx] : r.challengerId, OpponentName = "Fighter " + ((idx >= 0 ? idx : ops.Idx) + 1) });
                     return ErrorCode.OK;
                 }
                 case RequestType.SKIP_BATTLE:

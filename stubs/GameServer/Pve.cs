@@ -95,6 +95,10 @@ namespace GameServerStandIn
             playerLog.tpd = s[0]; playerLog.tad = s[1]; playerLog.th = s[2];
             challengerLog.tpd = s[3]; challengerLog.tad = s[4]; challengerLog.th = s[5];
             playerLog.tm = challengerLog.tm = BattleSeconds - b.TimeLeft;
+            playerLog.mId = challengerLog.mId = b.Map;
+            // The fighters as the replay dresses them (BattleStartUI.InitItemEquippedReplay): character, abilities, weapon.
+            FillBuild(playerLog, PlayerBuild(p));
+            FillBuild(challengerLog, b.Pve ? TowerBuild(p.TowerLevel) : OpponentBuild(b.Idx));
             playerLog.oId = challengerLog.lId;
             challengerLog.oId = playerLog.lId;
             challengerLog.tl = (int)TYPELOG.ATTACK;
@@ -105,6 +109,45 @@ namespace GameServerStandIn
             defense.tl = (int)TYPELOG.DEFENSE;
             defense.r = playerLog.r == 0 ? 1 : playerLog.r == 1 ? 0 : playerLog.r;
             AddBattleLog(b.OpponentId, "DefenseLog", defense);
+        }
+
+        private static void FillBuild(PFBattleLogInfo log, List<GeneralItemEquipped> build)
+        {
+            GeneralItemEquipped fighter = build.Find(x => x.itemClass == "Character");
+            log.cId = fighter?.id ?? 0;
+            log.clv = fighter?.level ?? 1;
+            log.skl = build.Where(x => x.itemClass == "Ability").Select(x => new PFBattleLogSkill { id = x.id, lvl = x.level }).ToList();
+            log.item = build.Where(x => x.itemClass == "Weapon" || x.itemClass == "Equipment").Select(x => new PFBattleLogItem { id = x.id }).ToList();
+        }
+
+        /// <summary>The player's fighter and abilities as the server last had them saved, else the first fighter.</summary>
+        private List<GeneralItemEquipped> PlayerBuild(PlayerState p)
+        {
+            var build = new List<GeneralItemEquipped>();
+            Newtonsoft.Json.Linq.JArray chars = cfg.Table("ConfigCharacter");
+            p.Equipped.TryGetValue("CharacterEquipped", out string c);
+            int charId = c != null ? I(Newtonsoft.Json.Linq.JObject.Parse(c)["Characters"]?.FirstOrDefault(), "id") : 0;
+            if (charId == 0 && chars.Count > 0) charId = I(chars[0], "id");
+            build.Add(new GeneralItemEquipped { id = charId, itemClass = "Character", level = 1 });
+            if (p.Equipped.TryGetValue("AbilityEquipped", out string a))
+                foreach (var x in Newtonsoft.Json.Linq.JObject.Parse(a)["Abilities"] ?? new Newtonsoft.Json.Linq.JArray())
+                    build.Add(new GeneralItemEquipped { id = I(x, "id"), itemClass = "Ability", level = p.AbilityLevels.TryGetValue(I(x, "id"), out int lv) ? lv : 1 });
+            return build;
+        }
+
+        /// <summary>The guardian of the tower floor (ConfigPVETowerTheLight): fighter, abilities and weapon.</summary>
+        private List<GeneralItemEquipped> TowerBuild(int floor)
+        {
+            var build = new List<GeneralItemEquipped>();
+            Newtonsoft.Json.Linq.JObject row = cfg.Find("ConfigPVETowerTheLight", "id", floor);
+            if (row == null) return build;
+            var fighter = Newtonsoft.Json.Linq.JObject.Parse((string)row["fighterNPCData"] ?? "{}");
+            build.Add(new GeneralItemEquipped { id = I(fighter, "id"), itemClass = "Character", level = I(fighter, "level", 1) });
+            foreach (var x in Newtonsoft.Json.Linq.JObject.Parse((string)row["listAbilityNPCData"] ?? "{}")["listAbility"] ?? new Newtonsoft.Json.Linq.JArray())
+                build.Add(new GeneralItemEquipped { id = I(x, "id"), itemClass = "Ability", level = I(x, "level", 1) });
+            string weapon = (string)row["weaponNPCData"];
+            if (!string.IsNullOrEmpty(weapon)) build.Add(new GeneralItemEquipped { id = I(Newtonsoft.Json.Linq.JObject.Parse(weapon), "id"), itemClass = "Weapon", level = 1 });
+            return build;
         }
 
         private static void AddBattleLog(string playFabId, string key, PFBattleLogInfo log)

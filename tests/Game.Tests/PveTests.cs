@@ -217,4 +217,43 @@ public class PveTests : IDisposable
         Assert.True(Run(() => box.activeSelf)); // ServerErrorHandler's box for NOT_ENOUGH_GEM
         Assert.Equal(5, Server.Gem);
     }
+
+    [Fact]
+    public void AFightsReplayIsUploadedThenPlaysBackFromItsAttackLogToTheSameResult()
+    {
+        string replayFiles = System.IO.Path.Combine(Application.persistentDataPath, "ReplayFiles");
+        if (System.IO.Directory.Exists(replayFiles)) System.IO.Directory.Delete(replayFiles, true); // a new device
+        StartToTower();
+        MenuMatchmakingUI menu = Find<MenuMatchmakingUI>();
+        menu.SetGameMode((int)GameMode.VS_1_1_AUTO);
+        Assert.True(Run(() => Me.opponentDataDetails != null && Me.opponentDataDetails.Count == 9));
+        menu.OnClickedFight();
+        Assert.True(Run(() => SceneManager.GetActiveScene().name.StartsWith("scene_battle") && Find<BattleStartUI>() != null && Find<BattleStartUI>().isActiveAndEnabled));
+        Run(() => false, 0.3);
+        Find<BattleStartUI>().OnClickedStartBattle();
+        Assert.True(Run(() => GameController.Instance.startedGame));
+        Time.timeScale = 4f; // the fight and its replay at x4, to keep the test short
+        BaseCharacter enemy = GameController.Instance.enemy.Character;
+        enemy.currentHP = Mathf.Min(enemy.currentHP, 3 * Mathf.CeilToInt(GameController.Instance.player.Character.totalAttr.atkDamage) + 1);
+        Assert.True(Run(() => Find<ResultDialogUI>() != null && Find<ResultDialogUI>().isActiveAndEnabled, 15));
+        PFBattleLogInfo log = Me.attackLogs.logs[0];
+        // The result dialog uploaded the fight's replay to the player's PlayFab entity files, named for its log.
+        Assert.True(Run(() => FilesReplayManager.filesReplay.GlobalFileLock == 0 && System.IO.Directory.GetFiles(System.IO.Path.Combine(PlayFabStandIn.Folder, "Files"), "*_" + log.lId, System.IO.SearchOption.AllDirectories).Length == 1));
+        Find<ResultDialogUI>().OnClickedOK();
+        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui"));
+        Time.timeScale = 4f;
+        System.IO.Directory.Delete(replayFiles, true); // the replay comes back from PlayFab, as on another device
+
+        var row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
+        row.challengerLogInfo = log;
+        row.playerLogInfo = null; // as PopupBattleLogUI fills a row
+        row.UpdateUIComp();
+        row.OnClickedReplay();
+        Assert.True(Run(() => UltimateReplay.ReplayManager.IsReplaying, 15));
+        Assert.Equal(MatchType.ReplayMatch_AttackLog, Singleton<MatchTypeManager>.Instance.matchType);
+        ResultDialogUI shown = null;
+        Assert.True(Run(() => (shown = Find<ResultDialogUI>()) != null && shown.isActiveAndEnabled, 15));
+        Assert.Equal(GameController.ResultMatch.Win, (GameController.ResultMatch)shown.Parameter);
+        Time.timeScale = 1f;
+    }
 }

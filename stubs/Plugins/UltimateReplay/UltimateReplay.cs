@@ -160,6 +160,14 @@ namespace UltimateReplay
             return s_Objects.ToList();
         }
 
+        // The editor gives an object a ReplayObject with its first ReplayBehaviour; a scene that names only the behaviour
+        // gets it here, before its states are taken or applied.
+        static void AdoptBehaviours()
+        {
+            foreach (ReplayBehaviour b in FindObjectsOfType<ReplayBehaviour>())
+                if (b.GetComponentInParent<ReplayObject>() == null) b.gameObject.AddComponent<ReplayObject>();
+        }
+
         static void Renumber()
         {
             s_NextId = 0;
@@ -170,6 +178,7 @@ namespace UltimateReplay
         {
             ReplayManager m = Instance;
             if (IsReplaying) StopPlayback();
+            AdoptBehaviours();
             Renumber();
             m.recordStream = new MemoryStream();
             m.recordWriter = new BinaryWriter(m.recordStream);
@@ -196,6 +205,7 @@ namespace UltimateReplay
             byte[] data = PlaybackData();
             if (data == null || data.Length == 0) { Debug.LogWarning("ReplayManager: no replay to play"); return; }
             m.snapshots = Read(data);
+            AdoptBehaviours();
             Renumber();
             m.playTime = m.snapshots[0].time;
             m.appliedFrame = 0;
