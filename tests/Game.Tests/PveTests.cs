@@ -19,6 +19,7 @@ public class PveTests : IDisposable
         EngineHost.Reset();
         PlayFabStandIn.Reset();
         PlayerPrefs.DeleteAll();
+        Time.timeScale = 1f;
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
         Application.logMessageReceived += OnLog;
@@ -27,6 +28,7 @@ public class PveTests : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
+        Time.timeScale = 1f;
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
@@ -254,6 +256,5 @@ public class PveTests : IDisposable
         ResultDialogUI shown = null;
         Assert.True(Run(() => (shown = Find<ResultDialogUI>()) != null && shown.isActiveAndEnabled, 15));
         Assert.Equal(GameController.ResultMatch.Win, (GameController.ResultMatch)shown.Parameter);
-        Time.timeScale = 1f;
     }
 }
