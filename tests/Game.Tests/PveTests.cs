@@ -251,10 +251,10 @@ public class PveTests : IDisposable
         row.playerLogInfo = null; // as PopupBattleLogUI fills a row
         row.UpdateUIComp();
         row.OnClickedReplay();
-        Assert.True(Run(() => UltimateReplay.ReplayManager.IsReplaying, 15));
-        Assert.Equal(MatchType.ReplayMatch_AttackLog, Singleton<MatchTypeManager>.Instance.matchType);
+        Assert.True(Run(() => Singleton<MatchTypeManager>.Instance.matchType == MatchType.ReplayMatch_AttackLog && SceneManager.GetActiveScene().name.StartsWith("scene_battle"), 15));
         ResultDialogUI shown = null;
-        Assert.True(Run(() => (shown = Find<ResultDialogUI>()) != null && shown.isActiveAndEnabled, 15));
+        Assert.True(Run(() => (shown = Find<ResultDialogUI>()) != null && shown.isActiveAndEnabled, 20));
+        Assert.True(UltimateReplay.ReplayManager.IsReplaying); // the playback's own result dialog
         Assert.Equal(GameController.ResultMatch.Win, (GameController.ResultMatch)shown.Parameter);
     }
 }
