@@ -87,13 +87,13 @@ public class SocialTests : IDisposable
 
         Me.Property.Gold = 999;
         create.inputClanName.text = "Alpha";
-        Assert.NotNull(Tap(create.OnClickedCreate));
+        Assert.Equal(I2.Loc.ScriptLocalization.UI_NOT_ENOUGH_GOLD, Tap(create.OnClickedCreate));
         UIManager.messageBox.OnBtnClick(1);
         Me.Property.Gold = 1000;
         foreach (string bad in new[] { "", "admin" })
         {
             create.inputClanName.text = bad;
-            Assert.NotNull(Tap(create.OnClickedCreate));
+            Assert.Equal(I2.Loc.ScriptLocalization.ERROR_CODE_30021, Tap(create.OnClickedCreate));
             UIManager.messageBox.OnBtnClick(1);
         }
         Assert.Equal(1000, server.Player(Me.PlayFabId).Gold);
@@ -113,8 +113,7 @@ public class SocialTests : IDisposable
         create.inputDescription.text = "We fight";
         create.OnChangedJoinType(1);
         create.OnClickedChangeSetting();
-        Assert.True(Until(() => member.Pushed(MessageFromServerType.CHANGED_CLAN_SETTING)));
-        Assert.Equal((int)ClanJoinType.INVITATION, ADDataManager.myClanInfo.jt);
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.CHANGED_CLAN_SETTING) && ADDataManager.myClanInfo.jt == (int)ClanJoinType.INVITATION));
         Assert.Equal("We fight", ADDataManager.myClanInfo.desc);
     }
 
@@ -150,8 +149,7 @@ public class SocialTests : IDisposable
         Assert.True(Until(() => mine.lbCountMember.text == "2/30"));
         mine.OnClickedLeaveClan();
         UIManager.messageBox.OnBtnClick(1); // Yes
-        Assert.True(Until(() => leader.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN)));
-        Assert.False(Me.joinedClan);
+        Assert.True(Until(() => leader.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN) && !Me.joinedClan));
         Assert.Null(server.Player(Me.PlayFabId).ClanId);
         hub.CloseDialog();
 
@@ -198,12 +196,10 @@ public class SocialTests : IDisposable
         row.OnClickedButton();
         mine.OnClickedPromote();
         UIManager.messageBox.OnBtnClick(1); // Yes
-        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_PROMOTED)));
-        Assert.Equal((int)ClanMemberType.ELDER, row.memberType);
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_PROMOTED) && row.memberType == (int)ClanMemberType.ELDER));
         mine.OnClickedDemote();
         UIManager.messageBox.OnBtnClick(1);
-        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_DEMOTED)));
-        Assert.Equal((int)ClanMemberType.MEMBER, row.memberType);
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_DEMOTED) && row.memberType == (int)ClanMemberType.MEMBER));
 
         mine.inputMail.text = "War at nine";
         mine.OnClickedSendMail();
@@ -214,9 +210,8 @@ public class SocialTests : IDisposable
 
         mine.OnClickedKick();
         UIManager.messageBox.OnBtnClick(1);
-        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN)));
+        Assert.True(Until(() => member.Pushed(MessageFromServerType.MEMBER_LEFT_CLAN) && !row.gameObject.activeSelf));
         Assert.Null(server.Player("MEMBER03").ClanId);
-        Assert.False(row.gameObject.activeSelf);
     }
 
     [Fact]
