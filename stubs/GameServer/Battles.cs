@@ -126,6 +126,7 @@ namespace GameServerStandIn
                 userExp = p.Exp, expReward = exp, rankPointChanged = rp, playerLog = playerLog, challengerLog = challengerLog,
                 battleWinReward = win, levelChangedInfo = levelUp, rankChangedInfo = RankChange(p)
             });
+            if (rp != 0) foreach (string id in playerPeer.Keys.ToList()) PushLocked(id, MessageFromServerType.UPDATE_LEADERBOARD, new MS_NotiUpdateLeaderboard { resultBattle = result });
         }
 
         /// <summary>Account level from ConfigAccountLevel's cumulative XP; the level's gem reward is granted.</summary>
