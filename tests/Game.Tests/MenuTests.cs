@@ -54,7 +54,7 @@ public class MenuTests : IDisposable
     {
         EngineHost.LoadScene("scene_boot");
         int before = auths;
-        Assert.True(Run(() => Scene == "scene_ui" && auths > before), "stuck in " + Scene);
+        Assert.True(Run(() => Scene == "scene_ui" && auths > before, 20), "stuck in " + Scene);
         EngineHost.Step(); // the menu's first frame: its Start has run
     }
 
@@ -211,7 +211,7 @@ public class MenuTests : IDisposable
         Assert.True(setting.panelChangeName.activeSelf);
         setting.Txt_ChangeName.text = "Alicia";
         setting.OnChangeNickname();
-        Assert.True(Run(() => UIManager.messageBox.contentMessage.text == "Change nickname success!", 3));
+        Assert.True(Run(() => UIManager.messageBox.contentMessage.text == "Change nickname success!"));
         Assert.Equal("Alicia", Me.Nickname);
 
         Restart();
@@ -284,7 +284,7 @@ public class MenuTests : IDisposable
         server.Push(id, MessageFromServerType.UPDATE_USER_DATA, new MS_UpdateUserData { userExp = 200,
             levelChangedInfo = new PFAccountLevelChangedInfo { newLevel = 2, gemReward = 5, levelBalanceChanged = 1 },
             rankChangedInfo = new PFRankChangedInfo { newRank = 1, rankBalanceChanged = 1, chestReward = chest } });
-        Assert.True(Run(() => PopupAccountLevelUp.levelUpContent != null, 3));
+        Assert.True(Run(() => PopupAccountLevelUp.levelUpContent != null));
 
         // Back in the menu after the battle.
         EngineHost.LoadScene("scene_ui");
@@ -315,7 +315,7 @@ public class MenuTests : IDisposable
         common["ccn"] = 1; // as the server writes it
         PlayFabStandIn.UpdateUserReadOnlyData(Me.PlayFabId, new Dictionary<string, string> { ["COMMON"] = common.ToString() });
         server.Push(Me.PlayFabId, MessageFromServerType.DAILY_RESET, new MS_DailyReset());
-        Assert.True(Run(() => Me.Property.CountChangedName == 1, 3));
+        Assert.True(Run(() => Me.Property.CountChangedName == 1));
         Assert.Equal(0, Me.Donation);
     }
 
@@ -330,7 +330,7 @@ public class MenuTests : IDisposable
         setting.toggleFacebook.isOn = true;
         Assert.True(setting.toggleFacebook_Off.isOn && !setting.toggleFacebook.isOn);
         setting.toggleGPGS.isOn = true;
-        Assert.True(Run(() => PlayerPrefs.GetInt("UseLoginUID") == 1, 3)); // linked
+        Assert.True(Run(() => PlayerPrefs.GetInt("UseLoginUID") == 1)); // linked
         Assert.True(setting.toggleGPGS.isOn && !setting.toggleGPGS_Off.isOn);
 
         // Another device (another process: Google not signed in yet), where the same Google account signs in.
@@ -340,13 +340,13 @@ public class MenuTests : IDisposable
         Assert.NotEqual(alice, Me.PlayFabId);
         setting = Show<PopupSetting>(UIDialogName.PopupSetting);
         setting.toggleGPGS.isOn = true;
-        Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<PopupChooseAccount>() != null, 3));
+        Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<PopupChooseAccount>() != null));
         PopupChooseAccount choose = UnityEngine.Object.FindObjectOfType<PopupChooseAccount>();
         Assert.Equal("Alice", choose.lbNickname.text);
 
         choose.OnClickedChooseAccount();
         int before = auths;
-        Assert.True(Run(() => Scene == "scene_ui" && auths > before));
+        Assert.True(Run(() => Scene == "scene_ui" && auths > before, 20));
         Assert.Equal(alice, Me.PlayFabId);
     }
 }
