@@ -15,6 +15,12 @@ namespace GameServerStandIn
             return new PFMemberInfoDetail { eId = p.PlayFabId, nn = p.Nickname, lv = p.Level, mt = mt, rp = p.RankPoint, r = p.Rank, dn = p.Donation };
         }
 
+        /// <summary>The player's clan, name and role in their PlayFab read-only "COMMON" (clanMemberInfo), read at sign-in; no clan: an empty id.</summary>
+        private static void Membership(string playFabId, Clan clan, int mt)
+        {
+            PlayFab.PlayFabStandIn.UpdateUserReadOnlyFields(playFabId, "COMMON", new Newtonsoft.Json.Linq.JObject { ["clanMemberInfo"] = new Newtonsoft.Json.Linq.JObject { ["clanId"] = clan?.Id ?? "", ["cn"] = clan?.Info.cn ?? "", ["mt"] = mt } });
+        }
+
         private void ToClan(Clan clan, MessageFromServerType type, SGUBaseMessageFromServer msg)
         {
             foreach (string id in clan.Members.Keys.ToList()) PushLocked(id, type, msg);
@@ -25,6 +31,7 @@ namespace GameServerStandIn
             clan.Members[p.PlayFabId] = MemberOf(p, (int)ClanMemberType.MEMBER);
             clan.Applicants.Remove(p.PlayFabId);
             p.ClanId = clan.Id;
+            Membership(p.PlayFabId, clan, (int)ClanMemberType.MEMBER);
             ToClan(clan, MessageFromServerType.MEMBER_JOINED_CLAN, new MS_MemberJoinedClan { clanId = clan.Id, clanName = clan.Info.cn, memberPFId = p.PlayFabId, memberInfo = clan.Members[p.PlayFabId] });
         }
 
@@ -48,6 +55,7 @@ namespace GameServerStandIn
                     clan.Members[p.PlayFabId] = MemberOf(p, (int)ClanMemberType.LEADER);
                     clans[clan.Id] = clan;
                     p.ClanId = clan.Id;
+                    Membership(p.PlayFabId, clan, (int)ClanMemberType.LEADER);
                     w.Put(clanCounter); w.Put(p.Gold); w.Put(p.PlayFabId); w.Put(clan.Id);
                     return ErrorCode.OK;
                 }
@@ -107,6 +115,7 @@ namespace GameServerStandIn
                     if (me.mt == (int)ClanMemberType.LEADER && my.Members.Count > 1) return ErrorCode.CLAN_LEADER_LEAVE_INVALID;
                     my.Members.Remove(p.PlayFabId);
                     p.ClanId = null;
+                    Membership(p.PlayFabId, null, 0);
                     if (my.Members.Count == 0) clans.Remove(my.Id);
                     else AfterReply = () => ToClan(my, MessageFromServerType.MEMBER_LEFT_CLAN, new MS_MemberLeftClan { memberPFId = p.PlayFabId });
                     return ErrorCode.OK;
@@ -161,6 +170,8 @@ namespace GameServerStandIn
                     bool selfDemoted = r.newTargetMemberType == (int)ClanMemberType.LEADER && target != me;
                     target.mt = r.newTargetMemberType;
                     if (selfDemoted) me.mt = (int)ClanMemberType.CO_LEADER; // handing over the lead
+                    Membership(r.targetPFId, my, target.mt);
+                    if (selfDemoted) Membership(p.PlayFabId, my, me.mt);
                     w.Put(r.newTargetMemberType); w.Put(r.targetPFId); w.Put(selfDemoted);
                     AfterReply = () =>
                     {
@@ -181,6 +192,7 @@ namespace GameServerStandIn
                         ToClan(my, MessageFromServerType.MEMBER_LEFT_CLAN, new MS_MemberLeftClan { memberPFId = target, isBeKicked = true });
                         my.Members.Remove(target);
                         GetPlayer(target).ClanId = null;
+                        Membership(target, null, 0);
                     };
                     return ErrorCode.OK;
                 }
@@ -227,8 +239,11 @@ namespace GameServerStandIn
                     if (p.Donation >= I(cfg.Find("ConfigLeagueMatch", "rank", p.Rank), "dailyDonationLimit", 60)) return ErrorCode.CLAN_DONATION_DAILY_LIMITED;
                     req.dInfo.cr++;
                     p.Donation++;
-                    PlayFab.PlayFabServerDrops.AddItemExp(req.s, req.dInfo.cId.ToString(), 1);
-                    PlayFab.PlayFabServerDrops.AddItemExp(p.PlayFabId, req.dInfo.cId.ToString(), -1);
+                    PlayerState requester = GetPlayer(req.s);
+                    requester.AbilityExp[req.dInfo.cId] = (requester.AbilityExp.TryGetValue(req.dInfo.cId, out int got) ? got : 0) + 1;
+                    p.AbilityExp[req.dInfo.cId] = Math.Max(0, (p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) ? had : 0) - 1);
+                    PlayFab.PlayFabServerDrops.SetItemExp(req.s, req.dInfo.cId.ToString(), requester.AbilityExp[req.dInfo.cId]);
+                    PlayFab.PlayFabServerDrops.SetItemExp(p.PlayFabId, req.dInfo.cId.ToString(), p.AbilityExp[req.dInfo.cId]);
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
                     AfterReply = () =>
                     {

@@ -40,7 +40,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Keeps the parameters by hash and the state each layer was last told to play (default "Idle"). The fighters'
-    /// controller is played as values: AttackTrigger (or SpecialAttackTrigger) enters "Attack" for AttackLength seconds at
+    /// controller is played as values: AttackTrigger (or SpecialAttackTrigger) enters "Attack" (from any other state) for AttackLength seconds at
     /// the animator's speed and sends the clip's event half way, "Shoot" for the ranged weapon layers (Weapon 6, 18, 21)
     /// else "Hit"; AbilityTrigger/ActionTrigger enter "Cast", whose "ReadySkill" event comes after CastEventTime and
     /// which CastEndTrigger ends; Death1Trigger enters "Death". A finished state goes back to the last idle state played.
@@ -101,7 +101,22 @@ namespace UnityEngine
         T GetParam<T>(int hash) { return m_Values.TryGetValue(hash, out object v) && v is T t ? t : default(T); }
 
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public void SetBool(int id, bool value) { SetParam(id, AnimatorControllerParameterType.Bool, value); }
+        public void SetBool(int id, bool value)
+        {
+            string n; lock (s_Names) s_Names.TryGetValue(id, out n);
+            if (value && !GetParam<bool>(id) && n != null && BoolEvents.TryGetValue(n, out string e)) Enter(n, BoolStateLength, e, null, BoolStateLength);
+            SetParam(id, AnimatorControllerParameterType.Bool, value);
+        }
+
+        /// <summary>
+        /// The tutorial NPC's chat box: a bool turned on plays its clip (BoolStateLength seconds), whose end sends the
+        /// event: isStartRight/Left the box in, then ShowNextContent (its first line); isEndRight/Left out, then OnCompleteStep.
+        /// </summary>
+        public static float BoolStateLength = 0.3f;
+        static readonly Dictionary<string, string> BoolEvents = new Dictionary<string, string>
+        {
+            ["isStartRight"] = "ShowNextContent", ["isStartLeft"] = "ShowNextContent", ["isEndRight"] = "OnCompleteStep", ["isEndLeft"] = "OnCompleteStep",
+        };
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return GetParam<bool>(id); }
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
@@ -150,8 +165,9 @@ namespace UnityEngine
         void IEngineTick.Tick(float dt)
         {
             if (Consume("Death1Trigger")) { Enter("Death", float.PositiveInfinity, null, null, 0f); return; }
-            bool special = Consume("SpecialAttackTrigger");
-            if (Consume("AttackTrigger") || special)
+            bool attacking = m_StateTime >= 0f && StateOf(0) == StringToHash("Attack"); // a running attack takes the next trigger when it ends
+            bool special = !attacking && Consume("SpecialAttackTrigger");
+            if (!attacking && Consume("AttackTrigger") || special)
             {
                 int w = GetInteger("Weapon");
                 Enter("Attack", AttackLength, w == 6 || w == 18 || w == 21 ? "Shoot" : "Hit", 0, AttackLength / 2f);
