@@ -17,8 +17,14 @@ public class MenuTests : IDisposable
     readonly List<string> logs = new List<string>();
     int auths;
 
+    // This class's own PlayFab and device folders: a second start reads them again, and other runs on the machine share
+    // the default ones.
+    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MenuTests-" + Guid.NewGuid().ToString("N"));
+
     public MenuTests()
     {
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
         Program.RegisterScenes();
         EngineHost.Reset();
         PlayFabStandIn.Reset();
@@ -37,6 +43,9 @@ public class MenuTests : IDisposable
         Environment.SetEnvironmentVariable("GPGS_ACCOUNT", null);
         GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
         LocalizationManager.CurrentLanguage = "English";
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", null);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
     }
 
     void OnLog(string message, string stack, LogType type)
