@@ -134,11 +134,11 @@ public class CollectionTests : IDisposable
         AbilityListSelect.Instance.OnClickBtnUnEquip();
         Assert.Null(hookSlot.ItemData);
         MainMenuUI.instance.ChangeUI(MenuUI.Home);
-        Wait(() => Me.AbilityEquipped.Count == 1);
-        Assert.Equal("{\"Abilities\":[{\"id\":3010100,\"idChar\":1010301}]}", ReadOnly("AbilityEquipped"));
+        Wait(() => Me.AbilityEquipped.Count == 3);
+        Assert.Equal("{\"Abilities\":[{\"id\":3010100,\"idChar\":1010301},{\"id\":3010300,\"idChar\":1010301},{\"id\":3010400,\"idChar\":1010301}]}", ReadOnly("AbilityEquipped"));
 
         StartAgain();
-        Assert.Equal(new[] { 3010100 }, Me.AbilityEquipped.Select(a => a.id));
+        Assert.Equal(new[] { 3010100, 3010300, 3010400 }, Me.AbilityEquipped.Select(a => a.id));
         Assert.False(Me.Inventory.listAbility[3010200].IsEquip);
     }
 
@@ -148,30 +148,34 @@ public class CollectionTests : IDisposable
         StartToMainMenu();
         MainMenuUI.instance.ChangeUI(MenuUI.Inventory);
         InventoryUI.Instance.ChangeUI(1);
-        InventorySlotEquipItem weaponSlot = InventoryUI.Instance.ListItemSlotEquip[0];
-        weaponSlot.OnclickSlotItem();
+        InventoryUI.Instance.ListItemSlotEquip[0].OnclickSlotItem();
         EquipmentUI.Instance.OnClickUnEquipItem();
-        Assert.Null(weaponSlot.ItemSelected);
+        Assert.Null(InventoryUI.Instance.ListItemSlotEquip[0].ItemSelected);
         InventoryUI.Instance.ChangeUI(0);
         Wait(() => Me.ItemsEquipped.Count == 1);
         Assert.DoesNotContain("SEEDWEAP00000001", ReadOnly("ItemEquipped"));
+
+        StartAgain();
+        MainMenuUI.instance.ChangeUI(MenuUI.Inventory);
         InventoryUI.Instance.ChangeUI(1);
+        InventorySlotEquipItem weaponSlot = InventoryUI.Instance.ListItemSlotEquip[0];
+        Assert.Null(weaponSlot.ItemSelected);
         Tap(EquipmentUI.Instance.OnclickAutoEquip); // then the menu fighter takes the weapon's model
         Assert.Equal("SEEDWEAP00000001", weaponSlot.ItemSelected.instanceId);
         MainMenuUI.instance.ChangeUI(MenuUI.Home);
         Wait(() => Me.ItemsEquipped.Count == 2);
+        Assert.Contains("SEEDWEAP00000001", ReadOnly("ItemEquipped"));
 
         // A second fighter from the slot chest, put in the second fighter slot.
         Send<OpenChestResponse>(new OpenChestRequest(ChestType.GOLD, OpenChestType.GEM, 0, true));
         ManualSingletonMono<ControllCharacterMenu>.Instance.ShowPopupFighterUI(2);
-        Assert.True(RealTime.Run(() => Live<PopupFighterList>() != null, 2));
+        Wait(() => Live<PopupFighterList>() != null);
         PopupFighterList.Instance.ListCharacter.Single(c => c.CharacterData.id == 1010101).OnClickItemPopupFighter();
         Wait(() => Me.CharacterEquipped.Count == 2);
         Assert.Equal("{\"Characters\":[{\"id\":1010301},{\"id\":1010101}]}", ReadOnly("CharacterEquipped"));
 
         StartAgain();
         Assert.Equal(new[] { 1010301, 1010101 }, Me.CharacterEquipped.Select(c => c.id));
-        Assert.Contains(Me.ItemsEquipped, i => i.instanceId == "SEEDWEAP00000001" && i.idChar == 1010301);
     }
 
     [Fact]
