@@ -40,6 +40,22 @@ namespace GameServerStandIn
             return (string)offer?["CustomData"]?["productId"];
         }
 
+        /// <summary>A PVP battle's end counts toward the PlayMatch quests (and WinMatch on a win); the battle pass is pushed,
+        /// naming a quest the battle finished.</summary>
+        private void QuestsAfterBattle(PlayerState p, bool won)
+        {
+            string finished = null;
+            foreach (JObject q in cfg.Table("ConfigBattlePass").OfType<JObject>())
+            {
+                string type = (string)q["questType"], id = (string)q["questID"];
+                if (type != "PlayMatch" && !(won && type == "WinMatch")) continue;
+                int c = p.Quests.TryGetValue(id, out int had) ? had : 0;
+                p.Quests[id] = c + 1;
+                if (c + 1 == I(q, "questTarget")) finished = id;
+            }
+            PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_BATTLEPASS_DATA, new MS_UpdateBattlePass { battlePassQuest = BattlePass(p), IDQuestComplete = finished });
+        }
+
         /// <summary>The player's battle pass: the quests of ConfigBattlePass with their progress, and a claim flag for each
         /// reward level from level 2 on (the client shows reward index i as level i + 2).</summary>
         private BattlePassQuest BattlePass(PlayerState p)

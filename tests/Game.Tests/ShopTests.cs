@@ -289,4 +289,17 @@ public class ShopTests : IDisposable
         pass.ListItemReward[0].OnClickClamReward(); // level 2, reached
         Assert.True(Run(() => Me.BattlePassQuest.Reward[0] == 1));
     }
+
+    [Fact]
+    public void J29_ABattlesEndCountsTowardTheQuestsAndPushesTheBattlePass()
+    {
+        bool ready = false;
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest("rival", GameMode.VS_1_1_AUTO, Map.FloatingIsland), (r, state, unit) => ready = state == SGURequestUnit.State.Completed);
+        Assert.True(Run(() => ready));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0)); // the rival falls: a win
+        Assert.True(Run(() => Me.BattlePassQuest.DailyQuest?.DataQuest.Find(q => q.id == "DQ_WIN_1")?.c == 1));
+        QuestCell played = Me.BattlePassQuest.DailyQuest.DataQuest.Find(q => q.id == "DQ_PLAY_1");
+        Assert.Equal((6, 1), (played.c, played.f));
+        Assert.Equal(1, Me.BattlePassQuest.WeeklyQuest.WeeklyIndex[0].DataQuest.Find(q => q.id == "WQ_WIN_1").c);
+    }
 }
