@@ -73,6 +73,12 @@ public class TutorialTests : IDisposable
         NpcSaysThenNext("I will show you around.");
         Assert.True(RealTime.Run(() => UserData("Tutorial_Step") == "1", 3));
 
+        // The seed's new player owns two abilities; the pick takes four: two more cards, as from a chest.
+        PlayFabStandIn.GrantItems(Me.PlayFabId, new List<ItemInstance>
+        {
+            new ItemInstance { ItemId = "3010300", ItemInstanceId = "TUTABIL3", ItemClass = "Ability", CustomData = new Dictionary<string, string> { ["item_level"] = "1" } },
+            new ItemInstance { ItemId = "3010400", ItemInstanceId = "TUTABIL4", ItemClass = "Ability", CustomData = new Dictionary<string, string> { ["item_level"] = "1" } },
+        });
         EngineHost.Reset(); // the player starts again: it resumes at the saved main step
         StartToMainMenu();
         Assert.Equal(1, Me.Property.TutorialStep);
