@@ -55,7 +55,8 @@ namespace GameServerStandIn
                     if (string.IsNullOrWhiteSpace(r.newNickname)) return ErrorCode.INTERNAL_SERVER_ERROR;
                     p.Nickname = r.newNickname; p.CountChangedName++;
                     // As the game's server does through PlayFab: the display name of the next sign-in, and COMMON's count.
-                    PlayFab.PlayFabStandIn.UpdateFromServer(p.PlayFabId, p.Nickname, "COMMON", new JObject { ["ccn"] = p.CountChangedName });
+                    PlayFab.PlayFabStandIn.UpdateUserTitleDisplayName(p.PlayFabId, p.Nickname);
+                    PlayFab.PlayFabStandIn.UpdateUserReadOnlyFields(p.PlayFabId, "COMMON", new JObject { ["ccn"] = p.CountChangedName });
                     w.Put(p.Nickname);
                     return ErrorCode.OK;
                 }

@@ -110,7 +110,7 @@ namespace PlayFab
             state = null;
             seed = null;
             if (File.Exists(StatePath)) File.Delete(StatePath);
-            foreach (string sub in new[] { "Files", "Uploads", "ServerData", "FromServer" })
+            foreach (string sub in new[] { "Files", "Uploads", "ServerData", "ServerWrites" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
         }
 
@@ -148,24 +148,15 @@ namespace PlayFab
             if (resultCallback != null) resultCallback(result);
         }
 
-        static DateTime stateStamp;
         static readonly object stateGate = new object();
 
-        /// <summary>The state, read again when another process (the game server's writes) saved it since.</summary>
         static State Data
         {
             get
             {
-                lock (stateGate)
-                {
-                    DateTime stamp = File.Exists(StatePath) ? File.GetLastWriteTimeUtc(StatePath) : default;
-                    if (state == null || stamp != default && stamp != stateStamp)
-                    {
-                        state = stamp != default ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
-                        stateStamp = stamp;
-                    }
-                    return state;
-                }
+                if (state == null)
+                    state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                return state;
             }
         }
 
@@ -189,41 +180,115 @@ namespace PlayFab
             lock (stateGate)
             {
                 Directory.CreateDirectory(Folder);
-                string temp = StatePath + "." + Environment.ProcessId + ".tmp";
-                File.WriteAllText(temp, JsonConvert.SerializeObject(state, Formatting.Indented));
-                File.Move(temp, StatePath, true);
-                stateStamp = File.GetLastWriteTimeUtc(StatePath);
+                File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
             }
+        }
+
+        /// <summary>PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only data records.</summary>
+        public static void UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
+        {
+            ServerWrite(playFabId, new JObject { ["ReadOnlyData"] = JObject.FromObject(data) });
         }
 
         /// <summary>
-        /// PlayFab's server API UpdateUserReadOnlyData, as the game server calls it: sets the player's read-only
-        /// data records. False when no such player is stored here.
+        /// PlayFab's server API GetUserReadOnlyData for one key, as the game server calls it: the value, or null. From
+        /// another process, the saved state with the writes still queued for the player.
         /// </summary>
-        public static bool UpdateUserReadOnlyData(string playFabId, Dictionary<string, string> data)
+        public static string GetUserReadOnlyData(string playFabId, string key)
         {
+            if (string.IsNullOrEmpty(playFabId)) return null;
             lock (stateGate)
             {
                 Player p;
-                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-                foreach (var kv in data) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-                p.ReadOnlyDataVersion++;
-                Save();
-                return true;
+                UserDataRecord r;
+                if (loggedId != playFabId || state == null)
+                {
+                    State saved = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                    if (!saved.Players.TryGetValue(playFabId, out p)) return null;
+                    if (File.Exists(ServerWrites(playFabId)))
+                        foreach (string line in File.ReadAllLines(ServerWrites(playFabId)))
+                            if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
+                }
+                else if (!state.Players.TryGetValue(playFabId, out p)) return null;
+                return p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
             }
         }
 
-        /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
-        public static bool GrantItems(string playFabId, List<ItemInstance> items)
+        /// <summary>PlayFab's UpdateUserTitleDisplayName for a player, as the game server calls it on a rename.</summary>
+        public static void UpdateUserTitleDisplayName(string playFabId, string displayName)
         {
+            ServerWrite(playFabId, new JObject { ["DisplayName"] = displayName });
+        }
+
+        /// <summary>The game server's UpdateUserReadOnlyData of some fields inside a read-only value (a JSON object), the rest kept.</summary>
+        public static void UpdateUserReadOnlyFields(string playFabId, string key, JObject fields)
+        {
+            ServerWrite(playFabId, new JObject { ["ReadOnlyFields"] = new JObject { [key] = fields } });
+        }
+
+        /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
+        public static void GrantItems(string playFabId, List<ItemInstance> items)
+        {
+            ServerWrite(playFabId, new JObject { ["Inventory"] = JArray.FromObject(items) });
+        }
+
+        static string ServerWrites(string playFabId) { return Path.Combine(Folder, "ServerWrites", playFabId + ".json"); }
+
+        /// <summary>
+        /// A write of the game server: made at once when this process has that player signed in (a test runs the server in
+        /// process), else queued in Folder/ServerWrites/&lt;playFabId&gt;.json for the player's process, which makes it at its
+        /// next call (TakeServerWrites), so that one process alone writes the state.
+        /// </summary>
+        static void ServerWrite(string playFabId, JObject write)
+        {
+            if (string.IsNullOrEmpty(playFabId)) return;
             lock (stateGate)
             {
                 Player p;
-                if (string.IsNullOrEmpty(playFabId) || !Data.Players.TryGetValue(playFabId, out p)) return false;
-                p.Inventory.AddRange(items);
-                Save();
-                return true;
+                if (loggedId == playFabId && state != null && state.Players.TryGetValue(playFabId, out p))
+                {
+                    Apply(p, write);
+                    Save();
+                    return;
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(ServerWrites(playFabId)));
+                File.AppendAllText(ServerWrites(playFabId), write.ToString(Formatting.None) + "\n");
             }
+        }
+
+        static void Apply(Player p, JObject write)
+        {
+            foreach (var kv in (JObject)write["ReadOnlyData"] ?? new JObject())
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = (string)kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+            if (write["ReadOnlyData"] != null) p.ReadOnlyDataVersion++;
+            if (write["Inventory"] != null) p.Inventory.AddRange(write["Inventory"].ToObject<List<ItemInstance>>());
+            if (write["DisplayName"] != null) p.DisplayName = (string)write["DisplayName"];
+            foreach (var kv in (JObject)write["ReadOnlyFields"] ?? new JObject())
+            {
+                UserDataRecord old;
+                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
+                value.Merge(kv.Value);
+                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
+                p.ReadOnlyDataVersion++;
+            }
+        }
+
+        /// <summary>Makes the game server's queued writes for the player.</summary>
+        static Player TakeServerWrites(Player p)
+        {
+            string path = ServerWrites(p.PlayFabId);
+            if (!File.Exists(path)) return p;
+            lock (stateGate)
+            {
+                string taking = path + "." + Environment.ProcessId;
+                try { File.Move(path, taking, true); }
+                catch (IOException) { return p; }
+                foreach (string line in File.ReadAllLines(taking))
+                    if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
+                File.Delete(taking);
+                Save();
+            }
+            return p;
         }
 
         static T Clone<T>(T value)
@@ -246,48 +311,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return FromServer(PlayFabServerDrops.Take(Data.Players[loggedId]));
-        }
-
-        static string FromServerPath(string playFabId) { return Path.Combine(Folder, "FromServer", playFabId + ".json"); }
-
-        /// <summary>
-        /// What the game's server writes through PlayFab's server API, from its own process: a player's display name and
-        /// fields set inside a read-only data value (a JSON object). Kept in Folder/FromServer/&lt;playFabId&gt;.json until
-        /// that player's next call or sign-in takes it in.
-        /// </summary>
-        public static void UpdateFromServer(string playFabId, string displayName, string readOnlyKey = null, JObject readOnlyFields = null)
-        {
-            string path = FromServerPath(playFabId);
-            JObject pending = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
-            if (displayName != null) pending["DisplayName"] = displayName;
-            if (readOnlyKey != null)
-            {
-                JObject fields = pending["ReadOnly"] as JObject ?? (JObject)(pending["ReadOnly"] = new JObject());
-                JObject key = fields[readOnlyKey] as JObject ?? (JObject)(fields[readOnlyKey] = new JObject());
-                key.Merge(readOnlyFields);
-            }
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, pending.ToString());
-        }
-
-        static Player FromServer(Player p)
-        {
-            string path = FromServerPath(p.PlayFabId);
-            if (!File.Exists(path)) return p;
-            JObject pending = JObject.Parse(File.ReadAllText(path));
-            File.Delete(path);
-            if (pending["DisplayName"] != null) p.DisplayName = (string)pending["DisplayName"];
-            foreach (var kv in pending["ReadOnly"] as JObject ?? new JObject())
-            {
-                UserDataRecord old;
-                JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
-                value.Merge(kv.Value);
-                p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
-                p.ReadOnlyDataVersion++;
-            }
-            Save();
-            return p;
+            return TakeServerWrites(PlayFabServerDrops.Take(Data.Players[loggedId]));
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
@@ -313,7 +337,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = FromServer(Data.Players[id]);
+            Player p = TakeServerWrites(PlayFabServerDrops.Take(Data.Players[id]));
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
@@ -398,6 +422,7 @@ namespace PlayFab
         internal static GetPlayerCombinedInfoResultPayload Payload(Player p, GetPlayerCombinedInfoRequestParams q)
         {
             if (q == null) return null;
+            TakeServerWrites(p);
             ApplyRecharge(p);
             var r = new GetPlayerCombinedInfoResultPayload();
             if (q.GetUserAccountInfo)
