@@ -145,7 +145,7 @@ namespace GameServerStandIn
                         if (me == null) return ErrorCode.CLAN_NOT_FOUND;
                         if (string.IsNullOrEmpty(r.pfId) || GetPlayer(r.pfId).ClanId != null) return ErrorCode.CLAN_INVITE_TARGET_INVALID;
                         my.Invited.Add(r.pfId);
-                        PlayFab.PlayFabServerDrops.AddInbox(r.pfId, (int)MailType.CLAN_INVITATION, my.Info.cn, Newtonsoft.Json.JsonConvert.SerializeObject(new PFClanInvitationMessage { gId = my.Id, nn = p.Nickname, lv = p.Level, cn = my.Info.cn }));
+                        PlayFab.PlayFabStandIn.AddInbox(r.pfId, (int)MailType.CLAN_INVITATION, my.Info.cn, Newtonsoft.Json.JsonConvert.SerializeObject(new PFClanInvitationMessage { gId = my.Id, nn = p.Nickname, lv = p.Level, cn = my.Info.cn }));
                         w.Put(r.action); w.Put(my.Id);
                         return ErrorCode.OK;
                     }
@@ -211,7 +211,7 @@ namespace GameServerStandIn
                     if (p.MailCooldownUntil > DateTime.UtcNow) return ErrorCode.CLAN_SEND_MAIL_LIMITED;
                     p.MailCooldownUntil = DateTime.UtcNow.AddHours(I(cfg.First("ConfigClan"), "timeMailCooldownByHour", 8));
                     my.Info.dtRefreshCountMail = p.MailCooldownUntil.ToString("o");
-                    foreach (string id in my.Members.Keys) PlayFab.PlayFabServerDrops.AddInbox(id, (int)MailType.CLAN_MESSAGE, my.Info.cn, Fill<SendMailInClanRequest>(body).msg);
+                    foreach (string id in my.Members.Keys) PlayFab.PlayFabStandIn.AddInbox(id, (int)MailType.CLAN_MESSAGE, my.Info.cn, Fill<SendMailInClanRequest>(body).msg);
                     w.Put(my.Info.dtRefreshCountMail);
                     return ErrorCode.OK;
                 }
@@ -242,8 +242,8 @@ namespace GameServerStandIn
                     PlayerState requester = GetPlayer(req.s);
                     requester.AbilityExp[req.dInfo.cId] = (requester.AbilityExp.TryGetValue(req.dInfo.cId, out int got) ? got : 0) + 1;
                     p.AbilityExp[req.dInfo.cId] = Math.Max(0, (p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) ? had : 0) - 1);
-                    PlayFab.PlayFabServerDrops.SetItemExp(req.s, req.dInfo.cId.ToString(), requester.AbilityExp[req.dInfo.cId]);
-                    PlayFab.PlayFabServerDrops.SetItemExp(p.PlayFabId, req.dInfo.cId.ToString(), p.AbilityExp[req.dInfo.cId]);
+                    PlayFab.PlayFabStandIn.SetItemExp(req.s, req.dInfo.cId.ToString(), requester.AbilityExp[req.dInfo.cId]);
+                    PlayFab.PlayFabStandIn.SetItemExp(p.PlayFabId, req.dInfo.cId.ToString(), p.AbilityExp[req.dInfo.cId]);
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
                     AfterReply = () =>
                     {

@@ -226,6 +226,18 @@ namespace PlayFab
             ServerWrite(playFabId, new JObject { ["ReadOnlyFields"] = new JObject { [key] = fields } });
         }
 
+        /// <summary>The game server's mail of the type (MailType) into the player's user data "Inbox" ({"listInboxes":[...]}, each with the next id).</summary>
+        public static void AddInbox(string playFabId, int type, string title, string content)
+        {
+            ServerWrite(playFabId, new JObject { ["Inbox"] = new JObject { ["t"] = type, ["mt"] = title, ["mc"] = content, ["dt"] = DateTime.UtcNow.ToString("o") } });
+        }
+
+        /// <summary>The game server's count of the cards (exp) the player now has of the item of that id.</summary>
+        public static void SetItemExp(string playFabId, string itemId, int exp)
+        {
+            ServerWrite(playFabId, new JObject { ["ItemExp"] = new JObject { [itemId] = exp } });
+        }
+
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
         public static void GrantItems(string playFabId, List<ItemInstance> items)
         {
@@ -263,6 +275,24 @@ namespace PlayFab
             if (write["ReadOnlyData"] != null) p.ReadOnlyDataVersion++;
             if (write["Inventory"] != null) p.Inventory.AddRange(write["Inventory"].ToObject<List<ItemInstance>>());
             if (write["DisplayName"] != null) p.DisplayName = (string)write["DisplayName"];
+            if (write["Inbox"] is JObject mail)
+            {
+                UserDataRecord rec;
+                JObject inbox = p.UserData.TryGetValue("Inbox", out rec) && !string.IsNullOrEmpty(rec.Value) ? JObject.Parse(rec.Value) : new JObject();
+                JArray list = inbox["listInboxes"] as JArray ?? new JArray();
+                mail["id"] = list.Select(m => (int?)m["id"] ?? 0).DefaultIfEmpty(0).Max() + 1;
+                list.Add(mail);
+                inbox["listInboxes"] = list;
+                p.UserData["Inbox"] = new UserDataRecord { Value = inbox.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Private };
+                p.UserDataVersion++;
+            }
+            foreach (var kv in (JObject)write["ItemExp"] ?? new JObject())
+            {
+                ItemInstance item = p.Inventory.FirstOrDefault(i => i.ItemId == kv.Key);
+                if (item == null) continue;
+                if (item.CustomData == null) item.CustomData = new Dictionary<string, string>();
+                item.CustomData["item_exp"] = kv.Value.ToString();
+            }
             foreach (var kv in (JObject)write["ReadOnlyFields"] ?? new JObject())
             {
                 UserDataRecord old;
@@ -311,7 +341,7 @@ namespace PlayFab
         {
             if (loggedId == null || !Data.Players.ContainsKey(loggedId))
                 throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return TakeServerWrites(PlayFabServerDrops.Take(Data.Players[loggedId]));
+            return TakeServerWrites(Data.Players[loggedId]);
         }
 
         /// <summary>The logged player when playFabId is empty, else that player.</summary>
@@ -337,7 +367,7 @@ namespace PlayFab
                 id = CreatePlayer(kind, key);
                 created = true;
             }
-            Player p = TakeServerWrites(PlayFabServerDrops.Take(Data.Players[id]));
+            Player p = TakeServerWrites(Data.Players[id]);
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
