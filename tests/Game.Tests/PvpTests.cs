@@ -12,6 +12,7 @@ public class PvpTests : IDisposable
 {
     readonly GameServer server = new GameServer();
     bool authed;
+    readonly bool autoNext = GameModeManager.autoNext;
 
     public PvpTests()
     {
@@ -30,6 +31,7 @@ public class PvpTests : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         Time.timeScale = 1f;
+        GameModeManager.autoNext = autoNext;
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
