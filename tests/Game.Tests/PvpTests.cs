@@ -162,4 +162,35 @@ public class PvpTests : IDisposable
         Assert.Contains(Me.listChestSlots, c => c != null && c.id == "CH_GOLDEN");
         Assert.Contains("CH_GOLDEN", Server.ChestSlots);
     }
+
+    [Fact]
+    public void FightRulesEvasionAndCriticalDamageHitsSumUpAndAStatusEffectLastsItsDuration()
+    {
+        MenuMatchmakingUI menu = StartToMatchmaking();
+        FightToBattleScene(menu.OnClickedFight);
+        StartBattle();
+        BaseCharacter player = Game.player.Character, enemy = Game.enemy.Character;
+
+        enemy.totalAttr.evasion = 100; // every hit dodged
+        Assert.Equal(0, GameController.GetDamageCharacters(player, enemy).damage);
+        enemy.totalAttr.evasion = 0;
+        player.totalAttr.critChance = 100; // every hit critical: the rounded-up damage times critDamage percent, rounded up
+        HitInfo crit = GameController.GetDamageCharacters(player, enemy);
+        Assert.True(crit.isCritDmg && crit.isWeaponDmg);
+        Assert.Equal(Mathf.CeilToInt(Mathf.CeilToInt(player.totalAttr.atkDamage) * player.totalAttr.critDamage / 100f), crit.damage);
+
+        Game.enemy.allowNormalAttack = Game.player.allowNormalAttack = false;
+        int hp = enemy.currentHP;
+        Game.enemy.GetHit(new HitInfo { damage = 40, isWeaponDmg = true, selfCtrl = Game.player });
+        Game.enemy.GetHit(new HitInfo { damage = 25, isAbilityDmg = true, selfCtrl = Game.player });
+        Assert.Equal(hp - 65, enemy.currentHP);
+
+        BaseStatusEffect stun = UnityEngine.Object.Instantiate(Resources.Load<BaseStatusEffect>("Prefabs/StatusEffects/Stun"));
+        stun.duration = 2f;
+        int before = enemy.listStatus.Count;
+        Assert.True(Game.enemy.AddState(stun));
+        Assert.Equal(before + 1, enemy.listStatus.Count);
+        Assert.Equal(2f, enemy.listStatus[before].duration);
+        Assert.True(Run(() => enemy.listStatus.Count == before, 1.5)); // 2 s of fight time at x4, then it is removed
+    }
 }
