@@ -1,5 +1,5 @@
 // Stand-in for the game server's clans: in-memory clans, their members, applicants, chat and card donations; invitations,
-// clan mail and donated cards reach the players' PlayFab data (PlayFabServerDrops).
+// clan mail and donated cards reach the players' PlayFab data (the PlayFab stand-in's server writes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
