@@ -134,11 +134,11 @@ public class CollectionTests : IDisposable
         AbilityListSelect.Instance.OnClickBtnUnEquip();
         Assert.Null(hookSlot.ItemData);
         MainMenuUI.instance.ChangeUI(MenuUI.Home);
-        Wait(() => Me.AbilityEquipped.Count == 3);
-        Assert.Equal("{\"Abilities\":[{\"id\":3010100,\"idChar\":1010301},{\"id\":3010300,\"idChar\":1010301},{\"id\":3010400,\"idChar\":1010301}]}", ReadOnly("AbilityEquipped"));
+        Wait(() => Me.AbilityEquipped.Count == 1);
+        Assert.Equal("{\"Abilities\":[{\"id\":3010100,\"idChar\":1010301}]}", ReadOnly("AbilityEquipped"));
 
         StartAgain();
-        Assert.Equal(new[] { 3010100, 3010300, 3010400 }, Me.AbilityEquipped.Select(a => a.id));
+        Assert.Equal(new[] { 3010100 }, Me.AbilityEquipped.Select(a => a.id));
         Assert.False(Me.Inventory.listAbility[3010200].IsEquip);
     }
 
