@@ -29,6 +29,7 @@ public class MenuTests : IDisposable
         EngineHost.Reset();
         PlayFabStandIn.Reset();
         PlayerPrefs.DeleteAll();
+        CustomMainMenuUI.lastestMainMenuUI = LastestMainMenuUI.NONE; // as a new start of the game: no battle to come back from
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
         Application.logMessageReceived += OnLog;
