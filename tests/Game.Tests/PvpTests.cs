@@ -174,10 +174,13 @@ public class PvpTests : IDisposable
         enemy.totalAttr.evasion = 100; // every hit dodged
         Assert.Equal(0, GameController.GetDamageCharacters(player, enemy).damage);
         enemy.totalAttr.evasion = 0;
-        player.totalAttr.critChance = 100; // every hit critical: the rounded-up damage times critDamage percent, rounded up
-        HitInfo crit = GameController.GetDamageCharacters(player, enemy);
-        Assert.True(crit.isCritDmg && crit.isWeaponDmg);
-        Assert.Equal(Mathf.CeilToInt(Mathf.CeilToInt(player.totalAttr.atkDamage) * player.totalAttr.critDamage / 100f), crit.damage);
+        player.totalAttr.critChance = 50;
+        // A hit deals the rounded-up attack damage, or on a critical roll that times critDamage percent, rounded up.
+        int hit = Mathf.CeilToInt(player.totalAttr.atkDamage), critical = Mathf.CeilToInt(hit * player.totalAttr.critDamage / 100f);
+        HitInfo[] hits = Enumerable.Range(0, 60).Select(_ => GameController.GetDamageCharacters(player, enemy)).ToArray();
+        Assert.All(hits, h => Assert.Equal(h.isCritDmg ? critical : hit, h.damage));
+        Assert.Contains(hits, h => h.isCritDmg);
+        Assert.Contains(hits, h => !h.isCritDmg);
 
         Game.enemy.allowNormalAttack = Game.player.allowNormalAttack = false;
         int hp = enemy.currentHP;
