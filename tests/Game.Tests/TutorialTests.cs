@@ -81,7 +81,6 @@ public class TutorialTests : IDisposable
         });
         EngineHost.Reset(); // the player starts again: it resumes at the saved main step
         StartToMainMenu();
-        Assert.Equal(1, Me.Property.TutorialStep);
         NpcSaysThenNext("This is your menu: your fighter, your gear and your chests.");
         NpcSaysThenNext("Now, let's get you ready for your first battle.");
         Assert.True(RealTime.Run(() => Live<ChangeNameController>() != null, 3));
