@@ -10,6 +10,17 @@ public class PrefabTests : IDisposable
     public void Dispose() { EngineHost.Reset(); }
 
     [Fact]
+    public void EveryDialogPrefabLoadsWithItsOwnDialogComponent()
+    {
+        foreach (UIDialogName name in Enum.GetValues(typeof(UIDialogName)).Cast<UIDialogName>().Where(n => n != UIDialogName.None))
+        {
+            UIDialog dialog = Resources.Load<UIDialog>(UIDialogManager.DIALOG_PREFAB_LOCATION + name);
+            Assert.True(dialog != null, name + " has no UIDialog");
+            Assert.NotEqual(typeof(UIDialog), dialog.GetType());
+        }
+    }
+
+    [Fact]
     public void EveryAbilityPrefabLoadsAsItsOwnSkillWithItsId()
     {
         BaseSkill[] skills = SGResourceManager.GetAllSkillsPrefab(), innate = SGResourceManager.GetAllInnateSkillsPrefab();
