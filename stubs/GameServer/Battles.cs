@@ -119,6 +119,7 @@ namespace GameServerStandIn
             ops.Idx = Math.Min(b.Idx + 1, 8);
             bool manual = b.Mode == (int)GameMode.VS_1_1_MANUAL;
             int streak = result == 0 ? (manual ? ++p.WinStreakManual : ++p.WinStreak) : (manual ? p.WinStreakManual = 0 : p.WinStreak = 0);
+            QuestsAfterBattle(p, result == 0);
             PushLocked(p.PlayFabId, MessageFromServerType.END_BATTLE, new MS_EndBattle { resultBattle = result });
             PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_USER_DATA, new MS_UpdateUserData
             {
@@ -126,6 +127,7 @@ namespace GameServerStandIn
                 userExp = p.Exp, expReward = exp, rankPointChanged = rp, playerLog = playerLog, challengerLog = challengerLog,
                 battleWinReward = win, levelChangedInfo = levelUp, rankChangedInfo = RankChange(p)
             });
+            if (rp != 0) foreach (string id in playerPeer.Keys.ToList()) PushLocked(id, MessageFromServerType.UPDATE_LEADERBOARD, new MS_NotiUpdateLeaderboard { resultBattle = result });
         }
 
         /// <summary>Account level from ConfigAccountLevel's cumulative XP; the level's gem reward is granted.</summary>
