@@ -114,7 +114,10 @@ namespace UnityEngine.SceneManagement
         }
         static void Unload(Scene s)
         {
-            foreach (GameObject g in s.GetRootGameObjects()) Engine.DestroyNow(g);
+            // The whole scene is deactivated before any of it is destroyed.
+            GameObject[] roots = s.GetRootGameObjects();
+            foreach (GameObject g in roots) Engine.DisableForDestroy(g);
+            foreach (GameObject g in roots) if (!g.m_Destroyed) Engine.DestroyTree(g);
             s_Scenes[s.m_Handle].loaded = false;
             sceneUnloaded?.Invoke(s);
         }
