@@ -25,6 +25,7 @@ public class Summon2Skill : BaseSkill
         specification.Add("attackSpd", attackSpeed.ToString());
         specification.Add("movSpd", moveSpeed.ToString());
         specification.Add("infoCount", numSummon.ToString());
+        specification.Add("infoLevel", level.ToString());
     }
 
     [SerializeField]
