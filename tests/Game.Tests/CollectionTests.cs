@@ -18,6 +18,9 @@ public class CollectionTests : IDisposable
     // This class's own PlayFab and device folders: a next sign-in reads them again, and other runs on the machine
     // share the default ones.
     readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CollectionTests-" + Guid.NewGuid().ToString("N"));
+    // The run's own folders (if it set them), put back afterwards so the next tests don't fall to the shared defaults.
+    readonly string runPlayFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
+    readonly string runDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 
     public CollectionTests()
     {
@@ -38,8 +41,8 @@ public class CollectionTests : IDisposable
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", null);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", runPlayFabDir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", runDataPath);
         if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
     }
 

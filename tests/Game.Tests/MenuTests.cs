@@ -20,6 +20,9 @@ public class MenuTests : IDisposable
     // This class's own PlayFab and device folders: a second start reads them again, and other runs on the machine share
     // the default ones.
     readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MenuTests-" + Guid.NewGuid().ToString("N"));
+    // The run's own folders (if it set them), put back afterwards so the next tests don't fall to the shared defaults.
+    readonly string runPlayFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
+    readonly string runDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 
     public MenuTests()
     {
@@ -44,8 +47,8 @@ public class MenuTests : IDisposable
         Environment.SetEnvironmentVariable("GPGS_ACCOUNT", null);
         GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
         LocalizationManager.CurrentLanguage = "English";
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", null);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", runPlayFabDir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", runDataPath);
         if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
     }
 
