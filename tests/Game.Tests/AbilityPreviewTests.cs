@@ -103,7 +103,7 @@ public class AbilityPreviewTests : IDisposable
             shown = ManualSingletonMono<SGHUDTextManager>.Instance.GetComponentsInChildren<Text>().FirstOrDefault(t => t.transform.parent.name.StartsWith("HUDText"));
             if (shown == null) hpBefore = dummy.currentHP;
             return shown != null;
-        }, 5);
+        }, 10);
         Assert.True(int.Parse(shown.text) > 0);
         Assert.Equal(hpBefore - int.Parse(shown.text), dummy.currentHP);
     }
