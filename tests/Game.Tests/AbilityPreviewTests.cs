@@ -20,21 +20,14 @@ public class AbilityPreviewTests : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
         Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", null);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
         if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);

@@ -20,21 +20,14 @@ public class LoginFlowTests : IDisposable
 
     public LoginFlowTests()
     {
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
     }
 
     void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }

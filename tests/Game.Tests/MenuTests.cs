@@ -28,22 +28,15 @@ public class MenuTests : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
         CustomMainMenuUI.lastestMainMenuUI = LastestMainMenuUI.NONE; // as a new start of the game: no battle to come back from
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
         Environment.SetEnvironmentVariable("GPGS_ACCOUNT", null);
         GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
         LocalizationManager.CurrentLanguage = "English";

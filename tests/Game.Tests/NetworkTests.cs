@@ -35,9 +35,7 @@ public class NetworkTests : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
     }
 
     void OnLog(string message, string stack, LogType type) { log.Add(message); }

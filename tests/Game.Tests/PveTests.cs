@@ -15,13 +15,8 @@ public class PveTests : IDisposable
 
     public PveTests()
     {
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
         Time.timeScale = 1f;
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 
@@ -29,9 +24,7 @@ public class PveTests : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         Time.timeScale = 1f;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
     }
 
     void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }

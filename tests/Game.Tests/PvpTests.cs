@@ -16,12 +16,7 @@ public class PvpTests : IDisposable
 
     public PvpTests()
     {
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 
@@ -32,9 +27,7 @@ public class PvpTests : IDisposable
         Application.logMessageReceived -= OnLog;
         Time.timeScale = 1f;
         GameModeManager.autoNext = autoNext;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
     }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;

@@ -16,16 +16,11 @@ public class ShopTests : IDisposable
 
     public ShopTests()
     {
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
         UIMessageBox.isShown = false;
         GlobalTimer.timeGetFreeChestLeft = 0; // a new app run's
         // The store is set up once an app run: a new run's PurchaseManager sets it up again as its listener.
         typeof(PurchaseManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         bool authed = false;
         Application.LogCallback onLog = (m, s, t) => authed |= m == "Auth Success!";
         Application.logMessageReceived += onLog;
@@ -37,9 +32,7 @@ public class ShopTests : IDisposable
 
     public void Dispose()
     {
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
     }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;

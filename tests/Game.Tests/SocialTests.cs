@@ -25,13 +25,8 @@ public class SocialTests : IDisposable
     {
         // A folder of this run's own: other test runs on the machine use the default one.
         Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "RalnerexPlayFab-social-" + Environment.ProcessId));
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
         ADDataManager.ClearAll();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 

@@ -17,21 +17,14 @@ public class TutorialTests : IDisposable
     public TutorialTests()
     {
         Program.PlayTutorial = true;
-        Program.RegisterScenes();
-        EngineHost.Reset();
-        PlayFabStandIn.Reset();
-        PlayerPrefs.DeleteAll();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+        PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        PlayerRun.End(server);
         Program.PlayTutorial = false;
     }
 
