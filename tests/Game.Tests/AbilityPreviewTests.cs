@@ -12,14 +12,12 @@ using Xunit;
 /// <summary>Issue 13: the ability tab of the inventory, its upgrade (J16) and its preview on the demo fighters (J47).</summary>
 public class AbilityPreviewTests : IDisposable
 {
+    readonly OwnFolders folders = new OwnFolders();
     readonly GameServer server = new GameServer();
     readonly List<string> log = new List<string>();
-    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AbilityPreviewTests-" + Guid.NewGuid().ToString("N"));
 
     public AbilityPreviewTests()
     {
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
         PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
@@ -28,9 +26,7 @@ public class AbilityPreviewTests : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         PlayerRun.End(server);
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", null);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-        if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+        folders.Dispose();
     }
 
     void OnLog(string message, string stack, LogType type) { log.Add(message); }
@@ -96,7 +92,7 @@ public class AbilityPreviewTests : IDisposable
             shown = ManualSingletonMono<SGHUDTextManager>.Instance.GetComponentsInChildren<Text>().FirstOrDefault(t => t.transform.parent.name.StartsWith("HUDText"));
             if (shown == null) hpBefore = dummy.currentHP;
             return shown != null;
-        }, 10);
+        }, 20); // the preview casts in a loop: the first damage it shows, over a few loops
         Assert.True(int.Parse(shown.text) > 0);
         Assert.Equal(hpBefore - int.Parse(shown.text), dummy.currentHP);
     }

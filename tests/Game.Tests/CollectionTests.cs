@@ -12,20 +12,13 @@ using Xunit;
 /// <summary>Issue 13: equipping (J14, J15), upgrades (J16-J18) and chest slots (J19), from the player's start.</summary>
 public class CollectionTests : IDisposable
 {
+    readonly OwnFolders folders = new OwnFolders();
     readonly GameServer server = new GameServer();
     readonly List<string> log = new List<string>();
 
-    // This class's own PlayFab and device folders: a next sign-in reads them again, and other runs on the machine
-    // share the default ones.
-    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CollectionTests-" + Guid.NewGuid().ToString("N"));
-    // The run's own folders (if it set them), put back afterwards so the next tests don't fall to the shared defaults.
-    readonly string runPlayFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
-    readonly string runDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 
     public CollectionTests()
     {
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
         PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
     }
@@ -34,9 +27,7 @@ public class CollectionTests : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         PlayerRun.End(server);
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", runPlayFabDir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", runDataPath);
-        if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+        folders.Dispose();
     }
 
     void OnLog(string message, string stack, LogType type) { log.Add(message); }

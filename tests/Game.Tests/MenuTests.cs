@@ -13,21 +13,14 @@ using Xunit;
 /// <summary>Issue 10 (J5, J36-J39, J41, J42, J3 from the settings) and issue 9's check of the menu's dialogs, in the player's scene_ui.</summary>
 public class MenuTests : IDisposable
 {
+    readonly OwnFolders folders = new OwnFolders();
     readonly GameServer server = new GameServer();
     readonly List<string> logs = new List<string>();
     int auths;
 
-    // This class's own PlayFab and device folders: a second start reads them again, and other runs on the machine share
-    // the default ones.
-    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MenuTests-" + Guid.NewGuid().ToString("N"));
-    // The run's own folders (if it set them), put back afterwards so the next tests don't fall to the shared defaults.
-    readonly string runPlayFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
-    readonly string runDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 
     public MenuTests()
     {
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
         CustomMainMenuUI.lastestMainMenuUI = LastestMainMenuUI.NONE; // as a new start of the game: no battle to come back from
         PlayerRun.Begin(server);
         Application.logMessageReceived += OnLog;
@@ -40,9 +33,7 @@ public class MenuTests : IDisposable
         Environment.SetEnvironmentVariable("GPGS_ACCOUNT", null);
         GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
         LocalizationManager.CurrentLanguage = "English";
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", runPlayFabDir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", runDataPath);
-        if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+        folders.Dispose();
     }
 
     void OnLog(string message, string stack, LogType type)

@@ -26,3 +26,27 @@ static class PlayerRun
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
     }
 }
+
+/// <summary>
+/// PlayFab's and the device's folders of a test class's own, made when the class's instance is (a next sign-in reads
+/// them again, and other runs on the machine share the defaults); Dispose puts the run's own back and deletes them.
+/// </summary>
+sealed class OwnFolders : IDisposable
+{
+    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "RalnerexTests-" + Guid.NewGuid().ToString("N"));
+    readonly string runPlayFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
+    readonly string runDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+
+    public OwnFolders()
+    {
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(folder, "pf"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(folder, "device"));
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", runPlayFabDir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", runDataPath);
+        if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+    }
+}
