@@ -8,7 +8,8 @@ namespace GameServerStandIn
 {
     public partial class GameServer
     {
-        static int s_LastLogId;
+        // Log ids go on from the clock, so that a restarted server (same PlayFab folder) gives no id twice.
+        static int s_LastLogId = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1700000000);
         /// <summary>Seconds a battle lasts on the server's clock.</summary>
         public static int BattleSeconds = 90;
 

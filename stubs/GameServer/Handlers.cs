@@ -95,7 +95,7 @@ namespace GameServerStandIn
                     PlayerState.Opponents ops = GetOpponents(p, r.gameMode);
                     int idx = Array.IndexOf(ops.Ids, r.challengerId);
                     // The client never sets the challenger's id (FightBattleResponse has none): the list's current opponent then.
-                    StartBattle(p, new Battle { Mode = r.gameMode, Map = r.map, Idx = idx >= 0 ? idx : ops.Idx, OpponentId = string.IsNullOrEmpty(r.challengerId) ? ops.Ids[ops.Idx] : r.challengerId, OpponentName = "Fighter " + ((idx >= 0 ? idx : ops.Idx) + 1) });
+                    StartBattle(p, new Battle { Mode = r.gameMode, Map = r.map, Idx = idx >= 0 ? idx : ops.Idx, OpponentId = string.IsNullOrEmpty(r.challengerId) ? ops.Ids[ops.Idx] : r.challengerId, OpponentName = OpponentName(ops, idx >= 0 ? idx : ops.Idx) });
                     return ErrorCode.OK;
                 }
                 case RequestType.SKIP_BATTLE:
@@ -443,7 +443,9 @@ namespace GameServerStandIn
         {
             if (!renew && p.OpponentLists.TryGetValue(mode, out PlayerState.Opponents ops)) return ops;
             ops = new PlayerState.Opponents { Refresh = DateTime.UtcNow.AddSeconds(I(cfg.First("ConfigMatchmake"), "timeRefreshList", 300)) };
-            for (int i = 0; i < 9; i++) { ops.Ids[i] = "npc_" + mode + "_" + (i + 1); ops.Results[i] = -1; }
+            // The players this server has met come first, as matchmaking finds real players; made-up fighters fill the rest.
+            string[] met = players.Keys.Where(id => id != p.PlayFabId).Take(9).ToArray();
+            for (int i = 0; i < 9; i++) { ops.Ids[i] = i < met.Length ? met[i] : "npc_" + mode + "_" + (i + 1); ops.Results[i] = -1; }
             p.OpponentLists[mode] = ops;
             return ops;
         }
@@ -453,18 +455,35 @@ namespace GameServerStandIn
             JArray chars = cfg.Table("ConfigCharacter");
             if (withRevenges) { w.PutArray(ops.Results); w.PutArray(ops.Revenges); }
             w.PutArray(ops.Ids);
-            w.PutArray(ops.Ids.Select((x, i) => "Fighter " + (i + 1)).ToArray());
+            PlayerState[] met = ops.Ids.Select(Met).ToArray();
+            w.PutArray(ops.Ids.Select((x, i) => OpponentName(ops, i)).ToArray());
             w.PutArray(ops.Ids.Select(x => "").ToArray());
-            w.PutArray(ops.Ids.Select(x => p.Level).ToArray());
-            w.PutArray(ops.Ids.Select(x => p.Rank).ToArray());
-            w.PutArray(ops.Ids.Select(x => p.RankPoint).ToArray());
-            w.PutArray(ops.Ids.Select((x, i) => chars.Count > 0 ? I(chars[i % chars.Count], "id") : 0).ToArray());
+            w.PutArray(met.Select(o => (o ?? p).Level).ToArray());
+            w.PutArray(met.Select(o => (o ?? p).Rank).ToArray());
+            w.PutArray(met.Select(o => (o ?? p).RankPoint).ToArray());
+            List<GeneralItemEquipped>[] builds = ops.Ids.Select((x, i) => OpponentBuild(ops, i)).ToArray();
+            w.PutArray(builds.Select(b => b.Find(x => x.itemClass == "Character")?.id ?? 0).ToArray());
             w.PutArray(ops.Ids.Select(x => 1).ToArray());
-            List<GeneralItemEquipped> build = OpponentBuild(0);
-            string abilities = string.Join(";", build.Where(b => b.itemClass == "Ability").Select(b => b.id + "-" + b.level));
-            string items = string.Join(";", build.Where(b => b.itemClass == "Weapon").Select(b => b.id + "-" + b.level + "-0"));
-            w.PutArray(ops.Ids.Select(x => abilities).ToArray());
-            w.PutArray(ops.Ids.Select(x => items).ToArray());
+            w.PutArray(builds.Select(b => string.Join(";", b.Where(x => x.itemClass == "Ability").Select(x => x.id + "-" + x.level))).ToArray());
+            w.PutArray(builds.Select(b => string.Join(";", b.Where(x => x.itemClass == "Weapon").Select(x => x.id + "-" + x.level + "-0"))).ToArray());
+        }
+
+        /// <summary>A player this server has met, or null for a made-up fighter.</summary>
+        private PlayerState Met(string playFabId)
+        {
+            return playFabId != null && players.TryGetValue(playFabId, out PlayerState o) ? o : null;
+        }
+
+        private string OpponentName(PlayerState.Opponents ops, int idx)
+        {
+            return Met(ops.Ids[idx])?.Nickname ?? "Fighter " + (idx + 1);
+        }
+
+        /// <summary>The build of the list's opponent idx: a met player's own, else a made-up fighter's.</summary>
+        private List<GeneralItemEquipped> OpponentBuild(PlayerState.Opponents ops, int idx)
+        {
+            PlayerState o = Met(ops.Ids[idx]);
+            return o != null ? PlayerBuild(o) : OpponentBuild(idx);
         }
 
         /// <summary>An opponent's fighter, abilities and weapon, taken from the first tower floor's NPC.</summary>
@@ -486,8 +505,9 @@ namespace GameServerStandIn
         {
             PlayerState.Opponents ops = GetOpponents(p, mode);
             if (idx < 0) idx = ops.Idx;
-            List<GeneralItemEquipped> build = OpponentBuild(idx);
-            w.Put("Fighter " + (idx + 1)); w.Put(""); w.Put(p.Level); w.Put(p.Rank); w.Put(p.RankPoint); w.Put(0);
+            List<GeneralItemEquipped> build = OpponentBuild(ops, idx);
+            PlayerState o = Met(ops.Ids[idx]) ?? p;
+            w.Put(OpponentName(ops, idx)); w.Put(""); w.Put(o.Level); w.Put(o.Rank); w.Put(o.RankPoint); w.Put(0);
             w.Put(idx % 2); // mapId: Map.FloatingIsland (0) and Map.GroundOnFire (1) in turn down the list
             Bytes(w, new List<int>());
             Bytes(w, build);

@@ -98,7 +98,7 @@ namespace GameServerStandIn
             playerLog.mId = challengerLog.mId = b.Map;
             // The fighters as the replay dresses them (BattleStartUI.InitItemEquippedReplay): character, abilities, weapon.
             FillBuild(playerLog, PlayerBuild(p));
-            FillBuild(challengerLog, b.Pve ? TowerBuild(p.TowerLevel) : OpponentBuild(b.Idx));
+            FillBuild(challengerLog, b.Pve ? TowerBuild(p.TowerLevel) : Met(b.OpponentId) != null ? PlayerBuild(Met(b.OpponentId)) : OpponentBuild(b.Idx));
             playerLog.oId = challengerLog.lId;
             challengerLog.oId = playerLog.lId;
             challengerLog.tl = (int)TYPELOG.ATTACK;
@@ -128,10 +128,10 @@ namespace GameServerStandIn
             p.Equipped.TryGetValue("CharacterEquipped", out string c);
             int charId = c != null ? I(Newtonsoft.Json.Linq.JObject.Parse(c)["Characters"]?.FirstOrDefault(), "id") : 0;
             if (charId == 0 && chars.Count > 0) charId = I(chars[0], "id");
-            build.Add(new GeneralItemEquipped { id = charId, itemClass = "Character", level = 1 });
+            build.Add(new GeneralItemEquipped { id = charId, idChar = charId, itemClass = "Character", level = 1 });
             if (p.Equipped.TryGetValue("AbilityEquipped", out string a))
                 foreach (var x in Newtonsoft.Json.Linq.JObject.Parse(a)["Abilities"] ?? new Newtonsoft.Json.Linq.JArray())
-                    build.Add(new GeneralItemEquipped { id = I(x, "id"), itemClass = "Ability", level = p.AbilityLevels.TryGetValue(I(x, "id"), out int lv) ? lv : 1 });
+                    build.Add(new GeneralItemEquipped { id = I(x, "id"), idChar = charId, itemClass = "Ability", level = p.AbilityLevels.TryGetValue(I(x, "id"), out int lv) ? lv : 1 });
             return build;
         }
 
@@ -175,7 +175,7 @@ namespace GameServerStandIn
             });
             if (log == null) return ErrorCode.INTERNAL_SERVER_ERROR;
             revengeTargets[p.PlayFabId] = log;
-            List<GeneralItemEquipped> build = OpponentBuild(0);
+            List<GeneralItemEquipped> build = Met(log.id) != null ? PlayerBuild(Met(log.id)) : OpponentBuild(0);
             w.Put(log.nn ?? ""); w.Put(log.cl ?? ""); w.Put(log.lv); w.Put(log.lr); w.Put(log.rp); w.Put(log.lg);
             w.Put(log.mId);
             Bytes(w, new List<int>());

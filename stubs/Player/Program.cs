@@ -105,7 +105,12 @@ public static class Program
         MonoBehaviour[] active = live.Where(b => b.isActiveAndEnabled).ToArray();
         if (active.Length > 0) live = active;
         MonoBehaviour comp = live.ElementAtOrDefault(nth - 1);
-        if (comp == null) { Console.Out.WriteLine("[Player] tap: no live " + cls + (hash > 0 ? " #" + nth : "")); return; }
+        if (comp == null)
+        {
+            // The live ones, numbered as #n picks them, with their paths.
+            Console.Out.WriteLine("[Player] tap: no live " + cls + (hash > 0 ? " #" + nth : "") + string.Concat(live.Select((b, i) => "\n  #" + (i + 1) + " " + Path(b.transform))));
+            return;
+        }
         MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
         if (m == null) { Console.Out.WriteLine("[Player] tap: no public " + cls + "." + method + " with " + args.Length + " argument(s)"); return; }
@@ -118,6 +123,8 @@ public static class Program
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
         catch (Exception e) { Console.Out.WriteLine("[Player] tap failed: " + e.Message); }
     }
+
+    static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
     /// <summary>Splits on spaces; "double quotes" keep spaces inside one argument.</summary>
     static string[] Split(string line)
