@@ -57,7 +57,7 @@ public class TutorialTests : IDisposable
     }
 
     [Fact]
-    public void NewPlayerIsLedThroughTheStepsResumesAtTheSavedStepAndThePickEquipsThroughTheServer()
+    public void NewPlayerIsLedThroughTheStepsAndTheFirstBattleResumesAtTheSavedStepAndThePickEquipsThroughTheServer()
     {
         StartToMainMenu();
         Assert.True(TutorialController.instance.isTutorial);
@@ -66,16 +66,25 @@ public class TutorialTests : IDisposable
         NpcSaysThenNext("I will show you around.");
         Assert.True(RealTime.Run(() => UserData("Tutorial_Step") == "1", 3));
 
-        // The seed's new player owns two abilities; the pick takes four: two more cards, as from a chest.
-        PlayFabStandIn.GrantItems(Me.PlayFabId, new List<ItemInstance>
-        {
-            new ItemInstance { ItemId = "3010300", ItemInstanceId = "TUTABIL3", ItemClass = "Ability", CustomData = new Dictionary<string, string> { ["item_level"] = "1" } },
-            new ItemInstance { ItemId = "3010400", ItemInstanceId = "TUTABIL4", ItemClass = "Ability", CustomData = new Dictionary<string, string> { ["item_level"] = "1" } },
-        });
         EngineHost.Reset(); // the player starts again: it resumes at the saved main step
         StartToMainMenu();
         NpcSaysThenNext("This is your menu: your fighter, your gear and your chests.");
         NpcSaysThenNext("Now, let's get you ready for your first battle.");
+
+        // The first battle: the tutorial's opponent, a countdown, the fighters fight on their own (at x4 here).
+        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_battle_floatingisland" && Live<TutorialHelperBattle>() != null, 5));
+        Assert.Equal("Training Dummy", SGPlayersManager.Challenger.Nickname);
+        Time.timeScale = 4f;
+        NpcSaysThenNext("Here is your first opponent. Your fighter fights on its own: watch!");
+        Assert.True(RealTime.Run(() => Live<ResultDialogUI>() != null, 15), "no result");
+        Assert.Equal(100, ResultDialogUI.battleResultData.goldReward);
+        Assert.False(Live<ResultDialogUI>().transform.Find("btn_Detail").gameObject.activeSelf);
+        Time.timeScale = 4f; // the result slows time to 0.1; the chat box's exit runs on it
+        NpcSaysThenNext("Well fought! That was your first battle.");
+        Assert.True(RealTime.Run(() => UserData("Tutorial_Step") == "3", 3));
+        Live<ResultDialogUI>().OnClickedOK();
+        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui", 5));
+        NpcSaysThenNext("Now choose your name, then your abilities and your weapon.");
         Assert.True(RealTime.Run(() => Live<ChangeNameController>() != null, 3));
         Assert.Equal("10", UserData("Tutorial_Step"));
         Assert.False(TutorialController.instance.isTutorial);
