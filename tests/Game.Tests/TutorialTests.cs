@@ -74,6 +74,7 @@ public class TutorialTests : IDisposable
         // The first battle: the tutorial's opponent, a countdown, the fighters fight on their own (at x4 here).
         Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_battle_floatingisland" && Live<TutorialHelperBattle>() != null, 5));
         Assert.Equal("Training Dummy", SGPlayersManager.Challenger.Nickname);
+        Assert.Equal(500, GameController.Instance.enemy.Character.totalAttr.maxHP); // ConfigTutorialBattle's hpEnemy
         Time.timeScale = 4f;
         NpcSaysThenNext("Here is your first opponent. Your fighter fights on its own: watch!");
         Assert.True(RealTime.Run(() => Live<ResultDialogUI>() != null, 15), "no result");
