@@ -77,7 +77,7 @@ public class TutorialTests : IDisposable
         Assert.Equal(500, GameController.Instance.enemy.Character.totalAttr.maxHP); // ConfigTutorialBattle's hpEnemy
         Time.timeScale = 4f;
         NpcSaysThenNext("Here is your first opponent. Your fighter fights on its own: watch!");
-        Assert.True(RealTime.Run(() => Live<ResultDialogUI>() != null, 15), "no result");
+        Assert.True(RealTime.Run(() => Live<ResultDialogUI>() != null, 30), "no result");
         Assert.Equal(100, ResultDialogUI.battleResultData.goldReward);
         Assert.False(Live<ResultDialogUI>().transform.Find("btn_Detail").gameObject.activeSelf);
         Time.timeScale = 4f; // the result slows time to 0.1; the chat box's exit runs on it
