@@ -12,7 +12,7 @@ public class DevScreenTests : IDisposable
         Program.RegisterScenes();
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
-        Singleton<MatchTypeManager>.Instance.matchType = MatchType.NormalMatch; // as a new process has it (another class may have left a replay)
+        PlayerRun.NewProcessSingletons(); // another class may have left a replay's match type
         EngineHost.LoadScene("scene_test_floatingisland");
         Frames(5);
     }

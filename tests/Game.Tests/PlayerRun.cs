@@ -13,10 +13,19 @@ static class PlayerRun
     {
         Program.RegisterScenes();
         EngineHost.Reset();
+        NewProcessSingletons();
         PlayFabStandIn.Reset();
         PlayerPrefs.DeleteAll();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+    }
+
+    /// <summary>The game's plain singletons (Singleton&lt;T&gt;) as a new process has them: none made yet.</summary>
+    public static void NewProcessSingletons()
+    {
+        foreach (Type t in typeof(MatchTypeManager).Assembly.GetTypes())
+            if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
+                t.BaseType.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     public static void End(GameServer server)

@@ -249,5 +249,6 @@ public class PveTests : IDisposable
         Assert.True(Run(() => (shown = Find<ResultDialogUI>()) != null && shown.isActiveAndEnabled, 20));
         Assert.True(UltimateReplay.ReplayManager.IsReplaying); // the playback's own result dialog
         Assert.Equal(GameController.ResultMatch.Win, (GameController.ResultMatch)shown.Parameter);
+        shown.OnClickedOK(); // the user leaves the playback (ReplayManager's state outlives the scene)
     }
 }
