@@ -10,26 +10,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Issue 13: the ability tab of the inventory, its upgrade (J16) and its preview on the demo fighters (J47).</summary>
-public class AbilityPreviewTests : IDisposable
+public class AbilityPreviewTests : PlayerRunTests
 {
-    readonly OwnFolders folders = new OwnFolders();
-    readonly GameServer server = new GameServer();
-    readonly List<string> log = new List<string>();
-
-    public AbilityPreviewTests()
-    {
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        PlayerRun.End(server);
-        folders.Dispose();
-    }
-
-    void OnLog(string message, string stack, LogType type) { log.Add(message); }
+    public AbilityPreviewTests() : base(ownFolders: true) { }
 
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Served => server.Player(Me.PlayFabId);
@@ -42,8 +25,7 @@ public class AbilityPreviewTests : IDisposable
     /// <summary>Signs in to the main menu and opens the inventory's ability tab.</summary>
     void OpenAbilityTab()
     {
-        EngineHost.LoadScene("scene_boot");
-        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui" && log.Contains("Auth Success!"), 15));
+        StartToMainMenu();
         RealTime.Run(() => false, 0.5); // the menu's first frames, as the user sees it before tapping
         MainMenuUI.instance.ChangeUI(MenuUI.Inventory);
         InventoryUI.Instance.ChangeUI(2);

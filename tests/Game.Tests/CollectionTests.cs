@@ -10,27 +10,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 13: equipping (J14, J15), upgrades (J16-J18) and chest slots (J19), from the player's start.</summary>
-public class CollectionTests : IDisposable
+public class CollectionTests : PlayerRunTests
 {
-    readonly OwnFolders folders = new OwnFolders();
-    readonly GameServer server = new GameServer();
-    readonly List<string> log = new List<string>();
-
-
-    public CollectionTests()
-    {
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        PlayerRun.End(server);
-        folders.Dispose();
-    }
-
-    void OnLog(string message, string stack, LogType type) { log.Add(message); }
+    public CollectionTests() : base(ownFolders: true) { }
 
     /// <summary>A handler called as the player's tap calls it: an exception is logged and play goes on.</summary>
     static void Tap(Action handler)
@@ -41,12 +23,6 @@ public class CollectionTests : IDisposable
 
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Served => server.Player(Me.PlayFabId);
-
-    void StartToMainMenu()
-    {
-        EngineHost.LoadScene("scene_boot");
-        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui" && log.Contains("Auth Success!"), 15));
-    }
 
     /// <summary>Plays frames until the condition holds; on a timeout the message holds the log's end.</summary>
     void Wait(Func<bool> done, double seconds = 8)

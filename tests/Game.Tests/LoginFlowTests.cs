@@ -13,38 +13,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 6 (J1-J4) and issue 3's player job: the player's start from the boot scene to scene_ui, account switch, forced logout.</summary>
-public class LoginFlowTests : IDisposable
+public class LoginFlowTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
-    int auths;
-
-    public LoginFlowTests()
-    {
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        PlayerRun.End(server);
-    }
-
-    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
-
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
-    static string Scene => SceneManager.GetActiveScene().name;
 
     static bool Run(Func<bool> done, double seconds = 8, Action eachFrame = null) => RealTime.Run(done, seconds, eachFrame);
-
-    /// <summary>As the player starts: the boot scene, then on to scene_ui with the game server's auth answered.</summary>
-    void StartToMainMenu()
-    {
-        EngineHost.LoadScene("scene_boot");
-        int before = auths;
-        Assert.True(Run(() => Scene == "scene_ui" && auths > before), "stuck in " + Scene);
-        EngineHost.Step(); // the menu's first frame: its Start has run
-    }
 
     static FieldInfo[] ConfigTables => typeof(SGConfigManager).GetFields(BindingFlags.Public | BindingFlags.Static)
         .Where(f => typeof(ISGConfigDataTable).IsAssignableFrom(f.FieldType)).ToArray();
@@ -109,8 +82,8 @@ public class LoginFlowTests : IDisposable
         popup.OnClickedChooseAccount();
 
         Assert.Equal("scene_login", Scene);
-        int before = auths;
-        Assert.True(Run(() => Scene == "scene_ui" && auths > before));
+        int before = Auths;
+        Assert.True(Run(() => Scene == "scene_ui" && Auths > before));
         Assert.Equal(device, PlayerPrefs.GetString("CustomUID"));
         Assert.Equal(other.PlayFabId, SGPlayersManager.PlayerMe.PlayFabId);
         Assert.NotEqual(first, other.PlayFabId);

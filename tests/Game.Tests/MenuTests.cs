@@ -11,49 +11,22 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 10 (J5, J36-J39, J41, J42, J3 from the settings) and issue 9's check of the menu's dialogs, in the player's scene_ui.</summary>
-public class MenuTests : IDisposable
+public class MenuTests : PlayerRunTests
 {
-    readonly OwnFolders folders = new OwnFolders();
-    readonly GameServer server = new GameServer();
-    readonly List<string> logs = new List<string>();
-    int auths;
-
-
-    public MenuTests()
+    public MenuTests() : base(ownFolders: true)
     {
         CustomMainMenuUI.lastestMainMenuUI = LastestMainMenuUI.NONE; // as a new start of the game: no battle to come back from
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        Application.logMessageReceived -= OnLog;
-        PlayerRun.End(server);
+        base.Dispose();
         Environment.SetEnvironmentVariable("GPGS_ACCOUNT", null);
         GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
         LocalizationManager.CurrentLanguage = "English";
-        folders.Dispose();
     }
-
-    void OnLog(string message, string stack, LogType type)
-    {
-        if (message == "Auth Success!") auths++;
-        lock (logs) logs.Add(message);
-    }
-
-    static string Scene => SceneManager.GetActiveScene().name;
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     static bool Run(Func<bool> done, double seconds = 8) => RealTime.Run(done, seconds);
-
-    /// <summary>As the player starts: the boot scene, sign-in, on to scene_ui with the game server's auth answered.</summary>
-    void StartToMainMenu()
-    {
-        EngineHost.LoadScene("scene_boot");
-        int before = auths;
-        Assert.True(Run(() => Scene == "scene_ui" && auths > before, 20), "stuck in " + Scene);
-        EngineHost.Step(); // the menu's first frame: its Start has run
-    }
 
     /// <summary>A second start of the player on this device: what PlayerPrefs saved is read again.</summary>
     void Restart()
@@ -268,7 +241,7 @@ public class MenuTests : IDisposable
         UIManager.ShowDialog(UIDialogName.PopupRateGame, canRate);
         EngineHost.Step();
         Assert.Null(UnityEngine.Object.FindObjectOfType<AppGuruz.NativePopupRateUs>()); // reminded: not asked again
-        Assert.Contains(logs, l => l.Contains("rate_game_interaction") && l.Contains("Remind"));
+        Assert.Contains(log, l => l.Contains("rate_game_interaction") && l.Contains("Remind"));
     }
 
     [Fact]
@@ -299,7 +272,7 @@ public class MenuTests : IDisposable
 
         rankUp.OnClickedClaim();
         Assert.True(Me.Inventory.listItems.ContainsKey("RANKCHEST0001"));
-        Assert.Contains(logs, l => l.Contains("screen_name=PopupOpenChest"));
+        Assert.Contains(log, l => l.Contains("screen_name=PopupOpenChest"));
         Assert.True(EngineHost.RunUntil(() => PopupRankUpDown.rankChangedInfo == null, 2)); // shown once
     }
 
@@ -342,8 +315,8 @@ public class MenuTests : IDisposable
         Assert.Equal("Alice", choose.lbNickname.text);
 
         choose.OnClickedChooseAccount();
-        int before = auths;
-        Assert.True(Run(() => Scene == "scene_ui" && auths > before, 20));
+        int before = Auths;
+        Assert.True(Run(() => Scene == "scene_ui" && Auths > before, 20));
         Assert.Equal(alice, Me.PlayFabId);
     }
 }

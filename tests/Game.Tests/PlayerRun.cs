@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using GameServerStandIn;
 using PlayFab;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
 
 /// <summary>
 /// A fresh start of the game, as the player makes it, against the game-server stand-in in process: the player's scenes,
@@ -33,6 +37,49 @@ static class PlayerRun
         EngineHost.Reset();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+}
+
+/// <summary>
+/// A test class whose tests each start the game as the player does (PlayerRun) against a server of their own, and keep
+/// what the game logs.
+/// </summary>
+public abstract class PlayerRunTests : IDisposable
+{
+    readonly OwnFolders folders;
+    protected readonly GameServer server;
+    protected readonly List<string> log = new List<string>();
+
+    protected PlayerRunTests(bool ownFolders = false)
+    {
+        if (ownFolders) folders = new OwnFolders();
+        server = new GameServer();
+        PlayerRun.Begin(server);
+        Application.logMessageReceived += OnLog;
+    }
+
+    public virtual void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        PlayerRun.End(server);
+        folders?.Dispose();
+    }
+
+    void OnLog(string message, string stack, LogType type) { lock (log) log.Add(message); }
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>How many times the game server's auth has answered.</summary>
+    protected int Auths { get { lock (log) return log.Count(m => m == "Auth Success!"); } }
+
+    /// <summary>As the player starts: the boot scene, sign-in, on to scene_ui with the game server's auth answered again;
+    /// then the menu's first frame.</summary>
+    protected void StartToMainMenu(double seconds = 20)
+    {
+        int before = Auths;
+        EngineHost.LoadScene("scene_boot");
+        Assert.True(RealTime.Run(() => Scene == "scene_ui" && Auths > before, seconds), "stuck in " + Scene);
+        EngineHost.Step();
     }
 }
 

@@ -8,26 +8,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 12 (J9-J13): tower keys, the PVE tower and its boards, battle logs and replays, revenge and rematch.</summary>
-public class PveTests : IDisposable
+public class PveTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
-    int auths;
-
-    public PveTests()
-    {
-        Time.timeScale = 1f;
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        Time.timeScale = 1f;
-        PlayerRun.End(server);
-    }
-
-    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
@@ -41,10 +23,7 @@ public class PveTests : IDisposable
     /// <summary>The player's start to scene_ui, then the tower screen as the menu's PVE button shows it.</summary>
     PVEUI StartToTower()
     {
-        EngineHost.LoadScene("scene_boot");
-        int before = auths;
-        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && auths > before));
-        EngineHost.Step();
+        StartToMainMenu();
         PVEUI pve = Find<PVEUI>();
         pve.gameObject.SetActive(true);
         EngineHost.Step();

@@ -8,32 +8,19 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 11 (J6-J8): PVP matchmaking, the battle scenes and the fight, its result; then the fight's rules.</summary>
-public class PvpTests : IDisposable
+public class PvpTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
-    bool authed;
     readonly bool autoNext = GameModeManager.autoNext;
 
-    public PvpTests()
+    public override void Dispose()
     {
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") authed = true; }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        Time.timeScale = 1f;
         GameModeManager.autoNext = autoNext;
-        PlayerRun.End(server);
+        base.Dispose();
     }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Server => server.Player(Net.PlayFabId);
-    static string Scene => SceneManager.GetActiveScene().name;
     static GameController Game => ManualSingletonMono<GameController>.Instance;
     static string Message => UIManager.messageBox.contentMessage.text;
 
@@ -44,9 +31,7 @@ public class PvpTests : IDisposable
     /// <summary>The player's start to scene_ui, then the 1v1 auto screen with its opponent list, as the mode button opens it.</summary>
     MenuMatchmakingUI StartToMatchmaking()
     {
-        EngineHost.LoadScene("scene_boot");
-        Assert.True(Run(() => Scene == "scene_ui" && authed, 20));
-        EngineHost.Step();
+        StartToMainMenu();
         MenuMatchmakingUI menu = Find<MenuMatchmakingUI>();
         menu.SetGameMode((int)GameMode.VS_1_1_AUTO);
         Assert.True(Run(() => Me.opponentDataDetails != null && Me.opponentDataDetails.Count == 9));

@@ -10,29 +10,16 @@ using Object = UnityEngine.Object;
 
 /// <summary>Issue 14 (J20-J29, J43, J44): the shop's tabs and purchases, the real-money offers (unpaid), free gifts and
 /// ads, the shield and the battle pass, from the player's start to the main menu.</summary>
-public class ShopTests : IDisposable
+public class ShopTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
-
     public ShopTests()
     {
         UIMessageBox.isShown = false;
         GlobalTimer.timeGetFreeChestLeft = 0; // a new app run's
         // The store is set up once an app run: a new run's PurchaseManager sets it up again as its listener.
         typeof(PurchaseManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        PlayerRun.Begin(server);
-        bool authed = false;
-        Application.LogCallback onLog = (m, s, t) => authed |= m == "Auth Success!";
-        Application.logMessageReceived += onLog;
-        EngineHost.LoadScene("scene_boot");
-        try { Assert.True(Run(() => MainMenuUI.instance != null && authed, 10)); }
-        finally { Application.logMessageReceived -= onLog; }
+        StartToMainMenu();
         Run(() => false, 0.3); // the menu's first frames, the pushes after the auth
-    }
-
-    public void Dispose()
-    {
-        PlayerRun.End(server);
     }
 
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;

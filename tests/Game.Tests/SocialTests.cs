@@ -14,45 +14,21 @@ using Object = UnityEngine.Object;
 
 /// <summary>Issue 15 (J30-J35): clans, chat, leaderboards and league, mail. The player runs in the engine; a second player
 /// is a bare connection to the same game server that sends what its client would.</summary>
-public class SocialTests : IDisposable
+public class SocialTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
     readonly List<Peer> peers = new List<Peer>();
-    readonly string playFabDir = Environment.GetEnvironmentVariable("PLAYFAB_STANDIN_DIR");
-    int auths;
 
-    public SocialTests()
-    {
-        // A folder of this run's own: other test runs on the machine use the default one.
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "RalnerexPlayFab-social-" + Environment.ProcessId));
-        ADDataManager.ClearAll();
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
+    public SocialTests() : base(ownFolders: true) { ADDataManager.ClearAll(); }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        Application.logMessageReceived -= OnLog;
         foreach (Peer p in peers) p.Dispose();
-        EngineHost.Reset();
-        server.Stop();
-        PlayFabStandIn.Reset();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
-        Environment.SetEnvironmentVariable("PLAYFAB_STANDIN_DIR", playFabDir);
+        base.Dispose();
     }
-
-    void OnLog(string message, string stack, LogType type) { if (message == "Auth Success!") auths++; }
 
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     static T Find<T>() where T : Object => Object.FindObjectOfType<T>(true);
     static bool Run(Func<bool> done, double seconds = 5) => RealTime.Run(done, seconds);
-
-    void StartToMainMenu()
-    {
-        EngineHost.LoadScene("scene_boot");
-        Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui" && auths > 0, 10));
-        EngineHost.Step();
-    }
 
     Peer Other(string id)
     {

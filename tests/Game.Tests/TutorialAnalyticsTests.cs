@@ -11,32 +11,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 16: analytics (J45) and push registration and links (J46), from the player's start.</summary>
-public class TutorialAnalyticsTests : IDisposable
+public class TutorialAnalyticsTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
-    readonly List<string> log = new List<string>();
-
-    public TutorialAnalyticsTests()
-    {
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        PlayerRun.End(server);
-    }
-
-    void OnLog(string message, string stack, LogType type) { log.Add(message); }
-
     static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
-
-    void StartToMainMenu()
-    {
-        EngineHost.LoadScene("scene_boot");
-        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui" && log.Contains("Auth Success!"), 8));
-    }
 
     /// <summary>The logged player's record in the PlayFab stand-in's saved state.</summary>
     JObject PlayFabPlayer() => (JObject)JObject.Parse(File.ReadAllText(Path.Combine(PlayFabStandIn.Folder, "state.json")))["Players"][Net.PlayFabId];

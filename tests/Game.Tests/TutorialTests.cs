@@ -9,36 +9,18 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Issue 16, J40: the tutorial of a new player, from the player's start.</summary>
-public class TutorialTests : IDisposable
+public class TutorialTests : PlayerRunTests
 {
-    readonly GameServer server = new GameServer();
-    readonly List<string> log = new List<string>();
+    public TutorialTests() { Program.PlayTutorial = true; }
 
-    public TutorialTests()
+    public override void Dispose()
     {
-        Program.PlayTutorial = true;
-        PlayerRun.Begin(server);
-        Application.logMessageReceived += OnLog;
-    }
-
-    public void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        PlayerRun.End(server);
+        base.Dispose();
         Program.PlayTutorial = false;
     }
 
-    void OnLog(string message, string stack, LogType type) { log.Add(message); }
-
     static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     static T Live<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).FirstOrDefault(c => c.gameObject.activeInHierarchy);
-
-    void StartToMainMenu()
-    {
-        log.Clear();
-        EngineHost.LoadScene("scene_boot");
-        Assert.True(RealTime.Run(() => SceneManager.GetActiveScene().name == "scene_ui" && log.Contains("Auth Success!"), 15));
-    }
 
     /// <summary>Waits for the NPC's chat box to show the line, then taps its next-text button.</summary>
     static void NpcSaysThenNext(string line)
