@@ -92,6 +92,7 @@ namespace GameServerStandIn
                         foreach (string id in playerPeer.Keys.ToList()) PushLocked(id, MessageFromServerType.DAILY_RESET, new MS_DailyReset());
                     lastTick = DateTime.UtcNow;
                     TickBattles(dt);
+                    SaveProgress();
                 }
                 Thread.Sleep(5);
             }

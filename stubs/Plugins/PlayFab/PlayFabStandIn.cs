@@ -244,6 +244,16 @@ namespace PlayFab
             ServerWrite(playFabId, new JObject { ["Inventory"] = JArray.FromObject(items) });
         }
 
+        /// <summary>
+        /// PlayFab's server API for what the game server keeps of a player's progress, as it writes it after a change: the
+        /// virtual currencies, the statistics (UpdatePlayerStatistics) and the custom data of inventory items, each found by
+        /// instance id or, for cards and fighters, by item id (UpdateUserInventoryItemCustomData).
+        /// </summary>
+        public static void UpdatePlayerProgress(string playFabId, Dictionary<string, int> currencies, Dictionary<string, int> statistics, Dictionary<string, Dictionary<string, string>> itemData)
+        {
+            ServerWrite(playFabId, new JObject { ["Currencies"] = JObject.FromObject(currencies), ["Statistics"] = JObject.FromObject(statistics), ["ItemData"] = JObject.FromObject(itemData) });
+        }
+
         static string ServerWrites(string playFabId) { return Path.Combine(Folder, "ServerWrites", playFabId + ".json"); }
 
         /// <summary>
@@ -292,6 +302,15 @@ namespace PlayFab
                 if (item == null) continue;
                 if (item.CustomData == null) item.CustomData = new Dictionary<string, string>();
                 item.CustomData["item_exp"] = kv.Value.ToString();
+            }
+            foreach (var kv in (JObject)write["Currencies"] ?? new JObject()) p.Currencies[kv.Key] = (int)kv.Value;
+            foreach (var kv in (JObject)write["Statistics"] ?? new JObject()) p.Statistics[kv.Key] = (int)kv.Value;
+            foreach (var kv in (JObject)write["ItemData"] ?? new JObject())
+            {
+                ItemInstance item = p.Inventory.FirstOrDefault(i => i.ItemInstanceId == kv.Key) ?? p.Inventory.FirstOrDefault(i => i.ItemId == kv.Key);
+                if (item == null) continue;
+                if (item.CustomData == null) item.CustomData = new Dictionary<string, string>();
+                foreach (var d in (JObject)kv.Value) item.CustomData[d.Key] = (string)d.Value;
             }
             foreach (var kv in (JObject)write["ReadOnlyFields"] ?? new JObject())
             {
