@@ -42,7 +42,7 @@ namespace GameServerStandIn
                     b.TimeLeft--;
                     if (b.Pve) PushLocked(kv.Key, MessageFromServerType.GAME_COUNT_DOWN_PVE, new MS_GameCountdownPVE { time = b.TimeLeft });
                     else PushLocked(kv.Key, MessageFromServerType.GAME_COUNT_DOWN, new MS_GameCountdown { time = b.TimeLeft });
-                    if (b.TimeLeft <= 0) EndBattle(GetPlayer(kv.Key), b, ResultByHP(b));
+                    if (b.TimeLeft <= 0) { EndBattle(GetPlayer(kv.Key), b, ResultByHP(b)); SaveProgress(); }
                 }
             }
         }

@@ -242,8 +242,6 @@ namespace GameServerStandIn
                     PlayerState requester = GetPlayer(req.s);
                     requester.AbilityExp[req.dInfo.cId] = (requester.AbilityExp.TryGetValue(req.dInfo.cId, out int got) ? got : 0) + 1;
                     p.AbilityExp[req.dInfo.cId] = Math.Max(0, (p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) ? had : 0) - 1);
-                    PlayFab.PlayFabStandIn.SetItemExp(req.s, req.dInfo.cId.ToString(), requester.AbilityExp[req.dInfo.cId]);
-                    PlayFab.PlayFabStandIn.SetItemExp(p.PlayFabId, req.dInfo.cId.ToString(), p.AbilityExp[req.dInfo.cId]);
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
                     AfterReply = () =>
                     {

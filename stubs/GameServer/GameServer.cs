@@ -92,7 +92,6 @@ namespace GameServerStandIn
                         foreach (string id in playerPeer.Keys.ToList()) PushLocked(id, MessageFromServerType.DAILY_RESET, new MS_DailyReset());
                     lastTick = DateTime.UtcNow;
                     TickBattles(dt);
-                    SaveProgress();
                 }
                 Thread.Sleep(5);
             }
@@ -173,6 +172,7 @@ namespace GameServerStandIn
                 {
                     OnChat(GetPlayer(sender), cmd, reader.GetString());
                 }
+                SaveProgress();
             }
             catch (Exception ex)
             {

@@ -452,7 +452,6 @@ namespace GameServerStandIn
 
         private void WriteOpponents(NetDataWriter w, PlayerState p, PlayerState.Opponents ops, bool withRevenges)
         {
-            JArray chars = cfg.Table("ConfigCharacter");
             if (withRevenges) { w.PutArray(ops.Results); w.PutArray(ops.Revenges); }
             w.PutArray(ops.Ids);
             PlayerState[] met = ops.Ids.Select(Met).ToArray();
@@ -482,7 +481,13 @@ namespace GameServerStandIn
         /// <summary>The build of the list's opponent idx: a met player's own, else a made-up fighter's.</summary>
         private List<GeneralItemEquipped> OpponentBuild(PlayerState.Opponents ops, int idx)
         {
-            PlayerState o = Met(ops.Ids[idx]);
+            return OpponentBuild(ops.Ids[idx], idx);
+        }
+
+        /// <summary>The build of the opponent of that id: a met player's own, else the made-up fighter idx's.</summary>
+        private List<GeneralItemEquipped> OpponentBuild(string opponentId, int idx)
+        {
+            PlayerState o = Met(opponentId);
             return o != null ? PlayerBuild(o) : OpponentBuild(idx);
         }
 

@@ -28,10 +28,8 @@ namespace GameServerStandIn
                 var items = new Dictionary<string, Dictionary<string, string>>();
                 foreach (var kv in p.Items)
                     items[kv.Key] = new Dictionary<string, string> { ["item_level"] = kv.Value[0].ToString(), ["item_exp"] = kv.Value[1].ToString(), ["item_star"] = kv.Value[2].ToString(), ["bonusAttrLevel"] = kv.Value[3].ToString() };
-                foreach (var kv in p.AbilityLevels)
-                    items[kv.Key.ToString()] = new Dictionary<string, string> { ["item_level"] = kv.Value.ToString(), ["item_exp"] = (p.AbilityExp.TryGetValue(kv.Key, out int e) ? e : 0).ToString() };
-                foreach (var kv in p.CharacterLevels)
-                    items[kv.Key.ToString()] = new Dictionary<string, string> { ["item_level"] = kv.Value.ToString(), ["item_exp"] = (p.CharacterExp.TryGetValue(kv.Key, out int e) ? e : 0).ToString() };
+                foreach (int id in p.AbilityLevels.Keys.Union(p.AbilityExp.Keys)) items[id.ToString()] = Card(p.AbilityLevels, p.AbilityExp, id);
+                foreach (int id in p.CharacterLevels.Keys.Union(p.CharacterExp.Keys)) items[id.ToString()] = Card(p.CharacterLevels, p.CharacterExp, id);
 
                 var now = new Dictionary<string, string> { ["currencies"] = Json(currencies), ["statistics"] = Json(statistics) };
                 foreach (var kv in items) now["item " + kv.Key] = Json(kv.Value);
@@ -40,6 +38,14 @@ namespace GameServerStandIn
                     items.Where(kv => !p.Saved.TryGetValue("item " + kv.Key, out string old) || old != now["item " + kv.Key]).ToDictionary(kv => kv.Key, kv => kv.Value));
                 p.Saved = now;
             }
+        }
+
+        /// <summary>A card's or fighter's custom data: its exp (the cards it holds), and its level where the server knows it.</summary>
+        private static Dictionary<string, string> Card(Dictionary<int, int> levels, Dictionary<int, int> exps, int id)
+        {
+            var data = new Dictionary<string, string> { ["item_exp"] = (exps.TryGetValue(id, out int e) ? e : 0).ToString() };
+            if (levels.TryGetValue(id, out int level)) data["item_level"] = level.ToString();
+            return data;
         }
 
         private static string Json(object value) { return Newtonsoft.Json.JsonConvert.SerializeObject(value); }

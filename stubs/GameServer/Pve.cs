@@ -98,7 +98,7 @@ namespace GameServerStandIn
             playerLog.mId = challengerLog.mId = b.Map;
             // The fighters as the replay dresses them (BattleStartUI.InitItemEquippedReplay): character, abilities, weapon.
             FillBuild(playerLog, PlayerBuild(p));
-            FillBuild(challengerLog, b.Pve ? TowerBuild(p.TowerLevel) : Met(b.OpponentId) != null ? PlayerBuild(Met(b.OpponentId)) : OpponentBuild(b.Idx));
+            FillBuild(challengerLog, b.Pve ? TowerBuild(p.TowerLevel) : OpponentBuild(b.OpponentId, b.Idx));
             playerLog.oId = challengerLog.lId;
             challengerLog.oId = playerLog.lId;
             challengerLog.tl = (int)TYPELOG.ATTACK;
@@ -175,7 +175,7 @@ namespace GameServerStandIn
             });
             if (log == null) return ErrorCode.INTERNAL_SERVER_ERROR;
             revengeTargets[p.PlayFabId] = log;
-            List<GeneralItemEquipped> build = Met(log.id) != null ? PlayerBuild(Met(log.id)) : OpponentBuild(0);
+            List<GeneralItemEquipped> build = OpponentBuild(log.id, 0);
             w.Put(log.nn ?? ""); w.Put(log.cl ?? ""); w.Put(log.lv); w.Put(log.lr); w.Put(log.rp); w.Put(log.lg);
             w.Put(log.mId);
             Bytes(w, new List<int>());

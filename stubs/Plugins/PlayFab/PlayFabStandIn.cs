@@ -232,12 +232,6 @@ namespace PlayFab
             ServerWrite(playFabId, new JObject { ["Inbox"] = new JObject { ["t"] = type, ["mt"] = title, ["mc"] = content, ["dt"] = DateTime.UtcNow.ToString("o") } });
         }
 
-        /// <summary>The game server's count of the cards (exp) the player now has of the item of that id.</summary>
-        public static void SetItemExp(string playFabId, string itemId, int exp)
-        {
-            ServerWrite(playFabId, new JObject { ["ItemExp"] = new JObject { [itemId] = exp } });
-        }
-
         /// <summary>PlayFab's server API GrantItemsToUser, as the game server calls it: adds the items to the player's inventory.</summary>
         public static void GrantItems(string playFabId, List<ItemInstance> items)
         {
@@ -295,13 +289,6 @@ namespace PlayFab
                 inbox["listInboxes"] = list;
                 p.UserData["Inbox"] = new UserDataRecord { Value = inbox.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Private };
                 p.UserDataVersion++;
-            }
-            foreach (var kv in (JObject)write["ItemExp"] ?? new JObject())
-            {
-                ItemInstance item = p.Inventory.FirstOrDefault(i => i.ItemId == kv.Key);
-                if (item == null) continue;
-                if (item.CustomData == null) item.CustomData = new Dictionary<string, string>();
-                item.CustomData["item_exp"] = kv.Value.ToString();
             }
             foreach (var kv in (JObject)write["Currencies"] ?? new JObject()) p.Currencies[kv.Key] = (int)kv.Value;
             foreach (var kv in (JObject)write["Statistics"] ?? new JObject()) p.Statistics[kv.Key] = (int)kv.Value;
