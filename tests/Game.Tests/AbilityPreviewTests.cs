@@ -14,7 +14,6 @@ public class AbilityPreviewTests : PlayerRunTests
 {
     public AbilityPreviewTests() : base(ownFolders: true) { }
 
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Served => server.Player(Me.PlayFabId);
 
     void Wait(Func<bool> done, double seconds = 8)

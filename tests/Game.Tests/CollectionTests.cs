@@ -21,7 +21,6 @@ public class CollectionTests : PlayerRunTests
         catch (Exception e) { Debug.LogException(e); }
     }
 
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Served => server.Player(Me.PlayFabId);
 
     /// <summary>Plays frames until the condition holds; on a timeout the message holds the log's end.</summary>
@@ -65,7 +64,6 @@ public class CollectionTests : PlayerRunTests
         Assert.Equal(Me.Property.Gem, Served.Gem);
     }
 
-    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
 
     /// <summary>Sends a request as the screens do and waits for its answer.</summary>
     static T Send<T>(ISGURequest request) where T : SGUBaseReceiveResponse

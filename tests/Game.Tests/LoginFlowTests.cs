@@ -15,7 +15,6 @@ using Xunit;
 /// <summary>Issue 6 (J1-J4) and issue 3's player job: the player's start from the boot scene to scene_ui, account switch, forced logout.</summary>
 public class LoginFlowTests : PlayerRunTests
 {
-    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
 
     static bool Run(Func<bool> done, double seconds = 8, Action eachFrame = null) => RealTime.Run(done, seconds, eachFrame);
 

@@ -25,7 +25,6 @@ public class MenuTests : PlayerRunTests
         GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
         LocalizationManager.CurrentLanguage = "English";
     }
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     static bool Run(Func<bool> done, double seconds = 8) => RealTime.Run(done, seconds);
 
     /// <summary>A second start of the player on this device: what PlayerPrefs saved is read again.</summary>

@@ -68,6 +68,9 @@ public abstract class PlayerRunTests : IDisposable
     void OnLog(string message, string stack, LogType type) { lock (log) log.Add(message); }
 
     protected static string Scene => SceneManager.GetActiveScene().name;
+    protected static PlayerMeModel Me => SGPlayersManager.PlayerMe;
+    protected static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>(true);
 
     /// <summary>How many times the game server's auth has answered.</summary>
     protected int Auths { get { lock (log) return log.Count(m => m == "Auth Success!"); } }

@@ -11,14 +11,11 @@ using Xunit;
 public class PveTests : PlayerRunTests
 {
 
-    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Server => server.Player(Net.PlayFabId);
     static string Message => UIManager.messageBox.contentMessage.text;
 
     static bool Run(Func<bool> done, double seconds = 8) => RealTime.Run(done, seconds);
 
-    static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
 
     /// <summary>The player's start to scene_ui, then the tower screen as the menu's PVE button shows it.</summary>
     PVEUI StartToTower()

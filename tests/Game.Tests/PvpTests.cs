@@ -18,15 +18,12 @@ public class PvpTests : PlayerRunTests
         base.Dispose();
     }
 
-    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Server => server.Player(Net.PlayFabId);
     static GameController Game => ManualSingletonMono<GameController>.Instance;
     static string Message => UIManager.messageBox.contentMessage.text;
 
     static bool Run(Func<bool> done, double seconds = 8) => RealTime.Run(done, seconds);
 
-    static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
 
     /// <summary>The player's start to scene_ui, then the 1v1 auto screen with its opponent list, as the mode button opens it.</summary>
     MenuMatchmakingUI StartToMatchmaking()

@@ -22,8 +22,6 @@ public class ShopTests : PlayerRunTests
         Run(() => false, 0.3); // the menu's first frames, the pushes after the auth
     }
 
-    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     PlayerState Server => server.Player(Net.PlayFabId);
     static bool Run(Func<bool> done, double seconds = 5) => RealTime.Run(done, seconds);
     static T Live<T>(int nth = 0) where T : Component => Object.FindObjectsOfType<T>().Where(c => c.GetType() == typeof(T)).ElementAtOrDefault(nth);

@@ -26,8 +26,6 @@ public class SocialTests : PlayerRunTests
         base.Dispose();
     }
 
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>(true);
     static bool Run(Func<bool> done, double seconds = 5) => RealTime.Run(done, seconds);
 
     Peer Other(string id)

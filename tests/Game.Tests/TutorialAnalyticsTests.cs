@@ -13,7 +13,6 @@ using Xunit;
 /// <summary>Issue 16: analytics (J45) and push registration and links (J46), from the player's start.</summary>
 public class TutorialAnalyticsTests : PlayerRunTests
 {
-    static SGUNet Net => ManualSingletonMono<SGUNet>.Instance;
 
     /// <summary>The logged player's record in the PlayFab stand-in's saved state.</summary>
     JObject PlayFabPlayer() => (JObject)JObject.Parse(File.ReadAllText(Path.Combine(PlayFabStandIn.Folder, "state.json")))["Players"][Net.PlayFabId];

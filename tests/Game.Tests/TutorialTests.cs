@@ -19,7 +19,6 @@ public class TutorialTests : PlayerRunTests
         Program.PlayTutorial = false;
     }
 
-    static PlayerMeModel Me => SGPlayersManager.PlayerMe;
     static T Live<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).FirstOrDefault(c => c.gameObject.activeInHierarchy);
 
     /// <summary>Waits for the NPC's chat box to show the line, then taps its next-text button.</summary>
