@@ -121,6 +121,7 @@ namespace GameServerStandIn
             bool manual = b.Mode == (int)GameMode.VS_1_1_MANUAL;
             int streak = result == 0 ? (manual ? ++p.WinStreakManual : ++p.WinStreak) : (manual ? p.WinStreakManual = 0 : p.WinStreak = 0);
             QuestsAfterBattle(p, result == 0);
+            CountMatch(p, result == 0);
             PushLocked(p.PlayFabId, MessageFromServerType.END_BATTLE, new MS_EndBattle { resultBattle = result });
             PushLocked(p.PlayFabId, MessageFromServerType.UPDATE_USER_DATA, new MS_UpdateUserData
             {

@@ -57,7 +57,7 @@ namespace GameServerStandIn
             net = null;
         }
 
-        /// <summary>The state of a player (created from the seed on first use), to look at or set up in tests.</summary>
+        /// <summary>The state of a player (from their PlayFab record on first use), to look at or set up in tests.</summary>
         public PlayerState Player(string playFabId)
         {
             lock (gate) return GetPlayer(playFabId);
@@ -101,7 +101,7 @@ namespace GameServerStandIn
         {
             if (!players.TryGetValue(playFabId, out PlayerState p))
             {
-                p = PlayerState.FromSeed(playFabId);
+                p = PlayerState.FromPlayFab(playFabId);
                 players[playFabId] = p;
             }
             return p;
@@ -203,7 +203,10 @@ namespace GameServerStandIn
             else if (!peerPlayer.TryGetValue(peer.Id, out string id) || id != pfId)
                 e = ErrorCode.AUTHEN_FAILED;
             else
+            {
+                GetPlayer(id).TakePlayFabName();
                 e = Handle(GetPlayer(id), type, body, w);
+            }
 
             NetDataWriter o = new NetDataWriter();
             o.Put((short)1001);

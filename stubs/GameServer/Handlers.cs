@@ -258,6 +258,7 @@ namespace GameServerStandIn
                 {
                     string id = Fill<ClaimGiftBoxRequest>(body).itemInstanceId;
                     if (string.IsNullOrEmpty(id) || !p.Claimed.Add("gift:" + id)) return ErrorCode.CLAIM_REWARD_FAILED;
+                    PlayFab.PlayFabStandIn.RevokeInventoryItem(p.PlayFabId, id); // claimed: no longer in the gift box
                     ChestRewardResponse reward = OpenChest(p, "CH_SILVER");
                     w.Put(p.Gold); w.Put(p.Gem); w.Put(p.Material1); w.Put(0); w.Put(id);
                     Bytes(w, reward);

@@ -1,13 +1,15 @@
 // Stand-in for the game server's saving of a player's progress to PlayFab (its server API): what changed of the
-// currencies, statistics and item levels it keeps is written, so that the player's next sign-in shows it.
+// currencies, statistics, item levels and COMMON's chest slots, win streaks and profile statistics it keeps is written,
+// so that the player's next sign-in (and the server's next start) shows it.
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
     public partial class PlayerState
     {
-        /// <summary>What was last written to PlayFab: currencies, statistics and items, each a name and its values.</summary>
+        /// <summary>What was last written to PlayFab: currencies, statistics, items and COMMON's fields, each a name and its values.</summary>
         internal Dictionary<string, string> Saved = new Dictionary<string, string>();
     }
 
@@ -23,7 +25,7 @@ namespace GameServerStandIn
                 {
                     ["level"] = p.Level, ["exp"] = p.Exp, ["rank"] = p.Rank, ["rankPoint"] = p.RankPoint, ["battleStar"] = p.BattleStar,
                     ["towerLevel"] = p.TowerLevel, ["donation"] = p.Donation, ["Ads_ReduceTimeChest"] = p.AdsReduceChest,
-                    ["Ads_ViewStreakChest"] = p.AdsViewStreakChest,
+                    ["Ads_ViewStreakChest"] = p.AdsViewStreakChest, ["win"] = p.Win, ["MatchPlayed"] = p.MatchPlayed,
                 };
                 var items = new Dictionary<string, Dictionary<string, string>>();
                 foreach (var kv in p.Items)
@@ -31,12 +33,39 @@ namespace GameServerStandIn
                 foreach (int id in p.AbilityLevels.Keys.Union(p.AbilityExp.Keys)) items[id.ToString()] = Card(p.AbilityLevels, p.AbilityExp, id);
                 foreach (int id in p.CharacterLevels.Keys.Union(p.CharacterExp.Keys)) items[id.ToString()] = Card(p.CharacterLevels, p.CharacterExp, id);
 
-                var now = new Dictionary<string, string> { ["currencies"] = Json(currencies), ["statistics"] = Json(statistics) };
+                // COMMON's chest slots (a started countdown: c 1 and its end), win streaks and the profile's statistics.
+                var common = new JObject
+                {
+                    ["cws"] = p.WinStreak, ["cwsm"] = p.WinStreakManual,
+                    ["chestSlots"] = new JArray(p.ChestSlots.Select((id, i) => new JObject { ["id"] = id ?? "", ["c"] = p.ChestOpenAt[i] != default ? 1 : 0, ["t"] = p.ChestOpenAt[i] != default ? p.ChestOpenAt[i].ToString("o") : "" })),
+                    ["charactersStat"] = new JArray(p.CharacterStats.Select(kv => new JObject { ["id"] = kv.Key, ["c"] = kv.Value[0], ["w"] = kv.Value[1] })),
+                    ["abilitiesStat"] = new JArray(p.AbilityStats.Select(kv => new JObject { ["id"] = kv.Key, ["c"] = kv.Value })),
+                };
+
+                var now = new Dictionary<string, string> { ["currencies"] = Json(currencies), ["statistics"] = Json(statistics), ["common"] = Json(common) };
                 foreach (var kv in items) now["item " + kv.Key] = Json(kv.Value);
-                if (now.All(kv => p.Saved.TryGetValue(kv.Key, out string old) && old == kv.Value)) continue;
-                PlayFab.PlayFabStandIn.UpdatePlayerProgress(p.PlayFabId, currencies, statistics,
-                    items.Where(kv => !p.Saved.TryGetValue("item " + kv.Key, out string old) || old != now["item " + kv.Key]).ToDictionary(kv => kv.Key, kv => kv.Value));
+                bool Changed(string key) => !p.Saved.TryGetValue(key, out string old) || old != now[key];
+                if (now.Keys.Any(k => k != "common" && Changed(k)))
+                    PlayFab.PlayFabStandIn.UpdatePlayerProgress(p.PlayFabId, currencies, statistics, items.Where(kv => Changed("item " + kv.Key)).ToDictionary(kv => kv.Key, kv => kv.Value));
+                if (Changed("common")) PlayFab.PlayFabStandIn.UpdateUserReadOnlyFields(p.PlayFabId, "COMMON", common);
                 p.Saved = now;
+            }
+        }
+
+        /// <summary>A PVP fight's end in the profile's statistics: a match, maybe a win, for the player and their fighter, a match for each ability.</summary>
+        private void CountMatch(PlayerState p, bool won)
+        {
+            p.MatchPlayed++;
+            if (won) p.Win++;
+            foreach (GeneralItemEquipped x in PlayerBuild(p))
+            {
+                if (x.itemClass == "Character")
+                {
+                    if (!p.CharacterStats.TryGetValue(x.id, out int[] s)) p.CharacterStats[x.id] = s = new int[2];
+                    s[0]++;
+                    if (won) s[1]++;
+                }
+                else if (x.itemClass == "Ability") p.AbilityStats[x.id] = (p.AbilityStats.TryGetValue(x.id, out int c) ? c : 0) + 1;
             }
         }
 

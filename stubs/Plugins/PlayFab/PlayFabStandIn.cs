@@ -25,7 +25,8 @@ namespace PlayFab
     /// <summary>
     /// The backend behind PlayFabClientAPI and PlayFabEntityAPI. State lives in memory and is saved to
     /// state.json under Folder (env PLAYFAB_STANDIN_DIR, default &lt;temp&gt;/RalnerexPlayFab) after each change, so
-    /// a later run keeps its players; entity files go to Folder/Files/&lt;entityId&gt;. New players, title data,
+    /// a later run keeps its players; a save writes only the players this process changed, so that processes on one
+    /// Folder keep each other's; entity files go to Folder/Files/&lt;entityId&gt;. New players, title data,
     /// catalog and currency recharge rules come from PlayFab/PlayFabSeed.json beside the assembly. Login keys map to
     /// PlayFabIds made from a hash of the key, so they are stable. Callbacks run synchronously, before the
     /// API call returns.
@@ -89,6 +90,7 @@ namespace PlayFab
         static State state;
         static Seed seed;
         static string loggedId;
+        static readonly HashSet<string> changed = new HashSet<string>(); // besides the logged player, players to save
 
         public static string Folder
         {
@@ -109,6 +111,7 @@ namespace PlayFab
             loggedId = null;
             state = null;
             seed = null;
+            changed.Clear();
             if (File.Exists(StatePath)) File.Delete(StatePath);
             foreach (string sub in new[] { "Files", "Uploads", "ServerData", "ServerWrites" })
                 if (Directory.Exists(Path.Combine(Folder, sub))) Directory.Delete(Path.Combine(Folder, sub), true);
@@ -154,10 +157,14 @@ namespace PlayFab
         {
             get
             {
-                if (state == null)
-                    state = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+                if (state == null) state = ReadState();
                 return state;
             }
+        }
+
+        static State ReadState()
+        {
+            return File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
         }
 
         static Seed SeedData
@@ -175,12 +182,41 @@ namespace PlayFab
             }
         }
 
+        /// <summary>
+        /// Writes the logged player and the others this process changed into state.json, under a lock of the file, and
+        /// keeps every other player and login as the file has them (other processes on the same Folder write them);
+        /// this process then holds those too.
+        /// </summary>
         internal static void Save()
         {
             lock (stateGate)
             {
+                State mine = Data;
+                if (loggedId != null) changed.Add(loggedId);
                 Directory.CreateDirectory(Folder);
-                File.WriteAllText(StatePath, JsonConvert.SerializeObject(state, Formatting.Indented));
+                using (FileLock())
+                {
+                    State saved = ReadState();
+                    foreach (var kv in saved.Logins.Where(kv => changed.Contains(kv.Value)).ToList()) saved.Logins.Remove(kv.Key);
+                    foreach (string id in changed)
+                    {
+                        saved.Players[id] = mine.Players[id];
+                        foreach (var login in mine.Players[id].Logins) saved.Logins[login.Key + ":" + login.Value] = id;
+                    }
+                    File.WriteAllText(StatePath + ".tmp", JsonConvert.SerializeObject(saved, Formatting.Indented));
+                    File.Move(StatePath + ".tmp", StatePath, true);
+                    state = saved;
+                    changed.Clear();
+                }
+            }
+        }
+
+        static FileStream FileLock()
+        {
+            for (int tries = 0; ; tries++)
+            {
+                try { return new FileStream(StatePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
+                catch (IOException) when (tries < 500) { System.Threading.Thread.Sleep(10); }
             }
         }
 
@@ -196,21 +232,33 @@ namespace PlayFab
         /// </summary>
         public static string GetUserReadOnlyData(string playFabId, string key)
         {
+            Player p = Saved(playFabId);
+            UserDataRecord r;
+            return p != null && p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+        }
+
+        /// <summary>
+        /// PlayFab's server API GetPlayerCombinedInfo, as the game server reads a player it meets: what Saved gives; for an
+        /// id without an account, a new player from the seed (not kept).
+        /// </summary>
+        public static Player GetPlayerRecord(string playFabId)
+        {
+            return Saved(playFabId) ?? NewPlayer(playFabId);
+        }
+
+        /// <summary>A copy of the player as saved, with the game server's writes still queued for them; null when unknown.</summary>
+        static Player Saved(string playFabId)
+        {
             if (string.IsNullOrEmpty(playFabId)) return null;
             lock (stateGate)
             {
                 Player p;
-                UserDataRecord r;
-                if (loggedId != playFabId || state == null)
-                {
-                    State saved = File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
-                    if (!saved.Players.TryGetValue(playFabId, out p)) return null;
-                    if (File.Exists(ServerWrites(playFabId)))
-                        foreach (string line in File.ReadAllLines(ServerWrites(playFabId)))
-                            if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
-                }
-                else if (!state.Players.TryGetValue(playFabId, out p)) return null;
-                return p.ReadOnlyData.TryGetValue(key, out r) ? r.Value : null;
+                if (loggedId == playFabId && state != null) return state.Players.TryGetValue(playFabId, out p) ? Clone(p) : null;
+                if (!ReadState().Players.TryGetValue(playFabId, out p)) return null;
+                if (File.Exists(ServerWrites(playFabId)))
+                    foreach (string line in File.ReadAllLines(ServerWrites(playFabId)))
+                        if (line.Trim().Length > 0) Apply(p, JObject.Parse(line));
+                return p;
             }
         }
 
@@ -248,6 +296,12 @@ namespace PlayFab
             ServerWrite(playFabId, new JObject { ["Currencies"] = JObject.FromObject(currencies), ["Statistics"] = JObject.FromObject(statistics), ["ItemData"] = JObject.FromObject(itemData) });
         }
 
+        /// <summary>PlayFab's server API RevokeInventoryItem, as the game server calls it: the item leaves the player's inventory.</summary>
+        public static void RevokeInventoryItem(string playFabId, string itemInstanceId)
+        {
+            ServerWrite(playFabId, new JObject { ["Revoke"] = itemInstanceId });
+        }
+
         static string ServerWrites(string playFabId) { return Path.Combine(Folder, "ServerWrites", playFabId + ".json"); }
 
         /// <summary>
@@ -278,6 +332,7 @@ namespace PlayFab
                 p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = (string)kv.Value, LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
             if (write["ReadOnlyData"] != null) p.ReadOnlyDataVersion++;
             if (write["Inventory"] != null) p.Inventory.AddRange(write["Inventory"].ToObject<List<ItemInstance>>());
+            if (write["Revoke"] != null) p.Inventory.RemoveAll(i => i.ItemInstanceId == (string)write["Revoke"]);
             if (write["DisplayName"] != null) p.DisplayName = (string)write["DisplayName"];
             if (write["Inbox"] is JObject mail)
             {
@@ -303,17 +358,17 @@ namespace PlayFab
             {
                 UserDataRecord old;
                 JObject value = p.ReadOnlyData.TryGetValue(kv.Key, out old) && !string.IsNullOrEmpty(old.Value) ? JObject.Parse(old.Value) : new JObject();
-                value.Merge(kv.Value);
+                value.Merge(kv.Value, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
                 p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = value.ToString(Formatting.None), LastUpdated = DateTime.UtcNow, Permission = UserDataPermission.Public };
                 p.ReadOnlyDataVersion++;
             }
         }
 
-        /// <summary>Makes the game server's queued writes for the player.</summary>
+        /// <summary>Makes the game server's queued writes for the logged player (another's stay for their own process).</summary>
         static Player TakeServerWrites(Player p)
         {
             string path = ServerWrites(p.PlayFabId);
-            if (!File.Exists(path)) return p;
+            if (p.PlayFabId != loggedId || !File.Exists(path)) return p;
             lock (stateGate)
             {
                 string taking = path + "." + Environment.ProcessId;
@@ -367,17 +422,18 @@ namespace PlayFab
             if (string.IsNullOrEmpty(key)) throw Fail(PlayFabErrorCode.InvalidParams, kind + " is missing");
             bool created = false;
             string id;
+            Save(); // the accounts other processes made meanwhile
             if (!Data.Logins.TryGetValue(kind + ":" + key, out id))
             {
                 if (createAccount != true) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
                 id = CreatePlayer(kind, key);
                 created = true;
             }
+            loggedId = id;
             Player p = TakeServerWrites(Data.Players[id]);
             DateTime? previous = p.LastLogin;
             DateTime now = DateTime.UtcNow;
             p.LastLogin = now;
-            loggedId = id;
             Save();
             var result = new LoginResult
             {
@@ -402,6 +458,17 @@ namespace PlayFab
         {
             string id = Hash(kind + ":" + key);
             for (int n = 1; Data.Players.ContainsKey(id); n++) id = Hash(kind + ":" + key + "#" + n);
+            Player p = NewPlayer(id);
+            p.Logins[kind] = key;
+            Data.Logins[kind + ":" + key] = id;
+            Data.Players[id] = p;
+            changed.Add(id);
+            return id;
+        }
+
+        /// <summary>A new player of that id from the seed: the one new-player seed of PlayFab and the game server.</summary>
+        static Player NewPlayer(string id)
+        {
             SeedPlayer s = SeedData.NewPlayer;
             var p = new Player
             {
@@ -415,10 +482,7 @@ namespace PlayFab
             };
             foreach (var kv in s.ReadOnlyData) p.ReadOnlyData[kv.Key] = new UserDataRecord { Value = Text(kv.Value), LastUpdated = p.Created, Permission = UserDataPermission.Public };
             foreach (var kv in s.UserData) p.UserData[kv.Key] = new UserDataRecord { Value = Text(kv.Value), LastUpdated = p.Created, Permission = UserDataPermission.Private };
-            p.Logins[kind] = key;
-            Data.Logins[kind + ":" + key] = id;
-            Data.Players[id] = p;
-            return id;
+            return p;
         }
 
         /// <summary>
@@ -434,6 +498,7 @@ namespace PlayFab
             {
                 if (forceLink != true) throw Fail(PlayFabErrorCode.LinkedAccountAlreadyClaimed, "Linked account already claimed by another player");
                 Data.Players[owner].Logins.Remove(kind);
+                changed.Add(owner);
             }
             string old;
             if (me.Logins.TryGetValue(kind, out old)) Data.Logins.Remove(kind + ":" + old);
