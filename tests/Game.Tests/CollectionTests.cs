@@ -49,6 +49,7 @@ public class CollectionTests : PlayerRunTests
         Live<PopupChestInfo>().OnClickedStartUnlock();
         Wait(() => Me.listChestSlots[0].c == 1);
         Assert.InRange(slot.timeRemaining, 28790, 28800); // CH_GOLDEN's timeOpen
+        Wait(() => (int)Newtonsoft.Json.Linq.JObject.Parse(ReadOnly("COMMON"))["chestSlots"][0]["c"] == 1); // as the next sign-in reads it
 
         int gem = Me.Property.Gem, gold = Me.Property.Gold, items = Me.Inventory.listItems.Count;
         slot.OpenChestInfo();
@@ -62,6 +63,7 @@ public class CollectionTests : PlayerRunTests
         Assert.Equal(4, Me.Inventory.listAbility[3010100].Exp);
         Assert.True(slot.IsEmpty);
         Assert.Equal(Me.Property.Gem, Served.Gem);
+        Wait(() => (string)Newtonsoft.Json.Linq.JObject.Parse(ReadOnly("COMMON"))["chestSlots"][0]["id"] == "");
     }
 
 

@@ -199,14 +199,20 @@ public class MenuTests : PlayerRunTests
         PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Bob" }, null, null);
         PlayFabStandIn.Logout();
         StartToMainMenu();
-        Me.Property.Win = 5;
-        Me.Property.MatchPlayed = 9;
+        for (int won = 1; won <= 2; won++) // two fights won, as the battle scene reports them (the rival falls), then the next sign-in
+        {
+            Net.Request<ReadyBattleResponse>(new ReadyBattleRequest("rival", GameMode.VS_1_1_AUTO, Map.FloatingIsland));
+            Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+            Assert.True(Run(() => Me.attackLogs.logs.Count == won));
+            EngineHost.Step(2); // the answered request leaves SGUNet's list on the next frame
+        }
+        Restart();
 
         PopupUserProfileUI profile = Show<PopupUserProfileUI>(UIDialogName.PopupUserProfile);
         Assert.Equal(Me.Level.ToString(), profile.textLevelAccount.text);
         Assert.Equal(LocalizationManager.GetLocalizeWithName(SGConfigManager.configLeagueMatch.GetConfigByRank(Me.Rank).rankName), profile.textRank.text);
-        Assert.Equal("5", profile.textWinMatch.text);
-        Assert.Equal("9", profile.textNumMatch.text);
+        Assert.Equal(("2", "2"), (profile.textWinMatch.text, profile.textNumMatch.text));
+        Assert.Equal(ScriptLocalization.UI_MATCH + ": 2", profile.textNumCharacterMatch.text); // COMMON's charactersStat
         Assert.Equal("1/" + SGConfigManager.configCharacter.Records.Count, profile.textNumHero.text); // the equipped fighter
         Assert.False(Active(UserProfileUI.instance.gameObject));
         Close(profile);

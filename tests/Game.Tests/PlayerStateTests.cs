@@ -56,6 +56,31 @@ public class PlayerStateTests
         Assert.NotEqual(first.PlayFabId, SGPlayersManager.PlayerMe.PlayFabId);
     }
 
+    /// <summary>Another player process on the same PlayFab folder: the stand-in's assembly loaded again, statics of its own.</summary>
+    static Func<string, object[], object> PlayFabProcess()
+    {
+        Type pf = new System.Runtime.Loader.AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(PlayFabStandIn).Assembly.Location).GetType(typeof(PlayFabStandIn).FullName);
+        return (method, args) => pf.GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, args);
+    }
+
+    [Fact]
+    public void TwoPlayerProcessesOnOneFolderKeepEachOthersAccountsForTheNextStart()
+    {
+        var bob = PlayFabProcess();
+        string alice = SignIn("id-A").PlayFabId;
+        string bobId = (string)((dynamic)bob("Login", new object[] { "CustomId", "id-B", true, null, null })).PlayFabId;
+        PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Alice" }, null, null);
+        bob("SetDisplayName", new object[] { "Bob" });
+
+        // Each starts again, in a process of its own: its own account, with its name.
+        foreach (var (key, id, name) in new[] { ("id-A", alice, "Alice"), ("id-B", bobId, "Bob") })
+        {
+            var again = PlayFabProcess();
+            dynamic login = again("Login", new object[] { "CustomId", key, true, null, null });
+            Assert.Equal((id, false, name), ((string)login.PlayFabId, (bool)login.NewlyCreated, (string)((dynamic)again("Me", new object[0])).DisplayName));
+        }
+    }
+
     [Fact]
     public void ProfileShowsTheStatisticsOfMeAndOfAnotherPlayer()
     {

@@ -136,6 +136,7 @@ public class PvpTests : PlayerRunTests
         Assert.True(Run(() => Me.opponents.totalWin == 0), claimed + " " + string.Join(",", Server.ChestSlots));
         Assert.Contains(Me.listChestSlots, c => c != null && c.id == "CH_GOLDEN");
         Assert.Contains("CH_GOLDEN", Server.ChestSlots);
+        Assert.True(Run(() => (string)Newtonsoft.Json.Linq.JObject.Parse(PlayFabStandIn.GetUserReadOnlyData(Net.PlayFabId, "COMMON"))["chestSlots"][1]["id"] == "CH_GOLDEN")); // for the next sign-in
     }
 
     [Fact]

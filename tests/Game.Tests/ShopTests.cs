@@ -95,6 +95,22 @@ public class ShopTests : PlayerRunTests
         Assert.False(UISingleton<UIDialogManager>.Instance.IsDialogActivating(UIDialogName.PopupFeatureItemInfo));
         Run(() => false, 0.2);
         Assert.Equal((80, 2000), (Server.Gem, Server.Gold));
+
+        // The server stopped and started again: the next sign-in and the restarted server's first write keep the purchase.
+        server.Stop();
+        var restarted = new GameServer();
+        restarted.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", restarted.Port.ToString());
+        try
+        {
+            EngineHost.Reset();
+            StartToMainMenu();
+            PlayFab.ClientModels.GetUserInventoryResult held = null;
+            PlayFabClientAPI.GetUserInventory(new PlayFab.ClientModels.GetUserInventoryRequest(), r => held = r, null);
+            PlayerState served = restarted.Player(Net.PlayFabId);
+            Assert.Equal((2000, 80, 2000, 80, Me.Level), (Me.Property.Gold, Me.Property.Gem, held.VirtualCurrency["GO"], served.Gem, served.Level));
+        }
+        finally { restarted.Stop(); }
     }
 
     [Fact]

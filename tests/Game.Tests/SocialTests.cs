@@ -277,6 +277,9 @@ public class SocialTests : PlayerRunTests
         Assert.True(Until(() => !gift.gameObject.activeSelf));
         Assert.True(Me.Property.Gold > gold);
         Assert.Contains("gift:" + gift.itemInstanceId, server.Player(Me.PlayFabId).Claimed);
+        GetUserInventoryResult held = null;
+        PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), r => held = r, null);
+        Assert.DoesNotContain(held.Inventory, i => i.ItemInstanceId == gift.itemInstanceId); // the next sign-in's gift box
     }
 
     /// <summary>A second player's bare connection: it authenticates, sends requests and chat, and keeps what it receives.</summary>

@@ -246,14 +246,16 @@ namespace PlayFab
             return Saved(playFabId) ?? NewPlayer(playFabId);
         }
 
-        /// <summary>A copy of the player as saved, with the game server's writes still queued for them; null when unknown.</summary>
+        /// <summary>
+        /// The player as saved (a signed-in player's every change is saved at once), with the game server's writes still
+        /// queued for them; null when unknown.
+        /// </summary>
         static Player Saved(string playFabId)
         {
             if (string.IsNullOrEmpty(playFabId)) return null;
             lock (stateGate)
             {
                 Player p;
-                if (loggedId == playFabId && state != null) return state.Players.TryGetValue(playFabId, out p) ? Clone(p) : null;
                 if (!ReadState().Players.TryGetValue(playFabId, out p)) return null;
                 if (File.Exists(ServerWrites(playFabId)))
                     foreach (string line in File.ReadAllLines(ServerWrites(playFabId)))
