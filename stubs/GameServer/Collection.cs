@@ -25,7 +25,7 @@ namespace GameServerStandIn
             return PlayFabId + "-" + (++itemCounter).ToString("D4");
         }
 
-        /// <summary>The new player's collection, from the PlayFab seed the client's sign-in reads: levels, exp, items, chest slots.</summary>
+        /// <summary>The player's collection, from their PlayFab record the client's sign-in reads: levels, exp, items, chest slots.</summary>
         private void SeedCollection(JToken player)
         {
             foreach (JToken it in player?["Inventory"] ?? new JArray())
