@@ -70,7 +70,7 @@ namespace GameServerStandIn
                     if (b != null) b.Paused = Fill<MC2S_PauseGame>(body).isPause;
                     break;
                 case MessageToServer.SPEED_BATTLE:
-                    if (b != null) b.Speed = Fill<MC2S_SpeedBattle>(body).speed;
+                    if (b != null) b.Speed = Fill<MC2S_SpeedBattle>(body).speed + 1; // SpeedReplayType: x1 0, x2 1
                     break;
                 case MessageToServer.QUIT_GAME:
                     if (b != null) EndBattle(p, b, 1);

@@ -225,7 +225,9 @@ namespace GameServerStandIn
                     if (me == null) return ErrorCode.CLAN_NOT_FOUND;
                     if (r.action == (int)ClanDonateAction.REQUEST)
                     {
-                        ClanChatInfo line = new ClanChatInfo { s = p.PlayFabId, n = p.Nickname, t = Now(), m = "", dInfo = new PFDonationInfo { cId = r.abilityId, cr = 0, dId = Guid.NewGuid().ToString("N"), mr = 10 } };
+                        // As many cards as the requester's league lets a request of the ability's rarity ask (requestDonateMaxCard).
+                        int max = I(Newtonsoft.Json.Linq.JObject.Parse((string)cfg.Find("ConfigLeagueMatch", "rank", p.Rank)?["requestDonateMaxCard"] ?? "{}"), ADSharedUtils.GetAbilityRateById(r.abilityId).ToString().ToLower(), 1);
+                        ClanChatInfo line = new ClanChatInfo { s = p.PlayFabId, n = p.Nickname, mt = me.mt, t = Now(), m = "", dInfo = new PFDonationInfo { cId = r.abilityId, cr = 0, dId = Guid.NewGuid().ToString("N"), mr = max } };
                         my.Chat.RemoveAll(x => x.s == p.PlayFabId && x.dInfo != null && x.dInfo.cId == r.abilityId);
                         my.Chat.Add(line);
                         w.Put(0); w.Put(r.abilityId); w.Put(p.Donation);
@@ -237,11 +239,13 @@ namespace GameServerStandIn
                     if (req == null || req.s == p.PlayFabId) return ErrorCode.CLAN_INVITATION_NOT_FOUND;
                     if (req.dInfo.cr >= req.dInfo.mr) return ErrorCode.CLAN_DONATION_LIMIT_PER_REQUEST;
                     if (p.Donation >= I(cfg.Find("ConfigLeagueMatch", "rank", p.Rank), "dailyDonationLimit", 60)) return ErrorCode.CLAN_DONATION_DAILY_LIMITED;
+                    // The donor gives one of its own cards (the ability's exp).
+                    if (!p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) || had <= 0) return ErrorCode.UPGRADE_LEVEL_ABILITY_NOT_ENOUGH_EXP;
                     req.dInfo.cr++;
                     p.Donation++;
                     PlayerState requester = GetPlayer(req.s);
                     requester.AbilityExp[req.dInfo.cId] = (requester.AbilityExp.TryGetValue(req.dInfo.cId, out int got) ? got : 0) + 1;
-                    p.AbilityExp[req.dInfo.cId] = Math.Max(0, (p.AbilityExp.TryGetValue(req.dInfo.cId, out int had) ? had : 0) - 1);
+                    p.AbilityExp[req.dInfo.cId] = had - 1;
                     w.Put(req.dInfo.cr); w.Put(req.dInfo.cId); w.Put(p.Donation);
                     AfterReply = () =>
                     {

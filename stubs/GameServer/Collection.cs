@@ -16,6 +16,7 @@ namespace GameServerStandIn
         public Dictionary<int, int> CharacterExp = new Dictionary<int, int>();
         public Dictionary<string, string> ItemIds = new Dictionary<string, string>(); // instanceId -> item id
         public Dictionary<string, int> ItemRarity = new Dictionary<string, int>();
+        public Dictionary<string, string> ItemBonus = new Dictionary<string, string>(); // instanceId -> item_bonus (substats)
         public Dictionary<string, string> Equipped = new Dictionary<string, string>(); // read-only data key -> JSON
         private int itemCounter;
 
@@ -41,6 +42,7 @@ namespace GameServerStandIn
                     ItemIds[inst] = id;
                     JToken bonus = (string)cd["item_bonus"] != null ? JObject.Parse((string)cd["item_bonus"]).Properties().FirstOrDefault()?.Value : null;
                     ItemRarity[inst] = bonus != null ? (int)bonus : 0;
+                    if ((string)cd["item_bonus"] != null) ItemBonus[inst] = (string)cd["item_bonus"];
                 }
             }
             JToken slots = player?["ReadOnlyData"]?["COMMON"]?["chestSlots"];
@@ -252,14 +254,7 @@ namespace GameServerStandIn
             {
                 JObject[] pool = pools[i % 2].Length > 0 ? pools[i % 2] : pools[(i + 1) % 2];
                 if (pool.Length == 0) break;
-                JObject piece = pool[(p.Items.Count + i) % pool.Length];
-                string cls = pool == pools[0] ? "Weapon" : "Equipment", id = piece["id"].ToString(), inst = p.NewInstanceId();
-                var data = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "0", ["item_star"] = "1", ["bonusAttrLevel"] = "1" };
-                p.Items[inst] = new[] { 1, 0, 1, 1 };
-                p.ItemIds[inst] = id;
-                p.ItemRarity[inst] = 0;
-                reward.itemsReward.Add(new ItemGrantResponse { id = id, instanceId = inst, itemClass = cls, customData = data });
-                grants.Add(new PlayFab.ClientModels.ItemInstance { ItemId = id, ItemInstanceId = inst, ItemClass = cls, DisplayName = (string)piece["displayName"], CustomData = new Dictionary<string, string>(data) });
+                reward.itemsReward.Add(GrantPiece(p, pool[(p.Items.Count + i) % pool.Length], pool == pools[0] ? "Weapon" : "Equipment"));
             }
             for (int i = 0; i < row.GetCharacterStackByRank(p.Rank); i++)
             {
@@ -274,6 +269,24 @@ namespace GameServerStandIn
                 grants.Add(new PlayFab.ClientModels.ItemInstance { ItemId = id.ToString(), ItemInstanceId = inst, ItemClass = "Character", DisplayName = (string)fighter["displayName"], CustomData = new Dictionary<string, string>(data) });
             }
             if (grants.Count > 0) PlayFab.PlayFabStandIn.GrantItems(p.PlayFabId, grants);
+        }
+
+        /// <summary>
+        /// A new piece of a ConfigWeapon or ConfigEquipment row, granted to the player and their PlayFab inventory: level 1,
+        /// one star, and as its substats (item_bonus) each bonus the row gives, at the row's rarity.
+        /// </summary>
+        private ItemGrantResponse GrantPiece(PlayerState p, JObject piece, string cls)
+        {
+            string id = piece["id"].ToString(), inst = p.NewInstanceId();
+            int rarity = I(piece, "rarity");
+            var data = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "0", ["item_star"] = "1", ["bonusAttrLevel"] = "1",
+                ["item_bonus"] = Newtonsoft.Json.JsonConvert.SerializeObject(piece.Properties().Where(x => x.Name.StartsWith("bonus") && (double)x.Value != 0).ToDictionary(x => x.Name, x => rarity)) };
+            p.Items[inst] = new[] { 1, 0, 1, 1 };
+            p.ItemIds[inst] = id;
+            p.ItemRarity[inst] = rarity;
+            p.ItemBonus[inst] = data["item_bonus"];
+            PlayFab.PlayFabStandIn.GrantItems(p.PlayFabId, new List<PlayFab.ClientModels.ItemInstance> { new PlayFab.ClientModels.ItemInstance { ItemId = id, ItemInstanceId = inst, ItemClass = cls, DisplayName = (string)piece["displayName"], CustomData = new Dictionary<string, string>(data) } });
+            return new ItemGrantResponse { id = id, instanceId = inst, itemClass = cls, customData = data };
         }
     }
 }

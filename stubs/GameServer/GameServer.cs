@@ -295,6 +295,7 @@ namespace GameServerStandIn
             {
                 JObject c = (JObject)msg["content"] ?? new JObject();
                 c["s"] = p.PlayFabId; c["n"] = p.Nickname; c["t"] = now;
+                c["mt"] = clan.Members.TryGetValue(p.PlayFabId, out PFMemberInfoDetail member) ? member.mt : 0;
                 msg["senderId"] = p.PlayFabId;
                 msg["content"] = c;
                 clan.Chat.Add(c.ToObject<ClanChatInfo>());

@@ -94,8 +94,9 @@ namespace GameServerStandIn
                     ReadyBattleRequest r = Fill<ReadyBattleRequest>(body);
                     PlayerState.Opponents ops = GetOpponents(p, r.gameMode);
                     int idx = Array.IndexOf(ops.Ids, r.challengerId);
-                    // The client never sets the challenger's id (FightBattleResponse has none): the list's current opponent then.
-                    StartBattle(p, new Battle { Mode = r.gameMode, Map = r.map, Idx = idx >= 0 ? idx : ops.Idx, OpponentId = string.IsNullOrEmpty(r.challengerId) ? ops.Ids[ops.Idx] : r.challengerId, OpponentName = OpponentName(ops, idx >= 0 ? idx : ops.Idx) });
+                    // The client never sets the challenger's id (FightBattleResponse has none): the opponent the last fight or rematch answered then.
+                    if (idx < 0) idx = fights.TryGetValue(p.PlayFabId, out int fought) ? fought : ops.Idx;
+                    StartBattle(p, new Battle { Mode = r.gameMode, Map = r.map, Idx = idx, OpponentId = string.IsNullOrEmpty(r.challengerId) ? ops.Ids[idx] : r.challengerId, OpponentName = OpponentName(ops, idx) });
                     return ErrorCode.OK;
                 }
                 case RequestType.SKIP_BATTLE:
@@ -309,7 +310,7 @@ namespace GameServerStandIn
                 {
                     PFDailyDeal deal = new PFDailyDeal();
                     foreach (JObject row in cfg.Table("ConfigDailyDeal").OfType<JObject>().Take(6))
-                        deal.list.Add(new PFDailyDealDetail { id = (int)row["id"], rid = (string)row["category"] == "Exp" ? 1010301 : 3010200, cid = (int)row["id"], v = 1, b = p.Claimed.Contains("deal:" + row["id"]) ? 1 : 0, gou = I(row, "goldPricePerUnit"), fgo = I(row, "fixedGoldPrice"), geu = I(row, "gemPricePerUnit"), fge = I(row, "fixedGemPrice") });
+                        deal.list.Add(new PFDailyDealDetail { id = (int)row["id"], rid = DealItem(p, row), cid = (int)row["id"], v = 1, b = p.Claimed.Contains("deal:" + row["id"]) ? 1 : 0, gou = I(row, "goldPricePerUnit"), fgo = I(row, "fixedGoldPrice"), geu = I(row, "gemPricePerUnit"), fge = I(row, "fixedGemPrice") });
                     int secondsToMidnight = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
                     w.Put(secondsToMidnight); w.Put(secondsToMidnight);
                     Bytes(w, deal);
@@ -324,11 +325,25 @@ namespace GameServerStandIn
                     bool gem = r.buyMethod == 1; // ShopDailyDealComp: 0 gold, 1 gems
                     if ((e = Pay(p, gem ? 0 : I(row, "goldPricePerUnit") + I(row, "fixedGoldPrice"), gem ? I(row, "gemPricePerUnit") + I(row, "fixedGemPrice") : 0)) != ErrorCode.OK) return e;
                     p.Claimed.Add("deal:" + r.id);
-                    // The deal's goods: ability cards (the listed ability's exp) or a chest's content.
+                    // The deal's goods (DealItem): a card of its ability, an exp of its fighter, a piece of its equipment, or a chest's content.
                     JObject goods = JObject.Parse((string)row["itemReward"] ?? "{}");
                     List<ItemGrantResponse> items = new List<ItemGrantResponse>();
+                    int rid = DealItem(p, row);
                     if (goods["card"] != null)
-                        items.Add(new ItemGrantResponse { id = "3010200", instanceId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), itemClass = "Ability", customData = new Dictionary<string, string> { ["item_level"] = "1", ["item_exp"] = "1" } });
+                    {
+                        bool owned = p.AbilityLevels.ContainsKey(rid);
+                        if (!owned) p.AbilityLevels[rid] = 1;
+                        p.AbilityExp[rid] = (p.AbilityExp.TryGetValue(rid, out int cards) ? cards : 0) + 1;
+                        items.Add(new ItemGrantResponse { id = rid.ToString(), instanceId = p.NewInstanceId(), itemClass = "Ability", customData = Card(p.AbilityLevels, p.AbilityExp, rid) });
+                        // A new ability joins the player's PlayFab inventory; an owned one's cards go with the progress write.
+                        if (!owned) PlayFab.PlayFabStandIn.GrantItems(p.PlayFabId, new List<PlayFab.ClientModels.ItemInstance> { new PlayFab.ClientModels.ItemInstance { ItemId = items[0].id, ItemInstanceId = items[0].instanceId, ItemClass = "Ability", CustomData = new Dictionary<string, string>(items[0].customData) } });
+                    }
+                    if (goods["exp"] != null)
+                    {
+                        p.CharacterExp[rid] = (p.CharacterExp.TryGetValue(rid, out int exp) ? exp : 0) + 1;
+                        items.Add(new ItemGrantResponse { id = rid.ToString(), instanceId = p.NewInstanceId(), itemClass = "Character", customData = Card(p.CharacterLevels, p.CharacterExp, rid) });
+                    }
+                    if (goods["equipment"] != null) items.Add(GrantPiece(p, cfg.Find("ConfigEquipment", "id", rid), "Equipment"));
                     ChestRewardResponse chest = goods["chest"] != null ? OpenChest(p, ChestId(Array.IndexOf(new[] { "SILVER", "GOLD", "PLATINUM", "CRYSTAL" }, (string)goods["chest"]))) : null;
                     w.Put(r.id); w.Put(p.Gold); w.Put(p.Gem); w.Put(p.BattleStar);
                     Bytes(w, items);
@@ -339,7 +354,7 @@ namespace GameServerStandIn
                 {
                     int t = Fill<SubscribeFreeGiftRequest>(body).subsciptionType;
                     if (!p.Subscriptions.Add(t)) return ErrorCode.SUBSCRIBED_ALREADY;
-                    p.Gem += I(cfg.First("ConfigGlobalSetting"), "rewardSubscribe" + (SubscritionType)t, 20);
+                    p.Gem += I(cfg.First("ConfigGlobalSetting"), "rewardSubscribe" + (t == (int)SubscritionType.Facebook ? "FB" : ((SubscritionType)t).ToString()), 20);
                     w.Put(t); w.Put(p.Gem);
                     return ErrorCode.OK;
                 }
@@ -506,10 +521,14 @@ namespace GameServerStandIn
             return list;
         }
 
+        // Per player: the list index of the opponent the last fight or rematch answered, which the next ReadyBattle fights.
+        private readonly Dictionary<string, int> fights = new Dictionary<string, int>();
+
         private ErrorCode Fight(PlayerState p, int mode, int idx, NetDataWriter w)
         {
             PlayerState.Opponents ops = GetOpponents(p, mode);
             if (idx < 0) idx = ops.Idx;
+            fights[p.PlayFabId] = idx;
             List<GeneralItemEquipped> build = OpponentBuild(ops, idx);
             PlayerState o = Met(ops.Ids[idx]) ?? p;
             w.Put(OpponentName(ops, idx)); w.Put(""); w.Put(o.Level); w.Put(o.Rank); w.Put(o.RankPoint); w.Put(0);
@@ -517,6 +536,19 @@ namespace GameServerStandIn
             Bytes(w, new List<int>());
             Bytes(w, build);
             return ErrorCode.OK;
+        }
+
+        /// <summary>
+        /// What a daily deal row offers (PFDailyDealDetail.rid): the first ability of its card rarity (ConfigAbilityUnlock),
+        /// the player's first fighter for exp, the first equipment of its rarity (ConfigEquipment); 0 for a chest.
+        /// </summary>
+        private int DealItem(PlayerState p, JObject row)
+        {
+            JObject goods = JObject.Parse((string)row["itemReward"] ?? "{}");
+            int rarity = Math.Max(0, Array.IndexOf(Enum.GetNames(typeof(ItemRarity)), (string)(goods["card"] ?? goods["equipment"])));
+            if (goods["card"] != null) return cfg.Table("ConfigAbilityUnlock").Select(a => I(a, "id")).FirstOrDefault(id => (int)ADSharedUtils.GetAbilityRateById(id) == rarity);
+            if (goods["exp"] != null) return p.CharacterLevels.Keys.FirstOrDefault();
+            return goods["equipment"] != null ? I(cfg.Table("ConfigEquipment").FirstOrDefault(e => I(e, "rarity") == rarity), "id") : 0;
         }
 
         private static string ChestId(int chestType)

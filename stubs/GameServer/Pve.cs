@@ -120,18 +120,33 @@ namespace GameServerStandIn
             log.item = build.Where(x => x.itemClass == "Weapon" || x.itemClass == "Equipment").Select(x => new PFBattleLogItem { id = x.id }).ToList();
         }
 
-        /// <summary>The player's fighter and abilities as the server last had them saved, else the first fighter.</summary>
+        /// <summary>
+        /// The player's fighter, abilities and the fighter's weapon and equipment, as their last equip requests sent them,
+        /// else as their PlayFab read-only data keeps them; no fighter: the first one.
+        /// </summary>
         private List<GeneralItemEquipped> PlayerBuild(PlayerState p)
         {
             var build = new List<GeneralItemEquipped>();
             Newtonsoft.Json.Linq.JArray chars = cfg.Table("ConfigCharacter");
-            p.Equipped.TryGetValue("CharacterEquipped", out string c);
+            string Equipped(string key) => p.Equipped.TryGetValue(key, out string v) ? v : PlayFabStandIn.GetUserReadOnlyData(p.PlayFabId, key);
+            string c = Equipped("CharacterEquipped");
             int charId = c != null ? I(Newtonsoft.Json.Linq.JObject.Parse(c)["Characters"]?.FirstOrDefault(), "id") : 0;
             if (charId == 0 && chars.Count > 0) charId = I(chars[0], "id");
             build.Add(new GeneralItemEquipped { id = charId, idChar = charId, itemClass = "Character", level = 1 });
-            if (p.Equipped.TryGetValue("AbilityEquipped", out string a))
+            string a = Equipped("AbilityEquipped");
+            if (a != null)
                 foreach (var x in Newtonsoft.Json.Linq.JObject.Parse(a)["Abilities"] ?? new Newtonsoft.Json.Linq.JArray())
                     build.Add(new GeneralItemEquipped { id = I(x, "id"), idChar = charId, itemClass = "Ability", level = p.AbilityLevels.TryGetValue(I(x, "id"), out int lv) ? lv : 1 });
+            string items = Equipped("ItemEquipped");
+            if (items != null)
+                foreach (var x in Newtonsoft.Json.Linq.JObject.Parse(items)["Items"] ?? new Newtonsoft.Json.Linq.JArray())
+                {
+                    string inst = (string)x["instanceId"] ?? "";
+                    if (I(x, "idChar") != charId || !p.ItemIds.TryGetValue(inst, out string id) || !p.Items.TryGetValue(inst, out int[] it)) continue;
+                    var data = new Dictionary<string, string> { ["item_level"] = it[0].ToString(), ["item_star"] = it[2].ToString(), ["bonusAttrLevel"] = it[3].ToString() };
+                    if (p.ItemBonus.TryGetValue(inst, out string bonus)) data["item_bonus"] = bonus;
+                    build.Add(new GeneralItemEquipped { id = int.Parse(id), instanceId = inst, idChar = charId, itemClass = ADSharedUtils.GetItemClassById(id), level = it[0], customData = data });
+                }
             return build;
         }
 

@@ -173,12 +173,12 @@ public class CollectionTests : PlayerRunTests
         UpgradeItemUI upgrade = UpgradeItemUI.instance;
         ItemUpgradePrefab row = UnityEngine.Object.FindObjectsOfType<ItemUpgradePrefab>().Single(r => r.gameObject.activeInHierarchy && r.Data?.id == material);
         row.OnClickItemUpgrade();
-        Assert.Equal(5, upgrade.goldUpgrade); // a level-1 tier-1 common piece: valueUpgrade Tier1
+        Assert.Equal(6, upgrade.goldUpgrade); // a level-1 tier-1 rare piece (the Woodcutter Axe): valueUpgrade Tier1 5, times 1.25
         int gold = Me.Property.Gold;
         upgrade.OnclickBtnUpgrade();
         Wait(() => !Me.Inventory.listItems.ContainsKey(material));
-        Assert.Equal(gold - 5, Served.Gold);
-        Assert.Equal(gold - 5, Me.Property.Gold);
+        Assert.Equal(gold - 6, Served.Gold);
+        Assert.Equal(gold - 6, Me.Property.Gold);
         Assert.Equal(Served.Items["SEEDWEAP00000001"][1], Me.Inventory.listItems["SEEDWEAP00000001"].Exp);
     }
 

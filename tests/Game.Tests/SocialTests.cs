@@ -211,6 +211,7 @@ public class SocialTests : PlayerRunTests
         chat.clanInput.text = "to my clan";
         chat.SendClanMessage();
         Assert.True(Until(() => member.Chats(1202).Any(j => j.Contains("to my clan"))));
+        Assert.True(Until(() => chat.clanChatContent.GetComponentsInChildren<LineChatItemComp>().Any(c => c.lbMessage.text.Contains("to my clan") && c.lbMemberType.text == "Leader")));
 
         int exp = Me.Inventory.listAbility[3010100].Exp;
         UIManager.ShowDialog(UIDialogName.PopupAbilityDonation);
@@ -218,9 +219,14 @@ public class SocialTests : PlayerRunTests
         request.content.GetComponentsInChildren<AbilityDonateComp>().Single(c => c.id == 3010100).OnClickedItem();
         request.OnClickedRequestDonate();
         Assert.True(Until(() => member.Pushed(MessageFromServerType.NEW_DONATION_REQUEST)));
-        string donationId = ADDataManager.myClanLogChat.Last(c => c.dInfo != null).dInfo.dId;
-        member.Send(new DonateRequest(ClanDonateAction.DONATE, donationId, 0));
+        PFDonationInfo asked = ADDataManager.myClanLogChat.Last(c => c.dInfo != null).dInfo;
+        Assert.Equal(20, asked.mr); // requestDonateMaxCard, common
+        member.Send(new DonateRequest(ClanDonateAction.DONATE, asked.dId, 0));
+        Assert.True(Until(() => member.Replied(RequestType.CLAN_DONATION, ErrorCode.UPGRADE_LEVEL_ABILITY_NOT_ENOUGH_EXP))); // no card of its own
+        server.Player("MEMBER02").AbilityExp[3010100] = 1;
+        member.Send(new DonateRequest(ClanDonateAction.DONATE, asked.dId, 0));
         Assert.True(Until(() => Me.Inventory.listAbility[3010100].Exp == exp + 1));
+        Assert.Equal(0, server.Player("MEMBER02").AbilityExp[3010100]);
         Assert.Equal(1, ADDataManager.myClanLogChat.Last(c => c.dInfo != null).dInfo.cr);
     }
 
@@ -320,7 +326,7 @@ public class SocialTests : PlayerRunTests
             peer.Send(w, DeliveryMethod.ReliableOrdered);
         }
 
-        public bool Replied(RequestType type) => got.Any(g => g.cmd == 1001 && g.type == (int)type && g.text == "0");
+        public bool Replied(RequestType type, ErrorCode error = ErrorCode.OK) => got.Any(g => g.cmd == 1001 && g.type == (int)type && g.text == ((int)error).ToString());
         public bool Pushed(MessageFromServerType type) => got.Any(g => g.cmd == 1002 && g.type == (int)type);
         public IEnumerable<string> Chats(short cmd) => got.Where(g => g.cmd == cmd).Select(g => g.text).ToList();
 
