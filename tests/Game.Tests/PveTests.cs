@@ -165,6 +165,7 @@ public class PveTests : PlayerRunTests
         Assert.True(row.btnRevenge.activeSelf);
         row.OnClickedRevenge();
         Assert.True(Run(() => SGPlayersManager.Challenger?.Nickname == server.Player(attacker).Nickname));
+        Assert.Contains(SGPlayersManager.Challenger.ItemsEquipped, i => i.itemClass == "Weapon" && i.instanceId == "SEEDWEAP00000001"); // the attacker's own
         Assert.Equal(BattleType.REVENGE, GameModeManager.battleType);
         Net.Request<ReadyBattleResponse>(new ReadyBattleRequest(null, GameMode.VS_1_1_AUTO, Map.FloatingIsland));
         Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
@@ -178,6 +179,10 @@ public class PveTests : PlayerRunTests
         Me.Property.Gem = Server.Gem = 20;
         opponent.OnClickedRevenge();
         Assert.True(Run(() => Me.Property.Gem == 15));
+        Net.Request<ReadyBattleResponse>(new ReadyBattleRequest(null, GameMode.VS_1_1_AUTO, Map.FloatingIsland));
+        Net.SendMessageToServer(new MC2S_UpdateHP(300, 0));
+        Assert.True(Run(() => Me.attackLogs.logs.Count == 2));
+        Assert.Equal(Server.OpponentLists[(int)GameMode.VS_1_1_AUTO].Ids[4], Me.attackLogs.logs[0].id); // the rematched row's, not the list's current
         EngineHost.Step(2); // the answered request leaves SGUNet's list on the next frame
         opponent.OnClickedRevenge();
         Assert.True(Run(() => Me.Property.Gem == 5));

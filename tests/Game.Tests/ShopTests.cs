@@ -118,18 +118,30 @@ public class ShopTests : PlayerRunTests
         ShopDailyDealComp deal = Live<ShopDailyDealComp>(0); // 20 gold
         Assert.Equal((1, 20), (deal.id, deal.goldPrice));
 
+        int cards = Me.Inventory.listAbility[3010100].Exp, exp = Me.Inventory.listCharacters[0].exp;
         deal.OnClickedBuyItem();
         Object.FindObjectOfType<PopupFeatureItemInfo>().OnClickBuy();
         Assert.True(Run(() => Me.Property.Gold == 980));
         Assert.Equal(1, Me.dailyDeal.list.Find(d => d.id == 1).b);
-        Assert.True(Me.Inventory.listAbility.ContainsKey(3010200)); // the deal's ability cards
+        Assert.Equal((cards + 1, cards + 1), (Me.Inventory.listAbility[3010100].Exp, Server.AbilityExp[3010100])); // a common card: Summon2's
         CloseMessage();
+        foreach (int id in new[] { 2, 3, 5 }) // rare cards, fighter exp, rare equipment
+        {
+            Run(() => false, 0.2); // the last dialog closes
+            Object.FindObjectsOfType<ShopDailyDealComp>().Single(c => c.id == id).OnClickedBuyItem();
+            Object.FindObjectOfType<PopupFeatureItemInfo>().OnClickBuy();
+            Assert.True(Run(() => Me.dailyDeal.list.Find(d => d.id == id).b == 1));
+            CloseMessage();
+        }
+        Assert.Equal((1, 1), (Me.Inventory.listAbility[3020100].Exp, Server.AbilityExp[3020100])); // Kamehameha, new
+        Assert.Equal((exp + 1, exp + 1), (Me.Inventory.listCharacters[0].exp, Server.CharacterExp[1010301]));
+        Assert.Contains(Me.Inventory.listItems.Values, i => i.IDItem == 2015400 && i.Rarity == 1 && i.BonusAttr == "{\"bonusCritChance\":1}"); // a Copper Ring
 
         BuyDailyDealResponse again = null;
         Net.Request(new BuyDailyDealRequest(1, 0), (BuyDailyDealResponse res, SGURequestUnit.State state, SGURequestUnit unit) => again = res);
         Assert.True(Run(() => again != null));
         Assert.Equal(ErrorCode.DAILY_DEAL_BOUGHT_ALREADY, again.ErrorCode);
-        Assert.Equal(980, Server.Gold);
+        Assert.Equal(910, Server.Gold); // 20 + 60 + 10 gold, the equipment for gems
     }
 
     /// <summary>Real money: each goes to the billing stand-in, which answers unpaid; let through, the validation refuses it.</summary>
