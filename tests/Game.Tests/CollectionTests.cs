@@ -180,6 +180,17 @@ public class CollectionTests : PlayerRunTests
         Assert.Equal(gold - 6, Served.Gold);
         Assert.Equal(gold - 6, Me.Property.Gold);
         Assert.Equal(Served.Items["SEEDWEAP00000001"][1], Me.Inventory.listItems["SEEDWEAP00000001"].Exp);
+
+        // J18: the chest's equipment piece carries its config's substats, so its upgrade has the Enhance tab; an enhance is made.
+        string piece = Me.Inventory.listItems.Single(i => i.Value.ClassItem == "Equipment" && i.Key != "SEEDEQUI00000001").Key;
+        upgrade.gameObject.SetActive(false);
+        EquipmentUI.Instance.ItemSelected = new InventoryItemData { itemDetail = Me.Inventory.listItems[piece], instanceId = piece };
+        EquipmentUI.Instance.OnClickBtnUpgradeItem();
+        Assert.True(upgrade.Tog_UpgradeEnhance.gameObject.activeSelf);
+        Me.Property.Material1 = Served.Material1 = 100;
+        upgrade.Tog_UpgradeEnhance.isOn = true;
+        upgrade.OnclickBtnUpgrade();
+        Wait(() => Served.Items[piece][3] == 2 && Me.Inventory.listItems[piece].BonusAttrLevel == 2);
     }
 
     [Fact]
