@@ -175,13 +175,24 @@ public class CollectionTests : PlayerRunTests
         UpgradeItemUI upgrade = UpgradeItemUI.instance;
         ItemUpgradePrefab row = UnityEngine.Object.FindObjectsOfType<ItemUpgradePrefab>().Single(r => r.gameObject.activeInHierarchy && r.Data?.id == material);
         row.OnClickItemUpgrade();
-        Assert.Equal(5, upgrade.goldUpgrade); // a level-1 tier-1 common piece: valueUpgrade Tier1
+        Assert.Equal(6, upgrade.goldUpgrade); // a level-1 tier-1 rare piece (the Woodcutter Axe): valueUpgrade Tier1 5, times 1.25
         int gold = Me.Property.Gold;
         upgrade.OnclickBtnUpgrade();
         Wait(() => !Me.Inventory.listItems.ContainsKey(material));
-        Assert.Equal(gold - 5, Served.Gold);
-        Assert.Equal(gold - 5, Me.Property.Gold);
+        Assert.Equal(gold - 6, Served.Gold);
+        Assert.Equal(gold - 6, Me.Property.Gold);
         Assert.Equal(Served.Items["SEEDWEAP00000001"][1], Me.Inventory.listItems["SEEDWEAP00000001"].Exp);
+
+        // J18: the chest's equipment piece carries its config's substats, so its upgrade has the Enhance tab; an enhance is made.
+        string piece = Me.Inventory.listItems.Single(i => i.Value.ClassItem == "Equipment" && i.Key != "SEEDEQUI00000001").Key;
+        upgrade.gameObject.SetActive(false);
+        EquipmentUI.Instance.ItemSelected = new InventoryItemData { itemDetail = Me.Inventory.listItems[piece], instanceId = piece };
+        EquipmentUI.Instance.OnClickBtnUpgradeItem();
+        Assert.True(upgrade.Tog_UpgradeEnhance.gameObject.activeSelf);
+        Me.Property.Material1 = Served.Material1 = 100;
+        upgrade.Tog_UpgradeEnhance.isOn = true;
+        upgrade.OnclickBtnUpgrade();
+        Wait(() => Served.Items[piece][3] == 2 && Me.Inventory.listItems[piece].BonusAttrLevel == 2);
     }
 
     [Fact]
