@@ -25,6 +25,7 @@ public static class Program
     public static Dictionary<string, string> Inspector => new Dictionary<string, string>
     {
         ["SGUNet.buildVersion"] = Application.version,
+        ["SGUNet.backupHost"] = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "127.0.0.1",
         ["SGUNet.backupPort"] = Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "9000",
         ["TutorialController.isSkipTutorial"] = (!PlayTutorial).ToString(),
     };
