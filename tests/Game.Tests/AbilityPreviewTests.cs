@@ -61,6 +61,8 @@ public class AbilityPreviewTests : PlayerRunTests
     public void AbilityPreviewPlaysTheTappedAbilityOnTheDemoFightersAndShowsItsDamage()
     {
         OpenAbilityTab();
+        BaseSkill first = ManualSingletonMono<GameController>.Instance.playerDemo.Character.skills.Find(s => s.id == AbilityUI.Instance.currAbilityID);
+        Wait(() => first.IsPerforming); // the tab's first preview (Dark Flight) is under way when the next is tapped
         AbilityItemPrefab hook = UnityEngine.Object.FindObjectsOfType<AbilityItemPrefab>()
             .First(i => i.gameObject.activeInHierarchy && i.Data != null && i.Data.ID == 3010200);
         hook.OnClickAbitily_Upgrade();
