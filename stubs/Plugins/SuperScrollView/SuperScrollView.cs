@@ -86,12 +86,5 @@ namespace SuperScrollView
         public string ItemPrefabName { get; set; }
         public bool IsInitHandlerCalled { get; set; }
         public LoopListView2 ParentListView { get; set; }
-
-        // The row prefab would carry the caller's row component: a fresh row gets it on first ask.
-        public new T GetComponent<T>() where T : Component
-        {
-            T c = gameObject.GetComponent<T>();
-            return c != null ? c : gameObject.AddComponent<T>();
-        }
     }
 }
