@@ -57,7 +57,11 @@ public class TutorialTests : PlayerRunTests
         Assert.Equal("Training Dummy", SGPlayersManager.Challenger.Nickname);
         Assert.Equal(500, GameController.Instance.enemy.Character.totalAttr.maxHP); // ConfigTutorialBattle's hpEnemy
         Time.timeScale = 4f;
-        NpcSaysThenNext("Here is your first opponent. Your fighter fights on its own: watch!");
+        const string line = "Here is your first opponent. Your fighter fights on its own: watch!";
+        Assert.True(RealTime.Run(() => Live<NPCChatBoxController>()?.textChatBox.text == line, 3));
+        RealTime.Run(() => false, 3); // a slow close, after the countdown: the fight waits for it
+        Assert.False(GameController.Instance.startedGame);
+        NpcSaysThenNext(line);
         Assert.True(RealTime.Run(() => Live<ResultDialogUI>() != null, 30), "no result");
         Assert.Equal(100, ResultDialogUI.battleResultData.goldReward);
         Assert.False(Live<ResultDialogUI>().transform.Find("btn_Detail").gameObject.activeSelf);
