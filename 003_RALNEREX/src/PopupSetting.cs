@@ -332,7 +332,7 @@ public class PopupSetting : UIDialog
 		QualitySettingMenu.qualitySettingMenu.SetQualitySetting(currentGraphicOptions);
 	}
 
-	public void OnChangeNickname()
+	void OnChangeNickname()
 	{
 		SfxController.Sound.MenuBtnTap();
 		// This guard blocks a second request while one is in flight. LostConnection never clears

@@ -112,9 +112,10 @@ public static class Program
             Console.Out.WriteLine("[Player] tap: no live " + cls + (hash > 0 ? " #" + nth : "") + string.Concat(live.Select((b, i) => "\n  #" + (i + 1) + " " + Path(b.transform))));
             return;
         }
-        MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+        // A button's call in a scene reaches a handler of any access, as Unity's does; a public one first.
+        MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(x => !x.IsPublic)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
-        if (m == null) { Console.Out.WriteLine("[Player] tap: no public " + cls + "." + method + " with " + args.Length + " argument(s)"); return; }
+        if (m == null) { Console.Out.WriteLine("[Player] tap: no " + cls + "." + method + " with " + args.Length + " argument(s)"); return; }
         try
         {
             ParameterInfo[] ps = m.GetParameters();

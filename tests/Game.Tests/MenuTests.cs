@@ -157,7 +157,7 @@ public class MenuTests : PlayerRunTests
         setting.OnClickedChangeName();
         Assert.False(setting.panelChangeName.activeSelf); // level 1 < ChangeName's level 2
         setting.Txt_ChangeName.text = "TheAdmin";
-        setting.OnChangeNickname();
+        setting.SendMessage("OnChangeNickname"); // the rename button's call to the dialog's own handler
         Assert.Equal("Nickname contains bad words", UIManager.messageBox.contentMessage.text);
         Assert.Equal("Player_" + Me.PlayFabId, server.Player(Me.PlayFabId).Nickname);
     }
@@ -179,7 +179,7 @@ public class MenuTests : PlayerRunTests
         setting.OnClickedChangeName();
         Assert.True(setting.panelChangeName.activeSelf);
         setting.Txt_ChangeName.text = "Alicia";
-        setting.OnChangeNickname();
+        setting.SendMessage("OnChangeNickname");
         Assert.True(Run(() => UIManager.messageBox.contentMessage.text == "Change nickname success!"));
         Assert.Equal("Alicia", Me.Nickname);
 
