@@ -105,8 +105,10 @@ public class BaseSkill : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the description table and takes cooldown, cast time, duration and ranges of this
-    /// level from ConfigAbilityStats, where the record has them. Subclasses then add their lines.
+    /// Resets the description table and takes cooldown, cast time and ranges of this level from
+    /// ConfigAbilityStats, where the record has them; the perform time (skillDuration) is the
+    /// prefab's, as the config's duration is a shown stat that an ability reads itself where it
+    /// needs it (ShacklesSkill). Subclasses then add their lines.
     /// </summary>
     public virtual void LoadStatDefault()
     {
@@ -120,7 +122,6 @@ public class BaseSkill : MonoBehaviour
         BaseStat stat;
         if (stats.TryGetValue(StatAbilityAndEquipment.Cooldown, out stat)) timeCooldown = stat.Value;
         if (stats.TryGetValue(StatAbilityAndEquipment.CastTime, out stat)) timeCast = stat.Value;
-        if (stats.TryGetValue(StatAbilityAndEquipment.Duration, out stat)) skillDuration = stat.Value;
         if (stats.TryGetValue(StatAbilityAndEquipment.CastRange, out stat)) castRange = stat.Value;
         if (stats.TryGetValue(StatAbilityAndEquipment.EffectRange, out stat)) radius = stat.Value;
     }
