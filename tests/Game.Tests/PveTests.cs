@@ -195,33 +195,41 @@ public class PveTests : PlayerRunTests
     }
 
     [Fact]
-    public void AFightsReplayIsUploadedThenPlaysBackFromItsAttackLogToTheSameResult()
+    public void AFightAgainstARealPlayerRunsToItsEndAndItsReplayIsUploadedThenPlaysBackFromItsAttackLogToTheSameResult()
     {
         string replayFiles = System.IO.Path.Combine(Application.persistentDataPath, "ReplayFiles");
         if (System.IO.Directory.Exists(replayFiles)) System.IO.Directory.Delete(replayFiles, true); // a new device
-        StartToTower();
+        StartAs("rival"); // met first, the list's first opponent: the seed's build, Summon2 and Hook
+        string rival = Net.PlayFabId;
+        StartAs("attacker");
         MenuMatchmakingUI menu = Find<MenuMatchmakingUI>();
         menu.SetGameMode((int)GameMode.VS_1_1_AUTO);
         Assert.True(Run(() => Me.opponentDataDetails != null && Me.opponentDataDetails.Count == 9));
         menu.OnClickedFight();
         Assert.True(Run(() => SceneManager.GetActiveScene().name.StartsWith("scene_battle") && Find<BattleStartUI>() != null && Find<BattleStartUI>().isActiveAndEnabled));
+        Assert.Equal(server.Player(rival).Nickname, SGPlayersManager.Challenger.Nickname);
         Run(() => false, 0.3);
         Find<BattleStartUI>().OnClickedStartBattle();
-        Assert.True(Run(() => GameController.Instance.startedGame));
+        bool early = false; // an ability the rival starts in the countdown
+        Assert.True(RealTime.Run(() => GameController.Instance.startedGame, 8, () => early |= !GameController.Instance.startedGame && GameController.Instance.enemy.Character.skills.Any(s => !s.IsReady)));
+        Assert.False(early);
         Time.timeScale = 4f; // the fight and its replay at x4, to keep the test short
-        BaseCharacter enemy = GameController.Instance.enemy.Character;
-        enemy.currentHP = Mathf.Min(enemy.currentHP, 3 * Mathf.CeilToInt(GameController.Instance.player.Character.totalAttr.atkDamage) + 1);
+        int logged = log.Count;
+        // The fight runs to its own end, well before the 90 s timer: the summoned minions die without a throw.
         Assert.True(Run(() => Find<ResultDialogUI>() != null && Find<ResultDialogUI>().isActiveAndEnabled, 15));
-        PFBattleLogInfo log = Me.attackLogs.logs[0];
+        lock (log) Assert.DoesNotContain(log.Skip(logged), m => System.Text.RegularExpressions.Regex.IsMatch(m, @"^\w+Exception: "));
+        var result = GameController.Instance.resultMatch;
+        PFBattleLogInfo fought = Me.attackLogs.logs[0];
+        Assert.True(fought.tpd > 0); // the rival's normal hits took the player's HP
         // The result dialog uploaded the fight's replay to the player's PlayFab entity files, named for its log.
-        Assert.True(Run(() => FilesReplayManager.filesReplay.GlobalFileLock == 0 && System.IO.Directory.GetFiles(System.IO.Path.Combine(PlayFabStandIn.Folder, "Files"), "*_" + log.lId, System.IO.SearchOption.AllDirectories).Length == 1));
+        Assert.True(Run(() => FilesReplayManager.filesReplay.GlobalFileLock == 0 && System.IO.Directory.GetFiles(System.IO.Path.Combine(PlayFabStandIn.Folder, "Files"), "*_" + fought.lId, System.IO.SearchOption.AllDirectories).Length == 1));
         Find<ResultDialogUI>().OnClickedOK();
         Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_ui"));
         Time.timeScale = 4f;
         System.IO.Directory.Delete(replayFiles, true); // the replay comes back from PlayFab, as on another device
 
         var row = new GameObject("BattleLogPrefab").AddComponent<BattleLogComp>();
-        row.challengerLogInfo = log;
+        row.challengerLogInfo = fought;
         row.playerLogInfo = null; // as PopupBattleLogUI fills a row
         row.UpdateUIComp();
         row.OnClickedReplay();
@@ -229,7 +237,7 @@ public class PveTests : PlayerRunTests
         ResultDialogUI shown = null;
         Assert.True(Run(() => (shown = Find<ResultDialogUI>()) != null && shown.isActiveAndEnabled, 20));
         Assert.True(UltimateReplay.ReplayManager.IsReplaying); // the playback's own result dialog
-        Assert.Equal(GameController.ResultMatch.Win, (GameController.ResultMatch)shown.Parameter);
+        Assert.Equal(result, (GameController.ResultMatch)shown.Parameter);
         shown.OnClickedOK(); // the user leaves the playback (ReplayManager's state outlives the scene)
     }
 }
