@@ -147,6 +147,7 @@ public class ShopTests : PlayerRunTests
             Object.FindObjectsOfType<ShopDailyDealComp>().Single(c => c.id == id).OnClickedBuyItem();
             Object.FindObjectOfType<PopupFeatureItemInfo>().OnClickBuy();
             Assert.True(Run(() => Me.dailyDeal.list.Find(d => d.id == id).b == 1));
+            Assert.Matches(@"^Bought \w", Message); // the popup's name of the goods (equipment: its chest's)
             CloseMessage();
         }
         Assert.Equal((1, 1), (Me.Inventory.listAbility[3020100].Exp, Server.AbilityExp[3020100])); // Kamehameha, new
