@@ -121,14 +121,14 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The player's fighter, abilities and the fighter's weapon and equipment, as their last equip requests sent them,
-        /// else as their PlayFab read-only data keeps them; no fighter: the first one.
+        /// The player's fighter, abilities and the fighter's weapon and equipment, as their PlayFab read-only data kept them
+        /// when the server met them or their equip requests since sent them; no fighter: the first one.
         /// </summary>
         private List<GeneralItemEquipped> PlayerBuild(PlayerState p)
         {
             var build = new List<GeneralItemEquipped>();
             Newtonsoft.Json.Linq.JArray chars = cfg.Table("ConfigCharacter");
-            string Equipped(string key) => p.Equipped.TryGetValue(key, out string v) ? v : PlayFabStandIn.GetUserReadOnlyData(p.PlayFabId, key);
+            string Equipped(string key) => p.Equipped.TryGetValue(key, out string v) ? v : null;
             string c = Equipped("CharacterEquipped");
             int charId = c != null ? I(Newtonsoft.Json.Linq.JObject.Parse(c)["Characters"]?.FirstOrDefault(), "id") : 0;
             if (charId == 0 && chars.Count > 0) charId = I(chars[0], "id");
