@@ -33,13 +33,14 @@ namespace GameServerStandIn
                 foreach (int id in p.AbilityLevels.Keys.Union(p.AbilityExp.Keys)) items[id.ToString()] = Card(p.AbilityLevels, p.AbilityExp, id);
                 foreach (int id in p.CharacterLevels.Keys.Union(p.CharacterExp.Keys)) items[id.ToString()] = Card(p.CharacterLevels, p.CharacterExp, id);
 
-                // COMMON's chest slots (a started countdown: c 1 and its end), win streaks and the profile's statistics.
+                // COMMON's chest slots (a started countdown: c 1 and its end), win streaks and the profile's statistics (tc, ta: fighters and abilities owned).
                 var common = new JObject
                 {
                     ["cws"] = p.WinStreak, ["cwsm"] = p.WinStreakManual,
                     ["chestSlots"] = new JArray(p.ChestSlots.Select((id, i) => new JObject { ["id"] = id ?? "", ["c"] = p.ChestOpenAt[i] != default ? 1 : 0, ["t"] = p.ChestOpenAt[i] != default ? p.ChestOpenAt[i].ToString("o") : "" })),
                     ["charactersStat"] = new JArray(p.CharacterStats.Select(kv => new JObject { ["id"] = kv.Key, ["c"] = kv.Value[0], ["w"] = kv.Value[1] })),
                     ["abilitiesStat"] = new JArray(p.AbilityStats.Select(kv => new JObject { ["id"] = kv.Key, ["c"] = kv.Value })),
+                    ["tc"] = p.CharacterLevels.Count, ["ta"] = p.AbilityLevels.Count,
                 };
 
                 var now = new Dictionary<string, string> { ["currencies"] = Json(currencies), ["statistics"] = Json(statistics), ["common"] = Json(common) };

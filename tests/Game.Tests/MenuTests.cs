@@ -218,7 +218,14 @@ public class MenuTests : PlayerRunTests
         Close(profile);
         Assert.True(Active(UserProfileUI.instance.gameObject));
 
-        // From a leaderboard row: another player's combined info.
+        // Bob plays on the same game server: a bought golden chest brings a second fighter, and he makes a clan. What the
+        // server writes for him waits for his own process; the leaderboard row's combined info reads him as PlayFab saved him.
+        using (var other = new Peer(server.Port, bob))
+        {
+            other.Send(new OpenChestRequest(ChestType.GOLD, OpenChestType.GEM, 1));
+            other.Send(new CreateClanRequest("BobClan", "", 0, (int)ClanJoinType.OPEN));
+            Assert.True(RealTime.Run(() => other.Replied(RequestType.OPEN_CHEST) && other.Replied(RequestType.CREATE_CLAN), 5, other.Poll));
+        }
         GetPlayerCombinedInfoResult info = null;
         PlayFabClientAPI.GetPlayerCombinedInfo(new GetPlayerCombinedInfoRequest { PlayFabId = bob, InfoRequestParameters = new GetPlayerCombinedInfoRequestParams
             { GetPlayerProfile = true, GetPlayerStatistics = true, GetUserReadOnlyData = true, GetUserAccountInfo = true } }, r => info = r, null);
@@ -226,6 +233,8 @@ public class MenuTests : PlayerRunTests
         Assert.Equal("Bob", profile.textNickName.text);
         Assert.Equal("1", profile.textLevelAccount.text);
         Assert.Equal("0", profile.textWinMatch.text);
+        Assert.Equal(("BobClan", "2/" + SGConfigManager.configCharacter.Records.Count, "4/" + SGConfigManager.configAbilityStats.Records.Count),
+            (profile.textClanName.text, profile.textNumHero.text, profile.textNumAbility.text));
         Assert.False(profile.toggleStatistic.gameObject.activeSelf);
     }
 

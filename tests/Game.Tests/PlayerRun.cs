@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameServerStandIn;
+using LiteNetLib;
+using LiteNetLib.Utils;
 using PlayFab;
+using RALNEREX.UnityNetwork;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -108,4 +111,52 @@ sealed class OwnFolders : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", runDataPath);
         if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
     }
+}
+
+/// <summary>A second player's bare connection: it authenticates, sends requests and chat, and keeps what it receives.</summary>
+sealed class Peer : IDisposable
+{
+    readonly EventBasedNetListener listener = new EventBasedNetListener();
+    readonly NetManager net;
+    readonly NetPeer peer;
+    readonly string id;
+    readonly List<(short cmd, int type, string text)> got = new List<(short, int, string)>();
+
+    public Peer(int port, string playFabId)
+    {
+        id = playFabId;
+        net = new NetManager(listener);
+        listener.NetworkReceiveEvent += (p, r, ch, dm) =>
+        {
+            short cmd = r.GetShort();
+            got.Add(cmd >= 1200 ? (cmd, 0, r.GetString()) : (cmd, r.GetInt(), cmd == 1001 ? r.GetInt().ToString() : null));
+        };
+        net.Start();
+        peer = net.Connect("127.0.0.1", port, GameServer.ConnectionKey);
+        RealTime.Run(() => peer.ConnectionState == ConnectionState.Connected, 3, Poll);
+        Send(new AuthTicketRequest(id, "ticket-" + id, "lobby", false));
+    }
+
+    public void Poll() => net.PollEvents();
+
+    public void Send(SGUBaseRequest request)
+    {
+        LiteMessage msg = request.GetRequestData();
+        var w = new NetDataWriter();
+        w.Put((short)1001); w.Put(msg.id); w.Put(id); w.PutBytesWithLength(msg.data);
+        peer.Send(w, DeliveryMethod.ReliableOrdered);
+    }
+
+    public void Chat(short cmd, string json)
+    {
+        var w = new NetDataWriter();
+        w.Put(cmd); w.Put(json);
+        peer.Send(w, DeliveryMethod.ReliableOrdered);
+    }
+
+    public bool Replied(RequestType type, ErrorCode error = ErrorCode.OK) => got.Any(g => g.cmd == 1001 && g.type == (int)type && g.text == ((int)error).ToString());
+    public bool Pushed(MessageFromServerType type) => got.Any(g => g.cmd == 1002 && g.type == (int)type);
+    public IEnumerable<string> Chats(short cmd) => got.Where(g => g.cmd == cmd).Select(g => g.text).ToList();
+
+    public void Dispose() => net.Stop();
 }

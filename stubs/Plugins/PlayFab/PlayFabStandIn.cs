@@ -407,13 +407,13 @@ namespace PlayFab
             return TakeServerWrites(Data.Players[loggedId]);
         }
 
-        /// <summary>The logged player when playFabId is empty, else that player.</summary>
+        /// <summary>The logged player when playFabId is empty or theirs, else that player as saved, with the game server's writes still queued for them (Saved).</summary>
         internal static Player Find(string playFabId)
         {
             Player me = Me();
-            if (string.IsNullOrEmpty(playFabId)) return me;
+            if (string.IsNullOrEmpty(playFabId) || playFabId == me.PlayFabId) return me;
             Player p;
-            if (!Data.Players.TryGetValue(playFabId, out p) && (p = PlayFabServerStandIn.Known(playFabId)) == null) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
+            if ((p = Saved(playFabId)) == null && (p = PlayFabServerStandIn.Known(playFabId)) == null) throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
             return p;
         }
 
