@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameServerStandIn;
-using LiteNetLib;
-using LiteNetLib.Utils;
 using PlayFab;
 using PlayFab.ClientModels;
 using RALNEREX.UnityNetwork;
