@@ -640,7 +640,7 @@ public class ADSharedUtils
     {
         var dayleftLastWeekly = 0;
         dayleftLastWeekly = 28 - (CurWeekly * 7) - (timeserver.DayOfWeek == DayOfWeek.Sunday
-                                ? 7
+                                ? 6
                                 : (int)(timeserver.DayOfWeek - 1)) - 1;
         return dayleftLastWeekly;
     }
