@@ -136,8 +136,10 @@ public class AbilityListSelect : MonoBehaviour
             //Join List already Equip
             List<AbilitySlotEquip> _listAlreadyEquip = ListSLotEquip.FindAll(r => r.ItemData != null);
 
-            // When the counts differ, _alreadyDataEquip stays true and nothing is reloaded, so
-            // only equal counts with a missing id lead to a rebuild.
+            // When the counts differ, the slots are reloaded; with equal counts, only a missing id
+            // leads to a rebuild.
+            if (_listAlreadyEquip.Count != _listEquip.Count)
+                _alreadyDataEquip = false;
             if (_listAlreadyEquip.Count == _listEquip.Count)
             {
                 for (int i = 0; i < _listEquip.Count; i++)
@@ -404,7 +406,7 @@ public class AbilityListSelect : MonoBehaviour
         switch (data.ItemSkill.abilityRarity)
         {
             case AbilityRarity.Common:
-                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=##000000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
+                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#000000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
                 break;
             case AbilityRarity.Epic:
                 Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#9900AE>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
@@ -413,7 +415,7 @@ public class AbilityListSelect : MonoBehaviour
                 Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#CC6600>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
                 break;
             case AbilityRarity.Legendary:
-                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=##ff0000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
+                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#ff0000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
                 break;
             case AbilityRarity.Rare:
                 Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#006600>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
