@@ -48,7 +48,7 @@ public class AbilityPopupInfo : MonoBehaviour
         switch (data.ItemSkill.abilityRarity)
         {
             case AbilityRarity.Common:
-                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=##000000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
+                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#000000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
                 break;
             case AbilityRarity.Epic:
                 Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#9900AE>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
@@ -57,7 +57,7 @@ public class AbilityPopupInfo : MonoBehaviour
                 Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#CC6600>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
                 break;
             case AbilityRarity.Legendary:
-                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=##ff0000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
+                Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#ff0000>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
                 break;
             case AbilityRarity.Rare:
                 Txt_Rarity.text = $"{ScriptLocalization.UI_RARITY}: <color=#006600>{ADUtils.GetRarityNameLocalize((int)data.ItemSkill.abilityRarity)}</color>";
