@@ -526,7 +526,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 	public void OnClickBtnUpgrade()
 	{
 		// The button is disabled first to block double taps while a request is in flight. It is
-		// re-enabled below from the current state.
+		// re-enabled from the current state after the preview, or once the reply arrives.
 		Btn_Upgrade.interactable = false;
 		UpdateFakeUserInfoPanel(forceUpdate: true);
 		if (AbilitiSeleted != null)
@@ -566,6 +566,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 								Instance.OnClickAbilityItem(abilityItemData);
 							}
 							Instance.mLoopListView.RefreshAllShownItem();
+							Btn_Upgrade.interactable = CanClickUpgrade();
 							dg_fakeUserInfo.gameObject.SetActive(value: true);
 							dg_fakeUserInfo.DOPause();
 							dg_fakeUserInfo.gameObject.AsRectTransform().anchoredPosition = Vector2.zero;
@@ -586,6 +587,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 							Debug.LogError("Upgrade LV Ability Error: " + (int)res.ErrorCode);
 							ServerErrorHandler.HandleError(res.ErrorCode);
 							Anim_Btn_Upgrade.SetTrigger("Close");
+							Btn_Upgrade.interactable = CanClickUpgrade();
 						}
 					}
 					else
@@ -594,6 +596,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 						// only previews again.
 						StatusButtonUpgrade = false;
 						Anim_Btn_Upgrade.SetTrigger("Close");
+						Btn_Upgrade.interactable = CanClickUpgrade();
 					}
 				});
 			}
@@ -603,10 +606,8 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 				Anim_Btn_Upgrade.SetTrigger("Upgrade");
 				StatusButtonUpgrade = true;
 				ShowStatInfo(AbilitiSeleted, isUpgrade: true);
+				Btn_Upgrade.interactable = CanClickUpgrade();
 			}
-			// This runs right after sending the request, before any response arrives. It reflects
-			// the state from before the upgrade.
-			Btn_Upgrade.interactable = CanClickUpgrade();
 		}
 	}
 
