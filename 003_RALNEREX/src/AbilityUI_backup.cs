@@ -159,11 +159,10 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
             return;
         }
         // Ability entries are added first and innate entries are appended after them, so the list
-        // is cleared only here. If the player has no abilities, the list is not cleared at this
-        // point.
+        // is cleared once here, before either block runs.
+        ListAbilityCur.Clear();
         if (SGPlayersManager.PlayerMe.Inventory.listAbility != null && SGPlayersManager.PlayerMe.Inventory.listAbility.Count > 0)
         {
-            ListAbilityCur.Clear();
             foreach (var item in SGPlayersManager.PlayerMe.Inventory.listAbility)
             {
                 // Copies the stored level onto the matching skill of the demo character, so the
@@ -195,7 +194,7 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
 
             // Sizes the grid and sorts here only when there are no innate entries. Otherwise the
             // innate block below appends its entries and then sizes and sorts the full list.
-            if (SGPlayersManager.PlayerMe.Inventory.listInnateAbility != null && SGPlayersManager.PlayerMe.Inventory.listInnateAbility.Count == 0)
+            if (SGPlayersManager.PlayerMe.Inventory.listInnateAbility == null || SGPlayersManager.PlayerMe.Inventory.listInnateAbility.Count == 0)
             {
                 // Row count is the ceiling of items over four per row. For example, 9 abilities
                 // give 2 full rows plus 1 partial row, so 3 rows.
@@ -532,14 +531,14 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
                             {
                                 equip.level = res.Item_Level;
                             }
-                            AbilityItemData temp = AbilityUI.Instance.ListAbilityCur.Find(r => r.ID == res.ItemId);
+                            AbilityItemData temp = ListAbilityCur.Find(r => r.ID == res.ItemId);
                             if (temp != null)
                             {
                                 temp.Level = res.Item_Level;
                                 temp.Exp = res.Item_Exp;
                                 SGPlayersManager.PlayerMe.Property.Gold = res.Coin;
                                 Debug.Log("Upgrade LV Ability success ====> update gold: " + res.Coin);
-                                AbilityUI.Instance.OnClickAbilityItem(temp);
+                                OnClickAbilityItem(temp);
                             }
                             if (Anim_Btn_Upgrade.GetCurrentAnimatorClipInfo(0)[0].clip.name.Contains("Ready"))
                             {
@@ -547,7 +546,7 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
                                 StatusButtonUpgrade = false;
                             }
 
-                            AbilityUI.Instance.mLoopListView.RefreshAllShownItem();
+                            mLoopListView.RefreshAllShownItem();
 
                         }
                         else
