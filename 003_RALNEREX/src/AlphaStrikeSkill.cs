@@ -514,7 +514,7 @@ public class AlphaStrikeSkill : BaseSkill
             }
             else
             {
-                temp = listTemp[Random.Range(0, listTemp.Count)];
+                temp = listTarget[Random.Range(0, listTarget.Count)];
             }
         }
 
