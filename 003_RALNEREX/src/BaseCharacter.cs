@@ -807,12 +807,12 @@ public class BaseCharacter : Interactable
 
             foreach (Transform child in transform)
             {
-                if (child.name.Contains("Left"))
+                if (Controller.IkHands != null && child.name.Contains("Left"))
                 {
                     Controller.IkHands.attachLeft = child;
                 }
 
-                if (child.name.Contains("Right"))
+                if (Controller.IkHands != null && child.name.Contains("Right"))
                 {
                     Controller.IkHands.attachRight = child;
                 }
@@ -848,7 +848,7 @@ public class BaseCharacter : Interactable
 
         currWeapon = null;
         weaponType = WeaponType.None;
-        controller.IkHands.isUsingIKHands = false;
+        if (controller.IkHands != null) controller.IkHands.isUsingIKHands = false;
     }
 
     public void RemoveCharacter()
@@ -1211,8 +1211,8 @@ public class BaseCharacter : Interactable
 
     /// <summary>
     /// Replaces the items with the first config entry of each type, using raw base stats that are
-    /// not scaled by level. Only the listed components are destroyed here, not their GameObjects,
-    /// and the list is not cleared, so the old entries remain.
+    /// not scaled by level. The listed items' GameObjects are destroyed and the list is cleared
+    /// before the new entries are added.
     /// </summary>
     public void InitEquipment()
     {
@@ -1229,8 +1229,9 @@ public class BaseCharacter : Interactable
 
         for (int i = 0; i < listEquipment.Count; i++)
         {
-            Destroy(listEquipment[i]);
+            Destroy(listEquipment[i].gameObject);
         }
+        listEquipment.Clear();
 
         GameObject equipment1 = new GameObject();
         equipment1.name = "Helmet";
@@ -1401,8 +1402,6 @@ public class BaseCharacter : Interactable
                 }
 
                 this.totalAttr.movSpeed += this.listEquipment[i].bonusStat.bonusMovSpeed / 100f * this.totalAttr.movSpeed;
-
-                this.totalAttr.evasion += this.listEquipment[i].bonusStat.bonusEvasion;
 
                 this.totalAttr.spellAmplification += this.listEquipment[i].bonusStat.bonusSpellAmplification;
 
@@ -1913,8 +1912,7 @@ public class BaseCharacter : Interactable
                 }
 
                 // Innate skills are left out, so this writes one float per non-innate skill. The
-                // reader reads one float for every entry in skills, so both sides match only while
-                // no skill has the Innate target type.
+                // reader skips innate skills the same way, so both sides stay aligned.
                 for (int i = 0; i < this.skills.Count; i++)
                 {
                     if (this.skills[i].targetType != AbilityTargetType.Innate)
@@ -2063,11 +2061,12 @@ public class BaseCharacter : Interactable
                     MainGameUI.Instance.SetInnatePowerValue(furyPower / this.maxFuryPowerGlobal, this.CompareTag("Player"));
                 }
 
-                // Reads one cooldown per skill and refreshes slot i, so skillSlots must hold at
-                // least as many entries as skills, and in the same order.
+                // Reads one cooldown per non-innate skill and refreshes slot i, so skillSlots must
+                // hold at least as many entries as skills, and in the same order.
                 for (int i = 0; i < this.skills.Count; i++)
                 {
-                    this.skills[i].cooldownTimer = state.ReadFloat();
+                    if (this.skills[i].targetType != AbilityTargetType.Innate)
+                        this.skills[i].cooldownTimer = state.ReadFloat();
                     this.controller.skillSlots[i].Update();
                 }
 
