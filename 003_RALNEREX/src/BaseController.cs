@@ -837,6 +837,7 @@ public class BaseController : MonoBehaviour
 				{
 					triggerBurn = false;
 					isBurnInGroundOnFire = true;
+					StopBurn();
 					burnCoroutine = StartCoroutine(Burn(1.0f));
 				}
 			}
@@ -854,6 +855,7 @@ public class BaseController : MonoBehaviour
 				{
 					triggerBurn = false;
 					isBurnInGroundOnFire = true;
+					StopBurn();
 					burnCoroutine = StartCoroutine(Burn(1.0f));
 				}
 			}
@@ -1397,9 +1399,8 @@ public class BaseController : MonoBehaviour
 		//Intervention
 		if (haveInterventionSkill && Character.currentHP - hitInfo.damage <= 1)
 		{
-			// The readiness check is made against nextSkill, not against r. When nextSkill is null
-			// or not usable, no Intervention skill is found even if r itself is ready.
-			BaseSkill skill = Character.skills.Find(r => r.IsReady && SkillCooldownManager.Instance.CheckCanUseSkill(this, nextSkill) && r.id == 3020500 && IsSkillTargetInRange(r));
+			// The readiness check is made against r, the candidate Intervention skill itself.
+			BaseSkill skill = Character.skills.Find(r => r.IsReady && SkillCooldownManager.Instance.CheckCanUseSkill(this, r) && r.id == 3020500 && IsSkillTargetInRange(r));
 			if (skill != null)
 			{
 				IsImmuneEffect = true;
@@ -1689,10 +1690,10 @@ public class BaseController : MonoBehaviour
 	IEnumerator ReviveAction()
 	{
 		// Remove state
-		for (int i = 0; i < Character.listStatus.Count; i++)
+		for (int i = Character.listStatus.Count - 1; i >= 0; --i)
 		{
-			// RemoveState takes items out of the same list this loop walks forward through, so
-			// some entries can be skipped.
+			// RemoveState takes items out of the same list, so this loop walks backward through
+			// it.
 			RemoveState(Character.listStatus[i]);
 		}
 		// Stop all skills

@@ -610,7 +610,7 @@ public class GameController : ManualSingletonMono<GameController>
             player.Navigation.agent.enabled = true;
         }
         player.StopBurn();
-        for (int i = 0; i < player.Character.listStatus.Count; i++)
+        for (int i = player.Character.listStatus.Count - 1; i >= 0; --i)
         {
             player.RemoveState(player.Character.listStatus[i]);
         }
@@ -631,7 +631,7 @@ public class GameController : ManualSingletonMono<GameController>
         }
         enemy.StopBurn();
         ForceCloneStopAtk(enemy, tag);
-        for (int i = 0; i < enemy.Character.listStatus.Count; i++)
+        for (int i = enemy.Character.listStatus.Count - 1; i >= 0; --i)
         {
             enemy.RemoveState(enemy.Character.listStatus[i]);
         }
@@ -659,7 +659,7 @@ public class GameController : ManualSingletonMono<GameController>
                     clone.Navigation.agent.enabled = true;
                 }
                 clone.StopBurn();
-                for (int j = 0; j < clone.Character.listStatus.Count; j++)
+                for (int j = clone.Character.listStatus.Count - 1; j >= 0; --j)
                 {
                     clone.RemoveState(clone.Character.listStatus[j]);
                 }

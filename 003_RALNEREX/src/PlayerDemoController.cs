@@ -628,9 +628,8 @@ public class PlayerDemoController : BaseController
         canMove = false;
         IsAttacking = false;
 
-        // Each RemoveState call may change listStatus while the loop runs, so a forward index can
-        // skip entries if items are removed.
-        for (int i = 0; i < ctrl.Character.listStatus.Count; i++)
+        // RemoveState takes items out of the same list, so this loop walks backward through it.
+        for (int i = ctrl.Character.listStatus.Count - 1; i >= 0; --i)
         {
             ctrl.RemoveState(ctrl.Character.listStatus[i]);
         }

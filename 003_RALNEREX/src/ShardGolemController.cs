@@ -93,7 +93,7 @@ public class ShardGolemController : BaseController
         GetComponent<Rigidbody>().velocity = Vector3.zero;
         GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 
-        for (int i = 0; i < Character.listStatus.Count; ++i)
+        for (int i = Character.listStatus.Count - 1; i >= 0; --i)
         {
             RemoveState(Character.listStatus[i]);
         }
