@@ -140,7 +140,9 @@ public class BaseProjectile : MonoBehaviour
                             // normalHitInfo and these fields stay set on it.
                             var hit = normalHitInfo;
                             hit.isProjectileDmg = true;
-                            hit.rangeProjectile = owner.GetComponent<BaseCharacter>().totalAttr.atkRange;
+                            var ownerChar = owner.GetComponent<BaseCharacter>();
+                            if (ownerChar)
+                                hit.rangeProjectile = ownerChar.totalAttr.atkRange;
                             GameController.ExecuteActions(actToExes, actInfo, null, 0, hit);
                         }
                     }
@@ -211,7 +213,8 @@ public class BaseProjectile : MonoBehaviour
             isDeflect = true;
             // deflectDamageDeal is a percentage and the result is truncated. 33 with damage 25
             // gives 8.25, which becomes 8.
-            normalHitInfo.damage = (int)((target.GetComponent<BaseController>().deflectDamageDeal / 100f)*normalHitInfo.damage);
+            if (normalHitInfo != null)
+                normalHitInfo.damage = (int)((target.GetComponent<BaseController>().deflectDamageDeal / 100f)*normalHitInfo.damage);
             TotalDamage = (int)((target.GetComponent<BaseController>().deflectDamageDeal / 100f) * TotalDamage);
             // From now on the contact test measures against the shooter.
             target = owner;

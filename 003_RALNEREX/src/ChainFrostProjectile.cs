@@ -77,7 +77,9 @@ public class ChainFrostProjectile : BaseProjectile
                     {
                         var hit = normalHitInfo;
                         hit.isProjectileDmg = true;
-                        hit.rangeProjectile = owner.GetComponent<BaseCharacter>().totalAttr.atkRange;
+                        var ownerChar = owner.GetComponent<BaseCharacter>();
+                        if (ownerChar)
+                            hit.rangeProjectile = ownerChar.totalAttr.atkRange;
                         GameController.ExecuteActions(actToExes, actInfo, null, 0, hit);
                     }
                 }
