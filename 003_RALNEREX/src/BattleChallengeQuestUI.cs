@@ -37,8 +37,11 @@ public class BattleChallengeQuestUI : MonoBehaviour
                 LoadDataListDailyQuest();
                 break;
             case 1:
-                LoadDataListWeeklyQuest(battlePassUI.WeeklyQuest.CurWeekly);
-                WeeklyIndex = battlePassUI.WeeklyQuest.CurWeekly;
+                if (battlePassUI.WeeklyQuest != null)
+                {
+                    LoadDataListWeeklyQuest(battlePassUI.WeeklyQuest.CurWeekly);
+                    WeeklyIndex = battlePassUI.WeeklyQuest.CurWeekly;
+                }
                 break;
         }
     }
