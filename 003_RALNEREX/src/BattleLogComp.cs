@@ -244,9 +244,9 @@ public class BattleLogComp : MonoBehaviour
 
             UIManager.ShowLoading();
             ManualSingletonMono<SGUNet>.Instance.Request<ReplayDefenseLogResponse>(new ReplayDefenseLogRequest(playFabId, challengerLogInfo.oId), (res, state, unit) => {
+                UIManager.HideLoading();
                 if (state == SGURequestUnit.State.Completed)
                 {
-                    UIManager.HideLoading();
                     if (res.ErrorCode == ErrorCode.OK)
                     {
                         // The status is reset to None before the download so the wait coroutine
@@ -420,6 +420,10 @@ public class BattleLogComp : MonoBehaviour
             // With no match, an empty entry is stored; its empty id and nickname make the next
             // replay show "no record" instead of fetching again.
             data.refPlayerLogComp.playerLogInfo = new PFBattleLogInfo();
-        }, OnError);
+        }, (PlayFabError err) => {
+            UIManager.HideLoading();
+            OnError(err);
+            UIManager.ShowMessage(err.ErrorMessage, "Error");
+        });
     }
 }

@@ -567,8 +567,7 @@ public class PVEUI : MonoBehaviour
 
         {
 
-            // Only the Completed state is handled, so the loading overlay stays up until a
-            // completed reply arrives.
+            // A timed-out request only hides the loading overlay.
             if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed)
 
             {
@@ -732,6 +731,10 @@ public class PVEUI : MonoBehaviour
 
                 }
 
+            }
+            else
+            {
+                UIManager.HideLoading();
             }
 
         }, 30);
