@@ -60,6 +60,9 @@ public class BattlePassUI : MonoBehaviour
         {
             Go_UI[i].SetActive(i == 0);
         }
+        IndexUI = 0;
+        Txt_SeasonName.gameObject.SetActive(true);
+        Txt_SeasonEnd.gameObject.SetActive(true);
     }
 
     private void OnEnable()
@@ -144,6 +147,7 @@ public class BattlePassUI : MonoBehaviour
                 // Reward.Count.
                 if(i < ListItemReward.Count) {
                     battle = ListItemReward[i];
+                    battle.SetDataLevel(i, (BattleStar / 10 > i && SGPlayersManager.PlayerMe.BattlePassQuest.Reward[i] == 0) ? true : false);
                 } else {
                     GameObject item = SGGameObjectUtils.LoadGameObject(Go_List_Content.transform, Go_PrefabItem.gameObject);
                     battle = item.GetComponent<BattlePassRewardItem>();
@@ -172,6 +176,7 @@ public class BattlePassUI : MonoBehaviour
         {
             isOnline = true;
             ManualSingletonMono<SGUNet>.Instance.Request(new GetBattlePassQuestRequest(isOnline), (GetBattlePassQuestResponse res, RALNEREX.UnityNetwork.SGURequestUnit.State state, RALNEREX.UnityNetwork.SGURequestUnit unit) => {
+                if (state != RALNEREX.UnityNetwork.SGURequestUnit.State.Completed) return;
                 // TimeReset is seconds from now until the quests reset.
                 TimeResetQuest = System.DateTime.Now.AddSeconds(res.TimeReset);
                 if (!string.IsNullOrEmpty(res.RewardLevel))
