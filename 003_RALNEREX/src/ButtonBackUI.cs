@@ -14,6 +14,8 @@ public class ButtonBackUI : MonoBehaviour
     /// </summary>
     public static List<ButtonBackUI> ListButtonCurrent = new List<ButtonBackUI>();
     public UnityEngine.UI.Button btn;
+    // Frame in which a back key was last handled, so one press fires one button.
+    private static int lastHandledFrame = -1;
 
 
     void Awake()
@@ -59,8 +61,9 @@ public class ButtonBackUI : MonoBehaviour
             {
                 return;
             }
-            if (ListButtonCurrent.Count > 0)
+            if (ListButtonCurrent.Count > 0 && lastHandledFrame != Time.frameCount)
             {
+                lastHandledFrame = Time.frameCount;
                 // Last entry is the button enabled most recently.
                 ListButtonCurrent[ListButtonCurrent.Count - 1].btn.onClick.Invoke();
             }
