@@ -46,17 +46,21 @@ public class ChainFrostProjectile : BaseProjectile
             // Contact is handled only while the shot is not deflected.
             if (Mathf.Abs(d.sqrMagnitude) <= maxDistanceCollide && !isDeflect)
             {
+                var hitTarget = target;
                 OnCollideTarget();
+                // A blocked shot deals its reduced damage to the owner.
+                if (isDeflect)
+                    hitTarget = target;
 
                 ActionTargetInfo actInfo = new ActionTargetInfo();
-                actInfo.self = target;
+                actInfo.self = hitTarget;
                 actInfo.selfTargetedBy = owner;
 
                 BaseAction actToExes = null;
 
                 if (useFromSkill)
                 {
-                    actToExes = target.GetComponent<Interactable>()
+                    actToExes = hitTarget.GetComponent<Interactable>()
                         .onGetHit.Find(r => r is GetHitAction);
 
                     GameController.ExecuteActions(actToExes, actInfo,
@@ -71,7 +75,7 @@ public class ChainFrostProjectile : BaseProjectile
                 }
                 else
                 {
-                    actToExes = target.GetComponent<Interactable>()
+                    actToExes = hitTarget.GetComponent<Interactable>()
                         .onGetHit.Find(r => r is GetNormalHitAction);
                     if (normalHitInfo != null)
                     {
@@ -111,7 +115,7 @@ public class ChainFrostProjectile : BaseProjectile
                 Destroy(fx, 1f);
             }
             // With a single candidate there is nowhere to hop.
-            if (listTarget.Count == 1)
+            if (listTarget == null || listTarget.Count <= 1)
             {
                 DoDestroy();
             }
