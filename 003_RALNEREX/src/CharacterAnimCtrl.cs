@@ -558,7 +558,7 @@ public class CharacterAnimCtrl : MonoBehaviour
 
 		// A crit plays the special attack: Action is -1 unless a normal punch applies, and
 		// SpecialAttackTrigger is set.
-		if (!hitInfo.isCritDmg)
+		if (hitInfo == null || !hitInfo.isCritDmg)
 		{
 			if (controller.IsTransformer)
 			{
