@@ -209,6 +209,10 @@ public class ChargeAndRushSkill : BaseSkill
                 }
 
             }
+            if (IsDash && actTargetInfo.self.transform.position == posEndDash)
+            {
+                OnStop();
+            }
         }
     }
 
