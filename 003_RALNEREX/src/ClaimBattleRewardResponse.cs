@@ -69,11 +69,12 @@ public class ClaimBattleRewardResponse : SGUBaseReceiveResponse
         //Update new chest
         if (!string.IsNullOrEmpty(chestId))
         {
-            // A null slot list is replaced with an empty one, but indexing an empty list still
-            // throws, so slotIndex must point at an existing slot.
+            // A null slot list is replaced with empty slots up to slotIndex.
             if (SGPlayersManager.PlayerMe.listChestSlots == null)
             {
                 SGPlayersManager.PlayerMe.listChestSlots = new List<PFChestInfo>();
+                while (SGPlayersManager.PlayerMe.listChestSlots.Count <= slotIndex)
+                    SGPlayersManager.PlayerMe.listChestSlots.Add(new PFChestInfo { id = string.Empty, t = string.Empty });
             }
             // The new chest starts with c and spd at zero and takes the player's current rank.
             SGPlayersManager.PlayerMe.listChestSlots[slotIndex] = new PFChestInfo
