@@ -50,7 +50,7 @@ public class ConfigAccountLevel : SGConfigDataTable<ConfigAccountLevelRecord>
 
 	/// <summary>
 	/// Returns the level of the first record whose cumulative XP exceeds the input, so records must
-	/// be sorted by cumXP; XP past the last threshold returns 1.
+	/// be sorted by cumXP; XP past the last threshold returns the last record's level.
 	/// </summary>
 	public int GetLevelByCumpExp(int _cumExp)
 	{
@@ -61,6 +61,8 @@ public class ConfigAccountLevel : SGConfigDataTable<ConfigAccountLevelRecord>
 				return Records[i].level;
 			}
 		}
+		if (Records.Count > 0)
+			return Records[Records.Count - 1].level;
 		return 1;
 	}
 }
