@@ -87,7 +87,7 @@ public class ConfigBattlePassReward : SGConfigDataTable< ConfigBattlePassRewardR
     /// </summary>
     public int SearchLevelByBattleStar(int star)
     {
-        ConfigBattlePassRewardRecord result = Records[0];
+        ConfigBattlePassRewardRecord result = Records[Records.Count - 1];
         for (int i = 0; i < Records.Count; i++)
         {
             if (Records[i].expStarBattlePass > star)
@@ -96,8 +96,8 @@ public class ConfigBattlePassReward : SGConfigDataTable< ConfigBattlePassRewardR
             }
         }
 
-        // Reached when star meets or passes every threshold, so the result is the first record's
-        // level, not the last.
+        // Reached when star meets or passes every threshold, so the result is the last record's
+        // level.
         return result.levelBattlePass;
     }
 }
