@@ -59,13 +59,14 @@ public class ConfigBonusAttribute : SGConfigDataTable< ConfigBonusAttributeRecor
                 float dropRateValue = bonusAtt.dropWeight / totalDropWeight;
                 if (random <= dropRateValue)
                 {
-                    if (minRateValue > dropRateValue)
+                    if (listMinRateBonusDropWeight.Count == 0 || minRateValue > dropRateValue)
                     {
                         minRateValue = dropRateValue;
                         listMinRateBonusDropWeight.Clear();
                     }
 
-                    listMinRateBonusDropWeight.Add(listBonusAvaiable[i]);
+                    if (minRateValue == dropRateValue)
+                        listMinRateBonusDropWeight.Add(listBonusAvaiable[i]);
                 }
 
                 // The largest-share candidates are tracked whatever the roll, as the fallback when
@@ -76,7 +77,8 @@ public class ConfigBonusAttribute : SGConfigDataTable< ConfigBonusAttributeRecor
                     listMaxRateBonusDropWeight.Clear();
                 }
 
-                listMaxRateBonusDropWeight.Add(listBonusAvaiable[i]);
+                if (maxRateValue == dropRateValue)
+                    listMaxRateBonusDropWeight.Add(listBonusAvaiable[i]);
             }
         }
 
