@@ -150,9 +150,8 @@ public class ConfigDailyDeal : SGConfigDataTable< ConfigDailyDealRecord >
             }
         }
         listDailySlots.Sort((a, b) => a.rate.CompareTo(b.rate));
-        // This comparer orders a by rate against b by rateMix. The result depends on the data and
-        // is not a consistent ordering.
-        listMixSlots.Sort((a, b) => a.rate.CompareTo(b.rateMix));
+        // Mix deals are ordered by rate, the same field used to group them.
+        listMixSlots.Sort((a, b) => a.rate.CompareTo(b.rate));
         listFeaturedSlots.Sort((a, b) => a.rate.CompareTo(b.rate));
     }
 
