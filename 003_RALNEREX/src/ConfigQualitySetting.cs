@@ -46,15 +46,12 @@ public class ConfigQualitySetting : SGConfigDataTable<ConfigQualitySettingRecord
         var specList = new List<ConfigQualitySettingRecord>(Records);
         specList.Add(mySpec);
 
-        specList = specList.OrderBy(x => x.cpuSpeed).ToList();
         // Ties are kept in order, so mySpec, added last, sits after equal rows.
-        var score1 = specList.IndexOf(mySpec);
+        var score1 = specList.OrderBy(x => x.cpuSpeed).ToList().IndexOf(mySpec);
 
-        specList = specList.OrderBy(x => x.cpuCores).ToList();
-        var score2 = specList.IndexOf(mySpec);
+        var score2 = specList.OrderBy(x => x.cpuCores).ToList().IndexOf(mySpec);
 
-        specList = specList.OrderBy(x => x.ram).ToList();
-        var score3 = specList.IndexOf(mySpec);
+        var score3 = specList.OrderBy(x => x.ram).ToList().IndexOf(mySpec);
         
         // Example: ranks 3, 2, 4 give tier 1; rank 0 is clamped to 0.
         return Mathf.Max(Mathf.Min(score1, score2, score3) - 1, 0);
