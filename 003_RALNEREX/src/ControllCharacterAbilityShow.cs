@@ -184,6 +184,11 @@ public class ControllCharacterAbilityShow : ManualSingletonMono<ControllCharacte
         {
             OnChangeCharacter(foundCharacter.id, foundCharacter.level);
         }
+        else if (character.level != foundCharacter.level)
+        {
+            character.level = foundCharacter.level;
+            character.InitCharacterStats();
+        }
     }
 
     public void ActiveCharacter(bool isActive)
