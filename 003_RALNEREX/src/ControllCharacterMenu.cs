@@ -31,6 +31,7 @@ public class ControllCharacterMenu : ManualSingletonMono<ControllCharacterMenu> 
 
 	private int rotateFighter;
 	private float Delta;
+	private readonly Dictionary<BaseCharacter, PropAnimationEvent> upgradeAnimBridges = new Dictionary<BaseCharacter, PropAnimationEvent>();
 
 	// Use this for initialization
 	public override void Awake () 
@@ -323,14 +324,26 @@ public class ControllCharacterMenu : ManualSingletonMono<ControllCharacterMenu> 
 		ChangeCharacterStatus_Plus();
 		PropAnimationEvent animBridge = _character.GetComponentInChildren<PropAnimationEvent>();
 		animBridge.GetAnimator = () => { return _character.Controller.AniCtrl.animator; };
-		// A new handler is added on every call and never removed, so handlers add up over time.
-		InventoryUI.OnUpgradeCharacterSuccess += ()=>
-		{
-			animBridge.animator.SetTrigger ("Upgrade");
-		};
+		// One handler for the menu plays the upgrade on each slot's latest animation bridge; it is
+		// removed at destroy.
+		if (upgradeAnimBridges.Count == 0)
+			InventoryUI.OnUpgradeCharacterSuccess += PlayUpgradeAnim;
+		upgradeAnimBridges [_character] = animBridge;
 
 	}
 	
+	void PlayUpgradeAnim()
+	{
+		foreach (PropAnimationEvent bridge in upgradeAnimBridges.Values)
+			bridge.animator.SetTrigger ("Upgrade");
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy ();
+		InventoryUI.OnUpgradeCharacterSuccess -= PlayUpgradeAnim;
+	}
+
 	public void RemoveEquipment(BaseCharacter _character, EquipmentType type)
 	{
 		_character.RemoveEquipment(type);
