@@ -60,7 +60,13 @@ public class ControllCharacterMenu : ManualSingletonMono<ControllCharacterMenu> 
 		// the fighters.
 		if ((UISingleton<UIManager>.IsInstanceValid()
 			&& UISingleton<UIManager>.Instance.isAnyDialogShown()) || ManualSingletonMono<ShopUIContainer>.Instance.mainUIContent.activeSelf)
+		{
+			if (Input.GetMouseButtonUp(0))
+			{
+				tapHoldTime = 0;
+			}
 			return;
+		}
 
 		if (Input.GetMouseButton(0))
 		{

@@ -68,6 +68,10 @@ public class ControllCharacterMenu_backup : ManualSingletonMono<ControllCharacte
         // not counted toward tapHoldTime.
         if (UISingleton<UIManager>.IsInstanceValid() && UISingleton<UIManager>.Instance.isAnyDialogShown() || ManualSingletonMono<ShopUIContainer>.Instance.mainUIContent.activeSelf)
         {
+            if (Input.GetMouseButtonUp(0))
+            {
+                tapHoldTime = 0;
+            }
             return;
         }
 
