@@ -134,6 +134,7 @@ public class CreateSettingClanUI : MonoBehaviour
                     ADDataManager.myClanInfo.jt = joinType;
                     ADDataManager.myClanInfo.desc = description;
                     ADDataManager.myClanInfo.lg = badgeIcon;
+                    ADDataManager.myClanInfo.lc = location;
                     ADDataManager.myClanInfo.cw = 0;
                     ADDataManager.myClanInfo.rp = rankPointRequired;
                     ADDataManager.myClanInfo.incrId = res.incrementId;
@@ -191,10 +192,17 @@ public class CreateSettingClanUI : MonoBehaviour
             {
                 PopupClanMainUI.instance.ShowLoading(false);
 
-                // Unlike create, success does not update myClanInfo, so the cached clan info keeps
-                // the old values.
+                // As with create, success updates myClanInfo from what was sent.
                 if (res.ErrorCode == ErrorCode.Success)
                 {
+                    if (ADDataManager.myClanInfo != null)
+                    {
+                        ADDataManager.myClanInfo.desc = description;
+                        ADDataManager.myClanInfo.rp = rankPointRequired;
+                        ADDataManager.myClanInfo.jt = joinType;
+                        ADDataManager.myClanInfo.lg = badgeIcon;
+                        ADDataManager.myClanInfo.lc = location;
+                    }
                     inputClanName.text = string.Empty;
                     inputDescription.text = string.Empty;
 
