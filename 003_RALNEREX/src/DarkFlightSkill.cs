@@ -37,6 +37,7 @@ public class DarkFlightSkill : BaseSkill
         }
         selfController = actTargetInfo.self.GetComponent<BaseController>();
         selfController.AniCtrl.ForceStopAttack(0f);
+        oldGravity = Physics.gravity;
 
         ConfigAbilityStatsRecord data = SGConfigManager.configAbilityStats.GetConfigByid(this.id);
         var datalevel = data.GetDicStatByLevel(this.level);
@@ -70,6 +71,7 @@ public class DarkFlightSkill : BaseSkill
         if (selfController != null)
         {
             jump = false;
+            Physics.gravity = oldGravity;
             selfController.Navigation.agent.enabled = true;
             actTargetInfo.self.GetComponent<BoxCollider>().isTrigger = true;
             actTargetInfo.self.GetComponent<Rigidbody>().useGravity = false;
@@ -82,6 +84,10 @@ public class DarkFlightSkill : BaseSkill
     {
         for (int i = 0; (i < selfController.currentCountDingDingDing); i++)
         {
+            if (beInterrupted)
+            {
+                yield break;
+            }
             StartCoroutine(HitAction_Coroutine());
             yield return new WaitForSeconds(1f);
         }
@@ -144,6 +150,7 @@ public class DarkFlightSkill : BaseSkill
         if (jump == true && actTargetInfo.self.GetComponent<BaseController>().IsOnFloor() == true)
         {
             jump = false;
+            Physics.gravity = oldGravity;
             if (selfController.Character.IsDied == false)
             {
                 selfController.Navigation.agent.enabled = true;
@@ -166,8 +173,6 @@ public class DarkFlightSkill : BaseSkill
                 {
                     SfxController.Sound.PlayOneShotReplay(finishedPerformSoundClip);
                 }
-
-                Physics.gravity = oldGravity;
 
                 GameController.MainCamCtrl.Shakecamera(0.5f, 3f);
                 listObj = FindTargetsAround(actTargetInfo.self.transform.position);
