@@ -108,10 +108,9 @@ public class DeafensingBlastProjectile : BaseProjectile
                                 isProjectileDmg = true,
                                 rangeProjectile = range,
                             });
-                            // The coroutine runs on this projectile and stops when it is
-                            // destroyed. The restore step therefore runs only if duration ends
-                            // before timeDestroy.
-                            StartCoroutine(Delay(other.gameObject, duration));
+                            // The coroutine runs on the victim, so the restore step still runs
+                            // after this projectile is destroyed.
+                            _target.StartCoroutine(Delay(other.gameObject, duration));
                             if (hitSoundClip != null)
                                 SfxController.Sound.PlayOneShotReplay(hitSoundClip);
 
@@ -139,8 +138,8 @@ public class DeafensingBlastProjectile : BaseProjectile
 
                         // Swapping owner and target makes later tag checks use the blocker's side.
                         isDeflect = true;
-                        TotalDamage = (int)((target.GetComponent<BaseController>().deflectDamageDeal / 100f) * TotalDamage);
-                        var temp = target;
+                        TotalDamage = (int)((_target.deflectDamageDeal / 100f) * TotalDamage);
+                        var temp = other.gameObject;
                         target = owner;
                         owner = temp;
                     }
