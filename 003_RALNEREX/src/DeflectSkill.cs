@@ -10,6 +10,7 @@ public class DeflectSkill : BaseSkill
     private BaseController selfController;
     private GameObject castFx;
     private GameObject performFx;
+    private Coroutine delayRoutine;
 
     public float dealDamage = 50f;
 
@@ -50,7 +51,7 @@ public class DeflectSkill : BaseSkill
     protected override void OnPerformSkill()
     {
         base.OnPerformSkill();
-        StartCoroutine(Delay());
+        delayRoutine = StartCoroutine(Delay());
     }
 
     IEnumerator Delay()
@@ -72,13 +73,17 @@ public class DeflectSkill : BaseSkill
             performFx.SetActive(true);
             ADPoolManager.instance.InactiveAfterFunc(performFx, performTimer - 0.2f);
         }
-        // IsDeflect is set even when there is no perform effect, but Update clears it only while
-        // performFx exists.
+        // IsDeflect is set even when there is no perform effect; Update clears it when the
+        // perform timer runs low.
         selfController.IsDeflect = true;
     }
 
     protected override void OnBeInterrupted()
     {
+        if (delayRoutine != null)
+        {
+            StopCoroutine(delayRoutine);
+        }
         if (selfController != null)
         {
             selfController.IsDeflect = false;
@@ -96,13 +101,17 @@ public class DeflectSkill : BaseSkill
     protected override void Update()
     {
         base.Update();
+        // The guard drops just before the perform timer runs out.
+        if (selfController != null && performTimer < 0.1f)
+        {
+            selfController.IsDeflect = false;
+        }
+        if (performFx != null && !performFx.activeSelf)
+        {
+            performFx = null;
+        }
         if (performFx != null)
         {
-            // The guard drops just before the perform timer runs out.
-            if (performTimer < 0.1f)
-            {
-                selfController.IsDeflect = false;
-            }
             performFx.transform.position = actTargetInfo.self.transform.position + new Vector3(0, 1, 0);
         }
     }
