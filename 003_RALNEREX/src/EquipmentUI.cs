@@ -192,6 +192,7 @@ public class EquipmentUI : MonoBehaviour
                     InventoryItemData data = new InventoryItemData();
                     data.itemDetail.IDItem = _item.id;
                     data.itemDetail.IsEquip = true;
+                    data.instanceId = _item.instanceId;
 
                     ConfigEquipmentRecord _equipConfig = SGConfigManager.configEquipment.GetEquipmentByID(_item.id);
                     if (_equipConfig != null)

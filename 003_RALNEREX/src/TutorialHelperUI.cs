@@ -279,6 +279,7 @@ public class TutorialHelperUI : MonoBehaviour
                             InventoryItemData equipmentSlot = new InventoryItemData();
                             equipmentSlot.itemDetail.IDItem = item.id;
                             equipmentSlot.itemDetail.IsEquip = true;
+                            equipmentSlot.instanceId = item.instanceId;
                             ConfigEquipmentRecord configEquipment = SGConfigManager.configEquipment.GetEquipmentByID(item.id);
                             if (configEquipment != null)
                             {
