@@ -132,7 +132,7 @@ public class FilesReplayManager : MonoBehaviour
         byte[] cloudReplayFile = FileUtils.LoadBinaryFromFile(path);
 
         GlobalFileLock += 1;
-        PlayFab.Internal.PlayFabHttp.SimplePutCall(response.UploadDetails[0].UploadUrl, cloudReplayFile, FinalizeUpload, (string error) => { Debug.Log(error); });
+        PlayFab.Internal.PlayFabHttp.SimplePutCall(response.UploadDetails[0].UploadUrl, cloudReplayFile, FinalizeUpload, (string error) => { Debug.Log(error); GlobalFileLock -= 1; });
         GlobalFileLock -= 1;
 
     }
@@ -160,7 +160,6 @@ public class FilesReplayManager : MonoBehaviour
                 UploadFile();
 
             }, OnSharedFailure);
-            GlobalFileLock -= 1;
             GlobalFileLock -= 1;
         }
         else
@@ -237,9 +236,9 @@ public class FilesReplayManager : MonoBehaviour
 
     #region Download
     /// <summary>
-    /// Starts a download for each file whose name holds "_&lt;battleLogIdToDownload&gt;"; if none
-    /// matches, status becomes FileNotFound. Despite its name, failedToFindFile is true when a file
-    /// was found.
+    /// Starts a download for each file whose name holds "_&lt;battleLogIdToDownload&gt;" as a whole
+    /// id; if none matches, status becomes FileNotFound. Despite its name, failedToFindFile is true
+    /// when a file was found.
     /// </summary>
     void OnGetFileMeta(GetFilesResponse result)
     {
@@ -249,7 +248,7 @@ public class FilesReplayManager : MonoBehaviour
         foreach (KeyValuePair<string, GetFileMetadata> kvp in result.Metadata)
         {
             //check file name contains id of the battle log
-            if (kvp.Value.FileName.Contains(string.Format("_{0}", battleLogIdToDownload)))
+            if ((kvp.Value.FileName + "_").Contains(string.Format("_{0}_", battleLogIdToDownload)))
             {
                 _entityFileJson.Add(kvp.Key, null);
                 failedToFindFile = true;
@@ -281,7 +280,8 @@ public class FilesReplayManager : MonoBehaviour
 
         UnityWebRequest uwr = new UnityWebRequest(downloadUrl, UnityWebRequest.kHttpVerbGET);
 
-        pathToDownload = Application.persistentDataPath + "/ReplayFiles/" + fileName;
+        string localPath = Application.persistentDataPath + "/ReplayFiles/" + fileName;
+        pathToDownload = localPath;
 
         if (File.Exists(pathToDownload))
         {
@@ -303,7 +303,7 @@ public class FilesReplayManager : MonoBehaviour
         }
 
         // The response is written straight to the file, then read back as a FilesUpload group.
-        uwr.downloadHandler = new DownloadHandlerFile(pathToDownload);
+        uwr.downloadHandler = new DownloadHandlerFile(localPath);
 
         yield return uwr.SendWebRequest();
 
@@ -312,11 +312,14 @@ public class FilesReplayManager : MonoBehaviour
             downloadStatus = DownloadType.DownloadFailed;
             GlobalFileLock -= 1;
             Debug.LogError(uwr.error);
+            uwr.downloadHandler.Dispose();
+            if (File.Exists(localPath))
+                File.Delete(localPath);
         }
         else
         {
             FilesUpload data = new FilesUpload();
-            data = FileUtils.LoadObjectFromFile<FilesUpload>(pathToDownload);
+            data = FileUtils.LoadObjectFromFile<FilesUpload>(localPath);
             for (int i = 0; i < data.fileReplays.Count; i++)
             {
                 if (data.fileReplays[i].id == battleLogIdToDownload)
@@ -329,7 +332,7 @@ public class FilesReplayManager : MonoBehaviour
 
             downloadStatus = DownloadType.Downloaded;
             GlobalFileLock -= 1;
-            Debug.Log("File successfully downloaded and saved to " + pathToDownload);
+            Debug.Log("File successfully downloaded and saved to " + localPath);
         }
     }
 
