@@ -339,10 +339,10 @@ public class GameAuthenUI : MonoBehaviour
 
     private void ReloadSceneLogin()
     {
-        // scene_ui is unloaded only when this object started loading it.
+        // A held scene_ui load is let through so the login scene load does not queue behind it.
         if (_asyncSceneMainMenu != null)
         {
-            SceneManager.UnloadSceneAsync("scene_ui");
+            _asyncSceneMainMenu.allowSceneActivation = true;
         }
         SGSceneManager.LoadLevel("scene_login");
     }
