@@ -306,7 +306,7 @@ public class HUDCharUI : MonoBehaviour
 
 		innatePowerSlider.fillAmount = percent;
 
-        innatePowerSlider.sprite = innatePowerSlider.fillAmount >= 1f ? notFullInnate : fullInnate;
+        innatePowerSlider.sprite = innatePowerSlider.fillAmount >= 1f ? fullInnate : notFullInnate;
 		 
 		// The "full" animation fires once each time the gauge reaches full. It is re-armed only
 		// after the gauge drops below full again.
