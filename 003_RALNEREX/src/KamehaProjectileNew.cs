@@ -49,7 +49,10 @@ public class KamehaProjectileNew : BaseProjectile
         // The step size is equal to speed times frame time.
         float m_MyStep = 5 * Time.deltaTime;
         Vector3 m_NewDir = Vector3.RotateTowards(actTargetInfo.self.transform.forward, m_TargetDir, m_MyStep, 0.0F);
-        fx.transform.rotation = Quaternion.LookRotation(m_NewDir);
+        if (fx != null)
+        {
+            fx.transform.rotation = Quaternion.LookRotation(m_NewDir);
+        }
 
         // A Skeleton target is replaced by the object tagged with its tagOwner. Deflect damage,
         // the Blocked text and the reflected beam then use that object.
@@ -127,7 +130,10 @@ public class KamehaProjectileNew : BaseProjectile
                     {
                         other.gameObject.GetComponent<BaseController>().AniCtrl.animator.SetTrigger("BlockGetHitTrigger");
                         ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked", target.transform, HUDTextType.Block, .7f);
-                        fx.SetActive(false);
+                        if (fx != null)
+                        {
+                            fx.SetActive(false);
+                        }
                         
                         
                         Transform rotateTarget = owner.transform;
