@@ -10,6 +10,7 @@ public class CoupDeGraceSkill : BaseSkill
 
     public float percentCritChance = 25f;
     public float percentCritDamage = 50f;
+    float appliedCritChance, appliedCritDamage;
 
     public override void LoadStatDefault()
     {
@@ -33,8 +34,10 @@ public class CoupDeGraceSkill : BaseSkill
 
         controller = actTargetInfo.self.GetComponent<BaseController>();
         controller.IsCoupDeGrace = true;
-        controller.Character.totalAttr.critChance += percentCritChance;
-        controller.Character.totalAttr.critDamage += percentCritDamage;
+        controller.Character.totalAttr.critChance += percentCritChance - appliedCritChance;
+        appliedCritChance = percentCritChance;
+        controller.Character.totalAttr.critDamage += percentCritDamage - appliedCritDamage;
+        appliedCritDamage = percentCritDamage;
         // The per-attack chance is taken from CfromP of the total chance, not the total itself.
         // Both are percentages, hence the divide and multiply by 100.
         controller.Character.totalAttr.critChanceCurrent = controller.Character.totalAttr.critChanceEachAttack = (float)CfromP((decimal)(controller.Character.totalAttr.critChance / 100)) * 100;

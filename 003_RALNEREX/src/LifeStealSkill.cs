@@ -5,6 +5,7 @@ public class LifeStealSkill : BaseSkill
     public float percentSteal = 10;
     BaseController controller;
     float posYOriginal;
+    float appliedSteal;
 
     public override void LoadStatDefault()
     {
@@ -35,7 +36,8 @@ public class LifeStealSkill : BaseSkill
     protected override void OnPerformSkill()
     {
         base.OnPerformSkill();
-        controller.Character.totalAttr.lifeSteal += percentSteal;
+        controller.Character.totalAttr.lifeSteal += percentSteal - appliedSteal;
+        appliedSteal = percentSteal;
     }
 
     protected override void OnBeInterrupted()
