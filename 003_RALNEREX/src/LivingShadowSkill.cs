@@ -154,6 +154,7 @@ public class LivingShadowSkill : BaseSkill
             if (Vector3.Distance(projectile.transform.position, posEndFx) < 0.2f)
             {
                 canShoot = false;
+                Destroy(projectile);
                 if (actTargetInfo.self.tag.Equals("Player"))
                 {
                     go = Instantiate<GameObject>(playerClone) as GameObject;
@@ -262,6 +263,10 @@ public class LivingShadowSkill : BaseSkill
             {
                 // An AI bot uses the shadow only when another offensive or summon skill will be
                 // ready within 1.5 s.
+                if (self.skillSlots[i].Skill == null)
+                {
+                    continue;
+                }
                 AbilityTargetType targetType = self.skillSlots[i].Skill.targetType;
                 if (targetType == AbilityTargetType.Summon || targetType == AbilityTargetType.TargetArea 
                     || targetType == AbilityTargetType.TargetUnit || targetType == AbilityTargetType.AOE
