@@ -212,7 +212,7 @@ public class MainGameCameraCtrl : MonoBehaviour
     void AutoCamera(float zoom = 0)
     {
         distance = Vector3.Distance(targets[0].transform.position, targets[1].transform.position);
-        distance = Mathf.Clamp(distance, minMaxZoom.x, minMaxZoom.y);
+        distance = Mathf.Clamp(distance, Mathf.Min(minMaxZoom.x, minMaxZoom.y), Mathf.Max(minMaxZoom.x, minMaxZoom.y));
         if (!isReverse)
         {
             var a = Vector3.Distance(targets[0].transform.position, transform.position);
@@ -229,9 +229,9 @@ public class MainGameCameraCtrl : MonoBehaviour
 
         if (zoom != 0)
         {
-            // Pinch input is limited per frame to the range from 3 down to -2; Clamp with min
-            // above max follows Unity's own ordering rule.
-            zoom = Mathf.Clamp(zoom, minMaxZoomManual.x, minMaxZoomManual.y);
+            // Pinch input is limited per frame to the range from 3 down to -2; the bounds are
+            // ordered before clamping.
+            zoom = Mathf.Clamp(zoom, Mathf.Min(minMaxZoomManual.x, minMaxZoomManual.y), Mathf.Max(minMaxZoomManual.x, minMaxZoomManual.y));
             distance += zoom;
         }
 
@@ -239,7 +239,7 @@ public class MainGameCameraCtrl : MonoBehaviour
         // Maps distance onto tilt. With the defaults, distance 72.5 gives p = (72.5 - 90) / -35 =
         // 0.5, and so x = 0.5 * -10 + 40 = 35.
         float p = (distance - minMaxZoom.x) / minMaxZoomSub;
-        euler.x = Mathf.Clamp(p * minMaxRotateSub + minMaxRotate.x, minMaxRotate.x, minMaxRotate.y);
+        euler.x = Mathf.Clamp(p * minMaxRotateSub + minMaxRotate.x, Mathf.Min(minMaxRotate.x, minMaxRotate.y), Mathf.Max(minMaxRotate.x, minMaxRotate.y));
         if (!isReverse)
         {
             euler.y = 0;
