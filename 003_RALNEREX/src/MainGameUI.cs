@@ -293,8 +293,8 @@ public class MainGameUI : ManualSingletonMono<MainGameUI>
     public void OnSkipBattle()
     {
         UIManager.ShowLoading();
-        // Time is frozen while the skip request runs. On timeout it is not restored here and stays
-        // at 0.
+        // Time is frozen while the skip request runs. On timeout the earlier scale is restored.
+        float prevTimeScale = Time.timeScale;
         Time.timeScale = 0f;
 
         ManualSingletonMono<SGUNet>.Instance.Request<SkipBattleResponse>(
@@ -318,6 +318,7 @@ public class MainGameUI : ManualSingletonMono<MainGameUI>
             else if (state == SGURequestUnit.State.Timeout)
             {
                 UIManager.HideLoading();
+                Time.timeScale = prevTimeScale;
                 UIManager.ShowMessage("Request Timeout!\nPlease check your network and try again");
             }
         }, 5f, 0f);
