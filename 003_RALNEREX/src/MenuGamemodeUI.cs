@@ -29,10 +29,15 @@ public class MenuGamemodeUI : MonoBehaviour
 		lb1vs1Auto.text = string.Format(ScriptLocalization.UI_1V1_AUTO_NEW_LINE);
 		lb1vs1Manual.text = string.Format(ScriptLocalization.UI_1V1_MANUAL_NEW_LINE);
 
-		// Only the label text is set here; the lock object's visibility is left as it is.
+		// The lock object is shown with its label text when the level is too low.
 		if (SGPlayersManager.PlayerMe.Level < SGConfigManager.configOpenAtLevel.GetConfigById(0).Manual1vs1LevelRequired)
 		{
+			lb1vs1ManualLock.SetActive (true);
 			lb1vs1ManualLockDesc.text = string.Format(ScriptLocalization.UI_LEVEL_REQUIRED, SGConfigManager.configOpenAtLevel.GetConfigById(0).Manual1vs1LevelRequired);
+		}
+		else
+		{
+			lb1vs1ManualLock.SetActive (false);
 		}
 
 
