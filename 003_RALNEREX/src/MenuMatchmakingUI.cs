@@ -519,7 +519,8 @@ public class MenuMatchmakingUI : MonoBehaviour
         SfxController.Sound.MenuBtnTap();
 
         // Only charges gems while the timer is running; a free refresh needs no gem check.
-        if (GlobalTimer.timeRefreshListOpponentLeft > 0 && SGPlayersManager.PlayerMe.Property.Gem < SGConfigManager.configMatchmake.record.gemRefreshList)
+        var refreshTimeLeft = Singleton<GameModeManager>.Instance.gameMode == GameMode.VS_1_1_MANUAL ? GlobalTimer.timeRefreshListOpponentManualLeft : GlobalTimer.timeRefreshListOpponentLeft;
+        if (refreshTimeLeft > 0 && SGPlayersManager.PlayerMe.Property.Gem < SGConfigManager.configMatchmake.record.gemRefreshList)
         {
             UIManager.ShowMessage(I2.Loc.ScriptLocalization.UI_NOT_ENOUGH_GEM);
             return;
