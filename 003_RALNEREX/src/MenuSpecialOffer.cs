@@ -387,7 +387,7 @@ public class MenuSpecialOffer : MonoBehaviour
 
             this.isScrolling = true;
 
-            DOTween.To(() => this.scrollRect.horizontalNormalizedPosition, x => this.scrollRect.horizontalNormalizedPosition = x, this.scrollRect.horizontalNormalizedPosition + scrollOffsetX, 0.5f).
+            DOTween.To(() => this.scrollRect.horizontalNormalizedPosition, x => this.scrollRect.horizontalNormalizedPosition = x, isEndScroll ? 1f : currScrollIndex * scrollOffsetX, 0.5f).
               OnComplete(() =>
               {
                   if (isEndScroll)
@@ -431,7 +431,7 @@ public class MenuSpecialOffer : MonoBehaviour
 
             this.isScrolling = true;
 
-            DOTween.To(() => this.scrollRect.horizontalNormalizedPosition, x => this.scrollRect.horizontalNormalizedPosition = x, this.scrollRect.horizontalNormalizedPosition - scrollOffsetX, 0.5f).
+            DOTween.To(() => this.scrollRect.horizontalNormalizedPosition, x => this.scrollRect.horizontalNormalizedPosition = x, isEndScroll ? 0f : currScrollIndex * scrollOffsetX, 0.5f).
               OnComplete(() =>
               {
                   if (isEndScroll)
@@ -494,9 +494,9 @@ public class MenuSpecialOffer : MonoBehaviour
     {
         LoadOfferUI();
 
-        // This overrides the viewport visibility that LoadOfferUI just set, using a different
-        // test.
-        viewPort.SetActive(SGPlayersManager.PlayerMe.GetFirstSpecialOffer() != null || GlobalTimer.timeTierPackLeft > 0);
+        // This keeps the viewport visibility that LoadOfferUI just set, and also shows it when a
+        // special offer or tier pack time exists.
+        viewPort.SetActive(numOffers > 0 || SGPlayersManager.PlayerMe.GetFirstSpecialOffer() != null || GlobalTimer.timeTierPackLeft > 0);
     }
 
     void OnShowShopSpecialOfferUI(int toggleIndex)
