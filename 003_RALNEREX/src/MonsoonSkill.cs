@@ -141,8 +141,11 @@ public class MonsoonSkill : BaseSkill
 			force = true;
 			for (int i = 0; i < listObj.Count; i++)
 			{
-				// Unlike the other loops this one has no null check, so a target destroyed during
-				// the 0.1 s wait would throw here.
+				// Targets may have been destroyed during the 0.1 s wait.
+				if (listObj[i] == null)
+				{
+					continue;
+				}
 				BaseAction action = listObj[i].GetComponent<Interactable>().onGetHit.Find((BaseAction r) => r is GetHitAction);
 				ActionTargetInfo hitInfo = new ActionTargetInfo();
 				hitInfo.self = listObj[i];
@@ -158,9 +161,8 @@ public class MonsoonSkill : BaseSkill
 			force = false;
 			for (int i = 0; i < listObj.Count; i++)
 			{
-				// CheckStatusEffectTarget reads the skill's own targeted unit, not listObj[i], so
-				// one result decides for every target.
-				if (!(listObj[i] != null) || CheckStatusEffectTarget())
+				// Each target carrying status id 5 is skipped on its own.
+				if (!(listObj[i] != null) || CheckStatusEffectOn(listObj[i]))
 				{
 					continue;
 				}
@@ -192,6 +194,19 @@ public class MonsoonSkill : BaseSkill
 			}
 		}
 		return result;
+	}
+
+	private bool CheckStatusEffectOn(GameObject obj)
+	{
+		List<BaseStatusEffect> listStatus = obj.GetComponent<BaseController>().Character.listStatus;
+		for (int i = 0; i < listStatus.Count; i++)
+		{
+			if (listStatus[i].id == 5)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	/// <summary>
