@@ -127,8 +127,7 @@ public class MyClanUI : MonoBehaviour {
                 switch (state) {
                     case SGURequestUnit.State.Completed:
                         PopupClanMainUI.instance.ShowLoading(false);
-                        // Only Completed clears the flag. On Timeout the loop below keeps waiting
-                        // every frame until the object is disabled.
+                        // Completed and Timeout both clear the flag, ending the wait loop below.
                         isRequesting = false;
 
                         if (res.ErrorCode == 0) {
@@ -140,6 +139,7 @@ public class MyClanUI : MonoBehaviour {
                         break;
                     case SGURequestUnit.State.Timeout:
                         PopupClanMainUI.instance.ShowLoading(false);
+                        isRequesting = false;
                         break;
                     default:
                         break;
@@ -494,12 +494,13 @@ public class MyClanUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the label is updated, not memberComp.memberType, so the stored type can differ from the
-    /// text shown.
+    /// Both the label and memberComp.memberType are updated, so the stored type matches the text
+    /// shown.
     /// </summary>
     private void OnMemberPromoted(string memberPFId, int memberType) {
         var memberComp = FindMemberPrefabByPFId(memberPFId);
         if (memberComp != null) {
+            memberComp.memberType = memberType;
             memberComp.lbMemberType.text = ADSharedUtils.GetNameMemberType((ClanMemberType)memberType);
             // When the change is the local player's own role, tabs and buttons are gated again.
             if (SGPlayersManager.PlayerMe.PlayFabId.Equals(memberPFId)) { //Role of player me
@@ -512,6 +513,7 @@ public class MyClanUI : MonoBehaviour {
     private void OnMemberDemoted(string memberPFId, int memberType) {
         var memberComp = FindMemberPrefabByPFId(memberPFId);
         if (memberComp != null) {
+            memberComp.memberType = memberType;
             memberComp.lbMemberType.text = ADSharedUtils.GetNameMemberType((ClanMemberType)memberType);
             if (SGPlayersManager.PlayerMe.PlayFabId.Equals(memberPFId)) { //Role of player me
                 PopupClanMainUI.instance.ActiveTabUnlocked(memberType >= 2);
