@@ -131,13 +131,16 @@ public class ChestUI : MonoBehaviour {
 							// The slot is emptied before the reward popup opens, so a second tap
 							// cannot send the open request again.
 							SetEmptySlot();
-							ChestRewardInfo rewardInfo = new ChestRewardInfo();
-							rewardInfo.goldReward = res.rewardContent.goldReward;
-							rewardInfo.items = res.rewardContent.itemsReward;
-							rewardInfo.itemsRewardExp = res.rewardContent.itemsExp;
-							rewardInfo.chestType = chestType;
+							if (res.rewardContent != null)
+							{
+								ChestRewardInfo rewardInfo = new ChestRewardInfo();
+								rewardInfo.goldReward = res.rewardContent.goldReward;
+								rewardInfo.items = res.rewardContent.itemsReward;
+								rewardInfo.itemsRewardExp = res.rewardContent.itemsExp;
+								rewardInfo.chestType = chestType;
 
-							UIManager.ShowDialog(UIDialogName.PopupOpenChest,rewardInfo);
+								UIManager.ShowDialog(UIDialogName.PopupOpenChest,rewardInfo);
+							}
 						}
 						else
 						{

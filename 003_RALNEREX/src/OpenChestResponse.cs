@@ -27,7 +27,7 @@ public class OpenChestResponse : SGUBaseReceiveResponse
         userGem = reader.GetInt();
         isBuyChest = reader.GetBool();
 
-        // rewardContent stays null on an empty tail, but Execute reads it without a check.
+        // rewardContent stays null on an empty tail, and Execute checks for that.
         if (reader.AvailableBytes > 0)
             rewardContent = SerializeData.FromBinary<ChestRewardResponse>( reader.GetBytesWithLength());
     }
@@ -36,10 +36,11 @@ public class OpenChestResponse : SGUBaseReceiveResponse
     public override void Execute()
     {
         // Gold is added to the current amount while gems are overwritten with the total.
-        SGPlayersManager.PlayerMe.Property.Gold += rewardContent.goldReward;
+        if (rewardContent != null)
+            SGPlayersManager.PlayerMe.Property.Gold += rewardContent.goldReward;
         SGPlayersManager.PlayerMe.Property.Gem = userGem;
 
-        if (rewardContent.itemsReward != null && rewardContent.itemsReward.Count > 0)
+        if (rewardContent != null && rewardContent.itemsReward != null && rewardContent.itemsReward.Count > 0)
         {
             for (int i = 0; i < rewardContent.itemsReward.Count; i++)
             {
@@ -47,7 +48,7 @@ public class OpenChestResponse : SGUBaseReceiveResponse
             }
         }
 
-        if (rewardContent.itemsExp != null && rewardContent.itemsExp.Count > 0)
+        if (rewardContent != null && rewardContent.itemsExp != null && rewardContent.itemsExp.Count > 0)
             SGPlayersManager.PlayerMe.Inventory.UpdateItemsExp(rewardContent.itemsExp);
         
         // A chestKey of -1 means no slot was used, so none is cleared.
@@ -60,7 +61,8 @@ public class OpenChestResponse : SGUBaseReceiveResponse
         }
         
         // Analytics take the chest type derived from chestId.
-        ADAnalytic.ChestOpenEnd(((ChestType) ADSharedUtils.GetChestTypeById(chestId)).ToString(),rewardContent.itemsReward, rewardContent.itemsExp, rewardContent.goldReward);
+        if (rewardContent != null)
+            ADAnalytic.ChestOpenEnd(((ChestType) ADSharedUtils.GetChestTypeById(chestId)).ToString(),rewardContent.itemsReward, rewardContent.itemsExp, rewardContent.goldReward);
             
     }
 }

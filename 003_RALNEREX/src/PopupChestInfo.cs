@@ -439,17 +439,20 @@ public class PopupChestInfo : UIDialog
                     // from it again.
                     chest.slotChestUI.SetEmptySlot();
 
-                    ChestRewardInfo info = new ChestRewardInfo();
-                    info.goldReward = res.rewardContent.goldReward;
-                    info.items = res.rewardContent.itemsReward;
-                    info.itemsRewardExp = res.rewardContent.itemsExp;
-                    info.chestType = chest.slotChestUI.chestType;
+                    if (res.rewardContent != null)
+                    {
+                        ChestRewardInfo info = new ChestRewardInfo();
+                        info.goldReward = res.rewardContent.goldReward;
+                        info.items = res.rewardContent.itemsReward;
+                        info.itemsRewardExp = res.rewardContent.itemsExp;
+                        info.chestType = chest.slotChestUI.chestType;
 
-                    info.rateBoxTrigger = chest.rateBoxTrigger;
+                        info.rateBoxTrigger = chest.rateBoxTrigger;
 
-                    CloseDialog();
-                    UIManager.ShowDialog(UIDialogName.PopupOpenChest,
-                        info);
+                        CloseDialog();
+                        UIManager.ShowDialog(UIDialogName.PopupOpenChest,
+                            info);
+                    }
                 }
                 else
                 {
@@ -486,14 +489,17 @@ public class PopupChestInfo : UIDialog
                     return;
                 if (res.ErrorCode == 0)
                 {
-                    ChestRewardInfo info = new ChestRewardInfo();
-                    info.goldReward = res.rewardContent.goldReward;
-                    info.items = res.rewardContent.itemsReward;
-                    info.itemsRewardExp = res.rewardContent.itemsExp;
-                    info.chestType = chest.chestType;
+                    if (res.rewardContent != null)
+                    {
+                        ChestRewardInfo info = new ChestRewardInfo();
+                        info.goldReward = res.rewardContent.goldReward;
+                        info.items = res.rewardContent.itemsReward;
+                        info.itemsRewardExp = res.rewardContent.itemsExp;
+                        info.chestType = chest.chestType;
 
-                    UIManager.ShowDialog(UIDialogName.PopupOpenChest,
-                        info);
+                        UIManager.ShowDialog(UIDialogName.PopupOpenChest,
+                            info);
+                    }
 
                     //Analytic
                     ConfigChestShopRecord config = SGConfigManager.configChestShop.GetConfigById(chest.shopItemId);
