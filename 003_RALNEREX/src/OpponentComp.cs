@@ -163,8 +163,9 @@ public class OpponentComp : MonoBehaviour
         btnRevenge.SetActive(false);
         if (numMatchPlayed > index)
         {
-            // Result code 0 shows win and 2 shows draw; revenge is offered for codes 1 and 2.
+            // Result code 0 shows win, 1 defeat and 2 draw; revenge is offered for codes 1 and 2.
             iconWin.SetActive(pfList.results[index] == 0);
+            iconDefeat.SetActive(pfList.results[index] == 1);
             iconDraw.SetActive(pfList.results[index] == 2);
             btnRevenge.SetActive(pfList.results[index] == 1 || pfList.results[index] == 2);
 
