@@ -141,11 +141,7 @@ public class PVEUI : MonoBehaviour
     {
 
         // npcId is the zero-based tower level; labels and the challenger's level show npcId + 1.
-        npcId = SGPlayersManager.PlayerMe.Property.TowerLevel;
-
-
-
-        GetNPCDataByID(npcId);
+        GetNPCDataByID(SGPlayersManager.PlayerMe.Property.TowerLevel);
 
     }
 
@@ -225,6 +221,8 @@ public class PVEUI : MonoBehaviour
             return;
 
         }
+
+        npcId = id;
 
         // Any id past the last record becomes Records.Count, which the check below treats as the
         // max-level state. With 50 records, id 57 becomes 50 and the play group is hidden.
@@ -582,9 +580,7 @@ public class PVEUI : MonoBehaviour
 
                     // The server's tower level replaces the local one before the challenger is
                     // built.
-                    npcId = res.towerLevel;
-
-                    GetNPCDataByID(npcId);
+                    GetNPCDataByID(res.towerLevel);
 
                     SGPlayersManager.Challenger = new PlayerModel();
 

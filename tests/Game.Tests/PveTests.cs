@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GameServerStandIn;
+using I2.Loc;
 using PlayFab;
 using RALNEREX.UnityNetwork;
 using UnityEngine;
@@ -86,7 +87,12 @@ public class PveTests : PlayerRunTests
     public void TowerStartBelowLevelFourStaysLockedAndFromFourTakesAKeyForTheServersFloor()
     {
         PVEUI pve = StartToTower();
-        int keys = Server.TowerKey;
+        Assert.Equal(ScriptLocalization.UI_TOWER_LEVEL + " 1", pve.lbTowerLevel.text);
+        WinTowerFloor();
+        pve.gameObject.SetActive(false);
+        pve.gameObject.SetActive(true); // the screen opened again shows the next floor
+        Assert.Equal(ScriptLocalization.UI_TOWER_LEVEL + " 2", pve.lbTowerLevel.text);
+        int keys = Me.Property.TowerKey = Server.TowerKey; // WinTowerFloor's match spent its key on the server only
         Me.Level = 3;
         pve.OnClickButtonStart();
         Run(() => false, 0.5);
@@ -98,7 +104,8 @@ public class PveTests : PlayerRunTests
         Assert.True(Run(() => Me.Property.TowerKey == keys - 1));
         Assert.Equal(GameMode.VS_PVE, Singleton<GameModeManager>.Instance.gameMode);
         Assert.Equal((keys - 1, keys - 1), (Server.TowerKey, Me.Property.TowerKey));
-        Assert.Equal(("Boss Guardian 1", 1), (SGPlayersManager.Challenger.Nickname, SGPlayersManager.Challenger.Level));
+        Assert.Equal(("Guardian 2", 2, 1010101), (SGPlayersManager.Challenger.Nickname, SGPlayersManager.Challenger.Level,
+            SGPlayersManager.Challenger.CharacterEquipped.Single().id)); // the second floor's fighter
         Assert.True(Run(() => SceneManager.GetActiveScene().name == "scene_battle_floatingisland"));
     }
 
