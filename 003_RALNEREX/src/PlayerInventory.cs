@@ -184,7 +184,10 @@ public class PlayerInventory
 
                 BaseSkill abilityResource = SGResourceManager.GetAbilityByID(ability.ID);
 
-                // This assumes the ability resource exists. An unknown id throws here.
+                // If the ability resource is unknown, the ability is skipped and never stored.
+                if (abilityResource == null)
+                    break;
+
                 ability.Icon = abilityResource.GetSpriteIcon;
 
                 ability.IconCooldown = abilityResource.GetCooldownIcon;
