@@ -38,6 +38,7 @@ public class PopupAbilityDonation : UIDialog
         }
         else
         {
+            emptyGO.SetActive(false);
             ConfigLeagueMatchRecord url = SGConfigManager.configLeagueMatch.GetConfigByRank(SGPlayersManager.PlayerMe.Rank);
             if (url != null)
             {
