@@ -41,7 +41,9 @@ public class PopupAccountLevelUp : UIDialog
 
         if (levelUpContent != null)
         {
-            // A reward of 0 leaves the reward label and icon unchanged.
+            // A reward of 0 hides the reward label and icon.
+            lbRewardContent.gameObject.SetActive(levelUpContent.gemReward > 0);
+            iconRewardContent.gameObject.SetActive(levelUpContent.gemReward > 0);
             if (levelUpContent.gemReward > 0)
             {
                 lbRewardContent.text = ScriptLocalization.UI_REWARD + " + " + levelUpContent.gemReward;
