@@ -169,6 +169,8 @@ public class PopupBattleDetailUI : UIDialog
                         UIContent.SetActive(true);
                         lbLoading.gameObject.SetActive(false);
 
+                        lbGameMode.text = logDetail.playerInfo.gm == 0 ? string.Format(I2.Loc.ScriptLocalization.UI_1V1_AUTO) : string.Format(I2.Loc.ScriptLocalization.UI_1V1_MANUAL);
+
                         if (logDetail.refPlayerLogComp != null)
                         {
                             // Caches the fetched entry on the list row so it has the player's side
