@@ -257,6 +257,7 @@ public class PopupChestInfo : UIDialog
                 }
                 else if (contentStartUnlock.activeSelf)
                 {
+                    btnUnlock.gameObject.SetActive(true);
                     float boosterOpenChestSpeedUpRate = SGPlayersManager.PlayerMe.Inventory.GetBoosterValue("CHEST_SPEED_UP");
                     // Shows the open time after the speed-up booster; e.g. 3600 s with rate 0.25
                     // shows 2700 s. The cast truncates the reduction.
