@@ -108,7 +108,8 @@ public class PopupChooseAccount : UIDialog
             {
                 UIManager.HideLoading();
                 Debug.Log("LinkCustomID success!");
-                // This branch does not write randUID to PlayerPrefs, unlike the Facebook branch.
+                // Stored only after the link succeeds, so the next login uses the linked ID.
+                PlayerPrefs.SetString("CustomUID", randUID);
                 DoReloadToLogin();
             }, (e) =>
             {
@@ -199,7 +200,8 @@ public class PopupChooseAccount : UIDialog
     /// </summary>
     void DoReloadToLogin()
     {
-        PlayerPrefs.SetInt("IgnoreGPGS_2", 0);
+        if (existedAccount == null || existedAccount.authType != GameAuthType.FACEBOOK)
+            PlayerPrefs.SetInt("IgnoreGPGS_2", 0);
         PlayerPrefs.SetInt("UseLoginUID", 1);
         CloseDialog();
         UIManager.HideDialog(UIDialogName.PopupSetting);
