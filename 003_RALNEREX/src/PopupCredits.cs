@@ -21,9 +21,9 @@ public class PopupCredits : MonoBehaviour
     {
         if (!pauseScroll)
         {
-            // The step is applied per frame with no Time.deltaTime, so the speed in units per
-            // second depends on frame rate; for example, 100 at 60 fps is 6000 per second.
-            content.transform.localPosition = new Vector3(content.transform.localPosition.x, content.transform.localPosition.y + speedScroll,
+            // The step is scaled by Time.deltaTime, so speedScroll is in units per second
+            // regardless of frame rate.
+            content.transform.localPosition = new Vector3(content.transform.localPosition.x, content.transform.localPosition.y + speedScroll * Time.deltaTime,
             content.transform.localPosition.z);
         }
 
