@@ -81,14 +81,17 @@ public class PopupLeagueReward : UIDialog
         var chestConfig = SGConfigManager.configOpenChest.GetChestByID(chestId);
         if(chestConfig != null)
         {
-            int gearCommon = chestConfig.GetEquipmentStackByRank(SGPlayersManager.PlayerMe.Rank);
+            int gearCommon = chestConfig.GetEquipmentStackByRank(this.rank);
             // equipmentTierDrop is a semicolon-separated list. For example, "3;4" with a stack of
             // 2 reads "x2 Tier 3 or 4". Only the first two tiers are ever shown.
-            string[] gear = configLeague.equipmentTierDrop.Split(';');
-            if (gear.Length > 1)
-                lbNumEquipmentCommon.text = string.Format("x{0} Tier {1} or {2}", gearCommon, gear[0], gear[1]);
-            else
-                lbNumEquipmentCommon.text = string.Format("x{0} Tier {1}", gearCommon, gear[0]);
+            if (configLeague != null)
+            {
+                string[] gear = configLeague.equipmentTierDrop.Split(';');
+                if (gear.Length > 1)
+                    lbNumEquipmentCommon.text = string.Format("x{0} Tier {1} or {2}", gearCommon, gear[0], gear[1]);
+                else
+                    lbNumEquipmentCommon.text = string.Format("x{0} Tier {1}", gearCommon, gear[0]);
+            }
 
             var rari               = chestConfig.GetGuaranteeRarity();
             // Only the first guaranteed rarity is displayed, even if the chest lists several.
@@ -101,7 +104,7 @@ public class PopupLeagueReward : UIDialog
             }
             imgEquipmentGuarantee.gameObject.SetActive(isGuaranteeGear);
 
-            int abilityCommon = chestConfig.GetAbilityStackByRank(SGPlayersManager.PlayerMe.Rank);
+            int abilityCommon = chestConfig.GetAbilityStackByRank(this.rank);
             lbNumCardCommon.text = string.Format("x{0} {1}", abilityCommon.ToString(), ScriptLocalization.SHOP_ABILITY_CARD);
             float abilityGuarantee1 = chestConfig.GetAbilityDropRate(1);
             // A rate below 1 hides the row. Rates of 1 or more are truncated, so 2.7 shows "x2".
