@@ -32,6 +32,8 @@ public class PopupMail : UIDialog
     public Text lbTotalNews;
     public Button btnDeleteAll;
     public Button btnClaimAll;
+    // Records which template each inbox row was cloned from (true for the clan template).
+    private readonly Dictionary<MailItemComp, bool> inboxRowIsClan = new Dictionary<MailItemComp, bool>();
 
     public override void Init()
     {
@@ -242,8 +244,8 @@ public class PopupMail : UIDialog
     }
 
     /// <summary>
-    /// A reused row keeps whatever template it was cloned from. A clan invitation can land in a
-    /// plain mail row, or the reverse, when types change order between loads.
+    /// A reused row is replaced by a fresh clone when it came from the other template, so clan
+    /// invitations and plain mail each keep their own row layout when types change order.
     /// </summary>
     void LoadInboxComponent()
     {
@@ -264,6 +266,19 @@ public class PopupMail : UIDialog
                 if (index < inboxContent.transform.childCount)
                 {
                     itemComp = inboxContent.transform.GetChild(index).GetComponent<MailItemComp>();
+                    bool isClan = msg.t == (int) MailType.CLAN_INVITATION;
+                    bool rowIsClan;
+                    if (inboxRowIsClan.TryGetValue(itemComp, out rowIsClan) && rowIsClan != isClan)
+                    {
+                        inboxRowIsClan.Remove(itemComp);
+                        var oldRow = itemComp.gameObject;
+                        oldRow.transform.SetParent(null, false);
+                        Destroy(oldRow);
+                        var newRow = SGGameObjectUtils.LoadGameObject(inboxContent.transform, isClan ? clanPrefab.gameObject : itemPrefab.gameObject);
+                        newRow.transform.SetSiblingIndex(index);
+                        itemComp = newRow.GetComponent<MailItemComp>();
+                        inboxRowIsClan[itemComp] = isClan;
+                    }
                 }
                 else
                 {
@@ -277,6 +292,7 @@ public class PopupMail : UIDialog
                         obj = SGGameObjectUtils.LoadGameObject(inboxContent.transform, itemPrefab.gameObject);
                     }
                     itemComp = obj.GetComponent<MailItemComp>();
+                    inboxRowIsClan[itemComp] = msg.t == (int) MailType.CLAN_INVITATION;
                 }
                 itemComp.id = msg.id;
                 itemComp.lbTitle.text = msg.mt;
@@ -378,9 +394,9 @@ public class PopupMail : UIDialog
         {
             // Cleared only on success, so a failed request keeps showing the old gift boxes.
             SGPlayersManager.PlayerMe.giftboxes.Clear();
-            // FindAll returns an empty list rather than null when nothing matches. ItemClass being
-            // null would throw here.
-            var gifts = res.Inventory.FindAll(r => r.ItemClass.Equals("GiftBox"));
+            // FindAll returns an empty list rather than null when nothing matches. Items without an
+            // ItemClass are skipped.
+            var gifts = res.Inventory.FindAll(r => "GiftBox".Equals(r.ItemClass));
             if (gifts != null)
             {
                 for (var i = 0; i < gifts.Count; i++)
