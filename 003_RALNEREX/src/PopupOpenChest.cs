@@ -110,7 +110,7 @@ public class PopupOpenChest : UIDialog
         {
             totalItemReward += 1;
         }
-        if (rewardInfo.itemsRewardExp != null && rewardInfo.itemsRewardExp.Count >= 0)
+        if (rewardInfo.itemsRewardExp == null || rewardInfo.itemsRewardExp.Count >= 0)
         {
             totalItemReward += 1;
         }
