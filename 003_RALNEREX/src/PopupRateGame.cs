@@ -31,8 +31,7 @@ public class PopupRateGame : UIDialog {
     private bool CanOpenPopupRate() {
         float notRateDays = DaysFromLastTimeShown(PlayerPrefs.GetFloat(PlayerPrefKeys.RateGame_NotRateDays));
         bool shown = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Shown, 0) == 1;
-        // True while the Rated flag is 0, meaning the player has neither rated nor asked to be
-        // reminded.
+        // True while the Rated flag is 0, meaning the player has not rated.
         bool rated = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Rated, 0) == 0;
         // Allows the prompt while reminders are at most MinCancelTime, so MinCancelTime + 1
         // reminders still pass.
@@ -77,9 +76,9 @@ public class PopupRateGame : UIDialog {
         ADAnalytic.RateGameInteraction("Remind");
         int cancelTimes = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_CancelTime, 0);
         PlayerPrefs.SetInt(PlayerPrefKeys.RateGame_CancelTime, cancelTimes + 1);
-        // Marks Rated as well, so after a reminder the "rated" check fails and the prompt stays
-        // off.
-        PlayerPrefs.SetInt(PlayerPrefKeys.RateGame_Rated, 1);
+        // Keeps Rated cleared, so after a reminder the days and count limits decide when the
+        // prompt returns.
+        PlayerPrefs.SetInt(PlayerPrefKeys.RateGame_Rated, 0);
         // Stores today as days since DateTime.MinValue; a float keeps about seven significant
         // digits, so a value near 739,000 days rounds to a fraction of a day.
         double notRateDays = (DateTime.UtcNow - DateTime.MinValue).TotalDays;

@@ -249,13 +249,21 @@ public class MenuTests : PlayerRunTests
         Assert.NotNull(native);
         native.OnRemind();
         Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_CancelTime));
-        Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Rated));
+        Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Rated));
         Assert.True(EngineHost.RunUntil(() => rate.state == DialogState.Hidden, 2));
 
         UIManager.ShowDialog(UIDialogName.PopupRateGame, canRate);
         EngineHost.Step();
-        Assert.Null(UnityEngine.Object.FindObjectOfType<AppGuruz.NativePopupRateUs>()); // reminded: not asked again
+        Assert.Null(UnityEngine.Object.FindObjectOfType<AppGuruz.NativePopupRateUs>()); // reminded today: not asked again yet
         Assert.Contains(log, l => l.Contains("rate_game_interaction") && l.Contains("Remind"));
+
+        // MaxNotRateDays after the reminder, the next chest asks again.
+        UIManager.HideDialog(UIDialogName.PopupRateGame);
+        Assert.True(EngineHost.RunUntil(() => rate.state == DialogState.Hidden, 2));
+        PlayerPrefs.SetFloat(PlayerPrefKeys.RateGame_NotRateDays, (float)(DateTime.UtcNow - DateTime.MinValue).TotalDays - rate.MaxNotRateDays - 1);
+        UIManager.ShowDialog(UIDialogName.PopupRateGame, canRate);
+        EngineHost.Step();
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppGuruz.NativePopupRateUs>());
     }
 
     [Fact]
