@@ -335,9 +335,8 @@ public class PopupSetting : UIDialog
 	void OnChangeNickname()
 	{
 		SfxController.Sound.MenuBtnTap();
-		// This guard blocks a second request while one is in flight. LostConnection never clears
-		// it, so a request that ends that way leaves renaming blocked until the dialog is created
-		// again.
+		// This guard blocks a second request while one is in flight. Every outcome of the request
+		// clears it.
 		if (changingNickname)
 			return;
 		// The name must be 3 to 16 characters long with no spaces, and must differ from the
@@ -384,8 +383,7 @@ public class PopupSetting : UIDialog
 			switch (state)
 			{
 				case SGURequestUnit.State.Completed:
-					// The loading overlay is hidden on Completed and Timeout, but not on
-					// LostConnection.
+					// The loading overlay is hidden on Completed, Timeout and LostConnection.
 					UIManager.HideLoading();
 					if (res.ErrorCode == ErrorCode.DONE)
 					{
@@ -411,6 +409,8 @@ public class PopupSetting : UIDialog
 					UIManager.HideLoading();
 					break;
 				case SGURequestUnit.State.LostConnection:
+					changingNickname = false;
+					UIManager.HideLoading();
 					break;
 			}
 		});
