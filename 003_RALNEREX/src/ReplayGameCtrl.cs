@@ -41,13 +41,19 @@ public class ReplayGameCtrl : ReplayBehaviour
         {
             ManualSingletonMono<SGHUDTextManager>.Instance.replayType = 0;
             state.Write(ManualSingletonMono<SGHUDTextManager>.Instance.replayDamage);
-            // When replayTransform is null the position, rotation and scale are skipped, but the
-            // reader still expects them.
+            // When replayTransform is null default position, rotation and scale are written,
+            // because the reader always expects them.
             if (ManualSingletonMono<SGHUDTextManager>.Instance.replayTransform != null)
             {
                 state.Write(ManualSingletonMono<SGHUDTextManager>.Instance.replayTransform.localPosition);
                 state.Write(ManualSingletonMono<SGHUDTextManager>.Instance.replayTransform.localRotation);
                 state.Write(ManualSingletonMono<SGHUDTextManager>.Instance.replayTransform.localScale);
+            }
+            else
+            {
+                state.Write(Vector3.zero);
+                state.Write(Quaternion.identity);
+                state.Write(Vector3.one);
             }
         }
 
