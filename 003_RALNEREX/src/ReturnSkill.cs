@@ -7,6 +7,7 @@ public class ReturnSkill : BaseSkill
 {
 	private BaseController controller;
 	public float percentHP = 3f;
+	private int appliedReflectDamage;
 
 	public override void LoadStatDefault()
 	{
@@ -42,8 +43,10 @@ public class ReturnSkill : BaseSkill
 					(int)Math.Round(temp / controller.percentHPLost * controller.percentDamageIncrease / 100f * this.baseDamage);
 		}
 
-		// += stacks across casts. Base 100 plus 3% of maxHP 2000 (60) adds 160.
-		controller.Character.totalAttr.reflectAtkDamage += baseDamage + (int)Math.Round(percentHP / 100 * controller.Character.totalAttr.maxHP);
+		// Replaces the previous cast's bonus. Base 100 plus 3% of maxHP 2000 (60) gives 160.
+		int reflectBonus = baseDamage + (int)Math.Round(percentHP / 100 * controller.Character.totalAttr.maxHP);
+		controller.Character.totalAttr.reflectAtkDamage += reflectBonus - appliedReflectDamage;
+		appliedReflectDamage = reflectBonus;
     }
 
     protected override void OnBeInterrupted()
