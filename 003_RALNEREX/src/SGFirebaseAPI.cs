@@ -48,7 +48,7 @@ public class SGFirebaseAPI : MonoBehaviour
     public void Start()
     {
         // If dependencies are missing, they are fixed asynchronously and Firebase is initialised
-        // from the continuation, which may run off Unity's main thread.
+        // from the continuation, which runs on Unity's main thread.
         dependencyStatus = FirebaseApp.CheckDependencies();
         if (dependencyStatus != Firebase.DependencyStatus.Available)
         {
@@ -64,7 +64,7 @@ public class SGFirebaseAPI : MonoBehaviour
                     Debug.LogError(
                       "Could not resolve all Firebase dependencies: " + dependencyStatus);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         else
         {
