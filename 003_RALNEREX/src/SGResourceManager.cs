@@ -188,7 +188,7 @@ public class SGResourceManager : ManualSingletonMono<SGResourceManager>
 
     /// <summary>
     /// Only the three listed bundle names are stored; any other name is loaded and then dropped.
-    /// Add throws if the target group is already present, as well as on duplicate sprite names.
+    /// A group already present is replaced. Add throws on duplicate sprite names.
     /// </summary>
     public void LoadSpritesToDictByAssetBundle(string assetName, AssetBundle assetBundle)
     {
@@ -201,13 +201,13 @@ public class SGResourceManager : ManualSingletonMono<SGResourceManager>
         switch (assetName)
         {
             case "sprites/sp_weapons":
-                dict.Add(pathWeaponSprite, tmpDict);
+                dict[pathWeaponSprite] = tmpDict;
                 break;
             case "sprites/sp_equipments":
-                dict.Add(pathEquipmentSprite, tmpDict);
+                dict[pathEquipmentSprite] = tmpDict;
                 break;
             case "sprites/sp_abilitycards":
-                dict.Add(pathAbilitySprite, tmpDict);
+                dict[pathAbilitySprite] = tmpDict;
                 break;
             default:
                 break;
