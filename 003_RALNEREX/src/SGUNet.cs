@@ -450,7 +450,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
     void RequestAuthTicket(bool retry = false)
     {
         // Only one auth flow at a time; calls while _requestAuthCoroutine is set are ignored. It
-        // is cleared in the response callbacks below.
+        // is cleared in the response callbacks below and after a retry reconnect.
         if (_requestAuthCoroutine != null)
         {
             return;
@@ -490,6 +490,7 @@ public class SGUNet : ManualSingletonMono<SGUNet>, INetEventListener
                 yield return null;
             }
             Debug.Log("Reconnect success!");
+            _requestAuthCoroutine = null;
         }
         else
         {
