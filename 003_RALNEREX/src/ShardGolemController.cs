@@ -230,7 +230,7 @@ public class ShardGolemController : BaseController
         // if the golem died in between.
         yield return new WaitForSeconds(0.5f);
 
-        if (this.gameObject != null && !Character.IsDied)
+        if (this.gameObject != null && !Character.IsDied && targetObj != null)
         {
             GameObject pj = Instantiate(projectile);
             // Set projectile position
