@@ -29,13 +29,12 @@ public class ShopBoosterUI : MonoBehaviour
         for (int i = 0; i < SGConfigManager.configBooster.Records.Count; ++i)
         {
             var boosterCfgRecord = SGConfigManager.configBooster.Records[i];
-            // The first record with isOpen 0 ends the whole method. Later records are skipped and
-            // the loop that hides leftover items never runs.
-            if (boosterCfgRecord.isOpen == 0) return;
+            // Records with isOpen 0 are skipped; open records fill the children in order.
+            if (boosterCfgRecord.isOpen == 0) continue;
             ShopBoosterItemComp item = null;
-            if (i < boosterContent.transform.childCount)
+            if (count < boosterContent.transform.childCount)
             {
-                item = boosterContent.transform.GetChild(i).GetComponent<ShopBoosterItemComp>();
+                item = boosterContent.transform.GetChild(count).GetComponent<ShopBoosterItemComp>();
             }
             else
             {
