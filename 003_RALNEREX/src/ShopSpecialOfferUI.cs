@@ -219,8 +219,7 @@ public class ShopSpecialOfferUI : MonoBehaviour
     /// </summary>
     private void SetActiveSpecialOfferItems(bool active)
     {
-        // The loop starts at index 1, so the child at index 0 is never hidden here.
-        for (int i = 1; i < content.transform.childCount; i++)
+        for (int i = 0; i < content.transform.childCount; i++)
         {
             if (content.transform.GetChild(i).gameObject.activeSelf && content.transform.GetChild(i).GetComponent<ShopSpecialOfferItemComp>() != null)
             {
