@@ -79,6 +79,6 @@ public class SimpleNavigation : BaseNaviCharacter
 
     public override bool IsMovingOrPathing()
     {
-        return agent.enabled && !agent.pathPending && agent.remainingDistance <= agent.stoppingDistance;
+        return agent.enabled && (agent.pathPending || agent.remainingDistance > agent.stoppingDistance);
     }
 }
