@@ -67,9 +67,9 @@ public class TestSkills : MonoBehaviour {
                         // id is applied.
                         ApplySkill(Convert.ToInt32(go.name));
                     });
-                    // Substring(0, 4) throws if the localized name is shorter than four
-                    // characters.
-                    go.transform.GetChild(0).GetComponent<Text>().text = I2.Loc.LocalizationManager.GetLocalizeWithName(DefaultSkillList[i].displayName).Substring(0, 4);
+                    // Shows at most the first four characters of the localized name.
+                    var localizedName = I2.Loc.LocalizationManager.GetLocalizeWithName(DefaultSkillList[i].displayName);
+                    go.transform.GetChild(0).GetComponent<Text>().text = localizedName.Substring(0, Math.Min(4, localizedName.Length));
                     go.transform.parent = viewportContent.transform;
 
             }
@@ -151,7 +151,7 @@ public class TestSkills : MonoBehaviour {
 
     /// <summary>
     /// Slot index convention: 0 to maxSlot-1 are player slots; from maxSlot up are enemy slots,
-    /// indexed as skill-4, which only lines up when maxSlot is 4.
+    /// indexed as skill-maxSlot.
     /// </summary>
     public void Skill(int skill)
     {
@@ -199,9 +199,9 @@ public class TestSkills : MonoBehaviour {
             }
             else
             {
-                a = buttonSkillsEnemy[currSkill-4].GetComponent<TestSkillsButton>();
-                buttonSkillsEnemy[currSkill - 4].GetComponent<Image>().sprite = s.GetSpriteIcon;
-                UpdateLevelOfAbility(s, buttonSkillsEnemy[currSkill - 4].transform.GetChild(0).GetComponent<Dropdown>());
+                a = buttonSkillsEnemy[currSkill - maxSlot].GetComponent<TestSkillsButton>();
+                buttonSkillsEnemy[currSkill - maxSlot].GetComponent<Image>().sprite = s.GetSpriteIcon;
+                UpdateLevelOfAbility(s, buttonSkillsEnemy[currSkill - maxSlot].transform.GetChild(0).GetComponent<Dropdown>());
             }
 
             a.id = currSkillInList;
@@ -222,7 +222,7 @@ public class TestSkills : MonoBehaviour {
         }
         else
         {
-            if (s.GetSpriteIcon == buttonSkillsEnemy[currSkill-4].GetComponent<Image>().sprite)
+            if (s.GetSpriteIcon == buttonSkillsEnemy[currSkill - maxSlot].GetComponent<Image>().sprite)
             {
                 listSkill.SetActive(false);
             }

@@ -181,10 +181,9 @@ public class TestSkills_v3 : MonoBehaviour
             }
             else
             {
-                // Enemy slots are numbered 4 and up, whatever maxSlot is set to.
-                a = buttonSkillsEnemy[currSkill - 4].GetComponent<TestSkillsButton>();
-                buttonSkillsEnemy[currSkill - 4].GetComponent<Image>().sprite = s.GetSpriteIcon;
-                UpdateLevelOfAbility(s, buttonSkillsEnemy[currSkill - 4].transform.GetChild(0).GetComponent<Dropdown>());
+                a = buttonSkillsEnemy[currSkill - maxSlot].GetComponent<TestSkillsButton>();
+                buttonSkillsEnemy[currSkill - maxSlot].GetComponent<Image>().sprite = s.GetSpriteIcon;
+                UpdateLevelOfAbility(s, buttonSkillsEnemy[currSkill - maxSlot].transform.GetChild(0).GetComponent<Dropdown>());
             }
 
             a.id = currSkillInList;
@@ -201,7 +200,7 @@ public class TestSkills_v3 : MonoBehaviour
         }
         else
         {
-            if (s.GetSpriteIcon == buttonSkillsEnemy[currSkill - 4].GetComponent<Image>().sprite)
+            if (s.GetSpriteIcon == buttonSkillsEnemy[currSkill - maxSlot].GetComponent<Image>().sprite)
             {
                 listSkill.SetActive(false);
             }
@@ -223,8 +222,8 @@ public class TestSkills_v3 : MonoBehaviour
         }
         else
         {
-            a = buttonSkillsEnemy[currSkill - 4].GetComponent<TestSkillsButton>();
-            buttonSkillsEnemy[currSkill - 4].GetComponent<Image>().sprite = bgSlot;
+            a = buttonSkillsEnemy[currSkill - maxSlot].GetComponent<TestSkillsButton>();
+            buttonSkillsEnemy[currSkill - maxSlot].GetComponent<Image>().sprite = bgSlot;
         }
 
         a.id = -1;
