@@ -71,8 +71,8 @@ public class TestSkills_v3 : MonoBehaviour
                     ApplySkill(Convert.ToInt32(go.name));
                 });
                 // Uses the raw displayName, not the localized one; names shorter than four
-                // characters throw.
-                go.transform.GetChild(0).GetComponent<Text>().text = DefaultSkillList[i].displayName.Substring(0, 4);
+                // characters are shown whole.
+                go.transform.GetChild(0).GetComponent<Text>().text = DefaultSkillList[i].displayName.Substring(0, Math.Min(4, DefaultSkillList[i].displayName.Length));
                 go.transform.parent = viewportContent.transform;
 
             }
