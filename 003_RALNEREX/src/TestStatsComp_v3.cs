@@ -255,7 +255,10 @@ public class TestStatsComp_v3 : MonoBehaviour
         else if (weaponType < 0)
             weaponType = SGConfigManager.configWeaponAnim.Records.Count - 1;
 
-        OnChangeWeapon(weaponType);
+        // The type's first weapon; a type with none in the config (None too) changes nothing.
+        List<ConfigWeaponRecord> weapons = SGConfigManager.configWeapon.GetListWeaponByType((WeaponType)weaponType);
+        if (weapons.Count > 0)
+            OnChangeWeapon(weapons[0].id);
     }
 
     /// <summary>
@@ -526,6 +529,7 @@ public class TestStatsComp_v3 : MonoBehaviour
                     character.weaponBonusStat = listItemEquipped[i].itemBonus;
                     character.weaponLevel = listItemEquipped[i].itemLevel;
                     character.weaponStar = listItemEquipped[i].itemStar;
+                    character.InitWeapon(listItemEquipped[i].itemID, listItemEquipped[i].itemLevel, listItemEquipped[i].itemStar, listItemEquipped[i].itemRarity, listItemEquipped[i].itemBonus);
                     character.Controller.AniCtrl.InitAnimByCurrentWeapon(true);
                 }
                 else

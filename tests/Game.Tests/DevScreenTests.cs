@@ -40,6 +40,12 @@ public class DevScreenTests : IDisposable
         stats.ShowPopupEquipment((int)EquipmentType.Weapon);
         Frames(3);
         var popup = Find<TestPopupEquipment>();
+        Choose(popup.dropdownEquipment, "Woodcutter Axe");
+        popup.Equip();
+        stats.OnClickedChangeWeapon(1); // the next weapon type's first weapon
+        Assert.Equal((WeaponType.Crossbow, 2010600), (stats.character.currWeapon.weaponType, stats.character.weaponEquippedId));
+        stats.ShowPopupEquipment((int)EquipmentType.Weapon);
+        Frames(3);
         Choose(popup.dropdownEquipment, "Knight Greatsword");
         popup.Equip();
         screen.testSkill.Skill(0);
