@@ -66,22 +66,23 @@ public class TheForbiddenForceSkill : BaseSkill
 
         // radius is reused as the growing wave size, so any configured effect radius is
         // overwritten on every pulse.
-        radius = 0;
+        float waveRadius = 0;
         // The target list is per wave, so each wave hits a target at most once, while separate
         // waves can still hit it again.
-        listAllTarget.Clear();
+        List<GameObject> waveTargets = new List<GameObject>();
         do
         {
             // The wave grows 0.5 per 0.05 s step, so with castRange 5 it takes 10 steps, about 0.5
             // s, to reach full size.
-            radius += 0.5f;
+            waveRadius += 0.5f;
+            radius = waveRadius;
             listObj = FindTargetsAround(actTargetInfo.self.transform.position);
 
             for (int i = 0; i < listObj.Count; i++)
             {
-                if (!listAllTarget.Contains(listObj[i]))
+                if (!waveTargets.Contains(listObj[i]))
                 {
-                    listAllTarget.Add(listObj[i]);
+                    waveTargets.Add(listObj[i]);
 
                     var getHitAction = listObj[i].GetComponent<Interactable>().onGetHit.Find(r => r is GetHitAction);
                     ActionTargetInfo actTargetInfo_tmp = new ActionTargetInfo();
@@ -121,7 +122,7 @@ public class TheForbiddenForceSkill : BaseSkill
             }
             yield return new WaitForSeconds(0.05f);
         }
-        while (radius < castRange);
+        while (waveRadius < castRange);
     }
 
     private IEnumerator WaitReady()
