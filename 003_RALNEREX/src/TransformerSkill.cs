@@ -29,6 +29,8 @@ public class TransformerSkill : BaseSkill
     Vector3 target;
     bool isDash;
     Vector3 oldGravity;
+    bool isGravityChanged;
+    GameObject pushedTarget;
 
     // Load stat defaut for view only
     public override void LoadStatDefault()
@@ -66,6 +68,38 @@ public class TransformerSkill : BaseSkill
         {
             StopAllCoroutines();
             isDash = false;
+            if (isGravityChanged)
+            {
+                isGravityChanged = false;
+                Physics.gravity = oldGravity;
+                SetNavigation(true);
+            }
+            if (pushedTarget != null)
+            {
+                BaseController pushedController = pushedTarget.GetComponent<BaseController>();
+                pushedController.IsDashedByTransformer = false;
+                if (pushedController.IsOnFloor())
+                {
+                    pushedController.Navigation.agent.enabled = true;
+                    pushedTarget.GetComponent<BoxCollider>().isTrigger = true;
+                }
+                else
+                {
+                    pushedTarget.GetComponent<Rigidbody>().useGravity = true;
+                }
+            }
+            pushedTarget = null;
+            if (selfController.IsTransformer)
+            {
+                selfController.IsTransformer = false;
+                selfController.Character.totalAttr.atkRange = oldAtkRange;
+                selfController.Character.totalAttr.atkSpeed = oldAtkSpeed;
+                selfController.Character.totalAttr.atkDamage = oldAtkDamage;
+                selfController.interactDistanceMin = selfController.Character.totalAttr.atkRange * selfController.Character.totalAttr.atkRange;
+                selfController.Character.ChangeCharacterModel(selfModel.GetComponent<CharacterTransform>());
+                selfController.Character.InitWeapon();
+                ShowWeapon(true);
+            }
             if (ManualSingletonMono<GameController>.Instance != null)
             {
                 if (ManualSingletonMono<GameController>.Instance.isDemoAbility)
@@ -107,6 +141,7 @@ public class TransformerSkill : BaseSkill
     private IEnumerator Delay(GameObject other, float time)
     {
         BaseController targetController = other.GetComponent<BaseController>();
+        pushedTarget = other;
         targetController.distancePushbackByTransformer = distancePushback;
         targetController.IsDashedByTransformer = true;
         targetController.ForcePushback(distancePushback);
@@ -119,6 +154,7 @@ public class TransformerSkill : BaseSkill
         targetController.Navigation.agent.enabled = false;
 
         yield return new WaitForSeconds(time);
+        pushedTarget = null;
         // reset
         if (other != null)
         {
@@ -147,8 +183,9 @@ public class TransformerSkill : BaseSkill
     {
         oldGravity = Physics.gravity;
         // Physics.gravity is global, so the -50 value affects every rigidbody until it is restored
-        // 0.8 s later. An interrupt can stop the coroutine before the restore runs.
+        // 0.8 s later, or when the skill is interrupted.
         Physics.gravity = new Vector3(0, -50f, 0);
+        isGravityChanged = true;
         selfController.GetComponent<BaseController>().Navigation.Stop();
         SetNavigation(false);
         yield return new WaitForSeconds(0.1f);
@@ -165,6 +202,7 @@ public class TransformerSkill : BaseSkill
         selfController.AniCtrl.animator.SetInteger("Jumping", 0);
         selfController.AniCtrl.ForceIdle();
         Physics.gravity = oldGravity;
+        isGravityChanged = false;
         SetNavigation(true);
         actTargetInfo.self.GetComponent<Rigidbody>().velocity = Vector3.zero;
         actTargetInfo.self.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
