@@ -22,6 +22,7 @@ public class TrueFormSkill : BaseSkill
     GameObject go;
     BaseController goController;
     Vector3 oldGravity;
+    bool isLeaping;
 
     GameObject selfModel;
     // Load stat defaut for view only
@@ -56,6 +57,12 @@ public class TrueFormSkill : BaseSkill
         if (selfController != null)
         {
             StopAllCoroutines();
+            if (isLeaping)
+            {
+                isLeaping = false;
+                Physics.gravity = oldGravity;
+                SetNavigation(true);
+            }
             if (ManualSingletonMono<GameController>.Instance != null)
             {
                 if (ManualSingletonMono<GameController>.Instance.isDemoAbility)
@@ -82,8 +89,9 @@ public class TrueFormSkill : BaseSkill
     private IEnumerator JumpFront_Coroutine()
     {
         oldGravity = Physics.gravity;
+        isLeaping = true;
         // The global gravity override is the same as in TransformerSkill and is restored 0.8 s
-        // later unless an interrupt stops the coroutine.
+        // later, or when the skill is interrupted.
         Physics.gravity = new Vector3(0, -50f, 0);
         selfController.GetComponent<BaseController>().Navigation.Stop();
         SetNavigation(false);
@@ -107,6 +115,7 @@ public class TrueFormSkill : BaseSkill
         selfController.AniCtrl.animator.SetInteger("Jumping", 0);
         selfController.AniCtrl.ForceIdle();
         Physics.gravity = oldGravity;
+        isLeaping = false;
         SetNavigation(true);
         actTargetInfo.self.GetComponent<Rigidbody>().velocity = Vector3.zero;
         actTargetInfo.self.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
