@@ -1057,6 +1057,10 @@ public class TutorialController : MonoBehaviour
             {
                 SaveListEquippedOrigin();
             }
+            if (!isSaveUserDataOrigin)
+            {
+                SaveUserProfileDataOrigin();
+            }
 
         }
         else
@@ -1428,7 +1432,7 @@ public class TutorialController : MonoBehaviour
         levelOrigin = SGPlayersManager.PlayerMe.Level;
         expOrigin = SGPlayersManager.PlayerMe.Property.Exp;
         rankPointOrigin = SGPlayersManager.PlayerMe.RankPoint;
-
+        isSaveUserDataOrigin = true;
     }
 
     void RevertUserProfileDataOrigin()

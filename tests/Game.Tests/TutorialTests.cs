@@ -74,6 +74,7 @@ public class TutorialTests : PlayerRunTests
         Assert.True(RealTime.Run(() => Live<ChangeNameController>() != null, 3));
         Assert.Equal("10", UserData("Tutorial_Step"));
         Assert.False(TutorialController.instance.isTutorial);
+        Assert.Equal((1000, 100), (Me.Property.Gold, Me.Property.Gem)); // the player's own, not the tutorial's 500 and 50
 
         ChangeNameController name = Live<ChangeNameController>();
         name.inputNickname.text = "Tutee";
