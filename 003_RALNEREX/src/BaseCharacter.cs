@@ -867,6 +867,8 @@ public class BaseCharacter : Interactable
         ConfigEquipmentRecord equipment = null;
 
         equipment = SGConfigManager.configEquipment.GetEquipmentByID(equipmentId);
+        if (equipment == null)
+            return;
         EquipmentType type = (EquipmentType)equipment.type;
 
         RemoveEquipment(type);

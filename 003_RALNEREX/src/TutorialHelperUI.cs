@@ -299,9 +299,13 @@ public class TutorialHelperUI : MonoBehaviour
                             }
 
                             // Equipment slots start at index 1, after the weapon at index 0. An
-                            // equipment config type of 2 therefore fills ListItemSlotEquip[3].
-                            inventoryUI.ListItemSlotEquip[(int)configEquipment.type+1].SetDataSlot(equipmentSlot);
-                            ManualSingletonMono<ControllCharacterMenu>.Instance.OnChangeEquipment(ManualSingletonMono<ControllCharacterMenu>.Instance.characterSlot1, equipmentSlot.itemDetail.IDItem, equipmentSlot.itemDetail.Level, equipmentSlot.itemDetail.Star);
+                            // equipment config type of 2 therefore fills ListItemSlotEquip[3]. An id
+                            // missing from the config is skipped.
+                            if (configEquipment != null)
+                            {
+                                inventoryUI.ListItemSlotEquip[(int)configEquipment.type+1].SetDataSlot(equipmentSlot);
+                                ManualSingletonMono<ControllCharacterMenu>.Instance.OnChangeEquipment(ManualSingletonMono<ControllCharacterMenu>.Instance.characterSlot1, equipmentSlot.itemDetail.IDItem, equipmentSlot.itemDetail.Level, equipmentSlot.itemDetail.Star);
+                            }
                         }
                     }                
             }
