@@ -472,12 +472,12 @@ public class TutorialPlayerDataManager : Singleton<TutorialPlayerDataManager>
 
     /// <summary>
     /// Order matters: abilities must exist before LoadAbilityEquippedPlayerMeTutorial looks them
-    /// up. Equipment is never added to the inventory here, so both item-equip calls only match
-    /// instance IDs already present; the first call's list is discarded by the second.
+    /// up. Equipment must be added to the inventory before LoadItemEquippedPlayerMeTutorial
+    /// matches instance IDs in it.
     /// </summary>
     public void LoadCustomDataPlayerMeTutorial()
     {
-        LoadItemEquippedPlayerMeTutorial();
+        LoadEquipmentPlayerMeTutorial();
         LoadAbilityPlayerMeTutorial();
         LoadCharacterPlayerMeTutorial();
         LoadItemEquippedPlayerMeTutorial();
