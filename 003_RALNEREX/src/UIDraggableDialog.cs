@@ -46,13 +46,16 @@ public class UIDraggableDialog : MonoBehaviour, IDragHandler, IBeginDragHandler,
 
     public void OnDrag(PointerEventData eventData)
     {
-        // The delta is measured in screen pixels and added straight to local position, which
-        // matches only when the canvas scale is 1.
+        // The delta is measured in screen pixels and divided by the canvas scale factor before
+        // it is added to local position.
         Vector3 delta = Input.mousePosition - _lastTouchOrMousePosition;
         _lastTouchOrMousePosition = Input.mousePosition;
         if (dialogHandler && dialogContent)
         {
             // Dragging needs both a handler and dialogContent, although only the handler is moved.
+            Canvas canvas = dialogHandler.GetComponentInParent<Canvas>();
+            if (canvas && canvas.rootCanvas.scaleFactor > 0f)
+                delta /= canvas.rootCanvas.scaleFactor;
             dialogHandler.transform.localPosition += delta;
         }
     }
