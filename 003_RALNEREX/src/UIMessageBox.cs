@@ -183,14 +183,14 @@ public class UIMessageBox : MonoBehaviour
                 btnDialog[2].SetInfomation(MessageBox.DialogResult.Cancel, "Cancel");
                 break;
             case MessageBox.Buttons.AbortRetryIgnore:
-                btnDialog[1].SetInfomation(MessageBox.DialogResult.Abort, "Abort");
-                btnDialog[2].SetInfomation(MessageBox.DialogResult.Retry, "Retry");
-                btnDialog[3].SetInfomation(MessageBox.DialogResult.Ignore, "Ignore");
+                btnDialog[0].SetInfomation(MessageBox.DialogResult.Abort, "Abort");
+                btnDialog[1].SetInfomation(MessageBox.DialogResult.Retry, "Retry");
+                btnDialog[2].SetInfomation(MessageBox.DialogResult.Ignore, "Ignore");
                 break;
             case MessageBox.Buttons.YesNoCancel:
-                btnDialog[1].SetInfomation(MessageBox.DialogResult.Yes, "Yes");
-                btnDialog[2].SetInfomation(MessageBox.DialogResult.No, "No");
-                btnDialog[3].SetInfomation(MessageBox.DialogResult.Cancel, "Cancel");
+                btnDialog[0].SetInfomation(MessageBox.DialogResult.Yes, "Yes");
+                btnDialog[1].SetInfomation(MessageBox.DialogResult.No, "No");
+                btnDialog[2].SetInfomation(MessageBox.DialogResult.Cancel, "Cancel");
                 break;
             case MessageBox.Buttons.YesNo:
                 btnDialog[1].SetInfomation(MessageBox.DialogResult.Yes, "Yes");
