@@ -38,7 +38,8 @@ public class UINotiEvent : MonoBehaviour
         CheckuUpdateFighter += DelayTimeUpdateFighter;
 
         CheckuUpdateBattleLog -= CheckUpdateBattleLog;
-        CheckuUpdateBattleLog += CheckUpdateBattleLog;
+        if (TypeNoti == NotiType.BattleLog)
+            CheckuUpdateBattleLog += CheckUpdateBattleLog;
     }
 
     void OnDisable()
