@@ -106,7 +106,7 @@ public class UIWrapScrollRect : MonoBehaviour
 			{
 				if (scrollRect.velocity.x < 1 && FirstItem)
 				{
-					if (FirstItem.position.x < Left)
+					if (scrollRect.transform.InverseTransformPoint(FirstItem.position).x - scrollRect.transform.AsRectTransform().rect.xMin < Left)
 					{
 						// A whole column of maxPerLine slots moves together so the grid stays
 						// aligned; the return stops both directions from swapping in one event.
@@ -118,7 +118,7 @@ public class UIWrapScrollRect : MonoBehaviour
 
 				if (scrollRect.velocity.x > 1 && LastItem)
 				{
-					if (LastItem.position.x > Right)
+					if (scrollRect.transform.InverseTransformPoint(LastItem.position).x - scrollRect.transform.AsRectTransform().rect.xMin > Right)
 					{
 						for (int i = 0; i < maxPerLine; i++)
 							SwapLastToFirst();
@@ -147,9 +147,9 @@ public class UIWrapScrollRect : MonoBehaviour
 
 		item.realIndex = endItem.realIndex + 1;
 
-		// Integer division gives the column: realIndex 7 with maxPerLine 2 is column 3, so x = 3 *
+		// Floored division gives the column: realIndex 7 with maxPerLine 2 is column 3, so x = 3 *
 		// 110 + 50 = 380.
-		Vector2 pos = new Vector2(Mathf.FloorToInt(item.realIndex / maxPerLine) * (itemSize + gap.x) + itemSize * 0.5f, 0);
+		Vector2 pos = new Vector2(Mathf.FloorToInt((float)item.realIndex / maxPerLine) * (itemSize + gap.x) + itemSize * 0.5f, 0);
 		pos.y = item.DataIndex % maxPerLine * -(itemSize + gap.y);
 		item.transform.localPosition = pos;
 		// Taking the last slot's sibling index moves this slot to the end, so FirstItem and
@@ -167,7 +167,7 @@ public class UIWrapScrollRect : MonoBehaviour
 
 		endItem.realIndex = item.realIndex - 1;
 
-		Vector2 pos = new Vector2(Mathf.FloorToInt(endItem.realIndex / maxPerLine) * (itemSize + gap.x) + itemSize * 0.5f, 0);
+		Vector2 pos = new Vector2(Mathf.FloorToInt((float)endItem.realIndex / maxPerLine) * (itemSize + gap.x) + itemSize * 0.5f, 0);
 		pos.y = endItem.DataIndex % maxPerLine * -(itemSize + gap.y);
 		endItem.transform.localPosition = pos;
 		endItem.transform.SetSiblingIndex(item.transform.GetSiblingIndex());
