@@ -47,9 +47,10 @@ public class UpgradeLvAbilityResponse : SGUBaseReceiveResponse
 
 	public override void Execute()
     {
-		// The gold spent is measured from the old local gold. Coin is never written back here, so
-		// the local gold stays unchanged. For example, gold 500 and Coin 350 give 150.
+		// The gold spent is measured from the old local gold, then Coin is written back as
+		// the new local gold. For example, gold 500 and Coin 350 give 150.
 		int _diffValue = Mathf.Abs(SGPlayersManager.PlayerMe.Property.Gold - Coin);
+		SGPlayersManager.PlayerMe.Property.Gold = Coin;
 
         // This must run before Exp is overwritten below, or the difference would be 0.
         int expDiff = Mathf.Abs(userExp - SGPlayersManager.PlayerMe.Property.Exp);
