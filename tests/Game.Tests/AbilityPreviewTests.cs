@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 13: the ability tab of the inventory, its upgrade (J16) and its preview on the demo fighters (J47).</summary>
+/// <summary>The ability tab of the inventory, its upgrade and its preview on the demo fighters.</summary>
 public class AbilityPreviewTests : PlayerRunTests
 {
     public AbilityPreviewTests() : base(ownFolders: true) { }

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 13: equipping (J14, J15), upgrades (J16-J18) and chest slots (J19), from the player's start.</summary>
+/// <summary>Equipping, upgrades and chest slots, from the player's start.</summary>
 public class CollectionTests : PlayerRunTests
 {
     public CollectionTests() : base(ownFolders: true) { }
@@ -183,7 +183,7 @@ public class CollectionTests : PlayerRunTests
         Assert.Equal(gold - 6, Me.Property.Gold);
         Assert.Equal(Served.Items["SEEDWEAP00000001"][1], Me.Inventory.listItems["SEEDWEAP00000001"].Exp);
 
-        // J18: the chest's equipment piece carries its config's substats, so its upgrade has the Enhance tab; an enhance is made.
+        // The chest's equipment piece carries its config's substats, so its upgrade has the Enhance tab; an enhance is made.
         string piece = Me.Inventory.listItems.Single(i => i.Value.ClassItem == "Equipment" && i.Key != "SEEDEQUI00000001").Key;
         upgrade.gameObject.SetActive(false);
         EquipmentUI.Instance.ItemSelected = new InventoryItemData { itemDetail = Me.Inventory.listItems[piece], instanceId = piece };

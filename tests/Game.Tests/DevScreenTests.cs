@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 17: the developer screens of the test scene (scene_test_floatingisland), played on its own.</summary>
+/// <summary>The developer screens of the test scene (scene_test_floatingisland), played on its own.</summary>
 public class DevScreenTests : IDisposable
 {
     public DevScreenTests()

@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 6 (J1-J4) and issue 3's player job: the player's start from the boot scene to scene_ui, account switch, forced logout.</summary>
+/// <summary>The player's start from the boot scene to scene_ui, account switch, forced logout.</summary>
 public class LoginFlowTests : PlayerRunTests
 {
 

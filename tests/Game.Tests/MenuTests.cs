@@ -10,7 +10,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 10 (J5, J36-J39, J41, J42, J3 from the settings) and issue 9's check of the menu's dialogs, in the player's scene_ui.</summary>
+/// <summary>The main menu and its dialogs in the player's scene_ui: navigation, profile, name, settings, language, the
+/// rating, level-up, rank-up and resets, and the account link or switch from the settings.</summary>
 public class MenuTests : PlayerRunTests
 {
     public MenuTests() : base(ownFolders: true)

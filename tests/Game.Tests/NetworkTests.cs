@@ -8,7 +8,7 @@ using RALNEREX.UnityNetwork;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: SGUNet against the game-server stand-in (J2 connect and auth, J4 reconnect, J21 a request round trip, the request table's rules).</summary>
+/// <summary>SGUNet against the game-server stand-in (connect and auth, reconnect, a request round trip, the request table's rules).</summary>
 public class NetworkTests : IDisposable
 {
     readonly GameServer server = new GameServer();

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 9: the prefab files under Resources load with their components.</summary>
+/// <summary>The prefab files under Resources load with their components.</summary>
 public class PrefabTests : IDisposable
 {
     public PrefabTests() { EngineHost.Reset(); }

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 12 (J9-J13): tower keys, the PVE tower and its boards, battle logs and replays, revenge and rematch.</summary>
+/// <summary>Tower keys, the PVE tower and its boards, battle logs and replays, revenge and rematch.</summary>
 public class PveTests : PlayerRunTests
 {
 

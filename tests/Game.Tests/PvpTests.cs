@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 11 (J6-J8): PVP matchmaking, the battle scenes and the fight, its result; then the fight's rules.</summary>
+/// <summary>PVP matchmaking, the battle scenes and the fight, its result; then the fight's rules.</summary>
 public class PvpTests : PlayerRunTests
 {
     readonly bool autoNext = GameModeManager.autoNext;

@@ -8,7 +8,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 14 (J20-J29, J43, J44): the shop's tabs and purchases, the real-money offers (unpaid), free gifts and
+/// <summary>The shop's tabs and purchases, the real-money offers (unpaid), free gifts and
 /// ads, the shield and the battle pass, from the player's start to the main menu.</summary>
 public class ShopTests : PlayerRunTests
 {
@@ -52,7 +52,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J20_TabsSwitchPagesAndAChestBoughtWithGemsIsOpenedAndRefusedWithTooFewGems()
+    public void TabsSwitchPagesAndAChestBoughtWithGemsIsOpenedAndRefusedWithTooFewGems()
     {
         ShopUIContainer shop = OpenShop();
         Tab(shop, ShopUIContainer.TabUI.Chest);
@@ -80,7 +80,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J21_GoldPackIsBoughtThroughItsPopupAndRefusedWithTooFewGems()
+    public void GoldPackIsBoughtThroughItsPopupAndRefusedWithTooFewGems()
     {
         OpenShop();
         Live<ShopGoldItemComp>(0).OnClickedItem(); // 1000 gold for 20 gems
@@ -114,7 +114,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J23_BoosterIsBoughtAndItsTimeShows()
+    public void BoosterIsBoughtAndItsTimeShows()
     {
         OpenShop();
         ShopBoosterItemComp gold = Live<ShopBoosterItemComp>(0);
@@ -127,7 +127,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J24_DailyDealsAreListedAndOneIsBoughtOnce()
+    public void DailyDealsAreListedAndOneIsBoughtOnce()
     {
         OpenShop();
         Assert.True(Run(() => Live<ShopDailyDealComp>(4) != null));
@@ -163,18 +163,18 @@ public class ShopTests : PlayerRunTests
 
     /// <summary>Real money: each goes to the billing stand-in, which answers unpaid; let through, the validation refuses it.</summary>
     [Theory]
-    [InlineData("J22 gem pack", "gem_pack_1")]
-    [InlineData("J25 special offer", "special_offer_1")]
-    [InlineData("J26 tier pack", "tier_pack_1")]
-    [InlineData("J43 level pack", "level_pack_1")]
-    public void RealMoneyPurchaseFailsUnpaidAndALetThroughOneIsRefusedByValidation(string job, string product)
+    [InlineData("gem_pack_1")]
+    [InlineData("special_offer_1")]
+    [InlineData("tier_pack_1")]
+    [InlineData("level_pack_1")]
+    public void RealMoneyPurchaseFailsUnpaidAndALetThroughOneIsRefusedByValidation(string product)
     {
         ShopUIContainer shop = OpenShop();
         Me.Level = 5; // the level pack's level
-        Tab(shop, job.StartsWith("J22") ? ShopUIContainer.TabUI.Gem : ShopUIContainer.TabUI.SpecialOffer);
-        Action buy = job.StartsWith("J22") ? Live<ShopGemItemComp>().OnClickedItem
-            : job.StartsWith("J25") ? Live<ShopSpecialOfferItemComp>().OnClickedBuyItem
-            : job.StartsWith("J26") ? Live<ShopOfferItemComp>(0).OnClickedBuyTierPack
+        Tab(shop, product == "gem_pack_1" ? ShopUIContainer.TabUI.Gem : ShopUIContainer.TabUI.SpecialOffer);
+        Action buy = product == "gem_pack_1" ? Live<ShopGemItemComp>().OnClickedItem
+            : product == "special_offer_1" ? Live<ShopSpecialOfferItemComp>().OnClickedBuyItem
+            : product == "tier_pack_1" ? Live<ShopOfferItemComp>(0).OnClickedBuyTierPack
             : (Action)Live<ShopOfferItemComp>(1).OnClickedBuyLevelPack;
         string log = null;
         Application.LogCallback onLog = (m, s, t) => { if (m.StartsWith("Validation failed")) log = m; };
@@ -182,13 +182,13 @@ public class ShopTests : PlayerRunTests
         try
         {
             buy();
-            Assert.True(Run(() => Message == "Purchase Failed! ErrorCode = " + (int)PlayFabErrorCode.Unknown), job + ": " + Message);
+            Assert.True(Run(() => Message == "Purchase Failed! ErrorCode = " + (int)PlayFabErrorCode.Unknown), product + ": " + Message);
             Assert.Null(log);
             CloseMessage();
 
             UnityPurchasing.AllowNextPurchaseForTests(product);
             buy();
-            Assert.True(Run(() => Message == "Purchase Failed! ErrorCode = " + (int)PlayFabErrorCode.InvalidReceipt), job + ": " + Message);
+            Assert.True(Run(() => Message == "Purchase Failed! ErrorCode = " + (int)PlayFabErrorCode.InvalidReceipt), product + ": " + Message);
             Assert.NotNull(log);
         }
         finally { Application.logMessageReceived -= onLog; }
@@ -199,7 +199,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J27_SocialFollowIsRewardedOnce()
+    public void SocialFollowIsRewardedOnce()
     {
         ShopUIContainer shop = OpenShop();
         Tab(shop, ShopUIContainer.TabUI.FreeGifts);
@@ -216,7 +216,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J44_WatchedAdGivesTheFreeChestOnceACooldown()
+    public void WatchedAdGivesTheFreeChestOnceACooldown()
     {
         ShopUIContainer shop = OpenShop();
         Tab(shop, ShopUIContainer.TabUI.FreeGifts);
@@ -235,7 +235,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J28_ShieldIsBoughtExtendedAndRemoved()
+    public void ShieldIsBoughtExtendedAndRemoved()
     {
         UIManager.ShowDialog(UIDialogName.PopupShield_Info);
         Object.FindObjectOfType<PopupShieldInfo>().OnClickedExtendShield();
@@ -264,7 +264,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J29_BattlePassLoadsQuestsClaimsAQuestAndALevelAndBuysLevelsWithGems()
+    public void BattlePassLoadsQuestsClaimsAQuestAndALevelAndBuysLevelsWithGems()
     {
         MainMenuUI.instance.ChangeUI(3); // the menu's battle-pass button, which also loads it
         BattlePassUI pass = Object.FindObjectOfType<BattlePassUI>();
@@ -298,7 +298,7 @@ public class ShopTests : PlayerRunTests
     }
 
     [Fact]
-    public void J29_ABattlesEndCountsTowardTheQuestsAndPushesTheBattlePass()
+    public void ABattlesEndCountsTowardTheQuestsAndPushesTheBattlePass()
     {
         bool ready = false;
         Net.Request<ReadyBattleResponse>(new ReadyBattleRequest("rival", GameMode.VS_1_1_AUTO, Map.FloatingIsland), (r, state, unit) => ready = state == SGURequestUnit.State.Completed);

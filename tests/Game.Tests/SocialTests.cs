@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 15 (J30-J35): clans, chat, leaderboards and league, mail. The player runs in the engine; a second player
+/// <summary>Clans, chat, leaderboards and league, mail. The player runs in the engine; a second player
 /// is a bare connection to the same game server that sends what its client would.</summary>
 public class SocialTests : PlayerRunTests
 {
@@ -45,7 +45,7 @@ public class SocialTests : PlayerRunTests
     }
 
     [Fact]
-    public void J30_ClanCreateChecksGoldAndNameCostsGoldAndSettingsReachMembers()
+    public void ClanCreateChecksGoldAndNameCostsGoldAndSettingsReachMembers()
     {
         StartToMainMenu();
         UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
@@ -85,7 +85,7 @@ public class SocialTests : PlayerRunTests
     }
 
     [Fact]
-    public void J31_SearchJoinLeaveAndAnInvitationInTheMailJoinsAgain()
+    public void SearchJoinLeaveAndAnInvitationInTheMailJoinsAgain()
     {
         StartToMainMenu();
         Peer leader = Other("LEADER01");
@@ -132,7 +132,7 @@ public class SocialTests : PlayerRunTests
     }
 
     [Fact]
-    public void J32_LeaderAcceptsPromotesDemotesMailsAndKicks()
+    public void LeaderAcceptsPromotesDemotesMailsAndKicks()
     {
         StartToMainMenu();
         UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
@@ -182,7 +182,7 @@ public class SocialTests : PlayerRunTests
     }
 
     [Fact]
-    public void J33_PublicAndClanMessagesReachTheOtherPlayer()
+    public void PublicAndClanMessagesReachTheOtherPlayer()
     {
         StartToMainMenu();
         UIManager.ShowDialog(UIDialogName.PopupClanMainUI);
@@ -232,7 +232,7 @@ public class SocialTests : PlayerRunTests
         .Select(i => content.transform.GetChild(i).GetComponent<LineChatItemComp>()).Where(c => c.gameObject.activeSelf).Select(c => c.lbMessage.text).ToList();
 
     [Fact]
-    public void J34_BoardsShowThePlayersOwnRowAndTheLeagueShowsEveryTier()
+    public void BoardsShowThePlayersOwnRowAndTheLeagueShowsEveryTier()
     {
         StartToMainMenu();
         server.Player(Me.PlayFabId).RankPoint = 120;
@@ -258,7 +258,7 @@ public class SocialTests : PlayerRunTests
     }
 
     [Fact]
-    public void J35_InboxMailIsDeletedGiftIsClaimedAndNewsShows()
+    public void InboxMailIsDeletedGiftIsClaimedAndNewsShows()
     {
         StartToMainMenu();
         UIManager.ShowDialog(UIDialogName.PopupMail);

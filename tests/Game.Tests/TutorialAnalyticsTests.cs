@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 16: analytics (J45) and push registration and links (J46), from the player's start.</summary>
+/// <summary>Analytics, push registration and links, from the player's start.</summary>
 public class TutorialAnalyticsTests : PlayerRunTests
 {
 

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 16, J40: the tutorial of a new player, from the player's start.</summary>
+/// <summary>The tutorial of a new player, from the player's start.</summary>
 public class TutorialTests : PlayerRunTests
 {
     public TutorialTests() { Program.PlayTutorial = true; }
