@@ -110,7 +110,7 @@ public class ADPoolManager : MonoBehaviour
         {
             if (item.name == name && item.shouldExpand)
             {
-                GameObject obj = (GameObject)Instantiate(item.objectToPool);
+                GameObject obj = Instantiate(item.objectToPool);
                 obj.name = item.name;
                 obj.transform.SetParent(transform);
                 obj.SetActive(false);

@@ -27,7 +27,7 @@ public class BaseCharacter : Interactable
         }
     }
 
-    public int characterId = 1010301;
+    public int characterId = GameConst.DEFAULT_CHARACTER_ID;
     public GameObject Go_Plus;
     public int level = 1;
     public string nickName;
@@ -580,13 +580,13 @@ public class BaseCharacter : Interactable
 
     public void InitDefaultModel()
     {
-        GameObject characterPrefab = SGResourceManager.LoadCharacterPrefabByID(1010301);
+        GameObject characterPrefab = SGResourceManager.LoadCharacterPrefabByID(GameConst.DEFAULT_CHARACTER_ID);
         characterPrefab.transform.SetParent(this.transform);
         Model = characterPrefab.GetComponent<CharacterTransform>();
 
-        if (InventoryUI.Instance != null && !InventoryUI.Instance.charactersLoaded.ContainsKey(1010301))
+        if (InventoryUI.Instance != null && !InventoryUI.Instance.charactersLoaded.ContainsKey(GameConst.DEFAULT_CHARACTER_ID))
         {
-            InventoryUI.Instance.charactersLoaded.Add(1010301, characterPrefab);
+            InventoryUI.Instance.charactersLoaded.Add(GameConst.DEFAULT_CHARACTER_ID, characterPrefab);
         }
     }
 
@@ -864,9 +864,7 @@ public class BaseCharacter : Interactable
     /// </summary>
     public void InitEquipment(int equipmentId = -1, int level = 1, int star = 1, int _rarity = 0, BonusAttribute bonusAttribute = null)
     {
-        ConfigEquipmentRecord equipment = null;
-
-        equipment = SGConfigManager.configEquipment.GetEquipmentByID(equipmentId);
+        ConfigEquipmentRecord equipment = SGConfigManager.configEquipment.GetEquipmentByID(equipmentId);
         if (equipment == null)
             return;
         EquipmentType type = (EquipmentType)equipment.type;
@@ -929,11 +927,11 @@ public class BaseCharacter : Interactable
                         listBootsAttached.Clear();
                     }
 
-                    GameObject leftResGlafes = GameObject.Instantiate(res) as GameObject;
-                    leftResGlafes.transform.SetParent(Model.rightLegTrans);
-                    leftResGlafes.transform.localPosition = Vector3.zero;
-                    leftResGlafes.transform.localRotation = Quaternion.identity;
-                    leftResGlafes.transform.localScale = Vector3.one;
+                    GameObject rightBoot = GameObject.Instantiate(res);
+                    rightBoot.transform.SetParent(Model.rightLegTrans);
+                    rightBoot.transform.localPosition = Vector3.zero;
+                    rightBoot.transform.localRotation = Quaternion.identity;
+                    rightBoot.transform.localScale = Vector3.one;
 
                     res.transform.SetParent(Model.leftLegTrans);
                     res.transform.localPosition = Vector3.zero;
@@ -941,7 +939,7 @@ public class BaseCharacter : Interactable
                     res.transform.localScale = Vector3.one;
 
                     listBootsAttached.Add(res);
-                    listBootsAttached.Add(leftResGlafes);
+                    listBootsAttached.Add(rightBoot);
 
                     equipmentWeapon.name = "Boots";
                     equipmentWeapon.equipmentType = EquipmentType.Boots;
@@ -964,11 +962,11 @@ public class BaseCharacter : Interactable
                         listGlovesAttached.Clear();
                     }
 
-                    GameObject leftResGloves = GameObject.Instantiate(res) as GameObject;
-                    leftResGloves.transform.SetParent(Model.rightHandTrans);
-                    leftResGloves.transform.localPosition = Vector3.zero;
-                    leftResGloves.transform.localRotation = Quaternion.identity;
-                    leftResGloves.transform.localScale = Vector3.one;
+                    GameObject rightGlove = GameObject.Instantiate(res);
+                    rightGlove.transform.SetParent(Model.rightHandTrans);
+                    rightGlove.transform.localPosition = Vector3.zero;
+                    rightGlove.transform.localRotation = Quaternion.identity;
+                    rightGlove.transform.localScale = Vector3.one;
 
                     res.transform.SetParent(Model.leftHandTrans);
                     res.transform.localPosition = Vector3.zero;
@@ -976,7 +974,7 @@ public class BaseCharacter : Interactable
                     res.transform.localScale = Vector3.one;
 
                     listGlovesAttached.Add(res);
-                    listGlovesAttached.Add(leftResGloves);
+                    listGlovesAttached.Add(rightGlove);
 
                     equipmentWeapon.name = "Gloves";
                     equipmentWeapon.equipmentType = EquipmentType.Gloves;
@@ -1542,7 +1540,7 @@ public class BaseCharacter : Interactable
             BaseSkill skillTemplate = skillPrefab.GetComponent<BaseSkill>();
             if (skillTemplate && !HasSkill(skillTemplate.id))
             {
-                GameObject skillObj = GameObject.Instantiate(skillPrefab) as GameObject;
+                GameObject skillObj = GameObject.Instantiate(skillPrefab);
                 skillObj.transform.parent = this.transform;
 
                 BaseSkill skill = skillObj.GetComponent<BaseSkill>();
@@ -2082,7 +2080,7 @@ public class BaseCharacter : Interactable
                 this.triggerTransformer = true;
                 if (this.transformerModel == null)
                 {
-                    this.transformerModel = GameObject.Instantiate(UltimateReplay.ReplayManager.Instance.prefabsTransformer) as GameObject;
+                    this.transformerModel = GameObject.Instantiate(UltimateReplay.ReplayManager.Instance.prefabsTransformer);
                     this.transformerModel.transform.SetParent(this.transform);
                 }
 
@@ -2110,7 +2108,7 @@ public class BaseCharacter : Interactable
                 this.triggerTrueform = true;
                 if (this.trueformModel == null)
                 {
-                    this.trueformModel = GameObject.Instantiate(UltimateReplay.ReplayManager.Instance.prefabsTrueform) as GameObject;
+                    this.trueformModel = GameObject.Instantiate(UltimateReplay.ReplayManager.Instance.prefabsTrueform);
                     this.trueformModel.transform.SetParent(this.transform);
                 }
 

@@ -1370,7 +1370,7 @@ public class BaseController : MonoBehaviour
         if (hitInfo.isCritDmg && targetObj != null)
         {
 	        GameController.MainCamCtrl.Shakecamera(0.2f, 1.5f);
-	        GameObject fx = Instantiate(coupDeGraceFx) as GameObject;
+	        GameObject fx = Instantiate(coupDeGraceFx);
 	        fx.transform.position = transform.position;
 	        Vector3 direction = transform.position - targetObj.transform.position;
 	        float speedRotate = 5f * Time.deltaTime;
@@ -1604,7 +1604,7 @@ public class BaseController : MonoBehaviour
 		{
 			if (plusDamageStack)
 			{
-				enrageFxTemp = Instantiate(enrageFx) as GameObject;
+				enrageFxTemp = Instantiate(enrageFx);
 				enrageFxTemp.transform.position = transform.position;
 				enrageFxTemp.SetActive(true);
 				Character.totalAttr.atkDamage += damageStack;
@@ -1723,7 +1723,7 @@ public class BaseController : MonoBehaviour
 		
 		// Reborn Fx
 		yield return new WaitForSeconds(this.timeRevive - 1.0f);
-		GameObject go = Instantiate(reincarnationFx) as GameObject;
+		GameObject go = Instantiate(reincarnationFx);
 		go.transform.position = transform.position;
 		go.SetActive(true);
 		Destroy(go, 2.0f);
@@ -2532,9 +2532,9 @@ public class BaseController : MonoBehaviour
 		}
 	}
 	
-	public virtual GameObject FindTargetDeflect(float darius)
+	public virtual GameObject FindTargetDeflect(float radius)
 	{
-		List<GameObject> enemies = FindTargetsAround(transform.position, darius);
+		List<GameObject> enemies = FindTargetsAround(transform.position, radius);
 		if (enemies != null && enemies.Count > 0)
 		{ 
 			float closestDistance = Vector3.Distance(gameObject.transform.position, enemies[0].transform.position);
@@ -2602,8 +2602,7 @@ public class BaseController : MonoBehaviour
 		while (isBurnInGroundOnFire)
 		{
 			float percentHp = 10;
-			int dam = 0;
-			dam = (int)((percentHp / 100) * Character.totalAttr.maxHP);
+			int dam = (int)((percentHp / 100) * Character.totalAttr.maxHP);
 			HitInfo hitInfo = new HitInfo();
 			hitInfo.damage = dam;
 			hitInfo.isLavaDmg = true;

@@ -5,8 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Base of every ability. Use starts the cooldown and the cast; base.OnCastingSkill starts the
 /// timers (a skill may call it late, e.g. after sheathing its weapon); when castTimer runs out
-/// OnPerformSkill runs, and the skill is done when performTimer runs out. Not abstract: the menus
-/// create blank ones with new BaseSkill().
+/// OnPerformSkill runs, and the skill is done when performTimer runs out.
 /// </summary>
 public class BaseSkill : MonoBehaviour
 {

@@ -239,30 +239,30 @@ public class ChargeAndRushSkill : BaseSkill
 
     int GetNumEnemy(GameObject self)
     {
-        int num = 0;
+        int enemyCount = 0;
         GameObject[] listLivingShadow = GameObject.FindGameObjectsWithTag("Skeleton");
         if (self.tag == GameTag.Player)
         {
-            num += GameObject.FindGameObjectsWithTag(GameTag.Enemy).Length;
+            enemyCount += GameObject.FindGameObjectsWithTag(GameTag.Enemy).Length;
             for (int i = 0; i < listLivingShadow.Length; i++)
             {
                 if (listLivingShadow[i].GetComponent<BaseController>().tagOwner.Equals(GameTag.Enemy))
                 {
-                    num += 1;
+                    enemyCount += 1;
                 }
             }            
         }
         else if(self.tag == GameTag.Enemy)
         {
-            num += GameObject.FindGameObjectsWithTag(GameTag.Player).Length;
+            enemyCount += GameObject.FindGameObjectsWithTag(GameTag.Player).Length;
             for (int i = 0; i < listLivingShadow.Length; i++)
             {
                 if (listLivingShadow[i].GetComponent<BaseController>().tagOwner.Equals(GameTag.Player))
                 {
-                    num += 1;
+                    enemyCount += 1;
                 }
             }
         }
-        return num;
+        return enemyCount;
     }
 }

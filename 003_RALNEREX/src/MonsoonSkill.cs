@@ -52,10 +52,10 @@ public class MonsoonSkill : BaseSkill
 
 	protected override void OnPerformSkill()
 	{
-		BaseController component = actTargetInfo.self.GetComponent<BaseController>();
+		BaseController caster = actTargetInfo.self.GetComponent<BaseController>();
 		if (animPerformInfo != null && animPerformInfo.Length > 0)
 		{
-			component.Character.OnAboutUseSkill(this, true);
+			caster.Character.OnAboutUseSkill(this, true);
 		}
 		StartCoroutine(WaitReady());
 	}
@@ -235,11 +235,11 @@ public class MonsoonSkill : BaseSkill
 				if (!(listObj[i] == null))
 				{
 					Vector3 normalized = (listObj[i].transform.position - actTargetInfo.self.transform.position).normalized;
-					float num = Vector3.Distance(listObj[i].transform.position, actTargetInfo.self.transform.position);
+					float distance = Vector3.Distance(listObj[i].transform.position, actTargetInfo.self.transform.position);
 					// Step is scaled by both the remaining gap and the current distance; e.g.
 					// radius 5, distance 2 moves 3 units toward the edge at rate deltaTime*2, and
 					// a target beyond radius is pulled back in.
-					listObj[i].transform.position = Vector3.Lerp(listObj[i].transform.position, listObj[i].transform.position + normalized * (radius - num), Time.deltaTime * num);
+					listObj[i].transform.position = Vector3.Lerp(listObj[i].transform.position, listObj[i].transform.position + normalized * (radius - distance), Time.deltaTime * distance);
 				}
 			}
 		}
@@ -265,11 +265,11 @@ public class MonsoonSkill : BaseSkill
 	{
 		// Casting down from 1000 above through 2000 covers units at any height near pos.
 		pos.y += 1000f;
-		RaycastHit[] array = Physics.SphereCastAll(pos, radius, Vector3.down, 2000f);
-		if (array.Length > 0)
+		RaycastHit[] hits = Physics.SphereCastAll(pos, radius, Vector3.down, 2000f);
+		if (hits.Length > 0)
 		{
 			List<GameObject> list = new List<GameObject>();
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < hits.Length; i++)
 			{
 				if (list.Count >= maxTargets)
 				{
@@ -277,11 +277,11 @@ public class MonsoonSkill : BaseSkill
 				}
 				// Counts the caster's own team, including skeletons whose tagOwner matches the
 				// caster's tag.
-				if ((array[i].collider.tag == "Skeleton" && array[i].collider.GetComponent<BaseController>().tagOwner == actTargetInfo.self.tag) || array[i].collider.gameObject.tag == actTargetInfo.self.tag)
+				if ((hits[i].collider.tag == "Skeleton" && hits[i].collider.GetComponent<BaseController>().tagOwner == actTargetInfo.self.tag) || hits[i].collider.gameObject.tag == actTargetInfo.self.tag)
 				{
-					if (!list.Contains(array[i].collider.gameObject) && array[i].collider.GetComponent<BaseCharacter>().canBeTargeted)
+					if (!list.Contains(hits[i].collider.gameObject) && hits[i].collider.GetComponent<BaseCharacter>().canBeTargeted)
 					{
-						list.Add(array[i].collider.gameObject);
+						list.Add(hits[i].collider.gameObject);
 					}
 				}
 			}
@@ -319,30 +319,30 @@ public class MonsoonSkill : BaseSkill
 	/// </summary>
 	private int GetNumEnemy(GameObject self)
 	{
-		int num = 0;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Skeleton");
+		int enemyCount = 0;
+		GameObject[] skeletons = GameObject.FindGameObjectsWithTag("Skeleton");
 		if (self.tag == "Player")
 		{
-			num += GameObject.FindGameObjectsWithTag("Enemy").Length;
-			for (int i = 0; i < array.Length; i++)
+			enemyCount += GameObject.FindGameObjectsWithTag("Enemy").Length;
+			for (int i = 0; i < skeletons.Length; i++)
 			{
-				if (array[i].GetComponent<BaseController>().tagOwner.Equals("Enemy"))
+				if (skeletons[i].GetComponent<BaseController>().tagOwner.Equals("Enemy"))
 				{
-					num++;
+					enemyCount++;
 				}
 			}
 		}
 		else if (self.tag == "Enemy")
 		{
-			num += GameObject.FindGameObjectsWithTag("Player").Length;
-			for (int i = 0; i < array.Length; i++)
+			enemyCount += GameObject.FindGameObjectsWithTag("Player").Length;
+			for (int i = 0; i < skeletons.Length; i++)
 			{
-				if (array[i].GetComponent<BaseController>().tagOwner.Equals("Player"))
+				if (skeletons[i].GetComponent<BaseController>().tagOwner.Equals("Player"))
 				{
-					num++;
+					enemyCount++;
 				}
 			}
 		}
-		return num;
+		return enemyCount;
 	}
 }

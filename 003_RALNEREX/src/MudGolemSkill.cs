@@ -49,8 +49,8 @@ public class MudGolemSkill : BaseSkill
 		base.OnCastingSkill();
 		if (IsCasting && skillEffect.onCastingFx != null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(skillEffect.onCastingFx);
-			gameObject.transform.position = actTargetInfo.self.transform.position;
+			GameObject castingFx = UnityEngine.Object.Instantiate(skillEffect.onCastingFx);
+			castingFx.transform.position = actTargetInfo.self.transform.position;
 		}
 		SummonStat dicStatSummonByLevel = SGConfigManager.configAbilityStats.GetConfigByid(id).GetDicStatSummonByLevel(level);
 		BaseStat baseStat = dicStatSummonByLevel.summon[StatAbilityAndEquipment.Damage];
@@ -77,10 +77,10 @@ public class MudGolemSkill : BaseSkill
 		}
 		if (selfController.IsEnrage)
 		{
-			float num = (float)(selfController.Character.totalAttr.maxHP - selfController.Character.currentHP) / (float)selfController.Character.totalAttr.maxHP * 100f;
+			float hpLostPercent = (float)(selfController.Character.totalAttr.maxHP - selfController.Character.currentHP) / (float)selfController.Character.totalAttr.maxHP * 100f;
 			// Enrage adds percentDamageIncrease per percentHPLost of missing HP; e.g. 40% lost, 10
 			// and 5 gives +20% of base damage.
-			baseDamage += (int)Math.Round(num / selfController.percentHPLost * selfController.percentDamageIncrease / 100f * (float)baseDamage);
+			baseDamage += (int)Math.Round(hpLostPercent / selfController.percentHPLost * selfController.percentDamageIncrease / 100f * (float)baseDamage);
 		}
 		StartCoroutine(WaitReady());
 	}
@@ -116,36 +116,36 @@ public class MudGolemSkill : BaseSkill
 			minion = UnityEngine.Object.Instantiate(mudGolemPrefab);
 			// Offsets alternate x between 0 and 1 and spread z randomly per index so golems do not
 			// overlap.
-			Vector3 vector = new Vector3(i % 2, 0.5f, -(UnityEngine.Random.Range(0, 5) - 2 - i));
-			minion.transform.position = actTargetInfo.self.transform.position + actTargetInfo.self.transform.forward * 3f + vector;
+			Vector3 spawnOffset = new Vector3(i % 2, 0.5f, -(UnityEngine.Random.Range(0, 5) - 2 - i));
+			minion.transform.position = actTargetInfo.self.transform.position + actTargetInfo.self.transform.forward * 3f + spawnOffset;
 			if (skillEffect.finishedCastFx != null)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(skillEffect.finishedCastFx);
-				gameObject.transform.position = minion.transform.position;
+				GameObject castFx = UnityEngine.Object.Instantiate(skillEffect.finishedCastFx);
+				castFx.transform.position = minion.transform.position;
 			}
-			Vector3 vector2 = actTargetInfo.targeted.transform.position - minion.transform.position;
+			Vector3 toTarget = actTargetInfo.targeted.transform.position - minion.transform.position;
 			// Turns the golem toward the targeted unit; 25 radians exceeds a half turn, so it
 			// faces it fully.
-			Vector3 vector3 = Vector3.RotateTowards(minion.transform.forward, vector2, 25f, 0f);
-			minion.transform.rotation = Quaternion.LookRotation(vector3);
-			MudGolemController component = minion.GetComponent<MudGolemController>();
-			component.Character.totalAttr.atkDamage = baseDamage;
-			component.lifeTime = lifeTimeMudGolem;
-			component.lifeTimeShardGolem = lifeTimeShardGolem;
-			component.Character.totalAttr.maxHP = (component.Character.currentHP = maxHP);
-			component.Character.MoveSpeed = moveSpeed;
-			component.tagOwner = actTargetInfo.self.tag;
-			component.TargetObj = actTargetInfo.targeted;
-			component.attackRange = attackRange;
-			component.level = level;
-			component.cooldownHurlBoulder = cooldownHurlBoulderMudgolem;
-			component.cooldownHurlBoulderShardgolem = cooldownHurlBoulderShardgolem;
-			component.projectile = skillEffect.projectilePrefab;
-			component.statusEffect = ConvertStatusEffect(statusEffect[0].seInstance);
-			component.FindNewTarget(true);
+			Vector3 facing = Vector3.RotateTowards(minion.transform.forward, toTarget, 25f, 0f);
+			minion.transform.rotation = Quaternion.LookRotation(facing);
+			MudGolemController golem = minion.GetComponent<MudGolemController>();
+			golem.Character.totalAttr.atkDamage = baseDamage;
+			golem.lifeTime = lifeTimeMudGolem;
+			golem.lifeTimeShardGolem = lifeTimeShardGolem;
+			golem.Character.totalAttr.maxHP = (golem.Character.currentHP = maxHP);
+			golem.Character.MoveSpeed = moveSpeed;
+			golem.tagOwner = actTargetInfo.self.tag;
+			golem.TargetObj = actTargetInfo.targeted;
+			golem.attackRange = attackRange;
+			golem.level = level;
+			golem.cooldownHurlBoulder = cooldownHurlBoulderMudgolem;
+			golem.cooldownHurlBoulderShardgolem = cooldownHurlBoulderShardgolem;
+			golem.projectile = skillEffect.projectilePrefab;
+			golem.statusEffect = ConvertStatusEffect(statusEffect[0].seInstance);
+			golem.FindNewTarget(true);
 			// Toggling the agent off and on re-seats it on the NavMesh at the new position.
-			component.Navigation.agent.enabled = false;
-			component.Navigation.agent.enabled = true;
+			golem.Navigation.agent.enabled = false;
+			golem.Navigation.agent.enabled = true;
 			StartCoroutine(Delay(minion));
 		}
 	}

@@ -76,9 +76,9 @@ public class OnePunchSkill : BaseSkill
 		yield return new WaitForSeconds(0.4f);
 		if (skillEffect.finishedCastFx != null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(skillEffect.finishedCastFx);
-			gameObject.transform.position = actTargetInfo.targeted.transform.position + new Vector3(0f, 2f, 0f);
-			gameObject.SetActive(true);
+			GameObject castFx = UnityEngine.Object.Instantiate(skillEffect.finishedCastFx);
+			castFx.transform.position = actTargetInfo.targeted.transform.position + new Vector3(0f, 2f, 0f);
+			castFx.SetActive(true);
 		}
 		BaseAction action = actTargetInfo.targeted.GetComponent<Interactable>().onGetHit.Find((BaseAction r) => r is GetHitAction);
 		ActionTargetInfo hitInfo = new ActionTargetInfo();
@@ -104,8 +104,8 @@ public class OnePunchSkill : BaseSkill
 		int dam = (int)Math.Round((float)actTargetInfo.self.GetComponent<BaseController>().Character.currWeapon.baseStat.atkDamage * percentDamageWeapon / 100f);
 		if (attacker.IsEnrage)
 		{
-			float num = (float)(attacker.Character.totalAttr.maxHP - attacker.Character.currentHP) / (float)attacker.Character.totalAttr.maxHP * 100f;
-			dam += (int)Math.Round(num / attacker.percentHPLost * attacker.percentDamageIncrease / 100f * (float)dam);
+			float hpLostPercent = (float)(attacker.Character.totalAttr.maxHP - attacker.Character.currentHP) / (float)attacker.Character.totalAttr.maxHP * 100f;
+			dam += (int)Math.Round(hpLostPercent / attacker.percentHPLost * attacker.percentDamageIncrease / 100f * (float)dam);
 		}
 		GameController.ExecuteActions(action, hitInfo, new HitInfo
 		{

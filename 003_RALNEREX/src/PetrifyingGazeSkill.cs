@@ -63,38 +63,38 @@ public class PetrifyingGazeSkill : BaseSkill
 		listObj = FindTargetsAround(actTargetInfo.self.transform.position);
 		for (int i = 0; i < listObj.Count; i++)
 		{
-			float num = Vector3.Angle(actTargetInfo.self.transform.forward, listObj[i].transform.position - actTargetInfo.self.transform.position);
+			float angleToTarget = Vector3.Angle(actTargetInfo.self.transform.forward, listObj[i].transform.position - actTargetInfo.self.transform.position);
 			// Targets outside the cone of half angleForward on either side are skipped; with 80
 			// that is 40 degrees.
-			if (!(num <= angleForward / 2f))
+			if (!(angleToTarget <= angleForward / 2f))
 			{
 				continue;
 			}
-			float num2 = Vector3.Angle(actTargetInfo.self.transform.forward, listObj[i].transform.forward);
+			float facingAngle = Vector3.Angle(actTargetInfo.self.transform.forward, listObj[i].transform.forward);
 			// 160 to 180 degrees between forwards means the target faces the caster within 20
 			// degrees.
-			if (num2 <= 180f && num2 >= 160f)
+			if (facingAngle <= 180f && facingAngle >= 160f)
 			{
 				BaseAction action = listObj[i].GetComponent<Interactable>().onGetHit.Find((BaseAction r) => r is GetHitAction);
 				ActionTargetInfo hitInfo = new ActionTargetInfo();
 				hitInfo.self = listObj[i];
-				int num3 = baseDamage;
+				int fullDamage = baseDamage;
 				if (selfController.IsEnrage)
 				{
-					float num4 = (float)(selfController.Character.totalAttr.maxHP - selfController.Character.currentHP) / (float)selfController.Character.totalAttr.maxHP * 100f;
-					num3 += (int)Math.Round(num4 / selfController.percentHPLost * selfController.percentDamageIncrease / 100f * (float)num3);
+					float hpLostPercent = (float)(selfController.Character.totalAttr.maxHP - selfController.Character.currentHP) / (float)selfController.Character.totalAttr.maxHP * 100f;
+					fullDamage += (int)Math.Round(hpLostPercent / selfController.percentHPLost * selfController.percentDamageIncrease / 100f * (float)fullDamage);
 				}
 				if (selfController.IsLivingShadow)
 				{
-					num3 = (int)Math.Round(selfController.damageDealLivingShadow / 100f * (float)num3);
+					fullDamage = (int)Math.Round(selfController.damageDealLivingShadow / 100f * (float)fullDamage);
 				}
 				if (selfController.IsDividedWeStand)
 				{
-					num3 = (int)Math.Round(selfController.percentDividedWeStand / 100f * (float)num3);
+					fullDamage = (int)Math.Round(selfController.percentDividedWeStand / 100f * (float)fullDamage);
 				}
 				GameController.ExecuteActions(action, hitInfo, new HitInfo
 				{
-					damage = num3,
+					damage = fullDamage,
 					statusEffectOnHit = ConvertStatusEffect(statusEffect[1].seInstance, 1),
 					isAbilityDmg = true
 				});
@@ -102,16 +102,16 @@ public class PetrifyingGazeSkill : BaseSkill
 				// cast effect.
 				for (int j = 0; j < listObj[i].GetComponent<BaseController>().listLivingShadowObjs.Count; j++)
 				{
-					GameObject gameObject = listObj[i].GetComponent<BaseController>().listLivingShadowObjs[j];
-					if (!(gameObject != null))
+					GameObject livingShadow = listObj[i].GetComponent<BaseController>().listLivingShadowObjs[j];
+					if (!(livingShadow != null))
 					{
 						continue;
 					}
-					float num5 = Vector3.Angle(actTargetInfo.self.transform.forward, gameObject.transform.position - actTargetInfo.self.transform.position);
-					if (num5 <= angleForward / 2f)
+					float angleToShadow = Vector3.Angle(actTargetInfo.self.transform.forward, livingShadow.transform.position - actTargetInfo.self.transform.position);
+					if (angleToShadow <= angleForward / 2f)
 					{
-						UnityEngine.Object.Destroy(gameObject.GetComponent<BaseController>().fxCastLivingShadow);
-						UnityEngine.Object.Destroy(gameObject);
+						UnityEngine.Object.Destroy(livingShadow.GetComponent<BaseController>().fxCastLivingShadow);
+						UnityEngine.Object.Destroy(livingShadow);
 					}
 				}
 				continue;
@@ -120,23 +120,23 @@ public class PetrifyingGazeSkill : BaseSkill
 			ActionTargetInfo hitInfo2 = new ActionTargetInfo();
 			hitInfo2.self = listObj[i];
 			// Integer halving; an odd base damage like 15 gives 7.
-			int num6 = baseDamage / 2;
+			int halfDamage = baseDamage / 2;
 			if (selfController.IsEnrage)
 			{
-				float num7 = (float)(selfController.Character.totalAttr.maxHP - selfController.Character.currentHP) / (float)selfController.Character.totalAttr.maxHP * 100f;
-				num6 += (int)Math.Round(num7 / selfController.percentHPLost * selfController.percentDamageIncrease / 100f * (float)num6);
+				float hpLostPercent = (float)(selfController.Character.totalAttr.maxHP - selfController.Character.currentHP) / (float)selfController.Character.totalAttr.maxHP * 100f;
+				halfDamage += (int)Math.Round(hpLostPercent / selfController.percentHPLost * selfController.percentDamageIncrease / 100f * (float)halfDamage);
 			}
 			if (selfController.IsLivingShadow)
 			{
-				num6 = (int)Math.Round(selfController.damageDealLivingShadow / 100f * (float)num6);
+				halfDamage = (int)Math.Round(selfController.damageDealLivingShadow / 100f * (float)halfDamage);
 			}
 			if (selfController.IsDividedWeStand)
 			{
-				num6 = (int)Math.Round(selfController.percentDividedWeStand / 100f * (float)num6);
+				halfDamage = (int)Math.Round(selfController.percentDividedWeStand / 100f * (float)halfDamage);
 			}
 			GameController.ExecuteActions(action2, hitInfo2, new HitInfo
 			{
-				damage = num6,
+				damage = halfDamage,
 				statusEffectOnHit = ConvertStatusEffect(statusEffect[0].seInstance),
 				isAbilityDmg = true
 			});

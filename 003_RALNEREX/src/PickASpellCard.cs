@@ -31,8 +31,8 @@ public class PickASpellCard : MonoBehaviour
 	{
 		while (true)
 		{
-			float num = Random.Range(0.2f, 0.5f);
-			yield return new WaitForSeconds(num);
+			float delay = Random.Range(0.2f, 0.5f);
+			yield return new WaitForSeconds(delay);
 			// Cycles 0, 1, 2 only, so listCard needs at least three sprites.
 			if (currentCard < 2)
 			{
