@@ -112,7 +112,7 @@ public class AbilityLineInfoStat : MonoBehaviour
             ListSubStat[i].gameObject.SetActive(false);
         }
 
-        int dem = 0;
+        int shownCount = 0;
 
         foreach (var item in CurSubStat)
         {
@@ -120,22 +120,22 @@ public class AbilityLineInfoStat : MonoBehaviour
             {
                 if (data.ItemSkill.specification.ContainsKey(item.Key))
                 {
-                    ListSubStat[dem].SetData(item.Key, item.Value.Name, data.ItemSkill.specification[item.Key], false, false);
-                    dem++;
+                    ListSubStat[shownCount].SetData(item.Key, item.Value.Name, data.ItemSkill.specification[item.Key], false, false);
+                    shownCount++;
                 }
             }
             else
             {
                 if (NextLevelSubStat != null && isUpgrade)
                 {
-                    ListSubStat[dem].SetData(item.Key, item.Value.Name, string.Format("{0}  + {1}", item.Value.Value, NextLevelSubStat[item.Key].Value - item.Value.Value), isUpgrade);
+                    ListSubStat[shownCount].SetData(item.Key, item.Value.Name, string.Format("{0}  + {1}", item.Value.Value, NextLevelSubStat[item.Key].Value - item.Value.Value), isUpgrade);
                 }
                 else
                 {
-                    ListSubStat[dem].SetData(item.Key, item.Value.Name, item.Value.Value.ToString(), false);
+                    ListSubStat[shownCount].SetData(item.Key, item.Value.Name, item.Value.Value.ToString(), false);
                 }
 
-                dem++;
+                shownCount++;
             }
         }
 

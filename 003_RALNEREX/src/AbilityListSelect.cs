@@ -84,8 +84,7 @@ public class AbilityListSelect : MonoBehaviour
             BaseSkill[] _listSkillDefault = MainMenuUI.instance.ListskillBase.ToList().ConvertAll(Instantiate<BaseSkill>).ToArray();
             for (int i = 0; i < _listSkillDefault.Length; i++)
             {
-                BaseSkill _baseSkill = new BaseSkill();
-                _baseSkill = AbilitySetting.ApplySetting(_listSkillDefault[i]);
+                BaseSkill _baseSkill = AbilitySetting.ApplySetting(_listSkillDefault[i]);
                 _baseSkill.LoadStatDefault();
                 // A later skill with the same id overwrites the earlier one.
                 ListSkill[_baseSkill.id] = _baseSkill;

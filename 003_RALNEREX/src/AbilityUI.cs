@@ -130,24 +130,22 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 		AbilitySetting.GetSetting(GameMode.VS_1_1_AUTO);
 		// The prefabs are cloned so settings and default stats are applied to copies, and the
 		// shared prefab assets stay unmodified.
-		BaseSkill[] array = MainMenuUI.instance.ListskillBase.ToList().ConvertAll(UnityEngine.Object.Instantiate).ToArray();
-		for (int i = 0; i < array.Length; i++)
+		BaseSkill[] skills = MainMenuUI.instance.ListskillBase.ToList().ConvertAll(UnityEngine.Object.Instantiate).ToArray();
+		for (int i = 0; i < skills.Length; i++)
 		{
-			BaseSkill baseSkill = new BaseSkill();
-			baseSkill = AbilitySetting.ApplySetting(array[i]);
+			BaseSkill baseSkill = AbilitySetting.ApplySetting(skills[i]);
 			baseSkill.LoadStatDefault();
 			// Keyed by id, so a later skill with the same id replaces an earlier one in the
 			// dictionary. Both are still added to startingSkills.
 			ListSkill[baseSkill.id] = baseSkill;
 			playerDemoCtrl.startingSkills.Add(baseSkill.gameObject);
 		}
-		BaseSkill[] array2 = MainMenuUI.instance.ListInnateskillBase.ToList().ConvertAll(UnityEngine.Object.Instantiate).ToArray();
-		// This loop runs over the source array's length. array2 is built from the same array, so
+		BaseSkill[] innateSkills = MainMenuUI.instance.ListInnateskillBase.ToList().ConvertAll(UnityEngine.Object.Instantiate).ToArray();
+		// This loop runs over the source array's length. innateSkills is built from the same array, so
 		// both lengths are equal.
 		for (int j = 0; j < MainMenuUI.instance.ListInnateskillBase.Length; j++)
 		{
-			BaseSkill baseSkill2 = new BaseSkill();
-			baseSkill2 = AbilitySetting.ApplySetting(array2[j]);
+			BaseSkill baseSkill2 = AbilitySetting.ApplySetting(innateSkills[j]);
 			baseSkill2.LoadStatDefault();
 			ListSkill[baseSkill2.id] = baseSkill2;
 			playerDemoCtrl.startingSkills.Add(baseSkill2.gameObject);
@@ -160,12 +158,11 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 		ManualSingletonMono<GameController>.Instance.playerDemo.ResetPositionAndPlay();
 		Go_HUDManager.gameObject.SetActive(value: false);
 		LoadListScrolview();
-		DOTweenAnimation[] array = dg_fakeEffExpObj;
-		foreach (DOTweenAnimation dOTweenAnimation in array)
+		foreach (DOTweenAnimation fx in dg_fakeEffExpObj)
 		{
-			dOTweenAnimation.GetComponentInChildren<Image>().enabled = true;
-			dOTweenAnimation.transform.position = go_imgExp.transform.position;
-			dOTweenAnimation.gameObject.SetActive(value: true);
+			fx.GetComponentInChildren<Image>().enabled = true;
+			fx.transform.position = go_imgExp.transform.position;
+			fx.gameObject.SetActive(value: true);
 		}
 		dg_fakeUserInfo.gameObject.SetActive(value: false);
 		// Upgrade availability depends on current gold and exp, which may have changed while the
@@ -264,33 +261,33 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 			}
 			// Rows are ceil(count / 4), four items per row to match mItemCountPerRow: 9 abilities
 			// give 9/4 = 2 plus one for the remainder of 1, so 3 rows.
-			int num = ListAbilityCur.Count / 4;
-			if (ListAbilityCur.Count % 4 > 0)
+			int rowCount = ListAbilityCur.Count / mItemCountPerRow;
+			if (ListAbilityCur.Count % mItemCountPerRow > 0)
 			{
-				num++;
+				rowCount++;
 			}
 			if (initview)
 			{
-				mLoopListView.InitListView(num, OnGetItemByIndex);
+				mLoopListView.InitListView(rowCount, OnGetItemByIndex);
 			}
 			else
 			{
-				mLoopListView.SetListItemCount(num, resetPos: false);
+				mLoopListView.SetListItemCount(rowCount, resetPos: false);
 			}
 			// Sorting runs after the row count is set. It reorders the same items, so the row
 			// count stays valid.
 			SortListAbility();
-			int num2 = 0;
+			int totalSkills = 0;
 			// The total counts every non-testing skill, including ones filtered out above. The
 			// found/total figure can therefore differ from the number of listed items.
 			foreach (KeyValuePair<int, BaseSkill> item in ListSkill)
 			{
 				if (!item.Value.isTesting)
 				{
-					num2++;
+					totalSkills++;
 				}
 			}
-			Txt_CardColection.text = $"{ScriptLocalization.UI_FOUND}: {ListAbilityCur.FindAll((AbilityItemData r) => r.IsUnlock).Count}/{num2}";
+			Txt_CardColection.text = $"{ScriptLocalization.UI_FOUND}: {ListAbilityCur.FindAll((AbilityItemData r) => r.IsUnlock).Count}/{totalSkills}";
 		}
 	}
 
@@ -381,21 +378,21 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 			loopListViewItem.IsInitHandlerCalled = true;
 			component.Init();
 		}
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < mItemCountPerRow; i++)
 		{
 			// Flat list index for this cell: row 2, column 3 maps to 2 * 4 + 3 = 11. Cells past
 			// the end of the list in the last row are hidden, not left showing stale data.
-			int num = index * 4 + i;
-			if (num >= ListAbilityCur.Count)
+			int itemIndex = index * mItemCountPerRow + i;
+			if (itemIndex >= ListAbilityCur.Count)
 			{
 				component.mItemList[i].gameObject.SetActive(value: false);
 				continue;
 			}
-			AbilityItemData data = ListAbilityCur[num];
+			AbilityItemData data = ListAbilityCur[itemIndex];
 			if (data != null)
 			{
 				component.mItemList[i].gameObject.SetActive(value: true);
-				component.mItemList[i].SetDataReview(data, num);
+				component.mItemList[i].SetDataReview(data, itemIndex);
 			}
 			else
 			{
@@ -455,10 +452,9 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 			Btn_Upgrade.interactable = false;
 			StatusButtonUpgrade = false;
 		}
-		string text = string.Empty;
-		text = ADUtils.GetAbilityRarityText(data.ItemSkill.abilityRarity);
-		string text2 = ((!data.ItemSkill.passiveSkill) ? $"<color=#60E6FA>{ScriptLocalization.ABILITY_TYPE_ACTIVE}</color>" : $"<color=#60E6FA>{ScriptLocalization.ABILITY_TYPE_PASSIVE}</color>");
-		Txt_Rarity.text = $"{text.ToUpper()}\t-\t{text2.ToUpper()}";
+		string rarityText = ADUtils.GetAbilityRarityText(data.ItemSkill.abilityRarity);
+		string typeText = ((!data.ItemSkill.passiveSkill) ? $"<color=#60E6FA>{ScriptLocalization.ABILITY_TYPE_ACTIVE}</color>" : $"<color=#60E6FA>{ScriptLocalization.ABILITY_TYPE_PASSIVE}</color>");
+		Txt_Rarity.text = $"{rarityText.ToUpper()}\t-\t{typeText.ToUpper()}";
 		// Innate abilities show no arrow and leave the bar sprite unchanged. ShowStatInfo also
 		// hides their bar and upgrade button.
 		if (data.ItemSkill.targetType == AbilityTargetType.Innate)
@@ -482,8 +478,8 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 		}
 		// Fill ratio, clamped to 1: exp 150 of 100 gives 1.5, drawn as 1. At max level the bar is
 		// full.
-		float num = ((amount > 0) ? ((float)data.Exp / (float)amount) : 1f);
-		Img_Exp.fillAmount = ((num > 1f) ? 1f : num);
+		float fill = ((amount > 0) ? ((float)data.Exp / (float)amount) : 1f);
+		Img_Exp.fillAmount = ((fill > 1f) ? 1f : fill);
 		ShowStatInfo(data);
 		// Any pending upgrade-confirm state of the button animation is closed when the selection
 		// changes.
@@ -573,12 +569,11 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 							// Counts the exp particles still in flight. OnEffectExp decrements
 							// this count, and the final one starts the user info tween.
 							xpEffCount = dg_fakeEffExpObj.Length;
-							DOTweenAnimation[] array2 = dg_fakeEffExpObj;
-							foreach (DOTweenAnimation dOTweenAnimation in array2)
+							foreach (DOTweenAnimation fx in dg_fakeEffExpObj)
 							{
-								dOTweenAnimation.GetComponentInChildren<Image>().enabled = true;
-								dOTweenAnimation.transform.position = go_imgExp.transform.position;
-								dOTweenAnimation.DORestart(true);
+								fx.GetComponentInChildren<Image>().enabled = true;
+								fx.transform.position = go_imgExp.transform.position;
+								fx.DORestart(true);
 							}
 							Anim_Btn_Upgrade.SetTrigger("End");
 						}
@@ -611,7 +606,7 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	public void IsInnateAbility(bool innateAbility)
+	public void SetInnateLayout(bool innateAbility)
 	{
 		Btn_Upgrade.gameObject.SetActive(!innateAbility);
 		Txt_Level.gameObject.SetActive(!innateAbility);
@@ -623,11 +618,11 @@ public class AbilityUI : MonoBehaviour, IPointerDownHandler
 	{
 		if (data.ItemSkill.targetType == AbilityTargetType.Innate)
 		{
-			IsInnateAbility(innateAbility: true);
+			SetInnateLayout(innateAbility: true);
 		}
 		else
 		{
-			IsInnateAbility(innateAbility: false);
+			SetInnateLayout(innateAbility: false);
 		}
 		ConfigAbilityStatsRecord configByid = SGConfigManager.configAbilityStats.GetConfigByid(data.ID);
 		AbilityLineInfoStat[] listSlotInfoAbility = ListSlotInfoAbility;

@@ -442,9 +442,7 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
             StatusButtonUpgrade = false;
         }
 
-        string rarity = string.Empty;
-
-        rarity = ADUtils.GetAbilityRarityText(data.ItemSkill.abilityRarity);
+        string rarity = ADUtils.GetAbilityRarityText(data.ItemSkill.abilityRarity);
 
         string type = data.ItemSkill.passiveSkill ? string.Format("<color=#60E6FA>{0}</color>", ScriptLocalization.ABILITY_TYPE_PASSIVE) : string.Format("<color=#60E6FA>{0}</color>", ScriptLocalization.ABILITY_TYPE_ACTIVE);
         Txt_Rarity.text = string.Format("{0}\t-\t{1}", rarity.ToUpper(), type.ToUpper());
@@ -581,7 +579,7 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
     /// <summary>
     /// Innate abilities have no level, experience or upgrade controls, so these are hidden.
     /// </summary>
-    public void IsInnateAbility(bool innateAbility)
+    public void SetInnateLayout(bool innateAbility)
     {
         Btn_Upgrade.gameObject.SetActive(!innateAbility);
         Txt_Level.gameObject.SetActive(!innateAbility);
@@ -594,11 +592,11 @@ public class AbilityUI_backup : MonoBehaviour, IPointerDownHandler
     {
         if (data.ItemSkill.targetType == AbilityTargetType.Innate)
         {
-            IsInnateAbility(true);
+            SetInnateLayout(true);
         }
         else
         {
-            IsInnateAbility(false);
+            SetInnateLayout(false);
         }
 
         ConfigAbilityStatsRecord cfgAbilityStat = SGConfigManager.configAbilityStats.GetConfigByid(data.ID);

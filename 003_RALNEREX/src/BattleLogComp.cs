@@ -188,10 +188,9 @@ public class BattleLogComp : MonoBehaviour
                         }
                     }
 
-                    PFBattleLogInfo revengeLog = null;
                     // The cached defense log is marked avenged locally so the button stays hidden
                     // if the list is rebuilt before the server data is reloaded.
-                    revengeLog = SGPlayersManager.PlayerMe.defenseLogs.logs.Find((PFBattleLogInfo r) => {
+                    PFBattleLogInfo revengeLog = SGPlayersManager.PlayerMe.defenseLogs.logs.Find((PFBattleLogInfo r) => {
                         return r.lId == logId;
                     });
                     if(revengeLog != null)

@@ -118,7 +118,7 @@ public class BattlePassPuschaseLevelUI : MonoBehaviour
         }
 
         // Each level costs 15 gems; BuyLevel checks against the same rate.
-        Txt_Reward.text = CountLevel * 15 + string.Empty;
+        Txt_Reward.text = CountLevel * GameConst.PRICE_PUSCHASE_LEVEL + string.Empty;
     }
 
     public void OnClickItem(int Index)
@@ -197,7 +197,7 @@ public class BattlePassPuschaseLevelUI : MonoBehaviour
     {
         SfxController.Sound.MenuBtnTap();
         // Nothing is sent when at max level or when the gems do not cover CountLevel * 15.
-        if (CountLevel > 0 && CountLevel * 15 <= SGPlayersManager.PlayerMe.Property.Gem)
+        if (CountLevel > 0 && CountLevel * GameConst.PRICE_PUSCHASE_LEVEL <= SGPlayersManager.PlayerMe.Property.Gem)
         {
             ManualSingletonMono<SGUNet>.Instance.Request(new PurchaseLevelBattlePassRequest(CountLevel), (PurchaseLevelBattlePassResponse res, RALNEREX.UnityNetwork.SGURequestUnit.State state, RALNEREX.UnityNetwork.SGURequestUnit unit) => {
                 if (state == RALNEREX.UnityNetwork.SGURequestUnit.State.Completed && res.ErrorCode == 0)

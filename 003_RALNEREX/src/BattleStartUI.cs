@@ -469,7 +469,7 @@ public class BattleStartUI : MonoBehaviour
     void InitItemEquipped(BaseCharacter character, PlayerModel playerModel, GameObject skillContain)
     {
         // Fallback character id, used to match items when the model has no equipped character.
-        int charId = 1010301;
+        int charId = GameConst.DEFAULT_CHARACTER_ID;
         if (playerModel.CharacterEquipped.Count > 0)
         {
             GeneralItemEquipped itemChar = playerModel.CharacterEquipped[0];
@@ -514,10 +514,9 @@ public class BattleStartUI : MonoBehaviour
 
         SGGameObjectUtils.SetActiveAllChild(skillContain, false);
 
-        List<GeneralItemEquipped> abilityEquipped = new List<GeneralItemEquipped>();
         // Abilities are matched to the current characterId, but items below are matched to charId.
         // The two differ only when the model was not swapped.
-        abilityEquipped = playerModel.AbilityEquipped.FindAll(r => r.idChar == character.characterId);
+        List<GeneralItemEquipped> abilityEquipped = playerModel.AbilityEquipped.FindAll(r => r.idChar == character.characterId);
 
         for (int i = 0; i < abilityEquipped.Count; i++)
         {
@@ -552,8 +551,7 @@ public class BattleStartUI : MonoBehaviour
             character.weaponBonusStat = new BonusAttribute();
         }
 
-        List<GeneralItemEquipped> abilityEquipment = new List<GeneralItemEquipped>();
-        abilityEquipment = playerModel.ItemsEquipped.FindAll(r => r.idChar == charId);
+        List<GeneralItemEquipped> abilityEquipment = playerModel.ItemsEquipped.FindAll(r => r.idChar == charId);
 
         for (int i = 0; i < abilityEquipment.Count; i++)
         {
@@ -567,14 +565,14 @@ public class BattleStartUI : MonoBehaviour
                     character.weaponEquippedId = item.id;
                     // Level and star default to 1 when customData leaves them out. int.Parse
                     // throws on a value that is not a number.
-                    int lever = 1;
+                    int level = 1;
                     int star = 1;
                     Dictionary<string, int> bonus = new Dictionary<string, int>();
                     if (item.customData != null)
                     {
                         if (item.customData.ContainsKey("item_level"))
                         {
-                            lever = int.Parse(item.customData["item_level"]);
+                            level = int.Parse(item.customData["item_level"]);
                         }
                         if (item.customData.ContainsKey("item_star"))
                         {
@@ -588,14 +586,14 @@ public class BattleStartUI : MonoBehaviour
                             int bonusAttributeLevel = 1;
                             if (item.customData.ContainsKey("bonusAttrLevel"))
                             {
-                                string bal = "1";
-                                item.customData.TryGetValue("bonusAttrLevel", out bal);
-                                int.TryParse(bal, out bonusAttributeLevel);
+                                string bonusAttrLevelText = "1";
+                                item.customData.TryGetValue("bonusAttrLevel", out bonusAttrLevelText);
+                                int.TryParse(bonusAttrLevelText, out bonusAttributeLevel);
                             }
                             character.weaponBonusStat = ADSharedUtils.GetBonusAttributes(item.id, bonus, bonusAttributeLevel);
                         }
                     }
-                    character.weaponLevel = lever;
+                    character.weaponLevel = level;
                     character.weaponStar = star;
 
                     // Id -1 seems to tell InitWeapon to use the weapon fields set on the character
@@ -628,9 +626,9 @@ public class BattleStartUI : MonoBehaviour
                         int bonusAttributeLevel = 1;
                         if (item.customData.ContainsKey("bonusAttrLevel"))
                         {
-                            string bal = "1";
-                            item.customData.TryGetValue("bonusAttrLevel", out bal);
-                            int.TryParse(bal, out bonusAttributeLevel);
+                            string bonusAttrLevelText = "1";
+                            item.customData.TryGetValue("bonusAttrLevel", out bonusAttrLevelText);
+                            int.TryParse(bonusAttrLevelText, out bonusAttributeLevel);
                         }
                         // Bonus rarity and attributes are passed only when item_bonus exists.
                         // Otherwise rarity is 0 and there are no bonus attributes.

@@ -83,8 +83,7 @@ public class CharacterItemPrefab : MonoBehaviour
             Img_Arrow.gameObject.SetActive(false);
         }
 
-        var listAbilityEquip = new List<GeneralItemEquipped>();
-        listAbilityEquip = SGPlayersManager.PlayerMe.AbilityEquipped.FindAll(r => r.idChar == data.id);
+        var listAbilityEquip = SGPlayersManager.PlayerMe.AbilityEquipped.FindAll(r => r.idChar == data.id);
         for (int i = 0; i < AbilitySlotEquip.Count; i++)
         {
             if (i < listAbilityEquip.Count)

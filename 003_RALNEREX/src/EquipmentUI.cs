@@ -734,8 +734,7 @@ public class EquipmentUI : MonoBehaviour
                 _availableItemType.Add(_weaponEquip.ItemSelected);
             }
 
-            InventoryItemData _weaponBest = new InventoryItemData();
-            _weaponBest = GetItemHigh(_availableItemType);
+            InventoryItemData _weaponBest = GetItemHigh(_availableItemType);
 
             if (_weaponBest != null)
             {
@@ -771,8 +770,7 @@ public class EquipmentUI : MonoBehaviour
                     if (_itemTemple.Count == 0)
                         continue;
 
-                    InventoryItemData _itemBest = new InventoryItemData();
-                    _itemBest = GetItemHigh(_itemTemple);
+                    InventoryItemData _itemBest = GetItemHigh(_itemTemple);
 
                     if (_itemBest != null)
                     {

@@ -53,10 +53,10 @@ public class InventoryItemPrefab : MonoBehaviour
         {
             Img_Background.sprite = rareBG;
         }
-        Sprite rareBterder = SGResourceManager.GetRarityFrames(ADSharedUtils.GetRarityName(data.itemDetail.Rarity));
-        if (rareBterder != null)
+        Sprite rarityFrame = SGResourceManager.GetRarityFrames(ADSharedUtils.GetRarityName(data.itemDetail.Rarity));
+        if (rarityFrame != null)
         {
-            Img_boder.sprite = rareBterder;
+            Img_boder.sprite = rarityFrame;
         }
         Txt_Level.text = string.Format("{0} {1}", ScriptLocalization.UI_LEVEL, data.itemDetail.Level);
         if (Txt_LevelEnhance != null)

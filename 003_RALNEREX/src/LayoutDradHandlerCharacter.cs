@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 public class LayoutDradHandlerCharacter : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHandler
 {
     private float PositionBegin;
-    private float dalta;
+    private float dragDelta;
     public ControllCharacterMenu character;
     public float xSpeed = 50f;
 
@@ -20,10 +20,10 @@ public class LayoutDradHandlerCharacter : MonoBehaviour, IDragHandler, IEndDragH
     {
         // The offset is measured from where the drag began, not from the last frame, so dragging
         // left gives a positive value.
-        dalta = PositionBegin - Input.mousePosition.x;
+        dragDelta = PositionBegin - Input.mousePosition.x;
         if (character != null)
         {
-            character.RotationCharacter(dalta);
+            character.RotationCharacter(dragDelta);
         }
     }
 
@@ -35,7 +35,7 @@ public class LayoutDradHandlerCharacter : MonoBehaviour, IDragHandler, IEndDragH
         }
         // Clearing these keeps a new drag from starting at the old offset.
         PositionBegin = 0;
-        dalta = 0;
+        dragDelta = 0;
     }
 
     void Start()

@@ -74,13 +74,13 @@ public class MailItemComp : MonoBehaviour
 
     private void SetItemReward(int value, Sprite _icon, Sprite imgBG)
     {
-        GameObject gameObject = SGGameObjectUtils.LoadGameObject(rewardContent.transform, rewardPrefab.gameObject);
-        ItemRewardComp component = gameObject.GetComponent<ItemRewardComp>();
+        GameObject rewardItem = SGGameObjectUtils.LoadGameObject(rewardContent.transform, rewardPrefab.gameObject);
+        ItemRewardComp rewardComp = rewardItem.GetComponent<ItemRewardComp>();
         // E.g. 250 shows as "x250".
-        component.lbNumReward.text = $"x{value}";
-        component.img_icon.sprite = _icon;
-        component.img_background.sprite = imgBG;
-        gameObject.SetActive(value: true);
+        rewardComp.lbNumReward.text = $"x{value}";
+        rewardComp.img_icon.sprite = _icon;
+        rewardComp.img_background.sprite = imgBG;
+        rewardItem.SetActive(value: true);
     }
 
     public void OnClickedRead()

@@ -42,10 +42,10 @@ public class MenuGamemodeUI : MonoBehaviour
 
 
 		// The campaign unlock level is fixed at 4 here rather than read from configOpenAtLevel.
-		if (SGPlayersManager.PlayerMe.Level < 4)
+		if (SGPlayersManager.PlayerMe.Level < GameConst.MIN_LEVEL_PVE)
 		{
 			lbPVELock.SetActive (true);
-			lbPVELockDesc.text = string.Format (ScriptLocalization.UI_LEVEL_REQUIRED, 4);
+			lbPVELockDesc.text = string.Format (ScriptLocalization.UI_LEVEL_REQUIRED, GameConst.MIN_LEVEL_PVE);
 		}
 		else
 		{

@@ -165,7 +165,7 @@ public class MenuMatchmakingUI : MonoBehaviour
 
         // Falls back to a fixed character id when nothing is equipped; the same id filters the
         // abilities below.
-        var idChar = SGPlayersManager.PlayerMe.CharacterEquipped != null && SGPlayersManager.PlayerMe.CharacterEquipped.Count > 0 ? SGPlayersManager.PlayerMe.CharacterEquipped[0].id : 1010301;
+        var idChar = SGPlayersManager.PlayerMe.CharacterEquipped != null && SGPlayersManager.PlayerMe.CharacterEquipped.Count > 0 ? SGPlayersManager.PlayerMe.CharacterEquipped[0].id : GameConst.DEFAULT_CHARACTER_ID;
         var char_cfg = SGConfigManager.configCharacter.GetCharacterByID(idChar);
         if (char_cfg != null)
         {

@@ -138,7 +138,7 @@ public class OpponentComp : MonoBehaviour
                     if (j >= equipmentComp.Count)
                         break;
                     string curEquipment = items[j];
-                    // Items are formatted "defId-level-tat".
+                    // Items are formatted "defId-level-rarity".
                     string[] curEquipmentInfo = curEquipment.Split('-');
                     if (curEquipmentInfo.Length != 3)
                     {
@@ -148,11 +148,11 @@ public class OpponentComp : MonoBehaviour
                     int.TryParse(curEquipmentInfo[0], out defId);
                     int level = 1;
                     int.TryParse(curEquipmentInfo[1], out level);
-                    int tat = 0;
-                    int.TryParse(curEquipmentInfo[2], out tat);
+                    int rarity = 0;
+                    int.TryParse(curEquipmentInfo[2], out rarity);
                     if (defId > 100000)
                     {
-                        equipmentComp[j].LoadUIByItemId(defId, level, tat);
+                        equipmentComp[j].LoadUIByItemId(defId, level, rarity);
                     }
                 }
             }

@@ -544,9 +544,9 @@ public class PVEUI : MonoBehaviour
     /// </summary>
     public void OpenBattlePVE()
     {
-        if (SGPlayersManager.PlayerMe.Level < 4)
+        if (SGPlayersManager.PlayerMe.Level < GameConst.MIN_LEVEL_PVE)
         {
-            UIManager.ShowMessage("Minimum Level Require is Level: " + 4);
+            UIManager.ShowMessage("Minimum Level Require is Level: " + GameConst.MIN_LEVEL_PVE);
             return;
         }
 

@@ -483,8 +483,8 @@ public class PlayerInventory
         float boosterValue = 0;
         foreach (KeyValuePair<string, PFBoosterCustomData> entry in boosters)
         {
-            string bticID = SGConfigManager.configBooster.GetBoosterTypeById(entry.Key);
-            if (boosterType.Equals(bticID))
+            string entryBoosterType = SGConfigManager.configBooster.GetBoosterTypeById(entry.Key);
+            if (boosterType.Equals(entryBoosterType))
             {
                 // check still available comparing with server time
                 DateTime tExpireByHours = GlobalTimer.timeServer;
@@ -537,9 +537,9 @@ public class PlayerInventory
     {
         foreach (KeyValuePair<string, PFBoosterCustomData> entry in boosters)
         {
-            string bticID = SGConfigManager.configBooster.GetBoosterTypeById(entry.Key);
+            string entryBoosterType = SGConfigManager.configBooster.GetBoosterTypeById(entry.Key);
             // Only the first chest-speed booster is checked. A null booster type throws on Equals.
-            if (bticID.Equals("CHEST_SPEED_UP"))
+            if (entryBoosterType.Equals("CHEST_SPEED_UP"))
             {
                 // check still available comparing with server time
                 DateTime tExpireByHours = GlobalTimer.timeServer;

@@ -39,12 +39,12 @@ public class PopupAbilityDonation : UIDialog
         else
         {
             emptyGO.SetActive(false);
-            ConfigLeagueMatchRecord url = SGConfigManager.configLeagueMatch.GetConfigByRank(SGPlayersManager.PlayerMe.Rank);
-            if (url != null)
+            ConfigLeagueMatchRecord leagueMatchConfig = SGConfigManager.configLeagueMatch.GetConfigByRank(SGPlayersManager.PlayerMe.Rank);
+            if (leagueMatchConfig != null)
             {
                 string rankName = ADSharedUtils.GetRankNameDefination(SGPlayersManager.PlayerMe.Rank);
-                int commons = url.GetRewardMaxCardByRarity(ItemRarity.Common);
-                int rareCount = url.GetRewardMaxCardByRarity(ItemRarity.Rare);
+                int commons = leagueMatchConfig.GetRewardMaxCardByRarity(ItemRarity.Common);
+                int rareCount = leagueMatchConfig.GetRewardMaxCardByRarity(ItemRarity.Rare);
 
                 // On weekends Epic and Legendary also count toward request capacity, with one of
                 // each. On other days only Commons and Rares are listed.

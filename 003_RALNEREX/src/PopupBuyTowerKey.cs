@@ -17,7 +17,7 @@ public class PopupBuyTowerKey : MonoBehaviour
     /// cost 15 gems.
     /// </summary>
     private int countTowerKey = 1;
-    private int countGem = 5;
+    private int countGem = GameConst.TOWER_KEY_COST;
 
     public void OnClickBtnDecrease()
     {
@@ -27,7 +27,7 @@ public class PopupBuyTowerKey : MonoBehaviour
         if (countTowerKey > 1)
         {
             countTowerKey--;
-            countGem -= 5;
+            countGem -= GameConst.TOWER_KEY_COST;
 
             UpdateContentUI();
         }
@@ -39,7 +39,7 @@ public class PopupBuyTowerKey : MonoBehaviour
         // No upper limit here; the gem check in OnClickBuyTowerKey and the server bound what can
         // actually be bought.
         countTowerKey++;
-        countGem += 5;
+        countGem += GameConst.TOWER_KEY_COST;
         UpdateContentUI();
     }
 

@@ -645,8 +645,8 @@ public class PopupLeaderBoard : UIDialog
         if (pos.y < 120f)
             pos.y = 120f;
 
-        var oldos = popupViewClanProfile.transform.position;
-        popupViewClanProfile.transform.position = new Vector3(pos.x, pos.y - 50f, oldos.z);
+        var oldPos = popupViewClanProfile.transform.position;
+        popupViewClanProfile.transform.position = new Vector3(pos.x, pos.y - 50f, oldPos.z);
     }
 
     void OnDeSelectGlobalComp(LeaderboardItemComp globalComp)
@@ -686,8 +686,8 @@ public class PopupLeaderBoard : UIDialog
         if (pos.y < 120f)
             pos.y = 120f;
 
-        var oldos = popupViewClanProfile.transform.position;
-        popupViewClanProfile.transform.position = new Vector3(pos.x, pos.y - 50f, oldos.z);
+        var oldPos = popupViewClanProfile.transform.position;
+        popupViewClanProfile.transform.position = new Vector3(pos.x, pos.y - 50f, oldPos.z);
     }
 
     void OnDeselectClanComp(LeaderboardClanComp clanComp)

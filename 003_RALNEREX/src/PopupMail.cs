@@ -298,8 +298,8 @@ public class PopupMail : UIDialog
                 itemComp.lbTitle.text = msg.mt;
                 // Longer than 99999 characters is cut to 99999 and followed by "...". Shorter text
                 // is shown whole.
-                itemComp.lbShortMessage.text = msg.mc.Length > 99999
-                    ? msg.mc.Substring(0, 99999).Trim() + "..."
+                itemComp.lbShortMessage.text = msg.mc.Length > GameConst.MAX_LENGTH_SHORT_MESSAGE
+                    ? msg.mc.Substring(0, GameConst.MAX_LENGTH_SHORT_MESSAGE).Trim() + "..."
                     : msg.mc;
                 itemComp.content = msg.mc;
                 // Age runs from the message date to now, and zero or less shows "just now".
@@ -591,8 +591,8 @@ public class PopupMail : UIDialog
                     itemComp = obj.GetComponent<MailItemComp>();
                 }
                 itemComp.lbTitle.text = msg.Title;
-                itemComp.lbShortMessage.text = msg.Body.Length > 99999
-                    ? msg.Body.Substring(0, 99999).Trim() + "..."
+                itemComp.lbShortMessage.text = msg.Body.Length > GameConst.MAX_LENGTH_SHORT_MESSAGE
+                    ? msg.Body.Substring(0, GameConst.MAX_LENGTH_SHORT_MESSAGE).Trim() + "..."
                     : msg.Body;
                 itemComp.content = msg.Body;
                 // Age is measured from the publish timestamp to now, with the same "just now" rule

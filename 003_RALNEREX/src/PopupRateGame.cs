@@ -35,14 +35,14 @@ public class PopupRateGame : UIDialog {
         bool rated = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Rated, 0) == 0;
         // Allows the prompt while reminders are at most MinCancelTime, so MinCancelTime + 1
         // reminders still pass.
-        bool cancal = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_CancelTime, 0) <= MinCancelTime;
+        bool withinCancelLimit = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_CancelTime, 0) <= MinCancelTime;
         bool overDays = notRateDays >= this.MaxNotRateDays;
         bool declined = PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Declined, 0) == 1;
         Debug.LogFormat("player declined = {4}, player rated = {0}, player cancel {1} times, check chest and card {2}, not shown since {3}", PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_Rated, 0) == 1,
            PlayerPrefs.GetInt(PlayerPrefKeys.RateGame_CancelTime, 0), popupRateGameParams.CanShowRateBox, notRateDays, declined);
         // Declining blocks for good; otherwise all conditions must hold, including the
         // days-since-reminder limit.
-        bool canShow = (!declined && rated && cancal && popupRateGameParams.CanShowRateBox && (!shown ||  (shown && overDays)  ));
+        bool canShow = (!declined && rated && withinCancelLimit && popupRateGameParams.CanShowRateBox && (!shown ||  (shown && overDays)  ));
         return canShow;
     }
 

@@ -190,7 +190,7 @@ public class ReplayGameCtrl : ReplayBehaviour
         yield return new WaitForSeconds(time);
         UISingleton<UIDialogManager>.Instance.ShowDialog(
                 UIDialogName.ResultDialog,
-                (object)result,
+                result,
                 UIMessageDialogName.None);
     }
 

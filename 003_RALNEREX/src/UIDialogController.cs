@@ -89,37 +89,37 @@ public class UIDialogController : MonoBehaviour
 
         // Only animations tagged tweenShow or tweenHide are used; when both are absent the dialog
         // falls back to an Animator or a CanvasGroup fade.
-        DOTweenAnimation[] tweenPathAnims = GetComponents<DOTweenAnimation>();
-        if (tweenPathAnims != null)
-            for (int i = 0; i < tweenPathAnims.Length; i++)
+        DOTweenAnimation[] tweenAnims = GetComponents<DOTweenAnimation>();
+        if (tweenAnims != null)
+            for (int i = 0; i < tweenAnims.Length; i++)
             {
-                if (tweenPathAnims[i].tweenID == DG.Tweening.TweenID.tweenShow)
-                    tweenPathShow   = tweenPathAnims[i];
-                else if (tweenPathAnims[i].tweenID == DG.Tweening.TweenID.tweenHide)
-                    tweenPathHide   = tweenPathAnims[i];
+                if (tweenAnims[i].tweenID == DG.Tweening.TweenID.tweenShow)
+                    tweenShow   = tweenAnims[i];
+                else if (tweenAnims[i].tweenID == DG.Tweening.TweenID.tweenHide)
+                    tweenHide   = tweenAnims[i];
             }
-        if (tweenPathShow)
+        if (tweenShow)
         {
-            tweenPathShow.autoKill = true;
-            easeShow = tweenPathShow.easeType;
+            tweenShow.autoKill = true;
+            easeShow = tweenShow.easeType;
         }
-        if (tweenPathHide)
+        if (tweenHide)
         {
-            easeHide = tweenPathHide.easeType;
+            easeHide = tweenHide.easeType;
 
-            (tweenPathHide as DOTweenAnimation).hasOnComplete = true;
-            if ((tweenPathHide as DOTweenAnimation).onComplete == null)
+            tweenHide.hasOnComplete = true;
+            if (tweenHide.onComplete == null)
             {
                 //Exception Event is Null
-                (tweenPathHide as DOTweenAnimation).onComplete = new UnityEvent();
+                tweenHide.onComplete = new UnityEvent();
             }
-            (tweenPathHide as DOTweenAnimation).onComplete.AddListener(OnTweenHideCompleted);
-            tweenPathHide.autoKill = true;
+            tweenHide.onComplete.AddListener(OnTweenHideCompleted);
+            tweenHide.autoKill = true;
         }
     }
 
-    DOTweenAnimation tweenPathShow;
-    DOTweenAnimation tweenPathHide;
+    DOTweenAnimation tweenShow;
+    DOTweenAnimation tweenHide;
 
     public Vector3 beginShowPosition;
     public Vector3 beginShowScale   = Vector3.one;
@@ -148,7 +148,7 @@ public class UIDialogController : MonoBehaviour
             Dialog = UIDialogManager.GetDialogFromCacheOrCreateDefault(dialogName);
             if (Dialog)
             {
-                if (tweenPathShow)
+                if (tweenShow)
                 {
                     Dialog.transform.localPosition  = beginShowPosition;
                     Dialog.transform.localScale     = beginShowScale;
@@ -196,14 +196,14 @@ public class UIDialogController : MonoBehaviour
 
             Dialog.gameObject.SetActive(true);
             
-            if (tweenPathShow)
+            if (tweenShow)
             {
                 Dialog.transform.localPosition  = beginShowPosition;
                 Dialog.transform.localScale     = beginShowScale;
                 //Fixed because of asbundle problem
-                tweenPathShow.target = Dialog.transform.AsRectTransform();
-                tweenPathShow.CreateTween();
-                tweenPathShow.DOPlay();
+                tweenShow.target = Dialog.transform.AsRectTransform();
+                tweenShow.CreateTween();
+                tweenShow.DOPlay();
             }
             else
             {
@@ -236,11 +236,11 @@ public class UIDialogController : MonoBehaviour
 
         dialog.OnHide();
 
-        if (tweenPathHide)
+        if (tweenHide)
         {
-            tweenPathHide.target = dialog.transform.AsRectTransform();
-            tweenPathHide.CreateTween();
-            tweenPathHide.DOPlay();
+            tweenHide.target = dialog.transform.AsRectTransform();
+            tweenHide.CreateTween();
+            tweenHide.DOPlay();
         }
         else
         {
