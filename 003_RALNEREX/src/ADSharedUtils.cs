@@ -638,8 +638,7 @@ public class ADSharedUtils
     /// </summary>
     public static int GetEndDaySeason(DateTime timeserver, int CurWeekly)
     {
-        var dayleftLastWeekly = 0;
-        dayleftLastWeekly = 28 - (CurWeekly * 7) - (timeserver.DayOfWeek == DayOfWeek.Sunday
+        var dayleftLastWeekly = 28 - (CurWeekly * 7) - (timeserver.DayOfWeek == DayOfWeek.Sunday
                                 ? 6
                                 : (int)(timeserver.DayOfWeek - 1)) - 1;
         return dayleftLastWeekly;

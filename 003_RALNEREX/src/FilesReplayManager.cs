@@ -285,8 +285,7 @@ public class FilesReplayManager : MonoBehaviour
 
         if (File.Exists(pathToDownload))
         {
-            FilesUpload data = new FilesUpload();
-            data = FileUtils.LoadObjectFromFile<FilesUpload>(pathToDownload);
+            FilesUpload data = FileUtils.LoadObjectFromFile<FilesUpload>(pathToDownload);
             for (int i = 0; i < data.fileReplays.Count; i++)
             {
                 if (data.fileReplays[i].id == battleLogIdToDownload)
@@ -318,8 +317,7 @@ public class FilesReplayManager : MonoBehaviour
         }
         else
         {
-            FilesUpload data = new FilesUpload();
-            data = FileUtils.LoadObjectFromFile<FilesUpload>(localPath);
+            FilesUpload data = FileUtils.LoadObjectFromFile<FilesUpload>(localPath);
             for (int i = 0; i < data.fileReplays.Count; i++)
             {
                 if (data.fileReplays[i].id == battleLogIdToDownload)

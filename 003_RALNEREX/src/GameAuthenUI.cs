@@ -133,11 +133,11 @@ public class GameAuthenUI : MonoBehaviour
         PlayFabClientAPI.Matchmake(matchMakeRequest, delegate (MatchmakeResult res)
         {
             // Keeps the configured port when the result has no port.
-            int num = res.ServerPort ?? ManualSingletonMono<SGUNet>.Instance.port;
+            int port = res.ServerPort ?? ManualSingletonMono<SGUNet>.Instance.port;
             ManualSingletonMono<SGUNet>.Instance.GameServerAuthTicket = res.Ticket;
             ManualSingletonMono<SGUNet>.Instance.LobbyId = res.LobbyID;
             ManualSingletonMono<SGUNet>.Instance.host = res.ServerPublicDNSName;
-            ManualSingletonMono<SGUNet>.Instance.port = num;
+            ManualSingletonMono<SGUNet>.Instance.port = port;
             if (string.IsNullOrEmpty(ManualSingletonMono<SGUNet>.Instance.LobbyId))
             {
                 Debug.LogError("Matchmake Failed ne");

@@ -100,18 +100,18 @@ public class LaunchGameUI : ManualSingletonMono<LaunchGameUI>
             {
                 // Both versions must contain a dot. Without one, LastIndexOf gives -1 and
                 // Substring throws.
-                int num = pFGameStatus.serverVersion.LastIndexOf('.');
-                string text = pFGameStatus.serverVersion.Substring(0, num);
-                int num2 = ManualSingletonMono<SGUNet>.Instance.buildVersion.LastIndexOf('.');
-                string text2 = ManualSingletonMono<SGUNet>.Instance.buildVersion.Substring(0, num2);
-                if (text.Equals(text2))
+                int serverDot = pFGameStatus.serverVersion.LastIndexOf('.');
+                string serverPrefix = pFGameStatus.serverVersion.Substring(0, serverDot);
+                int buildDot = ManualSingletonMono<SGUNet>.Instance.buildVersion.LastIndexOf('.');
+                string buildPrefix = ManualSingletonMono<SGUNet>.Instance.buildVersion.Substring(0, buildDot);
+                if (serverPrefix.Equals(buildPrefix))
                 {
-                    string text3 = pFGameStatus.serverVersion.Substring(num + 1, pFGameStatus.serverVersion.Length - num - 1);
-                    string text4 = ManualSingletonMono<SGUNet>.Instance.buildVersion.Substring(num2 + 1, ManualSingletonMono<SGUNet>.Instance.buildVersion.Length - num2 - 1);
+                    string serverPatchText = pFGameStatus.serverVersion.Substring(serverDot + 1, pFGameStatus.serverVersion.Length - serverDot - 1);
+                    string buildPatchText = ManualSingletonMono<SGUNet>.Instance.buildVersion.Substring(buildDot + 1, ManualSingletonMono<SGUNet>.Instance.buildVersion.Length - buildDot - 1);
                     // A part that does not parse counts as 0.
-                    int.TryParse(text3, out var result);
-                    int.TryParse(text4, out var result2);
-                    if (result > result2)
+                    int.TryParse(serverPatchText, out var serverPatch);
+                    int.TryParse(buildPatchText, out var buildPatch);
+                    if (serverPatch > buildPatch)
                     {
                         ManualSingletonMono<SGUNet>.Instance.buildVersion = pFGameStatus.serverVersion;
                     }

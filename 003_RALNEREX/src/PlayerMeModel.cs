@@ -644,7 +644,7 @@ public class PlayerMeModel : PlayerModel
                 // This writes through SGPlayersManager.PlayerMe, not this instance, and uses the
                 // lowercase field. The field is set only if Property was built earlier in this
                 // call.
-                SGPlayersManager.PlayerMe.property.TutorialStep = 10;
+                SGPlayersManager.PlayerMe.property.TutorialStep = GameConst.MAX_STEP_TUTORIAL;
             }
             else if(payload.UserData != null && payload.UserData.ContainsKey("Tutorial_Step"))
             {
@@ -804,7 +804,7 @@ public class PlayerMeModel : PlayerModel
             //No char in inventory -> add char no define -> not equip char
             CharacterEquipped.Add(new GeneralItemEquipped()
             {
-                id = 1010301,
+                id = GameConst.DEFAULT_CHARACTER_ID,
                 itemClass = "Character",
                 level = 1
             });

@@ -22,10 +22,10 @@ public class ClientTestRequest : SGUBaseRequest
 }
 public class ClientTestResponse : SGUBaseReceiveResponse
 {
-    public int zzzz;
-    public float fffff;
-    public string aaa;
-    public int[] listTest;
+    public int testInt;
+    public float testFloat;
+    public string testString;
+    public int[] testInts;
 
     public ClientTestResponse(int errorCode) : base(errorCode)
     {
@@ -36,10 +36,10 @@ public class ClientTestResponse : SGUBaseReceiveResponse
     /// </summary>
     public override void Read(NetDataReader reader)
     {
-        zzzz = reader.GetInt();
-        fffff = reader.GetFloat();
-        aaa = reader.GetString();
-        listTest = reader.GetIntArray();
+        testInt = reader.GetInt();
+        testFloat = reader.GetFloat();
+        testString = reader.GetString();
+        testInts = reader.GetIntArray();
     }
 
     public override void Execute()
