@@ -296,8 +296,7 @@ public class SkillCooldownManager : MonoBehaviour
                 if (skill == null || skill.targetType == AbilityTargetType.Passive || skill.targetType == AbilityTargetType.Innate)
                     return true;
 
-                var result = player.CooldownPointCurrent >= skill.timeCooldown;
-                return result;
+                return player.CooldownPointCurrent >= skill.timeCooldown;
         }
 
         return true;

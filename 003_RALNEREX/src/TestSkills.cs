@@ -38,7 +38,7 @@ public class TestSkills : MonoBehaviour {
 
     public bool autoLoadSkills = true;
 
-    private int num = 4;
+    private int slotCount = 4;
     public Text numberslot;
     public int maxSlot;
     public int minSlot;
@@ -134,12 +134,12 @@ public class TestSkills : MonoBehaviour {
 
         if (autoLoadSkills)
         {
-            // Loading also restores num, so the slot count label and the visible slots are set
+            // Loading also restores slotCount, so the slot count label and the visible slots are set
             // after it.
             LoadStatsSetting();
             if (numberslot != null)
             {
-                numberslot.text = num.ToString();
+                numberslot.text = slotCount.ToString();
             }
             SetNumberSlot();
         }
@@ -168,9 +168,9 @@ public class TestSkills : MonoBehaviour {
         currSkillInList = skill;
         var s = DefaultSkillList.Find(r => r.id == currSkillInList);
         var check = false;
-        // Only checks the first num slots, so a skill kept in a hidden slot can still be picked
+        // Only checks the first slotCount slots, so a skill kept in a hidden slot can still be picked
         // again.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             if (currSkill < maxSlot)
             {
@@ -241,7 +241,7 @@ public class TestSkills : MonoBehaviour {
     /// </summary>
     public void SaveStatsSetting()
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             TestData jsonData = new TestData();
             jsonData.id = buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id;
@@ -259,14 +259,14 @@ public class TestSkills : MonoBehaviour {
             PlayerPrefs.SetString("EnemySkill" + i, jsonESave);
 
         }
-        // Slots at num and above keep their old keys; they are read again only if num grows.
-        PlayerPrefs.SetInt("NumSlot", num);
+        // Slots at slotCount and above keep their old keys; they are read again only if slotCount grows.
+        PlayerPrefs.SetInt("NumSlot", slotCount);
     }
     private void LoadStatsSetting()
     {
         // Defaults to 4 slots when nothing has been saved yet.
-        num = PlayerPrefs.GetInt("NumSlot", 4);
-        for (int i = 0; i < num; i++)
+        slotCount = PlayerPrefs.GetInt("NumSlot", 4);
+        for (int i = 0; i < slotCount; i++)
         {
             var stringP = PlayerPrefs.GetString("PlaySkill" + i);
             var stringE = PlayerPrefs.GetString("EnemySkill" + i);
@@ -313,7 +313,7 @@ public class TestSkills : MonoBehaviour {
     public bool CanStartGame()
     {
         bool check = true;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             if (buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id == -1 ||
                 buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id == -1)
@@ -330,15 +330,15 @@ public class TestSkills : MonoBehaviour {
     /// </summary>
     public void Prev()
     {
-        if (num > minSlot)
+        if (slotCount > minSlot)
         {
-            num--;
+            slotCount--;
         }
         else
         {
-            num = maxSlot;
+            slotCount = maxSlot;
         }
-        numberslot.text = num.ToString();
+        numberslot.text = slotCount.ToString();
         SetNumberSlot();
     }
 
@@ -347,20 +347,20 @@ public class TestSkills : MonoBehaviour {
     /// </summary>
     public void Next()
     {
-        if (num < maxSlot)
+        if (slotCount < maxSlot)
         {
-            num++;
+            slotCount++;
         }
         else
         {
-            num = minSlot;
+            slotCount = minSlot;
         }
-        numberslot.text = num.ToString();
+        numberslot.text = slotCount.ToString();
         SetNumberSlot();
     }
 
     /// <summary>
-    /// Hides all maxSlot pairs, then shows the first num; both arrays need at least maxSlot
+    /// Hides all maxSlot pairs, then shows the first slotCount; both arrays need at least maxSlot
     /// entries.
     /// </summary>
     public void SetNumberSlot()
@@ -372,7 +372,7 @@ public class TestSkills : MonoBehaviour {
 
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             buttonSkillsPlayer[i].gameObject.SetActive(true);
             buttonSkillsEnemy[i].gameObject.SetActive(true);
@@ -388,7 +388,7 @@ public class TestSkills : MonoBehaviour {
     {
         basePlayer.startingSkills = new List<GameObject>();
         baseEnemy.startingSkills = new List<GameObject>();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             var sE = skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id);
             sE.GetComponent<BaseSkill>().level = buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().level;

@@ -17,7 +17,7 @@ public class TestData_v3
 
 /// <summary>
 /// Variant of the skill test screen that also lists innate skills, lets a slot be cleared back to
-/// id -1, and keeps num fixed at its field value, which is not saved.
+/// id -1, and keeps slotCount fixed at its field value, which is not saved.
 /// </summary>
 public class TestSkills_v3 : MonoBehaviour
 {
@@ -40,7 +40,7 @@ public class TestSkills_v3 : MonoBehaviour
 
     public bool autoLoadSkills = true;
 
-    private int num = 4;
+    private int slotCount = 4;
     public Text numberslot;
     public int maxSlot;
     public int minSlot;
@@ -122,7 +122,7 @@ public class TestSkills_v3 : MonoBehaviour
     }
 
     /// <summary>
-    /// Neither num nor the visible slot count is restored here, so the loop uses the default of 4.
+    /// Neither slotCount nor the visible slot count is restored here, so the loop uses the default of 4.
     /// </summary>
     private void Start()
     {
@@ -143,14 +143,14 @@ public class TestSkills_v3 : MonoBehaviour
     }
 
     /// <summary>
-    /// Duplicates are detected by an icon sprite match among the first num slots of the same side.
+    /// Duplicates are detected by an icon sprite match among the first slotCount slots of the same side.
     /// </summary>
     public void ApplySkill(int skill)
     {
         currSkillInList = skill;
         var s = DefaultSkillList.Find(r => r.id == currSkillInList);
         var check = false;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             if (currSkill < maxSlot)
             {
@@ -241,7 +241,7 @@ public class TestSkills_v3 : MonoBehaviour
     /// </summary>
     public void SaveStatsSetting()
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             TestData_v3 jsonData = new TestData_v3();
             jsonData.id = buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id;
@@ -261,7 +261,7 @@ public class TestSkills_v3 : MonoBehaviour
     }
     private void LoadStatsSetting()
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             var stringP = PlayerPrefs.GetString("PlaySkill" + i);
             var stringE = PlayerPrefs.GetString("EnemySkill" + i);
@@ -305,29 +305,29 @@ public class TestSkills_v3 : MonoBehaviour
 
     public void Prev()
     {
-        if (num > minSlot)
+        if (slotCount > minSlot)
         {
-            num--;
+            slotCount--;
         }
         else
         {
-            num = maxSlot;
+            slotCount = maxSlot;
         }
-        numberslot.text = num.ToString();
+        numberslot.text = slotCount.ToString();
         SetNumberSlot();
     }
 
     public void Next()
     {
-        if (num < maxSlot)
+        if (slotCount < maxSlot)
         {
-            num++;
+            slotCount++;
         }
         else
         {
-            num = minSlot;
+            slotCount = minSlot;
         }
-        numberslot.text = num.ToString();
+        numberslot.text = slotCount.ToString();
         SetNumberSlot();
     }
 
@@ -340,7 +340,7 @@ public class TestSkills_v3 : MonoBehaviour
 
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             buttonSkillsPlayer[i].gameObject.SetActive(true);
             buttonSkillsEnemy[i].gameObject.SetActive(true);
@@ -349,13 +349,13 @@ public class TestSkills_v3 : MonoBehaviour
     }
 
     /// <summary>
-    /// Skips empty slots, so each side's list can be shorter than num and is not paired by index.
+    /// Skips empty slots, so each side's list can be shorter than slotCount and is not paired by index.
     /// </summary>
     public void StartGame()
     {
         basePlayer.startingSkills = new List<GameObject>();
         baseEnemy.startingSkills = new List<GameObject>();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
             if (buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id != -1)
             {
@@ -382,7 +382,6 @@ public class TestSkills_v3 : MonoBehaviour
     /// </summary>
     public GameObject GetAbilityByID(int id)
     {
-        var ability = skills.Find(r => r.GetComponent<BaseSkill>().id == id);
-        return ability;
+        return skills.Find(r => r.GetComponent<BaseSkill>().id == id);
     }
 }

@@ -65,7 +65,7 @@ public class TestStatsComp_v3 : MonoBehaviour
     public BaseCharacter character;
     public ConfigWeaponRecord record;
 
-    public int characterEquippedID = 1010301;
+    public int characterEquippedID = GameConst.DEFAULT_CHARACTER_ID;
     public int characterLevel = 1;
     [HideInInspector]
     public List<ItemEquipped> listItemEquipped = new List<ItemEquipped>();

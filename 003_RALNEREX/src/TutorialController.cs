@@ -528,34 +528,34 @@ public class TutorialController : MonoBehaviour
         yield return new WaitForEndOfFrame();
         if (ManualSingletonMono<MainGameUI>.Instance != null)
         {
-            CustomTutorialIndex[] obj = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
-            for (int i = 0; i < obj.Length; i++)
+            CustomTutorialIndex[] activeTutorialIndexes = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
+            for (int i = 0; i < activeTutorialIndexes.Length; i++)
             {
-                AddObject(obj[i]);
+                AddObject(activeTutorialIndexes[i]);
             }
             // Inactive objects are included only when they are marked isHideActive. Other hidden
             // controls are never registered.
-            CustomTutorialIndex[] obj2 = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
-            for (int i = 0; i < obj2.Length; i++)
+            CustomTutorialIndex[] allTutorialIndexes = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
+            for (int i = 0; i < allTutorialIndexes.Length; i++)
             {
-                if (obj2[i].isHideActive)
-                    AddObject(obj2[i]);
+                if (allTutorialIndexes[i].isHideActive)
+                    AddObject(allTutorialIndexes[i]);
             }
         }
 
         if (UIManager.Instance != null)
         {
-            CustomTutorialIndex[] obj = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
-            for (int i = 0; i < obj.Length; i++)
+            CustomTutorialIndex[] activeTutorialIndexes = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
+            for (int i = 0; i < activeTutorialIndexes.Length; i++)
             {
-                AddObject(obj[i]);
+                AddObject(activeTutorialIndexes[i]);
             }
 
-            CustomTutorialIndex[] obj2 = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
-            for (int i = 0; i < obj2.Length; i++)
+            CustomTutorialIndex[] allTutorialIndexes = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
+            for (int i = 0; i < allTutorialIndexes.Length; i++)
             {
-                if (obj2[i].isHideActive)
-                    AddObject(obj2[i]);
+                if (allTutorialIndexes[i].isHideActive)
+                    AddObject(allTutorialIndexes[i]);
             }
         }
 
@@ -568,32 +568,32 @@ public class TutorialController : MonoBehaviour
 
             if (ManualSingletonMono<MainGameUI>.Instance != null)
             {
-                CustomTutorialIndex[] obj = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
-                for (int i = 0; i < obj.Length; i++)
+                CustomTutorialIndex[] activeTutorialIndexes = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
+                for (int i = 0; i < activeTutorialIndexes.Length; i++)
                 {
-                    AddObject(obj[i]);
+                    AddObject(activeTutorialIndexes[i]);
                 }
-                CustomTutorialIndex[] obj2 = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
-                for (int i = 0; i < obj2.Length; i++)
+                CustomTutorialIndex[] allTutorialIndexes = ManualSingletonMono<MainGameUI>.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
+                for (int i = 0; i < allTutorialIndexes.Length; i++)
                 {
-                    if (obj2[i].isHideActive)
-                        AddObject(obj2[i]);
+                    if (allTutorialIndexes[i].isHideActive)
+                        AddObject(allTutorialIndexes[i]);
                 }
             }
 
             if (UIManager.Instance != null)
             {
-                CustomTutorialIndex[] obj = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
-                for (int i = 0; i < obj.Length; i++)
+                CustomTutorialIndex[] activeTutorialIndexes = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>();
+                for (int i = 0; i < activeTutorialIndexes.Length; i++)
                 {
-                    AddObject(obj[i]);
+                    AddObject(activeTutorialIndexes[i]);
                 }
 
-                CustomTutorialIndex[] obj2 = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
-                for (int i = 0; i < obj2.Length; i++)
+                CustomTutorialIndex[] allTutorialIndexes = UIManager.Instance.transform.root.GetComponentsInChildren<CustomTutorialIndex>(true);
+                for (int i = 0; i < allTutorialIndexes.Length; i++)
                 {
-                    if (obj2[i].isHideActive)
-                        AddObject(obj2[i]);
+                    if (allTutorialIndexes[i].isHideActive)
+                        AddObject(allTutorialIndexes[i]);
                 }
             }
 
@@ -627,7 +627,7 @@ public class TutorialController : MonoBehaviour
                 int step = SGPlayersManager.PlayerMe.Property.TutorialStep;
                 // Main steps run 0 to 9. EndTutorial saves 10, so a stored value of 10 or more
                 // means the tutorial is finished and it is not resumed.
-                if (step < 10)
+                if (step < GameConst.MAX_STEP_TUTORIAL)
                     ContinueTutorialOnStep(step);
                 else
                     Debug.Log("You Are Complete Tutorial");

@@ -22,7 +22,7 @@ public class TutorialEquipmentItemPrefab : InventoryItemPrefab, IPointerEnterHan
         if (tapHold)
         {
             tapHoldTime += Time.deltaTime;
-            if (tapHoldTime > 0.75f)
+            if (tapHoldTime > GameConst.TIME_DELAY_SHOW_INFO)
             {
                 tapHold = false;
                 ShowPopupInfo(true);

@@ -666,8 +666,7 @@ public class TutorialHelperUI : MonoBehaviour
             charItemPrefab.Img_Arrow.gameObject.SetActive(false);
         }
 
-        List<GeneralItemEquipped> abilityEquippedByIDChar = new List<GeneralItemEquipped>();
-        abilityEquippedByIDChar = Singleton<TutorialPlayerDataManager>.Instance.PlayerModelClone.AbilityEquipped.FindAll(r => r.idChar == data.id);
+        List<GeneralItemEquipped> abilityEquippedByIDChar = Singleton<TutorialPlayerDataManager>.Instance.PlayerModelClone.AbilityEquipped.FindAll(r => r.idChar == data.id);
         // Slots beyond the abilities equipped on this character are shown empty.
         for (int i = 0; i < charItemPrefab.AbilitySlotEquip.Count; i++)
         {

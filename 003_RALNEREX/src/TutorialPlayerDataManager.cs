@@ -113,7 +113,7 @@ public class TutorialPlayerDataManager : Singleton<TutorialPlayerDataManager>
                     abilityEquipped.itemClass = "Ability";
                     abilityEquipped.level = InventoryClone.listAbility[id].Level;
                     // Every equipped ability is tied to the same fixed character ID.
-                    abilityEquipped.idChar = 1010301;
+                    abilityEquipped.idChar = GameConst.DEFAULT_CHARACTER_ID;
                     PlayerModelClone.AbilityEquipped.Add(abilityEquipped);
                     InventoryClone.listAbility[abilityEquipped.id].IsEquip = true;
                 }
@@ -457,7 +457,7 @@ public class TutorialPlayerDataManager : Singleton<TutorialPlayerDataManager>
                     abilityEquipped.itemClass = "Ability";
                     abilityEquipped.level = SGPlayersManager.PlayerMe.Inventory.listAbility[id].Level;
                     // Uses the same fixed character ID as the tutorial copy.
-                    abilityEquipped.idChar = 1010301;
+                    abilityEquipped.idChar = GameConst.DEFAULT_CHARACTER_ID;
                     SGPlayersManager.PlayerMe.AbilityEquipped.Add(abilityEquipped);
 
                     SGPlayersManager.PlayerMe.Inventory.listAbility[abilityEquipped.id].IsEquip = true;

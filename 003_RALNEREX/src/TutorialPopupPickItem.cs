@@ -63,7 +63,7 @@ public class PopupTutorialPickItem : UIDialog
         PlayerMeModel localPlayer = SGPlayersManager.PlayerMe;
         foreach (KeyValuePair<int, AbilityDetail> item in localPlayer.Inventory.listAbility)
         {
-            var itemPrefab = GameObject.Instantiate(Go_PrefabAbility) as GameObject;
+            var itemPrefab = GameObject.Instantiate(Go_PrefabAbility);
             itemPrefab.transform.position = Vector3.zero;
             itemPrefab.transform.SetParent(Go_ContentAbility.transform);
             itemPrefab.transform.localScale = Vector3.one;
@@ -102,7 +102,7 @@ public class PopupTutorialPickItem : UIDialog
             {
                 if (ListEquipmentItem.Find(r => r.Data.itemDetail.IDItem == item.Value.IDItem) == null)
                 {
-                    var itemPrefab = GameObject.Instantiate(Go_PrefabItem) as GameObject;
+                    var itemPrefab = GameObject.Instantiate(Go_PrefabItem);
                     itemPrefab.transform.position = Vector3.zero;
                     itemPrefab.transform.SetParent(Go_ContentItem.transform);
                     itemPrefab.transform.localScale = Vector3.one;
@@ -146,7 +146,7 @@ public class PopupTutorialPickItem : UIDialog
             {
                 PFAbilityEquipped tData = new PFAbilityEquipped();
                 tData.id = ListAbilityItem[i].ID;
-                tData.idChar = 1010301;
+                tData.idChar = GameConst.DEFAULT_CHARACTER_ID;
                 listAbilityEquip.Add(tData);
             }
         }
@@ -204,7 +204,7 @@ public class PopupTutorialPickItem : UIDialog
             {
                 PFGearEquipped tGear = new PFGearEquipped();
                 tGear.instanceId = ListEquipmentItem[i].Data.instanceId;
-                tGear.idChar = 1010301;
+                tGear.idChar = GameConst.DEFAULT_CHARACTER_ID;
                 listItemEquip.Add(tGear);
             }
         }
@@ -396,7 +396,7 @@ public class TutorialAbilityItemPrefab : AbilityItemPrefab, IPointerEnterHandler
         if (tapHold)
         {
             tapHoldTime += Time.deltaTime;
-            if (tapHoldTime > 0.75f)
+            if (tapHoldTime > GameConst.TIME_DELAY_SHOW_INFO)
             {
                 tapHold = false;
                 ShowPopupInfo(true);
