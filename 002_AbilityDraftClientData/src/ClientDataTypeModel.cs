@@ -26,19 +26,19 @@ namespace AbilityDraft.ClientData
             // Only the exact type is accepted, so a subclass instance is rejected instead of being
             // written without its extra members.
             if (obj.GetType() != typeof(ClientData.ClientDataConfig)) TypeModel.ThrowUnexpectedSubtype(typeof(ClientData.ClientDataConfig), obj.GetType());
-            List<ClientData.Models.SampleClass> loc2 = obj.ListSample;
-            if (loc2 != null)
+            List<ClientData.Models.SampleClass> listSample = obj.ListSample;
+            if (listSample != null)
             {
-                foreach (ClientData.Models.SampleClass v_loc2 in loc2)
+                foreach (ClientData.Models.SampleClass item in listSample)
                 {
                     // Each element is written as its own field 1 entry, so the list is a repeated
                     // field rather than a packed one. The header byte is (1 << 3) | 2 = 0x0A.
                     ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-                    value = v_loc2;
+                    value = item;
                     // StartSubItem and EndSubItem must stay paired around the nested write because
                     // they frame it as a length-prefixed message.
                     subitem = ProtoWriter.StartSubItem(value, dest);
-                    Write(v_loc2, dest);
+                    Write(item, dest);
                     ProtoWriter.EndSubItem(subitem, dest);
                 }
             }
@@ -55,11 +55,11 @@ namespace AbilityDraft.ClientData
         private static ClientData.ClientDataConfig Read(ClientData.ClientDataConfig obj, ProtoReader source)
         {
             object value;
-            int found;
+            int fieldNumber;
             int key;
             SubItemToken subitem;
-            List<ClientData.Models.SampleClass> loc1;
-            ClientData.Models.SampleClass loc2;
+            List<ClientData.Models.SampleClass> listSample;
+            ClientData.Models.SampleClass sample;
             while ((key = source.ReadFieldHeader()) > 0)
             {
                 switch (key)
@@ -68,33 +68,33 @@ namespace AbilityDraft.ClientData
                         // The instance is created only when a field actually arrives, so a
                         // caller-supplied object is filled in place rather than replaced.
                         if (obj == null) ProtoReader.NoteObject(obj = new ClientData.ClientDataConfig(), source);
-                        loc1 = obj.ListSample;
+                        listSample = obj.ListSample;
                         // This keeps the original reference so the property is assigned only when
                         // a new list had to be created. Entries are appended to an existing list,
                         // never replacing it.
-                        value = (object)loc1;
-                        if (loc1 == null) loc1 = new List<ClientData.Models.SampleClass>();
-                        found = source.FieldNumber;
+                        value = listSample;
+                        if (listSample == null) listSample = new List<ClientData.Models.SampleClass>();
+                        fieldNumber = source.FieldNumber;
                         // This consumes a run of consecutive field 1 entries in one pass. An entry
                         // that arrives later goes through the outer loop again and is appended to
                         // the same list.
                         do
                         {
                             subitem = ProtoReader.StartSubItem(source);
-                            loc1.Add(Read((ClientData.Models.SampleClass)null, source));
+                            listSample.Add(Read((ClientData.Models.SampleClass)null, source));
                             ProtoReader.EndSubItem(subitem, source);
-                        } while (source.TryReadFieldHeader(found));
-                        if (value != loc1) obj.ListSample = loc1;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (value != listSample) obj.ListSample = listSample;
                         break;
                     case 2:
                         if (obj == null) ProtoReader.NoteObject(obj = new ClientData.ClientDataConfig(), source);
-                        loc2 = obj.Sample;
+                        sample = obj.Sample;
                         subitem = ProtoReader.StartSubItem(source);
                         // Any existing Sample is passed in, so repeated field 2 entries merge into
                         // one object instead of the last one winning.
-                        loc2 = Read(loc2, source);
+                        sample = Read(sample, source);
                         ProtoReader.EndSubItem(subitem, source);
-                        if (loc2 != null) obj.Sample = loc2;
+                        if (sample != null) obj.Sample = sample;
                         break;
                     default:
                         if (obj == null) ProtoReader.NoteObject(obj = new ClientData.ClientDataConfig(), source);
@@ -118,14 +118,14 @@ namespace AbilityDraft.ClientData
                 ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
                 ProtoWriter.WriteString((string)value, dest);
             }
-            ClientData.Enums.SampleEnum loc4 = obj.VariableEnum;
+            ClientData.Enums.SampleEnum enumValue = obj.VariableEnum;
             // TEST0 is omitted from the output. On read, a missing field 2 leaves VariableEnum as
             // it was on the object or as the constructor set it. The header byte when the field is
             // written is (2 << 3) | 0 = 0x10.
-            if (loc4 != ClientData.Enums.SampleEnum.TEST0)
+            if (enumValue != ClientData.Enums.SampleEnum.TEST0)
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-                switch (loc4)
+                switch (enumValue)
                 {
                     case ClientData.Enums.SampleEnum.TEST0:
                         ProtoWriter.WriteInt32(0, dest);
@@ -137,7 +137,7 @@ namespace AbilityDraft.ClientData
                         ProtoWriter.WriteInt32(2, dest);
                         break;
                     default:
-                        ProtoWriter.ThrowEnumException(dest, loc4);
+                        ProtoWriter.ThrowEnumException(dest, enumValue);
                         break;
                 }
             }
@@ -146,42 +146,42 @@ namespace AbilityDraft.ClientData
         private static ClientData.Models.SampleClass Read(ClientData.Models.SampleClass obj, ProtoReader source)
         {
             int key;
-            string loc3;
-            int loc4;
+            string variable1;
+            int rawEnum;
             // The variable is assigned because the compiler cannot see that the default branch
             // throws.
-            ClientData.Enums.SampleEnum loc5 = 0;
+            ClientData.Enums.SampleEnum variableEnum = 0;
             while ((key = source.ReadFieldHeader()) > 0)
             {
                 switch (key)
                 {
                     case 1:
                         if (obj == null) ProtoReader.NoteObject(obj = new ClientData.Models.SampleClass(), source);
-                        loc3 = source.ReadString();
+                        variable1 = source.ReadString();
                         // This check keeps a null result from overwriting an existing value.
-                        if (loc3 != null) obj.Variable1 = loc3;
+                        if (variable1 != null) obj.Variable1 = variable1;
                         break;
                     case 2:
                         if (obj == null) ProtoReader.NoteObject(obj = new ClientData.Models.SampleClass(), source);
                         // Any value outside 0 to 2, including negatives, is rejected rather than
                         // cast to the enum.
-                        loc4 = source.ReadInt32();
-                        switch (loc4)
+                        rawEnum = source.ReadInt32();
+                        switch (rawEnum)
                         {
                             case 0:
-                                loc5 = ClientData.Enums.SampleEnum.TEST0;
+                                variableEnum = ClientData.Enums.SampleEnum.TEST0;
                                 break;
                             case 1:
-                                loc5 = ClientData.Enums.SampleEnum.TEST1;
+                                variableEnum = ClientData.Enums.SampleEnum.TEST1;
                                 break;
                             case 2:
-                                loc5 = ClientData.Enums.SampleEnum.TEST2;
+                                variableEnum = ClientData.Enums.SampleEnum.TEST2;
                                 break;
                             default:
-                                source.ThrowEnumException(typeof(ClientData.Enums.SampleEnum), loc4);
+                                source.ThrowEnumException(typeof(ClientData.Enums.SampleEnum), rawEnum);
                                 break;
                         }
-                        obj.VariableEnum = loc5;
+                        obj.VariableEnum = variableEnum;
                         break;
                     default:
                         if (obj == null) ProtoReader.NoteObject(obj = new ClientData.Models.SampleClass(), source);
@@ -202,19 +202,19 @@ namespace AbilityDraft.ClientData
             object value;
             SubItemToken subitem;
             if (obj.GetType() != typeof(List<ClientData.Models.SampleClass>)) TypeModel.ThrowUnexpectedSubtype(typeof(List<ClientData.Models.SampleClass>), obj.GetType());
-            foreach (ClientData.Models.SampleClass v_obj in obj)
+            foreach (ClientData.Models.SampleClass item in obj)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-                value = v_obj;
+                value = item;
                 subitem = ProtoWriter.StartSubItem(value, dest);
-                Write(v_obj, dest);
+                Write(item, dest);
                 ProtoWriter.EndSubItem(subitem, dest);
             }
         }
 
         private static List<ClientData.Models.SampleClass> Read(List<ClientData.Models.SampleClass> obj, ProtoReader source)
         {
-            int found;
+            int fieldNumber;
             SubItemToken subitem;
             int key;
             while ((key = source.ReadFieldHeader()) > 0)
@@ -224,13 +224,13 @@ namespace AbilityDraft.ClientData
                     case 1:
                         if (obj == null) ProtoReader.NoteObject(obj = new List<ClientData.Models.SampleClass>(), source);
                         if (obj == null) obj = new List<ClientData.Models.SampleClass>();
-                        found = source.FieldNumber;
+                        fieldNumber = source.FieldNumber;
                         do
                         {
                             subitem = ProtoReader.StartSubItem(source);
                             obj.Add(Read((ClientData.Models.SampleClass)null, source));
                             ProtoReader.EndSubItem(subitem, source);
-                        } while (source.TryReadFieldHeader(found));
+                        } while (source.TryReadFieldHeader(fieldNumber));
                         break;
                     default:
                         if (obj == null) ProtoReader.NoteObject(obj = new List<ClientData.Models.SampleClass>(), source);
