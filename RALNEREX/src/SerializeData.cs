@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using LiteNetLib.Utils;
 using RALNEREX.UnityNetwork;
@@ -9,6 +12,33 @@ using RALNEREX.UnityNetwork;
 /// </summary>
 public static class SerializeData
 {
+    /// <summary>
+    /// The only types that bytes from the other side may make: the game's own classes, and the plain
+    /// values and generic collections (List, Dictionary, ...) of the core library that hold them.
+    /// </summary>
+    public static readonly SerializationBinder Binder = new GameTypesBinder();
+
+    sealed class GameTypesBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !Allowed(type))
+                throw new SerializationException("Type not allowed in a message: " + typeName);
+            return type;
+        }
+
+        static bool Allowed(Type type)
+        {
+            if (type.IsArray)
+                return Allowed(type.GetElementType());
+            if (type.IsGenericType && !type.GetGenericArguments().All(Allowed))
+                return false;
+            return type.Assembly == typeof(SerializeData).Assembly || type.IsPrimitive || type == typeof(string)
+                || type.IsGenericType && type.Assembly == typeof(object).Assembly && type.Namespace == "System.Collections.Generic";
+        }
+    }
+
     public static byte[] ToBinary(object obj)
     {
         if (obj == null)
@@ -26,7 +56,7 @@ public static class SerializeData
             return default(T);
         using (var m = new MemoryStream(data))
         {
-            return (T)new BinaryFormatter().Deserialize(m);
+            return (T)new BinaryFormatter { Binder = Binder }.Deserialize(m);
         }
     }
 

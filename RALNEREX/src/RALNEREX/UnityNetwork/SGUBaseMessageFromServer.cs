@@ -17,6 +17,7 @@ namespace RALNEREX.UnityNetwork
                 using (var m = new MemoryStream())
                 {
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = SerializeData.Binder;
                     m.Write(data, 0, data.Length);
                     m.Seek(0, SeekOrigin.Begin);
 
