@@ -127,7 +127,7 @@ public class DeafensingBlastProjectile : BaseProjectile
                     {
                         _target.AniCtrl.animator.SetTrigger("BlockGetHitTrigger");
                         ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked",
-                            target.transform, HUDTextType.Block, .7f);
+                            other.transform, HUDTextType.Block, .7f);
 
                         var targetT = owner.transform;
                         var targetDir = targetT.position - other.transform.position;

@@ -54,8 +54,8 @@ public class KamehaProjectileNew : BaseProjectile
             fx.transform.rotation = Quaternion.LookRotation(m_NewDir);
         }
 
-        // A Skeleton target is replaced by the object tagged with its tagOwner. Deflect damage,
-        // the Blocked text and the reflected beam then use that object.
+        // A Skeleton target is replaced by the object tagged with its tagOwner; the hit effect's
+        // check then uses that object.
         if (target.tag == "Skeleton")
         {
             target = GameObject.FindGameObjectWithTag(target.GetComponent<BaseController>().tagOwner);
@@ -129,7 +129,7 @@ public class KamehaProjectileNew : BaseProjectile
                     else
                     {
                         other.gameObject.GetComponent<BaseController>().AniCtrl.animator.SetTrigger("BlockGetHitTrigger");
-                        ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked", target.transform, HUDTextType.Block, .7f);
+                        ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked", other.transform, HUDTextType.Block, .7f);
                         if (fx != null)
                         {
                             fx.SetActive(false);
@@ -144,14 +144,14 @@ public class KamehaProjectileNew : BaseProjectile
                         transform.rotation = Quaternion.LookRotation(m_NewDir);
 
                         isDeflect = true;
-                        // Reflected damage is the target's deflectDamageDeal percent, truncated,
+                        // Reflected damage is the deflector's deflectDamageDeal percent, truncated,
                         // e.g. 45 damage at 50 gives 22.
-                        TotalDamage = (int)(((target.GetComponent<BaseController>().deflectDamageDeal)/100f) * (TotalDamage));
-                        // Owner and target swap, so the hit rule now accepts the original caster.
-                        // The deflector stays in the list and cannot be hit by its own reflection.
-                        GameObject temp = target;
+                        TotalDamage = (int)(((other.GetComponent<BaseController>().deflectDamageDeal)/100f) * (TotalDamage));
+                        // The deflector becomes the owner and the caster the target, so the hit rule
+                        // now accepts the original caster. The deflector stays in the list and
+                        // cannot be hit by its own reflection.
                         target = owner;
-                        owner = temp;
+                        owner = other.gameObject;
                         targetBackup = target.transform.position;
                         targetDirection *= -1;
                     }

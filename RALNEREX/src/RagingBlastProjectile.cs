@@ -182,7 +182,7 @@ public class RagingBlastProjectile : BaseProjectile
                     {
                         other.gameObject.GetComponent<BaseController>().AniCtrl.animator.SetTrigger("BlockGetHitTrigger");
                         ManualSingletonMono<SGHUDTextManager>.Instance.AddText("       Blocked",
-                                                                                    target.transform, HUDTextType.Block, 0.7f);
+                                                                                    other.transform, HUDTextType.Block, 0.7f);
 
                         if (fx != null)
                             fx.SetActive(false);
@@ -195,16 +195,15 @@ public class RagingBlastProjectile : BaseProjectile
 
                         isDeflect = true;
 
-                        // deflectDamageDeal is read from target, divided by 100 and multiplied
-                        // into the current damage. The int cast truncates.
-                        TotalDamage = (int)(target.GetComponent<BaseController>().deflectDamageDeal / 100 * TotalDamage);
+                        // deflectDamageDeal is read from the deflector, divided by 100 and
+                        // multiplied into the current damage. The int cast truncates.
+                        TotalDamage = (int)(other.GetComponent<BaseController>().deflectDamageDeal / 100 * TotalDamage);
 
-                        // Swapping owner and target makes the tag check above treat the original
-                        // caster as hostile. The new aim point is the caster's current position,
-                        // without scatter.
-                        GameObject savedTarget = target;
+                        // The deflector becomes the owner and the caster the target, so the tag
+                        // check above treats the original caster as hostile. The new aim point
+                        // is the caster's current position, without scatter.
                         target = owner;
-                        owner = savedTarget;
+                        owner = other.gameObject;
 
                         targetBackup = target.transform.position;
                     }
