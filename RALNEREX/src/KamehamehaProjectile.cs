@@ -39,12 +39,12 @@ public class KamehamehaProjectile : BaseProjectile
         base.FixedUpdate();
     }
     /// <summary>
-    /// &amp;&amp; binds tighter than ||. A Skeleton is hit only if its MinionController tag differs
-    /// from the owner's tag. Any other object is hit if its tag differs from the owner's.
+    /// &amp;&amp; binds tighter than ||. A Skeleton is hit only if its MinionController tagOwner
+    /// differs from the owner's tag. Any other object is hit if its tag differs from the owner's.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-          if ( (other).tag == "Skeleton" && (other).GetComponent<MinionController>().tag != owner.tag || other.tag != owner.tag && other.tag != "Skeleton"){
+          if ( (other).tag == "Skeleton" && (other).GetComponent<MinionController>().tagOwner != owner.tag || other.tag != owner.tag && other.tag != "Skeleton"){
             // Each object is hit at most once for this projectile's lifetime, even if it leaves
             // and re-enters the trigger.
             if (!listColider.Contains(other.gameObject))
