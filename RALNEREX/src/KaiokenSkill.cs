@@ -76,8 +76,8 @@ public class KaiokenSkill : BaseSkill
     }
 
     /// <summary>
-    /// Stops every coroutine, including Action, so an interrupt during the buff skips both the stat
-    /// restore and the self-damage.
+    /// Stops every coroutine, including Action, so an interrupt during the buff skips the
+    /// self-damage; the stats and the Kaioken flag are restored here instead.
     /// </summary>
     protected override void OnBeInterrupted()
     {
@@ -92,6 +92,18 @@ public class KaiokenSkill : BaseSkill
         if (controller != null)
         {
             StopAllCoroutines();
+            if (controller.IsKaioken)
+            {
+                controller.IsKaioken = false;
+                controller.totalDamageKaioken = 0;
+                controller.Character.totalAttr.atkDamage = oldAtkDamage;
+                controller.Character.totalAttr.atkSpeed = oldAtkSpeed;
+                if (controller.Character.MoveSpeed != 0)
+                {
+                    controller.Character.MoveSpeed = oldMoveSpeed;
+                }
+                controller.AniCtrl.SetAtkSpeedAnim(controller.Character.totalAttr.atkSpeed);
+            }
         }
     }
 
