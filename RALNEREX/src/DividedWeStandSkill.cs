@@ -98,10 +98,9 @@ public class DividedWeStandSkill : BaseSkill
                 goController.Character.totalAttr.CloneAttribute(selfController.Character.totalAttr);
                 goController.Character.originalAtkSpeed = goController.Character.totalAttr.atkSpeed;
                 goController.Character.originalMoveSpeed = goController.Character.totalAttr.movSpeed;
-                // currentHP is set from the unscaled max before maxHP is scaled; with 1000 max HP
-                // at 50 percent the clone starts at 1000 HP against a 500 max.
-                goController.Character.currentHP = goController.Character.totalAttr.maxHP;
                 goController.Character.totalAttr.maxHP = (int)System.Math.Round(percentDividedWeStand / 100 * goController.Character.totalAttr.maxHP);
+                // The clone starts at its scaled max: with 1000 max HP at 50 percent, 500 of 500.
+                goController.Character.currentHP = goController.Character.totalAttr.maxHP;
                 goController.Character.totalAttr.atkDamage = (float)System.Math.Round(percentDividedWeStand / 100 * goController.Character.totalAttr.atkDamage);
 
                 for (int j = 0; j < selfController.skillSlots.Count; j++)

@@ -381,8 +381,8 @@ public class TestSkills : MonoBehaviour {
     }
 
     /// <summary>
-    /// Writes the chosen level onto the shared skill prefab itself. Player and enemy entries are
-    /// added in pairs, so an unset slot gives a null or throws.
+    /// Writes the chosen level onto a copy of the skill prefab for each side. Player and enemy
+    /// entries are added in pairs, so an unset slot throws.
     /// </summary>
     public void StartGame()
     {
@@ -390,9 +390,9 @@ public class TestSkills : MonoBehaviour {
         baseEnemy.startingSkills = new List<GameObject>();
         for (int i = 0; i < slotCount; i++)
         {
-            var sE = skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id);
+            var sE = SGGameObjectUtils.LoadGameObject(skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id), true);
             sE.GetComponent<BaseSkill>().level = buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().level;
-            var sP = skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id);
+            var sP = SGGameObjectUtils.LoadGameObject(skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id), true);
             sP.GetComponent<BaseSkill>().level = buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().level;
             basePlayer.startingSkills.Add(sP);
             baseEnemy.startingSkills.Add(sE);

@@ -359,16 +359,15 @@ public class TestSkills_v3 : MonoBehaviour
         {
             if (buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id != -1)
             {
-                var sE = skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id);
-                // Sets level on the shared prefab, which affects everything that uses that prefab
-                // afterwards.
+                // Each side gets its own copy of the prefab, which takes that side's level.
+                var sE = SGGameObjectUtils.LoadGameObject(skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().id), true);
                 sE.GetComponent<BaseSkill>().level = buttonSkillsEnemy[i].GetComponent<TestSkillsButton>().level;
                 baseEnemy.startingSkills.Add(sE);
             }
 
             if (buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id != -1)
             {
-                var sP = skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id);
+                var sP = SGGameObjectUtils.LoadGameObject(skills.Find(r => r.GetComponent<BaseSkill>().id == buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().id), true);
                 sP.GetComponent<BaseSkill>().level = buttonSkillsPlayer[i].GetComponent<TestSkillsButton>().level;
                 basePlayer.startingSkills.Add(sP);
             }

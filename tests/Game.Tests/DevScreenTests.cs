@@ -50,15 +50,32 @@ public class DevScreenTests : IDisposable
         popup.Equip();
         screen.testSkill.Skill(0);
         screen.testSkill.ApplySkill(3030300);
+        screen.testSkill.Skill(4); // the enemy's first slot: the same ability at level 2, then Divided We Stand
+        screen.testSkill.ApplySkill(3030300);
+        Choose(screen.testSkill.buttonSkillsEnemy[0].GetComponentInChildren<Dropdown>(), "2");
+        screen.testSkill.Skill(5);
+        screen.testSkill.ApplySkill(3060100);
 
         screen.OnClickedStartGame();
 
         GameController game = ManualSingletonMono<GameController>.Instance;
         Assert.Equal(1030101, game.player.Character.characterId);
         Assert.Equal(2030300, game.player.Character.weaponEquippedId);
-        Assert.Equal(3030300, game.player.startingSkills.Single().GetComponent<BaseSkill>().id);
+        Assert.Equal((3030300, 1), (game.player.startingSkills.Single().GetComponent<BaseSkill>().id, game.player.startingSkills.Single().GetComponent<BaseSkill>().level));
+        Assert.Equal((3030300, 2), (game.enemy.startingSkills[0].GetComponent<BaseSkill>().id, game.enemy.startingSkills[0].GetComponent<BaseSkill>().level));
         Assert.True(game.startedGame);
-        for (int i = 0; i < 1500 && game.resultMatch == GameController.ResultMatch.None; i++) EngineHost.Step();
+        var clones = new System.Collections.Generic.List<BaseCharacter>();
+        for (int i = 0; i < 1500 && game.resultMatch == GameController.ResultMatch.None; i++)
+        {
+            EngineHost.Step();
+            foreach (BaseController c in UnityEngine.Object.FindObjectsOfType<BaseController>())
+                if (c.IsDividedWeStand && !clones.Contains(c.Character))
+                {
+                    clones.Add(c.Character); // a copy as it comes: at most its own max HP
+                    Assert.Equal(c.Character.totalAttr.maxHP, c.Character.currentHP);
+                }
+        }
+        Assert.NotEmpty(clones);
         Assert.NotEqual(GameController.ResultMatch.None, game.resultMatch);
         Assert.Null(ManualSingletonMono<SGUNet>.Instance); // no sign-in, no server
     }
@@ -71,8 +88,8 @@ public class DevScreenTests : IDisposable
         screen.Skill(0);
         screen.ApplySkill(3030300);
         Choose(screen.buttonSkillsPlayer[0].GetComponentInChildren<Dropdown>(), "3");
-        screen.Skill(4); // the enemy's first slot
-        screen.ApplySkill(3010100);
+        screen.Skill(4); // the enemy's first slot: the same ability, at level 1
+        screen.ApplySkill(3030300);
         screen.SaveStatsSetting();
 
         EngineHost.LoadScene("scene_test_floatingisland");
@@ -86,7 +103,7 @@ public class DevScreenTests : IDisposable
         screen.StartGame();
         GameController game = ManualSingletonMono<GameController>.Instance;
         Assert.Equal((3030300, 3), (game.player.startingSkills.Single().GetComponent<BaseSkill>().id, game.player.startingSkills.Single().GetComponent<BaseSkill>().level));
-        Assert.Equal(3010100, game.enemy.startingSkills.Single().GetComponent<BaseSkill>().id);
+        Assert.Equal((3030300, 1), (game.enemy.startingSkills.Single().GetComponent<BaseSkill>().id, game.enemy.startingSkills.Single().GetComponent<BaseSkill>().level));
     }
 
     [Fact]
