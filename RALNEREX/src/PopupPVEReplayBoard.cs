@@ -45,11 +45,11 @@ public class PopupPVEReplayBoard : MonoBehaviour
         UIManager.ShowLoading();
         ManualSingletonMono<SGUNet>.Instance.Request(new GetPVEMatchReplayRequest(), (GetPVEMatchReplayResponse res, SGURequestUnit.State state, SGURequestUnit unit) =>
         {
+            UIManager.HideLoading();
             if (state == SGURequestUnit.State.Completed && res.ErrorCode == ErrorCode.OK)
             {
                 listPlayerMatchReplay = res.listPlayerMatchReplay;
                 LoadPlayerPVEReplayData();
-                UIManager.HideLoading();
                 isRequestPVEReplay = false;
             }
         });
