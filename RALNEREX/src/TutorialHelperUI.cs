@@ -652,8 +652,7 @@ public class TutorialHelperUI : MonoBehaviour
         // An expMax of 0 is treated as max level and fills the bar. Otherwise, for example, exp 40
         // of 160 fills 0.25.
         charItemPrefab.Img_exp.fillAmount = expMax > 0 ? (float)charItemPrefab.CharacterData.exp / expMax : 1;
-        // This writes the helper's own Txt_Exp label, not a label on the prefab.
-        Txt_Exp.text = charItemPrefab.CharacterData.exp + "/" + (expMax > 0 ? expMax.ToString() : I2.Loc.ScriptLocalization.ABILITY_MAX);
+        charItemPrefab.Txt_Exp.text = charItemPrefab.CharacterData.exp + "/" + (expMax > 0 ? expMax.ToString() : I2.Loc.ScriptLocalization.ABILITY_MAX);
 
         // The arrow appears only when the character has enough exp to level, and never at max
         // level.

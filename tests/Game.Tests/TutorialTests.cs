@@ -49,6 +49,13 @@ public class TutorialTests : PlayerRunTests
 
         EngineHost.Reset(); // the player starts again: it resumes at the saved main step
         StartToMainMenu();
+        string accountExp = Live<TutorialHelperUI>().Txt_Exp.text;
+        UIManager.ShowDialog(UIDialogName.PopupFighterList); // the fighter list shows the tutorial's fighter on its own row
+        CharacterItemPrefab row = null;
+        Assert.True(RealTime.Run(() => (row = Live<CharacterItemPrefab>()) != null, 3));
+        Assert.Equal(row.CharacterData.exp + "/" + SGConfigManager.configCharacterLevel.GetExpRequireByLevel(row.CharacterData.level), row.Txt_Exp.text);
+        Assert.Equal(accountExp, Live<TutorialHelperUI>().Txt_Exp.text);
+        Live<PopupFighterList>().CloseDialog();
         NpcSaysThenNext("This is your menu: your fighter, your gear and your chests.");
         NpcSaysThenNext("Now, let's get you ready for your first battle.");
 
