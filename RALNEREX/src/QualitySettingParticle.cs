@@ -47,9 +47,9 @@ public class QualitySettingParticle : MonoBehaviour
     {
         Init();
         QualitySettingMenu.OnSetQuality += SetQualityParticle;
-        // The saved setting index is cast straight to QualityLevel, so it is assumed to share its
-        // numbering with the enum.
-        CurrentQuality = (QualityLevel)PlayerPrefs.GetInt("QualitySetting", 0);
+        // The saved setting index counts from Low (0, as QualitySettingMenu reads it), one below
+        // QualityLevel, which starts at Livetune.
+        CurrentQuality = (QualityLevel)(PlayerPrefs.GetInt("QualitySetting", 0) + 1);
     }
 
     void OnEnable()
