@@ -29,6 +29,7 @@ public class HttpRequestManager : ManualSingletonMono<HttpRequestManager>
     public void SendRequest(HttpRequestBase request, Type respType, Action<HttpResponseBase> onResp, string url)
     {
         HttpRequestUnit unit = new HttpRequestUnit(request, respType, onResp);
+        unit.url = url;
         queueNetworkMessageUnit.Enqueue(unit);
     }
 

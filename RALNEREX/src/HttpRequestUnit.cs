@@ -6,6 +6,7 @@ using Pathfinding.Serialization.JsonFx;
 internal class HttpRequestUnit
 {
     public bool isReceivedMessage;
+    public string url;
     private string messageReceived = string.Empty;
     private HttpRequestBase requestData;
     private Type respType;
@@ -29,7 +30,7 @@ internal class HttpRequestUnit
         HttpRequestSender requestSender = messageSenderObject.AddComponent<HttpRequestSender>();
         if (requestSender != null)
         {
-            requestSender.SendMessageToServer(HttpRequestManager.Instance.host + "/" + requestData.path, requestData.GetData(), OnResponse);
+            requestSender.SendMessageToServer(url ?? HttpRequestManager.Instance.host + "/" + requestData.path, requestData.GetData(), OnResponse);
         }
     }
 
