@@ -71,7 +71,7 @@ public class DevScreenTests : IDisposable
             foreach (BaseController c in UnityEngine.Object.FindObjectsOfType<BaseController>())
                 if (c.IsDividedWeStand && !clones.Contains(c.Character))
                 {
-                    clones.Add(c.Character); // a copy as it comes: at most its own max HP
+                    clones.Add(c.Character); // a copy as it comes starts at its own (scaled) max HP
                     Assert.Equal(c.Character.totalAttr.maxHP, c.Character.currentHP);
                 }
         }
